@@ -1,0 +1,15 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// 限时礼包快捷菜单
+/// </summary>
+public class ActivityGiftHint : BaseMenu
+{
+    public override void ChooseMenu(int page, params object[] args)
+    {
+        // Opens the window with no arguments.
+        UIManager.Instance.ShowWindow((WINDOW_DEF)369);
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+public class BattleArmyEvent
+{
+    /// <summary>
+    /// This dictionary is never created in this class, so every method here throws
+    /// NullReferenceException until it is filled.
+    /// </summary>
+    private Dictionary<BattleEnumManager.TroopEnum, BattleTroopEvent> armyEventDy;
+
+
+    public void SetDamagePercent(BattleEnumManager.TroopEnum attackTroop, BattleEnumManager.TroopEnum troop, float percent)
+    {
+        // The entry is looked up by the target troop, and the attacker is passed in as the key
+        // inside it.
+        armyEventDy[troop].SetTroopDiePercent(attackTroop, percent);
+    }
+
+
+    public void SetSurPlusPercent(BattleEnumManager.TroopEnum troop, float percent)
+    {
+        armyEventDy[troop].SurplusPercent = percent;
+    }
+
+    public BattleTroopEvent GetTroopEvent(BattleEnumManager.TroopEnum troop)
+    {
+        return armyEventDy[troop];
+    }
+
+    public void SetMoraleState(BattleEnumManager.TroopEnum troop, BattleEnumManager.MoraleEnum moraleEnum)
+    {
+        armyEventDy[troop].MoraleState = moraleEnum;
+    }
+}

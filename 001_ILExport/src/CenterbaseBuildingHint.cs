@@ -1,0 +1,52 @@
+using UnityEngine;
+using Core;
+
+[RequireComponent(typeof(CenterbaseBuildingLocation))]
+public class CenterbaseBuildingHint : BuildingLocationHint
+{
+    protected int pageIndex;
+    protected override void HandleHint(HintConfig config, params object[] args)
+    {
+        // Arg 1 is the page index and arg 2 is the fast flag; they default to no page and a normal
+        // hint.
+        pageIndex = args.Length > 1 ? (int)args[1] : -1;
+        var isFast = args.Length > 2 ? (bool)args[2] : false;
+
+        var building = Player.Instance.City.GetFuncBuilding(config.Sid);
+        // A building below level 1 is only highlighted and no page is opened.
+        if (building != null && building.Level < 1)
+        {
+            pageIndex = -1;
+        }
+
+        _isHinting = true;
+        CMDCenter.DispatchCmd(Singleton.CmdName_HintShow, this.transform, _offset, _size);
+        if (isFast)
+        {
+            FastHint();
+        }
+        else
+        {
+            Hint();
+        }
+    }
+    
+    protected override void HandleHintComplete()
+    {
+        base.HandleHintComplete();
+        // A page opens the window straight away; otherwise the highlight closes after the
+        // auto-close delay.
+        if (pageIndex != -1)
+        {
+            GetComponent<CenterbaseBuildingLocation>().OpenWindow((CenterbaseWindow.PageIndex)pageIndex);
+            CloseHint();
+        }
+        else
+        {
+            DelayTime(Singleton.HINT_AUTO_CLOSE_DURATION, (f) =>
+            {
+                CloseHint();
+            }, true);
+        }
+    }
+}

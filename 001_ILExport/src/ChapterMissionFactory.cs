@@ -1,0 +1,10 @@
+using System.Runtime.ExceptionServices;
+using HotCode;
+using UnityEngine;
+
+/// <summary>
+/// Has no members of its own. Everything comes from Core.ConfigFactory.
+/// </summary>
+public class ChapterMissionFactory : Core.ConfigFactory<ChapterMissionFactory>
+{
+}

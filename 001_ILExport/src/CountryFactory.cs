@@ -1,0 +1,8 @@
+using Core;
+
+/// <summary>
+/// 国家工厂
+/// </summary>
+public class CountryFactory : ConfigFactory<CountryFactory>
+{
+}

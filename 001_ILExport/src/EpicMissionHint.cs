@@ -1,0 +1,15 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// 传奇任务快捷菜单
+/// </summary>
+public class EpicMissionHint : BaseMenu
+{
+    public override void ChooseMenu(int page, params object[] args)
+    {
+        // Opens the window with no arguments.
+        UIManager.Instance.ShowWindow((WINDOW_DEF)440);
+    }
+}

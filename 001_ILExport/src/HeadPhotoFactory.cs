@@ -1,0 +1,10 @@
+using Core;
+
+
+/// <summary>
+/// Declares nothing itself, so all loading behaviour comes from ConfigFactory.
+/// </summary>
+public class HeadPhotoFactory : ConfigFactory<HeadPhotoFactory>
+{
+
+}

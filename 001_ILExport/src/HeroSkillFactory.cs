@@ -1,0 +1,9 @@
+using Core;
+
+/// <summary>
+/// Declares nothing itself, so all loading behaviour comes from ConfigFactory.
+/// </summary>
+public class HeroSkillFactory : ConfigFactory<HeroSkillFactory>
+{
+
+}

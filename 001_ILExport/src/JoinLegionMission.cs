@@ -1,0 +1,17 @@
+public class JoinLegionMission : Mission
+{
+    static string[] Cmds = new string[] {
+        UnityEventCmds.Legion_Joined_Legion,
+        UnityEventCmds.Legion_OutLegion
+        };
+    public override string[] GetCmds()
+    {
+        return Cmds;
+    }
+
+    public override void InitMission()
+    {
+        // Value is binary: 1 while in a legion and 0 otherwise, including after leaving.
+        value = Player.Instance.IsInLegion() ? 1 : 0;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Core;
+
+/// <summary>
+/// Empty factory; it only ties its config type to ConfigFactory.
+/// </summary>
+public class LadyFacotry : ConfigFactory<LadyFacotry>
+{
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using Core;
+
+public class MainSceneEpicButton : CmdComponent
+{
+	[SerializeField]
+	private GameObject recivedObj = null;
+
+	[SerializeField]
+	private UIText chapterTxt = null;
+
+	#region private method
+
+	private void Start()
+	{
+		this.RegistCmd("RefreshEpicMission");
+		InitRecived();
+	}
+
+	/// <summary>
+	/// Updates the reward dot, the completed mark and the chapter number from the current chapter.
+	/// </summary>
+	private void InitRecived()
+	{
+		EpicMissionChapter chapter = Player.Instance.EpicMissionMgr.Chapter;
+		bool isComleted = chapter != null && chapter.IsCompleted;
+		// The dot and the text read chapter without a null check, so a chapter must exist whenever
+		// this runs.
+		RedPointEx.Get(this.gameObject, new Vector3(1,1.2f), new Vector3(1,1.2f)).EnablePoint = chapter.HaveRecive();
+		recivedObj.SetActive(isComleted);
+		chapterTxt.text = Language.Trans("##8224",chapter.Sid,Player.Instance.EpicMissionMgr.ChapterCount);
+	}
+
+	public void OnClick()
+	{
+		UIManager.Instance.ShowWindow(WINDOW_DEF.EPIC_MISSION_WINDOW);
+	}
+	public override void HandlerCmd(string cmd, params object[] args)
+	{
+		if (cmd == "RefreshEpicMission")
+		{
+			InitRecived();
+		}
+	}
+
+	#endregion
+}

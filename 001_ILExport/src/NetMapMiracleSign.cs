@@ -1,0 +1,18 @@
+using Core;
+
+
+/// <summary>
+/// 报名
+/// </summary>
+public class NetMapMiracleSign : MyNetRequester
+{
+    public const byte TYPE = 3;
+
+    private byte sid;
+
+    public NetMapMiracleSign(byte sid)
+    :base(NetChannels.Miracle, NetConnectName.Default)
+    {
+        this.sid = sid;
+    }
+}

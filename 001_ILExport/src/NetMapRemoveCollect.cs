@@ -1,0 +1,30 @@
+using Core;
+using UnityEngine;
+
+public class NetMapRemoveCollect : MyNetRequester
+{
+	public const byte TYPE = 11;
+
+	MapCollectInfo info;
+
+	public NetMapRemoveCollect(MapCollectInfo info)
+		: base(NetChannels.Maps, NetConnectName.Default)
+	{
+		this.info = info;
+	}
+
+	protected override INetResponse Decode(ByteArray data)
+	{
+		base.Decode(data);
+		if (_code == 0) 
+		{
+			// The local collect record changes only on success; failures are just logged.
+			MapCollectManager.Instance.UpdateCollect (info);
+		} 
+		else 
+		{
+			Debug.LogErrorFormat ("{0} Response Error ,channel = {1},type = {2}, server result code = {3}", this.GetType ().Name, _channel, TYPE, _code);
+		}
+		return null;
+	}
+}

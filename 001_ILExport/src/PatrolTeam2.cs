@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members of its own.
+/// </summary>
+public class PatrolTeam2 : MonoBehaviour
+{
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; Start and Update are empty.
+/// </summary>
+public class RechargeDiscountPropGroup : MonoBehaviour {
+    void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using Core;
+
+// 改变玩家头像
+// 下行数据说明：
+//		body byte type        2
+//		body byte code        结果码
+
+public class RqtChangePlayerHeadPhoto : MyNetRequester
+{
+	public const byte TYPE = 2;
+
+	protected string _newHeadPhoto;
+
+	public RqtChangePlayerHeadPhoto(string newHeadPhoto)
+		: base(NetChannels.Aliyun, NetConnectName.Default)
+	{
+		this._newHeadPhoto = newHeadPhoto;
+	}
+
+	/// <summary>
+	/// The header comes from base.Decode; the local head photo changes only on code 0.
+	/// </summary>
+	protected override INetResponse Decode(ByteArray data)
+	{
+		base.Decode(data);
+
+		if (_code == 0)
+		{
+			Player.Instance.UpdateHeadPhoto (_newHeadPhoto);
+		}
+
+		// Always returns null, so no response object reaches handlers.
+		return null;
+	}
+}

@@ -1,0 +1,24 @@
+using Core;
+
+public class RqtGetDayRecharge : MyNetRequester
+{
+    public const byte TYPE = 25;
+    ushort activitySid = 0;
+    public RqtGetDayRecharge(ushort sid)
+        : base(NetChannels.CommonActivity, NetConnectName.Default)
+    {
+        activitySid = sid;
+    }
+
+    protected override INetResponse Decode(ByteArray data)
+    {
+        base.Decode(data);
+        // This flag is read straight after the base decode, without checking _code. When true, the
+        // activity is rebuilt from the remaining bytes.
+        if (data.ReadBoolean())
+        {
+            Player.Instance.CommonActivityMgr.AddActivity(activitySid, data);
+        }
+        return null;
+    }
+}

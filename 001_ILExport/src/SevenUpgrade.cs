@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Activity type that adds nothing to ActivityType.
+/// </summary>
+public class SevenUpgrade : ActivityType {
+
+
+}
