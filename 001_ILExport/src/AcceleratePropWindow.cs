@@ -24,9 +24,9 @@ public class AcceleratePropWindow : UIWindow
     {
         base.Awake();
         backButton.onClick.AddListener(Close);
-        this.RegistCmd(CMD.ServerTime);
-        this.RegistCmd(CMD.Prop_Remove);
-        this.RegistCmd(CMD.PlayerLogin);
+        this.RegistCmd(CMDDef.ServerTime);
+        this.RegistCmd(CMDDef.Prop_Remove);
+        this.RegistCmd(CMDDef.PlayerLogin);
     }
 
     protected override void Start()
@@ -136,7 +136,7 @@ public class AcceleratePropWindow : UIWindow
     {
         base.HandlerCmd(cmd, args);
 
-        if (cmd == CMD.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             int seconds = data.GetRemainingtime();
             // A build timer within the free-build time closes the window, because no prop is
@@ -150,13 +150,13 @@ public class AcceleratePropWindow : UIWindow
                 UpdateProgress();
             }
         }
-        else if (cmd == CMD.Prop_Remove)
+        else if (cmd == CMDDef.Prop_Remove)
         {
             m_loopScroll.RemoveData(args[0]);
             // Removing a row can rebuild the row components, so click handlers are attached again.
             InitAddListener();
         }
-        else if (cmd == CMD.PlayerLogin)
+        else if (cmd == CMDDef.PlayerLogin)
         {
             Close();
         }

@@ -20,8 +20,8 @@ public class ActionPointMenu : BaseMenu
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(CMD.ADD_ACTIONPOINT);
-        this.RegistCmd(CMD.SERVER_TIME);
+        this.RegistCmd(CMDDef.Add_ActionPoint);
+        this.RegistCmd(CMDDef.ServerTime);
     }
     void Start()
     {
@@ -53,18 +53,18 @@ public class ActionPointMenu : BaseMenu
         // cycle. Example: state 1000, UTC 1200 gives 1000+360-1200 = 160.
         if (actionPointTime != RecoveryTime)
         {
-            actionPointTime = Player.Instance.MainState.GetState((short)StateType.FREE_ACTIONPOINT) + RecoveryTime - ServerDateSync.Instance.ServerUTC;
+            actionPointTime = Player.Instance.MainState.GetState(MainStateEnum.ACTION_POINTS_RECOVER) + RecoveryTime - ServerDateSync.Instance.ServerUTC;
         }
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd == CMD.ADD_ACTIONPOINT)
+        if (cmd == CMDDef.Add_ActionPoint)
         {
             UpdataAction();
         }
-        else if (cmd == CMD.SERVER_TIME)
+        else if (cmd == CMDDef.ServerTime)
         {
             // Points recover only below 100; each tick takes off one second and grants one point
             // at zero, then restarts the 360 cycle.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Packet;
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
@@ -224,7 +223,7 @@ public class ActivityGroup : CmdComponent
     }
     public void ButtonFirstRechargeClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY_EVENT, (ushort)SubMenuId.ACTIVITY_EVENT_FIRST_RECHARGE);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY_EVENT, FirstRecharge.ActivitySid);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
@@ -234,7 +233,7 @@ public class ActivityGroup : CmdComponent
             RedPoint redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
             redPoint.EnablePoint = Player.Instance.CommonActivityMgr.CanRecived;
             // args[0] must be a boxed ushort; any other boxed type throws here.
-            if ((ushort)args[0] == (ushort)SubMenuId.ACTIVITY_EVENT_FIRST_RECHARGE)
+            if ((ushort)args[0] == FirstRecharge.ActivitySid)
             {
                 btnFirstRecharge.gameObject.SetActive(Player.Instance.MainState.GetState(127) == 0);
             }

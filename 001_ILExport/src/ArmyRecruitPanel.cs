@@ -33,13 +33,13 @@ public class ArmyRecruitPanel : CmdComponent
 	protected override void Awake()
 	{
 		base.Awake();
-		RegistCmd("Recurit_PageTarget");
-		RegistCmd("Recruit_UnlockSoldier");
-		RegistCmd("Building_BuildComplete");
-		RegistCmd("Building_BuildCompleteByCoin");
-		RegistCmd("Recruit_Complete");
-		RegistCmd("Recruit_Began");
-		RegistCmd("PlayerLogin");
+		this.RegistCmd("Recurit_PageTarget");
+		this.RegistCmd("Recruit_UnlockSoldier");
+		this.RegistCmd("Building_BuildComplete");
+		this.RegistCmd("Building_BuildCompleteByCoin");
+		this.RegistCmd("Recruit_Complete");
+		this.RegistCmd("Recruit_Began");
+		this.RegistCmd("PlayerLogin");
 		m_forwarPageBtn.onClick.AddListener(m_pageview.PageForward);
 		m_nextPageBtn.onClick.AddListener(m_pageview.PageNext);
 		m_pageview.Listener += PageViewEventHandler;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// 兵营提示
@@ -50,7 +49,7 @@ public class ArsenalBuildingHint : BuildingLocationHint {
 
             // Delayed 0.4s so the upgrade window opens after the barracks window has opened.
             DelayTime(0.4f, (float f) => {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.ARSENAL_UPGRADE, technology);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyInfoWindow, technology);
             }, true);
         }
         else {

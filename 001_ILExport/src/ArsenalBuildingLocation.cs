@@ -46,14 +46,14 @@ public class ArsenalBuildingLocation : UpgradableFunctionBuildingLocation
     public void OpenWindow(ArsenalWindow.PageIndex page)
     {
         //清除焦点类指示。
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneHintFoucsBuilding);
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         //打开窗口。
         UIManager.Instance.ShowWindow(WINDOW_DEF.ArsenalWindow, (int)page);
         //场景视角平移到目标建筑。
         BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
         // The offset is negated here, as in the barracks and main base, while the cavalry and
         // artillery camps pass it unnegated.
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneFoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.ArsenalWindow));
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.ArsenalWindow));
     }
 
     protected override void Awake()
@@ -61,8 +61,8 @@ public class ArsenalBuildingLocation : UpgradableFunctionBuildingLocation
         base.Awake();
         // Registered so tech start and completion refresh the info bar without waiting for the
         // timer.
-        this.RegistCmd(CmdName.TecnologyBegan);
-        this.RegistCmd(CmdName.TecnologyComplete);
+        this.RegistCmd(CMDDef.Tecnology_Began);
+        this.RegistCmd(CMDDef.Tecnology_Complete);
     }
 
     protected override void UpdateState()
@@ -203,10 +203,10 @@ public class ArsenalBuildingLocation : UpgradableFunctionBuildingLocation
         base.HandlerCmd(cmd, args);
         switch (cmd)
         {
-            case CmdName.TecnologyBegan:
+            case CMDDef.Tecnology_Began:
                 UpdateTechUpgradeInfonState();
                 break;
-            case CmdName.TecnologyComplete:
+            case CMDDef.Tecnology_Complete:
                 UpdateTechUpgradeInfonState();
                 break;
         }
@@ -245,7 +245,7 @@ public class ArsenalBuildingLocation : UpgradableFunctionBuildingLocation
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
             // Only starts the camera pre-open here; the window opens later in
             // HandleBuildingFoucsComplete once focusing ends.
-            Core.CMDCenter.DispatchCmd(CmdName.MainScenePreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
                args.Size, args.Offset, 0.0005f, 0.25f));
 
         }
@@ -257,7 +257,7 @@ public class ArsenalBuildingLocation : UpgradableFunctionBuildingLocation
         if (window.Key.Sid == (ushort)WINDOW_DEF.ArsenalWindow)
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainSceneRecoverBuildingState, _type, 0, this.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position,
                 args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }

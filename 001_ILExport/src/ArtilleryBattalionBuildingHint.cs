@@ -29,7 +29,7 @@ public class ArtilleryBattalionBuildingHint : BuildingLocationHint
         }
 
         _isHinting = true;
-        CMDCenter.DispatchCmd(CmdName.HintShow, transform, _offset, _size);
+        CMDCenter.DispatchCmd(CMDDef.Hint_Show, transform, _offset, _size);
         if (fast)
         {
             FastHint();

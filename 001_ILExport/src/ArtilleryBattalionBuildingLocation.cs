@@ -26,13 +26,13 @@ public class ArtilleryBattalionBuildingLocation : TrainingBuildingLocation
     public void OpenWindow(ArtilleryBattalionWindow.PageIndex page)
     {
         //清除焦点类指示。
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneHintFoucsBuilding);
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         //打开窗口。
         UIManager.Instance.ShowWindow(WINDOW_DEF.ArtilleryBattalionWindow, (int)page);
         //场景视角平移到目标建筑。
         BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
         // The offset is passed unnegated here, unlike the barracks, main base and arsenal.
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneFoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.ArtilleryBattalionWindow));
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.ArtilleryBattalionWindow));
     }
 
     #region 建筑事件
@@ -48,7 +48,7 @@ public class ArtilleryBattalionBuildingLocation : TrainingBuildingLocation
         if (OpenVerify(true))
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainScenePreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
                args.Size, args.Offset, 0.0005f, 0.25f));
 
         }
@@ -61,7 +61,7 @@ public class ArtilleryBattalionBuildingLocation : TrainingBuildingLocation
         if (window.Key.Sid == (ushort)WINDOW_DEF.ArtilleryBattalionWindow)
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainSceneRecoverBuildingState, _type, 0, this.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position,
                 args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }

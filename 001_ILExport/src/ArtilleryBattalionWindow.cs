@@ -1,6 +1,4 @@
 using Core;
-using Core.Net;
-using Core.TechTree;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using Logic;
 using System.Collections.Generic;
 
 public class AssignGuideWindow : UIWindow
@@ -65,7 +64,7 @@ public class AssignGuideWindow : UIWindow
             TouchHandler(soldierIndex);
         });
 
-        this.RegistCmd(NotifySpace.Rank_Refresh);
+        this.RegistCmd(CMDDef.Rank_Refresh);
     }
 
     /// <summary>
@@ -136,7 +135,7 @@ public class AssignGuideWindow : UIWindow
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd == NotifySpace.Rank_Refresh)
+        if (cmd == CMDDef.Rank_Refresh)
         {
             List<int> ranks = new List<int>();
             foreach (int rank in Player.Instance.RankMgr._myRank.Values)

@@ -78,7 +78,7 @@ public class AssignMemberItem : MonoBehaviour
 
     public void OnClickPlayerHead()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MEMBER_INFO_WINDOW, _data.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, _data.PlayerID);
     }
 
     public void OnClickAppointmentButton()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
@@ -213,7 +214,7 @@ public partial class AwardIcon
             var quality = (m_data as HeroEquip).GetQuality();
             // An equipment quality below 1 is clamped to 1, so a quality of 0 still finds the
             // "pb_propbg_01" background.
-            quality = quality < 1 ? 1 : quality;
+            quality = quality < 1 ? (byte)1 : quality;
             m_item.sprite = ResourceManager.Instance.GetAsset<Sprite>(string.Format("pb_propbg_0{0}", quality));
         }
         else

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 #pragma warning disable 0649
 

@@ -1,6 +1,5 @@
 using Random = UnityEngine.Random;
 using UnityEngine;
-using UnnumberedMaster;
 
 public class BagMenu : BaseMenu
 {
@@ -11,6 +10,6 @@ public class BagMenu : BaseMenu
     /// <param name="args">参数</param>
     public override void ChooseMenu(int page,params object[] args) 
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MainBagWindow, (int)BagType.Warehouse, page);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow, 1, page);
     }
 }

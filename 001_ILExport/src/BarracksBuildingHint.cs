@@ -20,7 +20,7 @@ public class BarracksBuildingHint : BuildingLocationHint
         }
 
         _isHinting = true;
-        CMDCenter.DispatchCmd(Singleton.CmdName_HintShow, this.transform, _offset, _size);
+        CMDCenter.DispatchCmd(CMDDef.Hint_Show, this.transform, _offset, _size);
         if (isFast)
         {
             FastHint();
@@ -42,7 +42,7 @@ public class BarracksBuildingHint : BuildingLocationHint
         else
         {
             // Without a page the highlight stays up for the auto-close duration before closing.
-            DelayTime(Singleton.HINT_AUTO_CLOSE_DURATION, (f) =>
+            DelayTime(3f, (f) =>
             {
                 CloseHint();
             }, true);

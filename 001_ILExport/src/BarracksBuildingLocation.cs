@@ -23,14 +23,14 @@ public class BarracksBuildingLocation : UpgradableFunctionBuildingLocation
     public void OpenWindow(BarracksWindow.PageIndex page)
     {
         //清除焦点类指示。
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneHintFoucsBuilding);
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         //打开窗口。
         UIManager.Instance.ShowWindow(WINDOW_DEF.BarracksWindow, (int)page);
         //场景视角平移到目标建筑。
         BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
         // The offset is negated when focusing on the window; the pre-open step passes it
         // unnegated.
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneFoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.BarracksWindow));
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.BarracksWindow));
     }
 
     #region 建筑事件
@@ -47,7 +47,7 @@ public class BarracksBuildingLocation : UpgradableFunctionBuildingLocation
             // class has no focus-complete handler.
             OpenWindow();
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainScenePreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
                args.Size, args.Offset, 0.0005f, 0.25f));
             
 
@@ -59,7 +59,7 @@ public class BarracksBuildingLocation : UpgradableFunctionBuildingLocation
         if (window.Key.Sid == (ushort)WINDOW_DEF.BarracksWindow)
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainSceneRecoverBuildingState, _type, 0, this.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position,
                 args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }

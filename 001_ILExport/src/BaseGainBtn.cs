@@ -88,7 +88,7 @@ public class BaseGainBtn : BaseMenu
     {
         if (page == 0)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.BASEGAINWINDOW);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BaseGainWindow);
         }
     }
 

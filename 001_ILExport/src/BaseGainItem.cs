@@ -43,7 +43,7 @@ public class BaseGainItem : CmdComponent
     void Onclick_CrazeBuffBtn()
     {
         Debug.LogFormat("点击弹出 狂热buff 的介绍");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.CRAZEBUFFWINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.BuffDescWindow);
     }
 
     void UpdateDisplayBuff()

@@ -92,9 +92,9 @@ public class BaseGainManager : ICmdReceiver
 
         foreach (var item in m_usefulBGains.Values)
         {
-            if (item.EffectType == (int)EFFECT_TYPE.CRIT_RATE_BUFF ||
-                item.EffectType == (int)EFFECT_TYPE.CRIT_AMPLIFY_BUFF ||
-                item.EffectType == (int)EFFECT_TYPE.DAMAGE_ONESELF)
+            if (item.EffectType == BaseGain.BASE_BUFF ||
+                item.EffectType == BaseGain.NOVICE_BUFF ||
+                item.EffectType == BaseGain.TRAIN_BUFF)
             {
                 baseGains.Add(item);
             }
@@ -121,7 +121,7 @@ public class BaseGainManager : ICmdReceiver
 
         foreach (var item in m_usefulBGains.Values)
         {
-            if (item.EffectType == (int)EFFECT_TYPE.LEGION_POST_WHOLE || item.EffectType == (int)EFFECT_TYPE.LEGION_ALL_USER)
+            if (item.EffectType == BaseGain.LEGION_POST_WHOLE_BUFF || item.EffectType == BaseGain.GREAT_SMALL_MIRACL_WHOLE_BUFF)
             {
                 list.Add(item);
             }
@@ -139,7 +139,7 @@ public class BaseGainManager : ICmdReceiver
 
         foreach (var item in m_usefulBGains.Values)
         {
-            if (item.EffectType == (int)EFFECT_TYPE.LEGION_ALL_USER)
+            if (item.EffectType == BaseGain.GREAT_SMALL_MIRACL_WHOLE_BUFF)
             {
                 list.Add(item);
             }
@@ -277,15 +277,15 @@ public class BaseGainManager : ICmdReceiver
         Dictionary<ushort, BaseGain> list = BaseConfig<BaseGain, BaseGainFactory>.CreateEntities();
         foreach (var item in list.Values)
         {
-            if (item.EffectType == (int)EFFECT_TYPE.LEGION)
+            if (item.EffectType == BaseGain.PERSON_BUFF)
             {
                 m_PersonBuff.Add(item.Sid, item);
             }
-            else if (item.EffectType == (int)EFFECT_TYPE.LEGION_TEC)
+            else if (item.EffectType == BaseGain.LEGION_TEC_BUFF)
             {
                 m_LegionTecBuff.Add(item.Sid, item);
             }
-            else if (item.EffectType == (int)EFFECT_TYPE.LEGION_POST_WHOLE)
+            else if (item.EffectType == BaseGain.LEGION_POST_WHOLE_BUFF)
             {
                 m_LegionPostWholeBuff.Add(item.Sid, item);
             }
@@ -297,7 +297,7 @@ public class BaseGainManager : ICmdReceiver
         // Each of these checks builds a config entity by sid instead of reading the active set, so
         // they answer for any sid, active or not.
         BaseGain baseGain = BaseConfig<BaseGain, BaseGainFactory>.CreateEntity(sid);
-        if (baseGain.EffectType == (int)EFFECT_TYPE.BASE)
+        if (baseGain.EffectType == BaseGain.BASE_BUFF)
         {
             return true;
         }
@@ -307,7 +307,7 @@ public class BaseGainManager : ICmdReceiver
     public bool CheckLegionPostSingleBySid(ushort sid)
     {
         BaseGain baseGain = BaseConfig<BaseGain, BaseGainFactory>.CreateEntity(sid);
-        if (baseGain.EffectType == (int)EFFECT_TYPE.LEGION_POST)
+        if (baseGain.EffectType == BaseGain.LEGION_POST_PERSON_BUFF)
         {
             return true;
         }
@@ -359,7 +359,7 @@ public class BaseGainManager : ICmdReceiver
         List<BaseGain> list = new List<BaseGain>();
         foreach (var item in m_usefulBGains.Values)
         {
-            if (item.EffectType == (int)EFFECT_TYPE.CELEBRITIES_HANGJIU)
+            if (item.EffectType == BaseGain.CELEBRITIES_BUFF)
             {
                 list.Add(item);
             }

@@ -20,7 +20,7 @@ public class BattalionManager : BaseTroops
     {
         base.UpdateSoldier(sid, count);
         // The status refresh runs after the base count change so that it sees the new count.
-        Player.Instance.UpdateStatusProperty(soldier: true);
+        Player.Instance.UpdateStatusProperty(false, true, false);
     }
 
     /// <summary>
@@ -277,7 +277,7 @@ public class BattalionManager : BaseTroops
             }
         }
         //重新计算战力
-        Player.Instance.UpdateStatusProperty(soldier: false, normalizeTroops: false);
+        Player.Instance.UpdateStatusProperty(false, false, false);
         CMDCenter.DispatchAsynCmd("Soldier_UpdateBatch", 0);
     }
 
@@ -285,7 +285,7 @@ public class BattalionManager : BaseTroops
     {
         BytesRead(data);
         //重新计算战力
-        Player.Instance.UpdateStatusProperty(soldier: false, normalizeTroops: false);
+        Player.Instance.UpdateStatusProperty(false, false, false);
         CMDCenter.DispatchAsynCmd("Soldier_UpdateBatch", 0);
     }
 } 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Core;
-using FrameLoader;
 using UnityEngine;
 
 public class BattleManager

@@ -1,5 +1,4 @@
-using Logic.Core;
-
+using Core;
 public class BattlePVEMail : BattleMail
 {
 

@@ -1,5 +1,4 @@
 using System;
-using Core.Net;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -92,8 +92,8 @@ public class BedItem : MonoBehaviour
         // Pair carries the soldier id and the chosen heal count; the window reads and updates it
         // through callbacks.
         Pair = new Pair<ushort, int>(_soldier.Sid, treatCount);
-        levelTxt.text = "##14049".Trans(_soldier.t_level);
-        treatCountTxt.text = "##14048".Trans(Pair.Value,maxCount);
+        levelTxt.text = Language.Trans("##14049", _soldier.t_level);
+        treatCountTxt.text = Language.Trans("##14048", Pair.Value,maxCount);
 
         // maxCount of zero gives NaN or infinity here, so callers pass a total of at least one.
         slider.value = (float)treatCount / (float)maxCount;
@@ -123,7 +123,7 @@ public class BedItem : MonoBehaviour
         int count = (int)(value * maxCount + 0.5f);
         count = count < 0 ? 0 : count;
         Pair.Value = count;
-        treatCountTxt.text = "##14048".Trans(Pair.Value,maxCount);
+        treatCountTxt.text = Language.Trans("##14048", Pair.Value,maxCount);
         _callBack?.Invoke(Pair);
     }
 

@@ -45,7 +45,7 @@ public class BindSwitchPlatFormItem : MonoBehaviour
                 }
                 else
                 {
-                    CMDCenter.DispatchCmd(NotifySpace.PlatForm_Change, IDBinding.Sid);
+                    CMDCenter.DispatchCmd(CMDDef.PlatForm_Change, IDBinding.Sid);
                 }
             }, false);
         }
@@ -57,7 +57,7 @@ public class BindSwitchPlatFormItem : MonoBehaviour
             }
             else
             {
-                CMDCenter.DispatchCmd(NotifySpace.PlatForm_Change, IDBinding.Sid);
+                CMDCenter.DispatchCmd(CMDDef.PlatForm_Change, IDBinding.Sid);
             }
         }
 

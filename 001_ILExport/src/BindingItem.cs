@@ -86,7 +86,7 @@ public class BindingItem : MonoBehaviour
             }
             else
             {
-                CMDCenter.DispatchCmd(NotifySpace.PlatForm_Bind, IDBinding.Sid);
+                CMDCenter.DispatchCmd(CMDDef.PlatForm_Bind, IDBinding.Sid);
             }
         }
     }

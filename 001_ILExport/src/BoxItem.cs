@@ -100,7 +100,7 @@ public class BoxItem : MonoBehaviour
     {
         Debug.Log("置灰的箱子有什么奖励？");
         // Passes itself so the detail window can read BoxAwardSid and BoxItemIntegral.
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BoxDetailWnd, this);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.DailyRewardDetailWindow, this);
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ public class BoxItem : MonoBehaviour
     private void OnClick_OpenedBox()
     {
         Debug.Log("已经打开的箱子有什么奖励？");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BoxDetailWnd, this);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.DailyRewardDetailWindow, this);
     }
 
 

@@ -22,7 +22,7 @@ public class BuffDescWindow : UIWindow, IPointerClickHandler
 		// is read.
 		StatusProperty shengzhengting = Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing).GetPropertyByType(StatusPropertyType.CrazeBuffTimeAdd);
 		// The row count comes from the max level of building config 1.
-		int maxLv = BuildingFactory.GetConfig(1).maxLevel;
+		int maxLv = BaseConfig<Building, BuildingFactory>.GetConfig(1).maxLevel;
 		for (int i = 1; i <= maxLv; i++)
 		{
 			shengzhengting.SetIndex((short)(i - 1));

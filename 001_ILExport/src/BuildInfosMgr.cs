@@ -141,7 +141,7 @@ public class BuildInfosMgr : ICmdReceiver
 
         //提示  "##1620" = {"{0}#已经立即完成了！！","Building Completed...{0}Level {1}"};
         var building = Player.Instance.City.GetBuilding(tmpInfo.BuildingId);
-        TipsCoontrol.Show(Language.Trans("##1620", building.Name, building.Level), PromptColor.Green);
+        TipsCoontrol.Show(Language.Trans("##1620", building.Name, building.Level), ColorCC.GREEN);
     }
 
     public void Clear()
@@ -194,7 +194,7 @@ public class BuildInfosMgr : ICmdReceiver
         {
             return true;
         }
-        BaseGain baseGain = Player.Instance.BaseGainMgr.GetBaseGain(BaseGainType.Time);
+        BaseGain baseGain = Player.Instance.BaseGainMgr.GetBaseGain(BaseGain.SID_BUILDQUEUE_BUFF);
         int matchBuildTime = baseGain == null ? 0 : baseGain.GetRemainingtime();
         int needBuildTime = buildingData.GetLevelUpTime();
 
@@ -214,7 +214,7 @@ public class BuildInfosMgr : ICmdReceiver
             // Adding 0.5 before rounding up can ask for one item more. For example, a gap of 100
             // with value 60 gives ceil(2.17), which is 3.
             int needPropCount = Mathf.CeilToInt((((float)gapBuildTime) / ((float)buildProp.value)) + 0.5f);
-            UIManager.Instance.ShowWindow(WINDOW_DEF.UI_GLOBAL_FULL_BUILD_QUEUE_TIP, (byte)0, buildProp, needPropCount, Language.Trans("##1206", needPropCount, buildProp.Name));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)0, buildProp, needPropCount, Language.Trans("##1206", needPropCount, buildProp.Name));
         }
         else
         {
@@ -223,11 +223,11 @@ public class BuildInfosMgr : ICmdReceiver
             string firstLine = "";
             if (buildProp.Count == 0)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.UI_GLOBAL_FULL_BUILD_QUEUE_TIP, (byte)1, buildProp, needBuildCoin, firstLine = Language.Trans("##1208", needBuildCoin, buildProp.Name));
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)1, buildProp, needBuildCoin, firstLine = Language.Trans("##1208", needBuildCoin, buildProp.Name));
             }
             else
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.UI_GLOBAL_FULL_BUILD_QUEUE_TIP, (byte)2, buildProp, needBuildCoin, firstLine = Language.Trans("##1207", buildProp.Count, buildProp.Name, needBuildCoin));
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)2, buildProp, needBuildCoin, firstLine = Language.Trans("##1207", buildProp.Count, buildProp.Name, needBuildCoin));
             }
         }
 

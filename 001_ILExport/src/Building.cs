@@ -149,7 +149,7 @@ public class Building : BaseConfig<Building, BuildingFactory>
         for (int i = 0; i < m_properties.Length; i++)
         {
             var pt = m_properties[i];
-            if (pt.Type != StatusPropertyType.None)
+            if (pt.Type != StatusPropertyType.Unlock)
             {
                 // SetIndex changes the cached entry in place, so every reader sets the index
                 // itself before reading Value.
@@ -181,7 +181,7 @@ public class Building : BaseConfig<Building, BuildingFactory>
                 // Index Level holds the next level's values. Entries of type None are taken as the
                 // unlock entry.
                 var pt = m_properties[i].SetIndex(Level);
-                if (pt.Type != StatusPropertyType.None)
+                if (pt.Type != StatusPropertyType.Unlock)
                 {
                     increaseProperty += pt;
                 }

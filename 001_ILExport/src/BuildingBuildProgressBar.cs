@@ -30,7 +30,7 @@ public class BuildingBuildProgressBar : CmdComponent
     protected void OnEnable()
     {
         // The subscription follows OnEnable and OnDisable, so a hidden bar gets no ticks.
-        RegistCmd("ServerTime");
+        this.RegistCmd("ServerTime");
 
         // Refreshes as soon as the bar is shown, so it never shows stale time until the next tick.
         UpdateState();
@@ -38,7 +38,7 @@ public class BuildingBuildProgressBar : CmdComponent
 
     protected void OnDisable()
     {
-        UnRegistCmd("ServerTime");
+        this.UnRegistCmd("ServerTime");
     }
 
     private void Start()

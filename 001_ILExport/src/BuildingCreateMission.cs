@@ -1,5 +1,4 @@
 using Core;
-using HotIL.My;
 
 /// <summary>
 /// Counts source buildings of the type in t_subData.

@@ -48,8 +48,8 @@ public class BuildingFoucsMask : CmdComponent
     /// </summary>
     protected void Start()
     {
-        RegistCmd("UI_CloseWindow_Start");
-        RegistCmd("MainScene_FoucsBuilding");
+        this.RegistCmd("UI_CloseWindow_Start");
+        this.RegistCmd("MainScene_FoucsBuilding");
     }
 
     public void UpdateFoucsRect(Rect buildingWorldRect)

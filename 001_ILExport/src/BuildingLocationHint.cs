@@ -76,7 +76,7 @@ public class BuildingLocationHint : HintEmlent
         {
             // Unregistered before the flow ID check, so a stale completion also ends the listening
             // for this flow.
-            UnRegistCmd(cmd);
+            this.UnRegistCmd(cmd);
             if ((int)args[0] == _flowID)
             {
                 HandleHintComplete();
@@ -95,7 +95,7 @@ public class BuildingLocationHint : HintEmlent
                     notOpenWindow = false;
                 }
             }
-            UnRegistCmd("MainScene_FoucsAreaComplete");
+            this.UnRegistCmd("MainScene_FoucsAreaComplete");
         }
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Core;
-using HotIL.My;
 
  /// <summary>
  /// With Level 0 it tracks one building's level; otherwise it counts buildings at or above Level.

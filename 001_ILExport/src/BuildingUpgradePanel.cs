@@ -1,5 +1,4 @@
 using Core;
-using GameEvent;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,12 +55,12 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
 
     private void Start()
     {
-        this.RegistCmd(NotifyCmd.ServerTime);
-        this.RegistCmd(NotifyCmd.Building_BuildStart);
-        this.RegistCmd(NotifyCmd.Building_BuildComplete);
-        this.RegistCmd(NotifyCmd.Building_BuildCompleteByCoin);
-        this.RegistCmd(NotifyCmd.Player_SourceChanged);
-        this.RegistCmd(NotifyCmd.PlayerLogin);
+        this.RegistCmd(CMDDef.ServerTime);
+        this.RegistCmd(CMDDef.Building_BuildStart);
+        this.RegistCmd(CMDDef.Building_BuildComplete);
+        this.RegistCmd(CMDDef.Building_BuildCompleteByCoin);
+        this.RegistCmd(CMDDef.Player_SourceChanged);
+        this.RegistCmd(CMDDef.PlayerLogin);
 
         coinUpgradeButton.onClick.AddListener(OnClickCoinUpgrade);
         upgradeButton.onClick.AddListener(OnClickUpgrade);
@@ -109,7 +108,7 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
             List<ConditionCell> require = buildingData.GetCondittion().ParseCondition();
             for (int i = 0; i < require.Count; i++)
             {
-                ConditionItem it = ConditionItem.CreateInstant(ConditionItem.ItemType.BUILDING_UPGRADE);
+                ConditionItem it = ConditionItem.CreateInstant(1);
                 it.SetData(require[i]);
                 it.transform.SetParent(needLayout, false);
             }
@@ -117,7 +116,7 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
             List<Pair<string, string>> increase = buildingData.GetIncreaseDesc();
             for (int i = 0; i < increase.Count; i++)
             {
-                StatusPropertyItem it = StatusPropertyItem.CreateInstant(StatusPropertyItem.ItemType.BUILDING_UPGRADE);
+                StatusPropertyItem it = StatusPropertyItem.CreateInstant(1);
                 it.SetData(increase[i]);
                 it.transform.SetParent(propretyAwardLayout, false);
             }
@@ -276,7 +275,7 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
         StatusProperty[] properties = building.GetBaseProperties();
         if (properties != null)
         {
-            UIManager.Instance.ShowWindow((WINDOW_DEF)UIInfo.BuildingBuffInfoPanel, buildingData.Sid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HelpWindow, buildingData.Sid);
         }
     }
 
@@ -334,7 +333,7 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
                             }
                             else
                             {
-                                UIManager.Instance.ShowWindow((WINDOW_DEF)UIInfo.CityMergePanel, buildInfo);
+                                UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, buildInfo);
                             }
                         }
                     }
@@ -387,7 +386,7 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
                     }
                     else
                     {
-                        UIManager.Instance.ShowWindow((WINDOW_DEF)UIInfo.CityMergePanel, buildInfo);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, buildInfo);
                     }
                 }
             }
@@ -487,16 +486,16 @@ public class BuildingUpgradePanel : NetWorkCmdComponent
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd == NotifyCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateRemainingTime();
         }
-        else if (cmd == NotifyCmd.Building_BuildComplete || cmd == NotifyCmd.Building_BuildCompleteByCoin
-            || cmd == NotifyCmd.Building_BuildStart || cmd == NotifyCmd.Player_SourceChanged)
+        else if (cmd == CMDDef.Building_BuildComplete || cmd == CMDDef.Building_BuildCompleteByCoin
+            || cmd == CMDDef.Building_BuildStart || cmd == CMDDef.Player_SourceChanged)
         {
             UpdateInfo();
         }
-        else if (cmd == NotifyCmd.PlayerLogin)
+        else if (cmd == CMDDef.PlayerLogin)
         {
             // After login the building is fetched again by Id from the current city, so the panel
             // never holds a Building from before the login.

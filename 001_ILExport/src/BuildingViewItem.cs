@@ -38,9 +38,9 @@ public class BuildingViewItem : OverviewItem
         title.text = Language.Trans("##8401", Index + 1);
         if (Index == 1)
         {
-            this.RegistCmd(EnumCmd.BaseGain_RefreshBuffTime);
+            this.RegistCmd(CMDDef.BaseGain_RefreshBuffTime);
         }
-        this.RegistCmd(EnumCmd.Building_BuildStart);
+        this.RegistCmd(CMDDef.Building_BuildStart);
         btn.onClick.AddListener(OnClickGo);
     }
 
@@ -95,9 +95,9 @@ public class BuildingViewItem : OverviewItem
     {
         // Drops every earlier subscription, including the ServerTime one, so re-entering never
         // double-registers.
-        UnRegistAllCmd();
-        this.RegistCmd(EnumCmd.Building_BuildStart);
-        this.RegistCmd(EnumCmd.Building_BuildComplete);
+        this.UnRegistAllCmd();
+        this.RegistCmd(CMDDef.Building_BuildStart);
+        this.RegistCmd(CMDDef.Building_BuildComplete);
         base.Active();
         List<BuildingBuildInfo> infos = Player.Instance.City.BuildInfosMgr.Infos;
         if (Index == 0)
@@ -117,18 +117,18 @@ public class BuildingViewItem : OverviewItem
         // gain refresh that may unlock the second queue.
         if (TimeCall != null)
         {
-            this.RegistCmd(EnumCmd.ServerTime);
+            this.RegistCmd(CMDDef.ServerTime);
         }
         else if (BuildInfo == null)
         {
-            this.RegistCmd(EnumCmd.BaseGain_RefreshBuffTime);
+            this.RegistCmd(CMDDef.BaseGain_RefreshBuffTime);
         }
     }
 
     public override void DisActive()
     {
         base.DisActive();
-        UnRegistAllCmd();
+        this.UnRegistAllCmd();
     }
 
     void OnClickGo()
@@ -142,7 +142,7 @@ public class BuildingViewItem : OverviewItem
         {
             if (Index == 1 && Player.Instance.City.BuildInfosMgr.MaxCount < 2)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.BUILD_BUFF_WINDOW, (byte)1, BaseConfig<BaseGain, BaseGainFactory>.GetConfig(4).GetPresetProps());
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, PropQuickUseWindow.PROPS, BaseConfig<BaseGain, BaseGainFactory>.GetConfig(4).GetPresetProps());
             }
             else GoBuilding();
         }
@@ -150,14 +150,14 @@ public class BuildingViewItem : OverviewItem
 
     void GoBuilding()
     {
-        CMDCenter.DispatchCmd(EnumCmd.UI_Close_OverView);
+        CMDCenter.DispatchCmd(CMDDef.UI_Close_OverView);
 
-        HintExtendManger.Instance.Hint(HintConst.BUILDING);
+        HintExtendManger.Instance.Hint(HintConst.GO_UPGRADE);
     }
 
     public void OnClickSpeed()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BUILD_WINDOW_SPEED, buildInfo);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, buildInfo);
     }
 
     void UpdateTime()
@@ -182,15 +182,15 @@ public class BuildingViewItem : OverviewItem
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == EnumCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             if (null != TimeCall) TimeCall();
         }
-        else if (cmd == EnumCmd.Building_BuildStart || cmd == EnumCmd.Building_BuildComplete)
+        else if (cmd == CMDDef.Building_BuildStart || cmd == CMDDef.Building_BuildComplete)
         {
             Active();
         }
-        else if (cmd == EnumCmd.BaseGain_RefreshBuffTime)
+        else if (cmd == CMDDef.BaseGain_RefreshBuffTime)
         {
             // Only changes to base gain 4 concern this row; other ids are ignored.
             if ((ushort)args[0] == 4)

@@ -25,13 +25,13 @@ public class CavalryBattalionBuildingLocation : TrainingBuildingLocation
     public void OpenWindow(CavalryBattalionWindow.PageIndex page)
     {
         //清除焦点类指示。
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneHintFoucsBuilding);
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         //打开窗口。
         UIManager.Instance.ShowWindow(WINDOW_DEF.CavalryBattalionWindow, (int)page);
         //场景视角平移到目标建筑。
         BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
         // Unnegated offset, matching the artillery camp.
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneFoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.CavalryBattalionWindow));
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.CavalryBattalionWindow));
     }
 
     #region 建筑事件
@@ -46,7 +46,7 @@ public class CavalryBattalionBuildingLocation : TrainingBuildingLocation
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
             // The window opens after the focus ends, through HandleBuildingFoucsComplete.
-            Core.CMDCenter.DispatchCmd(CmdName.MainScenePreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
                args.Size, args.Offset, 0.0005f, 0.25f));
 
         }
@@ -57,7 +57,7 @@ public class CavalryBattalionBuildingLocation : TrainingBuildingLocation
         if (window.Key.Sid == (ushort)WINDOW_DEF.CavalryBattalionWindow)
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainSceneRecoverBuildingState, _type, 0, this.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position,
                 args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }

@@ -20,7 +20,7 @@ public class CenterbaseBuildingHint : BuildingLocationHint
         }
 
         _isHinting = true;
-        CMDCenter.DispatchCmd(Singleton.CmdName_HintShow, this.transform, _offset, _size);
+        CMDCenter.DispatchCmd(CMDDef.Hint_Show, this.transform, _offset, _size);
         if (isFast)
         {
             FastHint();
@@ -43,7 +43,7 @@ public class CenterbaseBuildingHint : BuildingLocationHint
         }
         else
         {
-            DelayTime(Singleton.HINT_AUTO_CLOSE_DURATION, (f) =>
+            DelayTime(3f, (f) =>
             {
                 CloseHint();
             }, true);

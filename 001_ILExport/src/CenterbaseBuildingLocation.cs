@@ -24,13 +24,13 @@ public class CenterbaseBuildingLocation : UpgradableFunctionBuildingLocation
     public void OpenWindow(CenterbaseWindow.PageIndex page)
     {
         //清除焦点类指示。
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneHintFoucsBuilding);
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         //打开窗口。
         UIManager.Instance.ShowWindow(WINDOW_DEF.CenterbaseWindow, (int)page);
         //场景视角平移到目标建筑。
         BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
         // Negated offset, matching the barracks and arsenal.
-        Core.CMDCenter.DispatchCmd(CmdName.MainSceneFoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.CenterbaseWindow));
+        Core.CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, -args.Offset, WINDOW_DEF.CenterbaseWindow));
     }
 
     #region 建筑事件
@@ -47,7 +47,7 @@ public class CenterbaseBuildingLocation : UpgradableFunctionBuildingLocation
             // order as the barracks.
             OpenWindow();
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainScenePreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(base._type, 0, base.transform.position,
                args.Size, args.Offset, 0.0005f, 0.25f));
 
         }
@@ -59,7 +59,7 @@ public class CenterbaseBuildingLocation : UpgradableFunctionBuildingLocation
         if (window.Key.Sid == (ushort)WINDOW_DEF.CenterbaseWindow)
         {
             BuildingFocusArgments args = GetComponent<BuildingFocusArgments>();
-            Core.CMDCenter.DispatchCmd(CmdName.MainSceneRecoverBuildingState, _type, 0, this.transform.position,
+            Core.CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position,
                 args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }

@@ -44,12 +44,12 @@ public class CenterbaseWindow : BasePageWindow
         // The back button carries the guide trigger only until that guide step is finished.
         if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_LADY_GAME))
         {
-            var guide = UI.GuideTrigger.Attach(backButton.gameObject);
+            var guide = GuideTrigger.Attach(backButton.gameObject);
             guide.GuideID = GuideEnum.STEP_LADY_GAME;
             guide.NeedShowDialogue = false;
         }
 
-		Player.Instance.GuideCensusManager.SendCensus(GuideCensusValue.Open_CityHall);
+		Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.UpCityClick);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
@@ -106,7 +106,7 @@ public class CenterbaseWindow : BasePageWindow
     {
         base.RealyClose();
         // The main scene is only told about the close after the base close has run.
-        CMDCenter.DispatchCmd(CMD.MainScene_BackFromBuildingWindow, this);
+        CMDCenter.DispatchCmd(CMDDef.MainScene_BackFromBuildingWindow, this);
     }
 
     protected override void OnEnterCompleted()

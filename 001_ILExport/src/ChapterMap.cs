@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using HotIL.Reflection;
 using Core;
 public class ChapterAStarNode : AStarNode
 {

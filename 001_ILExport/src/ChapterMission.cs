@@ -1,5 +1,4 @@
 using UnityEngine;
-using PdSubscriber;
 using Core;
 //编写数据类时请带上 public class，并用中文注释，给类和变量添加上summary。
 using ILRuntime.Runtime.Intepreter;

@@ -1,4 +1,3 @@
-using Proto;
 using System.Collections.Generic;
 using UnityEngine;
 using Core;

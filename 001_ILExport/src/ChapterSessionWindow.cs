@@ -191,7 +191,7 @@ public class ChapterSessionWindow : UIWindow
                         {
                             // Checkpoint conditions are not sent here; the window records the
                             // choice and opens the teleport screen instead.
-                            if (condition.type == (byte)ChapterMissionConditionType.CheckPoint)
+                            if (condition.type == CONDITION_TYPE.CHECK_POINT)
                             {
                                 m_misson.SelectCondition = session.condition;
                                 UIManager.Instance.ShowWindow((WINDOW_DEF)UIWindowSid.ChapterTaskShowWindow, (byte)ChapterTaskShowWindow.ShowTyp.RoomTeleport, m_misson);

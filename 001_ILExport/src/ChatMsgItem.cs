@@ -90,7 +90,7 @@ public class ChatMsgItem : MonoBehaviour
         if (message.IsShowTime)
         {
             // Time rows have a fixed height of 40; width 0 leaves the width to the list's layout.
-            m_dateTxt.text = Number2StringUtils.Time2PossibleDate(message.Time);
+            m_dateTxt.text = Number2StringUtils.Time2PossibleDate(message.Time, 36000);
             (transform as RectTransform).sizeDelta = new Vector2(0, 40);
         }
         //聊天消息
@@ -246,7 +246,7 @@ public class ChatMsgItem : MonoBehaviour
 
     public void Onclick_Head()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PLAYERINFO_WIN, message.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, message.PlayerID);
     }
 
     //分享消息被点击
@@ -254,9 +254,9 @@ public class ChatMsgItem : MonoBehaviour
     {
         Debug.LogFormat("分享消息的点击事件,X:{0},Y:{1}", message.ShareTargetX, message.ShareTargetY);
         var selfLegion = Player.Instance.LegionMgr.Self;
-        // The map is entered at the shared coordinates without teleporting, then all windows are
+        // The map is entered at the shared coordinates without a hint, then all windows are
         // closed so the map is visible.
-        MapManager.Instance.EnterMap(message.ShareTargetX, message.ShareTargetY, isTeleport:false);
+        MapManager.Instance.EnterMap(message.ShareTargetX, message.ShareTargetY, false);
         UIManager.Instance.CloseAllWindows();
     }
 }

@@ -4,7 +4,6 @@ using Core;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
 
 /// <summary>
 /// 城池
@@ -239,7 +238,7 @@ public class City : ICmdReceiver
             }
         }
         //等级最低的资源建筑
-        for (ushort sid = (ushort)SourceBuildingType.FarmGround; sid <= (ushort)SourceBuildingType.Sawmill; sid++) {
+        for (ushort sid = (ushort)SourceBuildingType.FaMuChang; sid <= (ushort)SourceBuildingType.ZhuBiChang; sid++) {
             if (jumpSid == sid) {//容错处理
                 continue;
             }
@@ -405,7 +404,7 @@ public class City : ICmdReceiver
                 building.BytesRead (data);
             }else{
                 //资源建筑工厂创建源工厂建筑
-                building = BuildingFactory.CreateEntity(buildingid);
+                building = BaseConfig<Building, BuildingFactory>.CreateEntity(buildingid);
                 building.BytesRead (data);
                 // A repeated location number in the packet throws from Dictionary.Add.
                 sourceBuildingQTable.Add(building.LocNumber, (SourceBuilding)building);
@@ -418,9 +417,9 @@ public class City : ICmdReceiver
     // Hotfix: IsSourceBuilding
     public bool IsSourceBuilding(ushort buildingSid) {
         if (__fix_IsSourceBuilding__ != null) return FixerEx.__FixFunction_31__ ((Fixer)__fix_IsSourceBuilding__, this, buildingSid);
-        return buildingSid == (int)SourceBuildingType.FarmGround ||
-               buildingSid == (int)SourceBuildingType.IronMine ||
-               buildingSid == (int)SourceBuildingType.Sawmill;
+        return buildingSid == (int)SourceBuildingType.FaMuChang ||
+               buildingSid == (int)SourceBuildingType.TieKuangChang ||
+               buildingSid == (int)SourceBuildingType.ZhuBiChang;
     }
     
     public void Reset() {
@@ -429,26 +428,26 @@ public class City : ICmdReceiver
         // from the packet.
         funcBuildingQTable.Clear();
 
-		funcBuildingQTable.Add(BuildingType.ShiZhengTing     , BuildingFactory.CreateEntity(1));
-		funcBuildingQTable.Add(BuildingType.YiYuan           , BuildingFactory.CreateEntity(2));
-		funcBuildingQTable.Add(BuildingType.BuBingYing       , BuildingFactory.CreateEntity(3));
-		funcBuildingQTable.Add(BuildingType.QiBingYing       , BuildingFactory.CreateEntity(4));
-		funcBuildingQTable.Add(BuildingType.PaoBingYing      , BuildingFactory.CreateEntity(5));
-		funcBuildingQTable.Add(BuildingType.BingGongChang    , BuildingFactory.CreateEntity(6));
-		funcBuildingQTable.Add(BuildingType.LiaoWangTa       , BuildingFactory.CreateEntity(7));
-		funcBuildingQTable.Add(BuildingType.ZhanZhengDiaoXiang,BuildingFactory.CreateEntity(8));
-		funcBuildingQTable.Add(BuildingType.CanMouBu         , BuildingFactory.CreateEntity(9));
-		funcBuildingQTable.Add(BuildingType.CangKu           , BuildingFactory.CreateEntity(10));
-		funcBuildingQTable.Add(BuildingType.DuChang          , BuildingFactory.CreateEntity(11));
-		funcBuildingQTable.Add(BuildingType.JunYing          , BuildingFactory.CreateEntity(12));
-		funcBuildingQTable.Add(BuildingType.ShangDian        , BuildingFactory.CreateEntity(13));
-        funcBuildingQTable.Add(BuildingType.GeJuYuan         , BuildingFactory.CreateEntity(17));
-        funcBuildingQTable.Add(BuildingType.DaiBiShangCheng  , BuildingFactory.CreateEntity(18));
-        funcBuildingQTable.Add(BuildingType.PaoMaChang       , BuildingFactory.CreateEntity(19));
-        funcBuildingQTable.Add(BuildingType.PaiHangBang      , BuildingFactory.CreateEntity(201));
-        funcBuildingQTable.Add(BuildingType.LiBaoZhongXin    , BuildingFactory.CreateEntity(202));
-        funcBuildingQTable.Add(BuildingType.YouTong          , BuildingFactory.CreateEntity(203));
-        funcBuildingQTable.Add(BuildingType.FuLiZhongXin     , BuildingFactory.CreateEntity(204));
+		funcBuildingQTable.Add(BuildingType.ShiZhengTing     , BaseConfig<Building, BuildingFactory>.CreateEntity(1));
+		funcBuildingQTable.Add(BuildingType.YiYuan           , BaseConfig<Building, BuildingFactory>.CreateEntity(2));
+		funcBuildingQTable.Add(BuildingType.BuBingYing       , BaseConfig<Building, BuildingFactory>.CreateEntity(3));
+		funcBuildingQTable.Add(BuildingType.QiBingYing       , BaseConfig<Building, BuildingFactory>.CreateEntity(4));
+		funcBuildingQTable.Add(BuildingType.PaoBingYing      , BaseConfig<Building, BuildingFactory>.CreateEntity(5));
+		funcBuildingQTable.Add(BuildingType.BingGongChang    , BaseConfig<Building, BuildingFactory>.CreateEntity(6));
+		funcBuildingQTable.Add(BuildingType.LiaoWangTa       , BaseConfig<Building, BuildingFactory>.CreateEntity(7));
+		funcBuildingQTable.Add(BuildingType.ZhanZhengDiaoXiang,BaseConfig<Building, BuildingFactory>.CreateEntity(8));
+		funcBuildingQTable.Add(BuildingType.CanMouBu         , BaseConfig<Building, BuildingFactory>.CreateEntity(9));
+		funcBuildingQTable.Add(BuildingType.CangKu           , BaseConfig<Building, BuildingFactory>.CreateEntity(10));
+		funcBuildingQTable.Add(BuildingType.DuChang          , BaseConfig<Building, BuildingFactory>.CreateEntity(11));
+		funcBuildingQTable.Add(BuildingType.JunYing          , BaseConfig<Building, BuildingFactory>.CreateEntity(12));
+		funcBuildingQTable.Add(BuildingType.ShangDian        , BaseConfig<Building, BuildingFactory>.CreateEntity(13));
+        funcBuildingQTable.Add(BuildingType.GeJuYuan         , BaseConfig<Building, BuildingFactory>.CreateEntity(17));
+        funcBuildingQTable.Add(BuildingType.DaiBiShangCheng  , BaseConfig<Building, BuildingFactory>.CreateEntity(18));
+        funcBuildingQTable.Add(BuildingType.PaoMaChang       , BaseConfig<Building, BuildingFactory>.CreateEntity(19));
+        funcBuildingQTable.Add(BuildingType.PaiHangBang      , BaseConfig<Building, BuildingFactory>.CreateEntity(201));
+        funcBuildingQTable.Add(BuildingType.LiBaoZhongXin    , BaseConfig<Building, BuildingFactory>.CreateEntity(202));
+        funcBuildingQTable.Add(BuildingType.YouTong          , BaseConfig<Building, BuildingFactory>.CreateEntity(203));
+        funcBuildingQTable.Add(BuildingType.FuLiZhongXin     , BaseConfig<Building, BuildingFactory>.CreateEntity(204));
         sourceBuildingQTable.Clear();
         buildInfoMgr.Reset();
     }

@@ -150,7 +150,7 @@ public class CityDefendSettingPanel : NetWorkCmdComponent
 
     void  TroopsItemClick(byte tp, NormalizeTroopsItem item)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsListSelectWindow, CityDefendTroopsSelectPanel.TROOPS_SELECT_PANEL);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsWindow, TroopsWindow.Select);
     }
 
     public void DefenceAddButtonClick()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// CityHallDetailItem
@@ -45,7 +46,7 @@ public class CityHallDetailItem : MonoBehaviour
         {
             if (temp.Type == ConditionType.Building)
             {
-                Building building = BuildingFactory.GetConfig(temp.Sid);
+                Building building = BaseConfig<Building, BuildingFactory>.GetConfig(temp.Sid);
                 m_conditionIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(building.icon);
 
                 m_cityHallIcon.SetNativeSize();

@@ -96,7 +96,7 @@ public class CityWall : ICmdReceiver
     public CityWall()
     {
         this.fireCount = 0;
-        this.RegistCmd("ServerTime", CmdPriority.CLOCK);
+        this.RegistCmd("ServerTime", false, CmdPriority.CLOCK);
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// Lazily created singleton that preloads the resources listed for a scene one at a time, then
@@ -15,8 +16,8 @@ public class CloudLoadResourcesManager
     /// Only these scenes have a load list; any other target completes at once with nothing loaded.
     /// </summary>
     private Dictionary<SCENE_DEF, string> sceneLoadFileDy = new Dictionary<SCENE_DEF, string>() {
-        { SCENE_DEF.FightScene, "FightLoadData" },
-        { SCENE_DEF.FightMapScene, "FightMapLoadData" },
+        { SCENE_DEF.BattleScene, "FightLoadData" },
+        { SCENE_DEF.BattleMapScene, "FightMapLoadData" },
         { SCENE_DEF.ChapterScene, "ChapterLoadData" }
     };
     private bool isLoad = false;

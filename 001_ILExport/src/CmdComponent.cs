@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// Base for components that receive string commands; registrations are dropped when the object is

@@ -11,8 +11,8 @@ public class CoinMenu : BaseMenu
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(CMD.PLAYER_SOURCECHANGED);
-        this.RegistCmd(CMD.PAY_COMPLETE);
+        this.RegistCmd(CMDDef.Player_SourceChanged);
+        this.RegistCmd(CMDDef.Pay_Complete);
     }
 
     void Start()
@@ -35,7 +35,7 @@ public class CoinMenu : BaseMenu
         base.HandlerCmd(cmd, args);
         // PAY_COMPLETE is registered but triggers no refresh here; only PLAYER_SOURCECHANGED
         // updates the text.
-        if (cmd == CMD.PLAYER_SOURCECHANGED)
+        if (cmd == CMDDef.Player_SourceChanged)
         {
             UpdateGold();
         }

@@ -86,13 +86,13 @@ public class CommonActivityPanel : NetWorkCmdComponent
         // A hero link takes priority; the equipment link is used only when heroSid is 0.
         if (heroSid != 0)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroUpgrade, heroSid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPreviewWindow, heroSid);
             return;
         }
         var equipSid = activity.equipSid;
         if (equipSid != 0)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.GetRoute_Equipment, BaseConfig<HeroEquip, HeroEquipFactory>.CreateEntity(equipSid));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.EquipPreviewWindow, BaseConfig<HeroEquip, HeroEquipFactory>.CreateEntity(equipSid));
             return;
         }
     }

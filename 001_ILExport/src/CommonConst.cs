@@ -88,10 +88,10 @@ public enum BuildingType : int
 public enum ChatMessageType : byte
 {
     /// <summary>
-    /// Normal, System and BattleReport are numbered 0 to 2 implicitly, and 3 is left unused.
-    /// LegionChat_Share is pinned to 4, so a new member added after it would become 5, not 3.
+    /// Normal, System, BattleReport and Leaderboard are numbered 0 to 3 implicitly.
+    /// LegionChat_Share is pinned to 4, so a new member added after it would become 5.
     /// </summary>
-    Normal, System, BattleReport, LegionChat_Share = 4
+    Normal, System, BattleReport, Leaderboard, LegionChat_Share = 4
 }
 
 /// <summary>

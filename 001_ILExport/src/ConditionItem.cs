@@ -168,14 +168,14 @@ public class ConditionItem : CmdComponent
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1131", new object[]{
-                        BuildingFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Building, BuildingFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
                 else
                 {
                     this.info.text = Language.Trans("##1132", new object[]{
-                        BuildingFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Building, BuildingFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
@@ -186,13 +186,13 @@ public class ConditionItem : CmdComponent
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1156", new object[]{
-                        SoldierFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Soldier, SoldierFactory>.GetConfig(this.conditionCell.Sid).Name,
                     });
                 }
                 else
                 {
                     this.info.text = Language.Trans("##1157", new object[]{
-                        SoldierFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Soldier, SoldierFactory>.GetConfig(this.conditionCell.Sid).Name,
                     });
                 }
                 break;
@@ -202,14 +202,14 @@ public class ConditionItem : CmdComponent
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1131", new object[]{
-                        TechnologyFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Technology, TechnologyFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
                 else
                 {
                     this.info.text = Language.Trans("##1132", new object[]{
-                        TechnologyFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Technology, TechnologyFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
@@ -218,11 +218,11 @@ public class ConditionItem : CmdComponent
             case ConditionType.Prop:
                 // The prop icon is set but its object is not activated here, so it relies on the
                 // prefab's active state.
-                this.icon.sprite = ResourceManager.Instance.GetAsset<Sprite>(PropFactory.GetConfig((int)this.conditionCell.Sid).icon);
+                this.icon.sprite = ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<Prop, PropFactory>.GetConfig(this.conditionCell.Sid).icon);
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1180", new object[]{
-                        PropFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Prop, PropFactory>.GetConfig(this.conditionCell.Sid).Name,
                         Player.Instance.PropMgr.GetProp(this.conditionCell.Sid).Count,
                         this.conditionCell.Value,
                     });
@@ -230,7 +230,7 @@ public class ConditionItem : CmdComponent
                 else
                 {
                     this.info.text = Language.Trans("##1181", new object[]{
-                        PropFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<Prop, PropFactory>.GetConfig(this.conditionCell.Sid).Name,
                         Player.Instance.PropMgr.GetProp(this.conditionCell.Sid).Count,
                         this.conditionCell.Value,
                     });
@@ -260,14 +260,14 @@ public class ConditionItem : CmdComponent
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1131", new object[]{
-                        LegionTechFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<LegionTech, LegionTechFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
                 else
                 {
                     this.info.text = Language.Trans("##1132", new object[]{
-                        LegionTechFactory.GetConfig(this.conditionCell.Sid).Name,
+                        BaseConfig<LegionTech, LegionTechFactory>.GetConfig(this.conditionCell.Sid).Name,
                         this.conditionCell.Value,
                     });
                 }
@@ -276,7 +276,7 @@ public class ConditionItem : CmdComponent
             case ConditionType.LegionTechPoint:
                 // Tech point rows show the donation prop's icon, and values go to Trans without N0
                 // formatting.
-                this.icon.sprite = ResourceManager.Instance.GetAsset<Sprite>(PropFactory.GetConfig(LegionCfg.LegionDonationPropSid).icon);
+                this.icon.sprite = ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<Prop, PropFactory>.GetConfig(LegionCfg.LegionDonationPropSid).icon);
                 if (flag)
                 {
                     this.info.text = Language.Trans("##1129", new object[]{
@@ -389,7 +389,7 @@ public class ConditionItem : CmdComponent
             case ConditionType.Soldier:
                 // Finds the battalion building that trains this soldier and asks the recruit page
                 // to go to the soldier's index.
-                int soldierIndex = (Player.Instance.City.GetFuncBuilding((int)(SoldierFactory.GetConfig(this.conditionCell.Sid).buildingSid)) as BattalionBuilding).GetSoldierIndex(this.conditionCell.Sid);
+                int soldierIndex = (Player.Instance.City.GetFuncBuilding((ushort)(BaseConfig<Soldier, SoldierFactory>.GetConfig(this.conditionCell.Sid).buildingSid)) as BattalionBuilding).GetSoldierIndex(this.conditionCell.Sid);
                 Core.CMDCenter.DispatchCmd("Recurit_PageTarget", new object[] { soldierIndex });
                 break;
             case ConditionType.Wood:

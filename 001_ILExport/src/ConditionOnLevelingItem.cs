@@ -117,7 +117,7 @@ public class ConditionOnLevelingItem : CmdComponent
                 }
                 else
                 {
-                    UIManager.Instance.ShowWindow((WINDOW_DEF)ActivityWindowType.ONCE_SPEEDUP_BUILDING, m_queue);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, m_queue);
                 }
             }
         }
@@ -130,7 +130,7 @@ public class ConditionOnLevelingItem : CmdComponent
             }
             else
             {
-                UIManager.Instance.ShowWindow((WINDOW_DEF)ActivityWindowType.ONCE_SPEEDUP_BUILDING, m_queue);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, m_queue);
             }
         }
     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
+using Core;
 
 public class ConditionPropItem : MonoBehaviour
 {
@@ -49,14 +50,14 @@ public class ConditionPropItem : MonoBehaviour
         Prop prop = Player.Instance.PropMgr.GetProp(m_condition.Sid);
         // A hero fragment whose hero can be gained in other ways opens the hero gift check instead
         // of the resource window.
-        if (prop.type == (uint)PropType.HERO_PIECE)
+        if (prop.type == (uint)Prop.TYPE_HERO_PIECE)
         {
             PropHeroPiece piece = prop as PropHeroPiece;
-            Hero h = HeroFactory.GetConfig(piece.hero);
+            Hero h = BaseConfig<Hero, HeroFactory>.GetConfig(piece.hero);
 
             // Heroes that are unlocked but not in the gacha, or sold in the magic shop, go on to
             // the resource window.
-            if (h.t_source != (int)HeroGetType.UnlockButNoGacha && h.t_source != (int)HeroGetType.MagicShop)
+            if (h.t_source != Hero.TYPE_SOURCE_CHAPTER && h.t_source != Hero.TYPE_SOURCE_MARKET)
             {
                 // 显示礼包
                 new NetPayCheckHeroGift(h.Sid).Exec();
@@ -64,7 +65,7 @@ public class ConditionPropItem : MonoBehaviour
             }
         }
 
-        UIManager.Instance.ShowWindow((WINDOW_DEF)(ushort)WINDOW_CONFIG.RESOURE_GET_WINDOW, prop.Sid);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.GoodsQuickBuyWindow, prop.Sid);
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class DailyActiveManager
         set
         {
             _totalIntegral = value;
-            CMDCenter.DispatchCmd(CMD.Staff_IntegralChange);
+            CMDCenter.DispatchCmd(CMDDef.Staff_IntegralChange);
         }
         get { return _totalIntegral; }
     }
@@ -122,7 +122,7 @@ public class DailyActiveManager
         AddBoxRes(awardData);     //奖励加成
         awardData.UnpackAward();
 
-        CMDCenter.DispatchCmd(CMD.Staff_BoxOpened, awardData);
+        CMDCenter.DispatchCmd(CMDDef.Staff_BoxOpened, awardData);
 
         //打开宝箱展示奖励
         ShowAward.Show(awardData);
@@ -175,7 +175,7 @@ public class DailyActiveManager
             _actives[activeSid].Completed = count;
         }
 
-        CMDCenter.DispatchCmd(CMD.Staff_ActiveChange);
+        CMDCenter.DispatchCmd(CMDDef.Staff_ActiveChange);
     }
 
 
@@ -216,7 +216,7 @@ public class DailyActiveManager
         // boxes before the new refresh time is read.
         InitActive();
         RefreshTime = data.ReadInt32();         //刷新时间
-        CMDCenter.DispatchCmd(CMD.Staff_ActiveRefresh);
+        CMDCenter.DispatchCmd(CMDDef.Staff_ActiveRefresh);
     }
 
     public void Reset()

@@ -141,7 +141,7 @@ public class EpicMissionChapter : BaseConfig<EpicMissionChapter, EpicMissionChpt
         Mission m;
         if (missions.TryGetValue(missionSid, out m))
         {
-            Prop sliver = BaseConfig<Prop, PropFactory>.CreateEntity((ushort)PropSpecSids.EpicMissionPoint);
+            Prop sliver = BaseConfig<Prop, PropFactory>.CreateEntity((ushort)65003);
             sliver.Count = m.sliver;
             // The mission's point amount goes into the fourth source slot of the player.
             Player.Instance.UpdateSource(0, 0, 0, m.sliver);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Core;
-using Logic;
 using UnityEngine;
 using UnityEngine.UI;
 	/// <summary>

@@ -1,5 +1,4 @@
 using Core;
-using Logic;
 using UnityEngine;
 using UnityEngine.UI;
 	/// <summary>

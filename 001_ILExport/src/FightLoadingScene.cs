@@ -1,4 +1,3 @@
-using Mole;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -38,11 +38,11 @@ public class FreeTreatmentWindow : UIWindow
 
     protected override void Start()
     {
-        RegistCmd("ServerTime");
-        RegistCmd("Terat_Begin");
-        RegistCmd("FreeTreat_Begin");
-        RegistCmd("FreeTreat_Complete");
-        RegistCmd("Hospital_ReceiveMessages");
+        this.RegistCmd("ServerTime");
+        this.RegistCmd("Terat_Begin");
+        this.RegistCmd("FreeTreat_Begin");
+        this.RegistCmd("FreeTreat_Complete");
+        this.RegistCmd("Hospital_ReceiveMessages");
         treatmentBtn.onClick.AddListener(Onclick_Treatment);
         _maxCount = Player.Instance.LegionMgr.Self.TechMgr.GetLegionFreeCount();
         Debug.LogFormat("max  is :{0}", _maxCount);
@@ -76,7 +76,7 @@ public class FreeTreatmentWindow : UIWindow
         bedItems.Clear();
         datas.Clear();
         HospitalManager hospitalManager = Player.Instance.HospitalMgr;
-        freeBedTxt.text = "##14074".Trans(hospitalManager.GetFreeTreatingCount(), _maxCount);
+        freeBedTxt.text = Language.Trans("##14074", hospitalManager.GetFreeTreatingCount(), _maxCount);
         BedItem bedItem = null;
         var needMedical = hospitalManager.NeedMedical;
         bool isHas = Player.Instance.HospitalMgr.HasFreeTreat();
@@ -160,7 +160,7 @@ public class FreeTreatmentWindow : UIWindow
         _useCount = 0;
         // With _maxCount zero this yields NaN rather than throwing.
         treatProgress.Percent = (float)_useCount / (float)_maxCount;
-        freeBedTxt.text = "##14074".Trans(_useCount, _maxCount);
+        freeBedTxt.text = Language.Trans("##14074", _useCount, _maxCount);
         Debug.LogFormat("免费医疗界面清空:{0}====={1}", _useCount, _maxCount);
     }
 
@@ -178,7 +178,7 @@ public class FreeTreatmentWindow : UIWindow
         treatmentBtn.SetGray(isTreating, false);
         treatmentBtn.interactable = !isTreating;
         treatProgress.Percent = (float)_useCount / (float)_maxCount;
-        freeBedTxt.text = "##14074".Trans(_useCount, _maxCount);
+        freeBedTxt.text = Language.Trans("##14074", _useCount, _maxCount);
         Debug.LogFormat("跟新键值对:{0}====={1}", _useCount, _maxCount);
     }
 

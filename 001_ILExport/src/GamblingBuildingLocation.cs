@@ -23,8 +23,8 @@ public class GamblingBuildingLocation : FunctionBuildingLocation
     /// </summary>
     protected void OnEnable()
     {
-        this.RegistCmd(CmdConsts.Get_GamblingInfo);
-        this.RegistCmd(CmdConsts.StartTurn);
+        this.RegistCmd(CMDDef.Get_GamblingInfo);
+        this.RegistCmd(CMDDef.StartTurn);
         InitFreeIcon();
     }
 
@@ -34,14 +34,14 @@ public class GamblingBuildingLocation : FunctionBuildingLocation
     /// </summary>
     protected void OnDisable()
     {
-        this.UnRegistCmd(CmdConsts.Get_GamblingInfo);
-        this.UnRegistCmd(CmdConsts.StartTurn);
+        this.UnRegistCmd(CMDDef.Get_GamblingInfo);
+        this.UnRegistCmd(CMDDef.StartTurn);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd.Equals(CmdConsts.Get_GamblingInfo) || cmd.Equals(CmdConsts.StartTurn))
+        if (cmd.Equals(CMDDef.Get_GamblingInfo) || cmd.Equals(CMDDef.StartTurn))
         {
             InitFreeIcon();
         }

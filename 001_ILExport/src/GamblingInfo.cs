@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Core;
-using Core.Utils;
 using UnityEngine;
 
 /// <summary>

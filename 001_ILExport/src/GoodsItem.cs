@@ -36,7 +36,7 @@ public class GoodsItem : MonoBehaviour
 
     public void ClickBuyHandler()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.EncyclopediaRecommendWindow, (byte)RecommendPageType.SingleItem, m_goods);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)3, m_goods);
     }
 
 

@@ -15,7 +15,7 @@ public class GoodsQuickBuyWindow : UIWindow
     protected override void Start()
 	{
 		base.Start();
-		this.RegistCmd(CMD.Market_Init);
+		this.RegistCmd(CMDDef.Market_Init);
 
         UpdateDisplay();
 
@@ -65,7 +65,7 @@ public class GoodsQuickBuyWindow : UIWindow
     {
         base.HandlerCmd(cmd, args);
 
-        if (cmd == CMD.Market_Init)
+        if (cmd == CMDDef.Market_Init)
         {
             UpdateDisplay();
         }
@@ -120,7 +120,7 @@ public class PropBuyUsingWindow : UIWindow
         use_btn.onClick.AddListener(OnClick);
         backButton.onClick.AddListener(Close);
 
-        this.RegistCmd(CMD.Prop_Update);
+        this.RegistCmd(CMDDef.Prop_Update);
     }
 
     void SetEvent(System.Action successCall, System.Action failCall)
@@ -185,7 +185,7 @@ public class PropBuyUsingWindow : UIWindow
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd == CMD.Prop_Update)
+        if (cmd == CMDDef.Prop_Update)
         {
             Prop p = args[0] as Prop;
             // Updates for other props are ignored.
@@ -195,7 +195,7 @@ public class PropBuyUsingWindow : UIWindow
                 UpdateShow();
             }
         }
-        else if(cmd == CMD.Market_Init)
+        else if(cmd == CMDDef.Market_Init)
         {
             goods = Player.Instance.Market.GetGoods(_propSid);
             use_btn.interactable = true;

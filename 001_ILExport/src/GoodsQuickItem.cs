@@ -41,7 +41,7 @@ public class GoodsQuickItem : CmdComponent, ILoopIItem
 
     public void ButtonClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WD_BUY_PROP_WINDOW, (byte)GoodsTabType.NewForMerchant, m_goods);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)3, m_goods);
     }
 
     #region ILoopItem接口

@@ -4,15 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-public enum GuideArrowLevel
-{ 
-    DEFAULT,
-    PARENT,
-    GRANDPARENT,
-    CUSTOM,
-    HINT
-}
-
 /// <summary>
 /// Pulsing tutorial arrow laid over a target RectTransform; it closes itself when
 /// "NewGuide_CloseGuide" carries its own id.

@@ -1,4 +1,4 @@
-using Logic.Core;
+using Core;
 
 using LitJson;
 

@@ -27,7 +27,7 @@ public class GuideItem : MonoBehaviour {
     /// </summary>
     private void GotoScene()
     {
-        CMDCenter.DispatchCmd(NotifySpace.Hint_Start,id);
+        CMDCenter.DispatchCmd(CMDDef.Hint_Start,id);
         UIManager.Instance.CloseAllWindows();
     }
 

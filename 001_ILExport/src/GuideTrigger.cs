@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Core;
 
 public class GuideTrigger : CmdComponent
 {
@@ -312,7 +313,7 @@ public class GuideTrigger : CmdComponent
         GuideData guideData = GuideData.GetConfig((ushort)guideEnum);
         // For guides of type DialogueClose, closing the dialogue finishes the whole guide and no
         // arrow appears.
-        if (guideData.type == (byte)GuideType.DialogueClose)
+        if (guideData.type == GuideData.TYPE_DIALOGUE)
         {
             GuideTriggerControl.Instance.CompleteGuide(guideEnum);
         }
@@ -325,7 +326,7 @@ public class GuideTrigger : CmdComponent
 
     protected virtual void DestoryGuideUI()
     {
-        CMDCenter.DispatchCmd(NewGuideEvent._CLOSE_GUIDE, ID);
+        CMDCenter.DispatchCmd(CMDDef.NewGuide_CloseGuide, ID);
     }
 
     static int IDIndex = 0;

@@ -68,8 +68,8 @@ public class GuideTriggerControl
         UnEnable = false;
         // The saved value is the last forced step completed, so FixStep works out the step to
         // resume, which can differ from it.
-        handlerSid = FixStep((ushort)Player.Instance.MainState.GetState((int)PropertyID.FORCE_GUIDE));
-        Debug.LogFormat("<新手引导>：当前新手引导 sid : {0}，真实检测引导 sid : {1}", Player.Instance.MainState.GetState((int)PropertyID.FORCE_GUIDE), handlerSid);
+        handlerSid = FixStep((ushort)Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
+        Debug.LogFormat("<新手引导>：当前新手引导 sid : {0}，真实检测引导 sid : {1}", Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE), handlerSid);
         // A result of 0 means the forced tutorial is over, either because 260 was saved or because
         // no resume rule matched.
         if (handlerSid == 0)
@@ -100,7 +100,7 @@ public class GuideTriggerControl
         }
         handlerSid = 0;
 
-        Player.Instance.MainState.SetState((int)PropertyID.FORCE_GUIDE, 260);
+        Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
         new RqtSkipGuide(260).Exec();
 
     }
@@ -137,7 +137,7 @@ public class GuideTriggerControl
                 if (data.save)
                 {
                     //保存下次执行的引导
-                    Player.Instance.MainState.SetState((int)PropertyID.FORCE_GUIDE, sid);
+                    Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, sid);
                     new RqtForceGuide(sid).Exec();        
                 }
                 ShutDownTriggles(handlerSid);
@@ -155,7 +155,7 @@ public class GuideTriggerControl
                     // After the forced tutorial ends, the building award is requested only when a
                     // reward level is pending and no window is open. The window count is checked
                     // again after 3 seconds because a window may have opened in between.
-                    if (Player.Instance.MainState.GetState((int)PropertyID.BUILDING_AWARD) < Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing).Level && UIManager.Instance.GetWindowCount() == 0)
+                    if (Player.Instance.MainState.GetState((int)MainStateEnum.CITY_AWARD) < Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing).Level && UIManager.Instance.GetWindowCount() == 0)
                     {
                         TimerManager.AddTimer(3, delegate(float t) {
                             if (UIManager.Instance.GetWindowCount() == 0)
@@ -181,11 +181,11 @@ public class GuideTriggerControl
             }
             ShutDownTriggles(sid);
             handlerSid = 0;
-            int data1 = Player.Instance.MainState.GetState((int)PropertyID.FREE_GUID);
+            int data1 = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FREE);
             // Each optional sid is a bit of one int. Example: sid 3 sets bit 8, so sid must stay
             // below 31 or the shift wraps.
             data1 = data1 | (1 << sid);
-            Player.Instance.MainState.SetState((int)PropertyID.FREE_GUID, data1);
+            Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FREE, data1);
             new RqtFreeGuid(sid).Exec();
             // Only the first queued copy is removed, so a sid queued twice stays queued once.
             for (int i = 0; i < waitingList.Count; i++)
@@ -315,7 +315,7 @@ public class GuideTriggerControl
             {
                 return true;
             }
-            int force = Player.Instance.MainState.GetState((int)PropertyID.FORCE_GUIDE);
+            int force = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE);
             if (force >= sid)
             {
                 return true;
@@ -325,7 +325,7 @@ public class GuideTriggerControl
         }
         else
         {
-            int data2 = Player.Instance.MainState.GetState((int)PropertyID.FREE_GUID);
+            int data2 = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FREE);
             if ((data2 & (1 << (int)sid)) != 0)
             {
                 return true;
@@ -340,7 +340,7 @@ public class GuideTriggerControl
         {
             return true;
         }
-        int force = Player.Instance.MainState.GetState((int)PropertyID.FORCE_GUIDE);
+        int force = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE);
         if (force == 260)
         {
             return true;

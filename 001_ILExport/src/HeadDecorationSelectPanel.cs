@@ -52,7 +52,7 @@ public class HeadDecorationSelectPanel : MonoBehaviour
             Destroy(trans.gameObject);
         }
 
-        Dictionary<ushort, HeadDecoration> headsConfig = HeadDecorationFactory.GetConfigs();
+        Dictionary<ushort, HeadDecoration> headsConfig = HeadDecoration.GetConfigs();
         foreach (HeadDecoration data in headsConfig.Values)
         {
             // Position 0 entries are listed by the frame panel instead, so the two panels split
@@ -119,7 +119,7 @@ public class HeadDecorationSelectPanel : MonoBehaviour
         var vres = HeadPhotoVerifier.VerifyDecoration(sid);
         // Picks that fail verification are ignored with no warning, and the previous selection
         // stays.
-        if (vres != HeadPhotoVerifier.Result.E_OK)
+        if (vres != HeadPhotoVerifier.Result.Succ)
         {
             return; //未解锁，无效头像
         }

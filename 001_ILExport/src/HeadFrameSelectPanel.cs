@@ -52,7 +52,7 @@ public class HeadFrameSelectPanel : MonoBehaviour
             Destroy(trans.gameObject);
         }
 
-        Dictionary<ushort, HeadDecoration> framesConfig = HeadDecorationFactory.GetConfigs();
+        Dictionary<ushort, HeadDecoration> framesConfig = HeadDecoration.GetConfigs();
         foreach (HeadDecoration data in framesConfig.Values)
         {
             // Only Position 0 entries are shown here; the decoration panel shows the rest of the
@@ -116,7 +116,7 @@ public class HeadFrameSelectPanel : MonoBehaviour
         var vres = HeadPhotoVerifier.VerifyDecoration(sid);
         // Picks that fail verification are ignored with no warning, and the previous selection
         // stays.
-        if (vres != HeadPhotoVerifier.Result.E_OK)
+        if (vres != HeadPhotoVerifier.Result.Succ)
         {
             return; //未解锁，无效头像
         }

@@ -32,7 +32,7 @@ public class HeadMenu : BaseMenu
     public override void ChooseMenu(int page, params object[] args)
     {
         new RqtPlayerStatistica().Exec();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.CharacterWindow, page);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerInfoWindow, page);
     }
 
     void UpdateHead()

@@ -52,7 +52,7 @@ public class HeadPhotoSelectPanel : MonoBehaviour
             Destroy(trans.gameObject);
         }
 
-        Dictionary<ushort, HeadPhoto> headsConfig = HeadPhotoFactory.GetConfigs();
+        Dictionary<ushort, HeadPhoto> headsConfig = HeadPhoto.GetConfigs();
         foreach (HeadPhoto data in headsConfig.Values)
         {
             HeadPhotoSelectItem obj = Instantiate<HeadPhotoSelectItem>(item_t, _uiHeadsContainer, false);
@@ -111,9 +111,9 @@ public class HeadPhotoSelectPanel : MonoBehaviour
         var vres = HeadPhotoVerifier.VerifyHead(headResId);
         // Unlike the frame and decoration panels, a rejected head shows a warning tip, and the
         // current selection is kept.
-        if (vres != HeadPhotoVerifier.Result.E_OK)
+        if (vres != HeadPhotoVerifier.Result.Succ)
         {
-            TipsCoontrol.Show(Language.Trans("##CustomHeadPhoto_InvaidHeadTip"), TIP_STYLE.WARING);
+            TipsCoontrol.Show(Language.Trans("##CustomHeadPhoto_InvaidHeadTip"), ColorCC.RED);
         }
         else
         {

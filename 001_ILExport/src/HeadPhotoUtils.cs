@@ -40,6 +40,20 @@ public class HeadPhotoUtils
 		return ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<HeadPhoto, HeadPhotoFactory>.GetConfig(UNKNOWN_HEAD_PHOTO_ID).Icon);
 	}
 
+	/// <summary>
+	/// The picture, frame and decoration of a head photo string (see DecodeHeadPhotoString);
+	/// decoration is null for the "none" decoration.
+	/// </summary>
+	public static Sprite GetHeadPhoto(string headPhotoString, int userID, out Sprite frame, out Sprite decoration)
+	{
+		ushort frameID, decorationID;
+		ushort headID = DecodeHeadPhotoString(headPhotoString, out frameID, out decorationID);
+		frame = ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<HeadDecoration, HeadDecorationFactory>.GetConfig(frameID).Icon);
+		decoration = decorationID == NONE_HEAD_DECORATION_ID
+			? null : ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<HeadDecoration, HeadDecorationFactory>.GetConfig(decorationID).Icon);
+		return GetHeadPhoto(headID, userID);
+	}
+
 	// 获取玩家头像
 	public static Sprite GetHeadPhoto(ushort headID, int userID)
 	{

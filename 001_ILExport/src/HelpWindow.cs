@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// { "name": "" ,"sid": "window_HelpWindow"  } ///此处为动态生成，勿动！！！！！
@@ -44,7 +45,7 @@ public class HelpWindow : UIWindow
 
 	private void UpdateDisplay()
 	{
-		Building building = BuildingFactory.CreateEntity(BuildingSid);
+		Building building = BaseConfig<Building, BuildingFactory>.CreateEntity(BuildingSid);
 		titleText.text = building.Name;
 		bool first = true;
 		StatusProperty[] properties = building.GetBaseProperties();

@@ -5,7 +5,6 @@ using System.Linq;
 using LitJson;
 
 using Core;
-using ConfigDefine;
 
 // 英雄工厂
 public class HeroFactory : ConfigFactory<HeroFactory> {
@@ -68,7 +67,7 @@ public class HeroManager {
         List<Hero> others = new List<Hero>();
         Hero hero = null;
         foreach (var kv in dict) {
-            if (GetHero(kv.Key) == null && kv.Value.t_type == (byte)EnumHeroType.COMMON) {
+            if (GetHero(kv.Key) == null && kv.Value.t_type == Hero.TYPE_PLAYER_HERO) {
                 hero = BaseConfig<Hero, HeroFactory>.CreateEntity(kv.Key);
                 // Only the first parsed item of the unlock condition is counted; its Sid is looked
                 // up as a prop in the player's bag.
@@ -151,7 +150,7 @@ public class HeroManager {
         Hero hero = null;
         foreach (var kv in dict) {
             hero = kv.Value;
-            if (GetHero(hero.Sid) == null && hero.t_type == (byte)EnumHeroType.COMMON
+            if (GetHero(hero.Sid) == null && hero.t_type == Hero.TYPE_PLAYER_HERO
                 && BaseConfig<Condition, ConditionFactory>.GetConfig(hero.t_unlockCondition).IsSatisfy()) {
                 return true;
             }

@@ -184,22 +184,22 @@ public class HeroBasePanel : CmdComponent
         }
         else if (item.EquipData == null)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.HEROEQUIPBAGWINDOW, item.Type, m_hero);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroEquipmentWindow, item.Type, m_hero);
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.EQUIPINFOWINDOW, item.EquipData, m_hero);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroEquipmentInfodWindow, item.EquipData, m_hero);
         }
     }
 
     public void EquipBagClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.HEROEQUIPBAGWINDOW, (byte)0, m_hero);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroEquipmentWindow, (byte)0, m_hero);
     }
 
     private void OnClickUpgradingWindow()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.HEROUPGRADEWINDOW, m_hero);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroLevelupWindow, m_hero);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

@@ -215,13 +215,13 @@ public class HeroEquip : BaseConfig<HeroEquip,HeroEquipFactory>,IDataDisplayIcon
                 case StatusPropertyType.HeroAttack:
                     // Recast values are whole percents and the result is truncated: attack 200
                     // with recastAttack 15 adds 30.
-                    response.Add(StatusPropertyType.EquipMasterAttack,(int)(value * recastAttack / 100f));
+                    response.Add(StatusPropertyType.HeroAttack,(int)(value * recastAttack / 100f));
                     break;
                 case StatusPropertyType.HeroDefense:
-                    response.Add(StatusPropertyType.EquipMasterDefense, (int)(value * recastDefense / 100f));
+                    response.Add(StatusPropertyType.HeroDefense, (int)(value * recastDefense / 100f));
                     break;
                 case StatusPropertyType.ArmyAdd:
-                    response.Add(StatusPropertyType.EquipArmyCap, (int)(value * recastArmyCap / 100f));
+                    response.Add(StatusPropertyType.ArmyAdd, (int)(value * recastArmyCap / 100f));
                     break;
             }
         }

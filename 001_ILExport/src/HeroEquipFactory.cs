@@ -1,3 +1,5 @@
+using Core;
+
 /// <summary>
 /// Factory for HeroEquip rows. It adds nothing to ConfigFactory.
 /// </summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using CMD.Game;
 
 /// <summary>
 /// Equipment slot tile; assigning EquipData redraws it, and a tap reports the tile to Listener.

@@ -56,10 +56,10 @@ public class HeroEquipmentInfodWindow : UIWindow
 	/// </summary>
 	protected override void Start ()
 	{
-		RegistCmd ("PlayerLogin");
-		RegistCmd ("Prop_Update");
-		RegistCmd ("Prop_UpdateBatch");
-		RegistCmd ("Player_SourceChanged");
+		this.RegistCmd ("PlayerLogin");
+		this.RegistCmd ("Prop_Update");
+		this.RegistCmd ("Prop_UpdateBatch");
+		this.RegistCmd ("Player_SourceChanged");
 		titleText.text = Language.Trans ("##10051");
 		m_leftButton.onClick.AddListener (LeftButtonClick);
 		m_middleButton.onClick.AddListener (MiddleButtonClick);
@@ -333,7 +333,7 @@ public class HeroEquipmentInfodWindow : UIWindow
 			if(heroEquip.ID == m_equip.ID)
 			{
 				Close ();
-				UIManager.Instance.ShowWindow (WINDOW_DEF.HeroEquipmentDetailWindow, m_equip.t_type, m_hero);
+				UIManager.Instance.ShowWindow (WINDOW_DEF.HeroEquipmentWindow, m_equip.t_type, m_hero);
 			}
 			else
 			{

@@ -23,7 +23,7 @@ public class HeroEquipmentWindow : UIWindow
 		base.Awake ();
 		titleText.text = Language.Trans ("##10050");
 		backButton.onClick.AddListener (Close);
-		RegistCmd ("PlayerLogin");
+		this.RegistCmd ("PlayerLogin");
 	}
 
 	private void UpdateInfo()

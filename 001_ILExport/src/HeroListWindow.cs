@@ -74,7 +74,7 @@ public class HeroListWindow : UIWindow
                 // locked so the arrow stays on that item.
                 if(i == 0)
                 {
-                    if(!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.TROOPS_SETTING_HERO))
+                    if(!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_TROOPS_SETTING_HERO))
                     {
                         var trigger = GuideTrigger.Attach(m_items[i].gameObject);
                         trigger.GuideID = GuideEnum.STEP_TROOPS_SETTING_HERO;
@@ -101,7 +101,7 @@ public class HeroListWindow : UIWindow
         {
             case 0:
                 //打开武将信息窗口
-                UIManager.Instance.ShowWindow(WINDOW_DEF.HEROINFOWINDOW, item.Hero);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.HeroInfoWindow, item.Hero);
                 break;
             case 1:
                 m_listener?.Invoke(item.Hero);

@@ -8,13 +8,13 @@ public class HeroMenu : BaseMenu
     {
         // Commands are registered in Start, not Awake, so events before Start do not refresh the
         // red dot.
-        this.RegistCmd(CMD.PROP_UPDATEBATCH);
-        this.RegistCmd(CMD.PROP_UPDATE);
-        this.RegistCmd(CMD.PROP_REMOVE);
-        this.RegistCmd(CMD.PLAYER_SOURCECHANGED);
-        this.RegistCmd(CMD.EQUIP_UPDATE);
-        this.RegistCmd(CMD.EQUIPMGR_REMOVE);
-        this.RegistCmd(CMD.PLAYER_LOGIN);
+        this.RegistCmd(CMDDef.Prop_UpdateBatch);
+        this.RegistCmd(CMDDef.Prop_Update);
+        this.RegistCmd(CMDDef.Prop_Remove);
+        this.RegistCmd(CMDDef.Player_SourceChanged);
+        this.RegistCmd(CMDDef.EquipMgr_Update);
+        this.RegistCmd(CMDDef.EquipMgr_Remove);
+        this.RegistCmd(CMDDef.PlayerLogin);
 
         // Creates the red dot with its offsets; later updates fetch it without offsets.
         var redPoint = RedPointEx.Get(gameObject, new Vector3(1, 0.5f, -5), new Vector3(1, 0.5f, -5));
@@ -30,13 +30,13 @@ public class HeroMenu : BaseMenu
     {
         base.HandlerCmd(cmd, args);
         // Any item, equipment, resource or login change re-tests hero red-dot conditions.
-        if (cmd == CMD.PROP_UPDATEBATCH ||
-            cmd == CMD.PROP_UPDATE ||
-            cmd == CMD.PROP_REMOVE ||
-            cmd == CMD.PLAYER_SOURCECHANGED ||
-            cmd == CMD.EQUIP_UPDATE ||
-            cmd == CMD.EQUIPMGR_REMOVE||
-            cmd == CMD.PLAYER_LOGIN
+        if (cmd == CMDDef.Prop_UpdateBatch ||
+            cmd == CMDDef.Prop_Update ||
+            cmd == CMDDef.Prop_Remove ||
+            cmd == CMDDef.Player_SourceChanged ||
+            cmd == CMDDef.EquipMgr_Update ||
+            cmd == CMDDef.EquipMgr_Remove||
+            cmd == CMDDef.PlayerLogin
             )
         {
             var redPoint = RedPointEx.Get(gameObject);

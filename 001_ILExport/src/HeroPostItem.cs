@@ -91,7 +91,7 @@ public class HeroPostItem : MonoBehaviour
         {
             stars[i].enabled = i < this.Hero.t_Rating;
         }
-        countryIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(CountryFactory.GetConfig(this.Hero.t_country).Icon);
+        countryIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<Country, CountryFactory>.GetConfig(this.Hero.t_country).Icon);
     }
 
    

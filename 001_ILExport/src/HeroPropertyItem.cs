@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
+using Core;
 
 public class HeroPropertyItem : MonoBehaviour
 {

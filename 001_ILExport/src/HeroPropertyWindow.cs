@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// Lists the hero's full attributes in the order given by the HERO_DETAIL config ids.
@@ -28,13 +29,13 @@ public class HeroPropertyWindow : UIWindow
         var refreshDictionary =
             new System.Collections.Generic.Dictionary<StatusPropertyType, bool>(3)
                 {
-                    { StatusPropertyType.ATTR_ATTACK, true },
-                    { StatusPropertyType.ATTR_DEFENSE, true },
-                    { StatusPropertyType.ATTR_ARMY_CAP, true },
+                    { StatusPropertyType.HeroAttack, true },
+                    { StatusPropertyType.HeroDefense, true },
+                    { StatusPropertyType.ArmyAdd, true },
                 };
 
-        // Merges only attack, defense and army capacity from the player's properties instead of a
-        // full recompute.
+        // Merges the player's properties except attack, defense and army capacity, which keep the
+        // hero's own values.
         status.Add(Player.Instance.Property, refreshDictionary);
         
         int[] ids = CommonConfig.GetConfig(CommonCfgType.HERO_DETAIL).Datas;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
+using Core;
 
 public class HeroQualityUpPanel : NetWorkCmdComponent
 {
@@ -82,9 +83,9 @@ public class HeroQualityUpPanel : NetWorkCmdComponent
     protected override void Awake()
     {
         base.Awake();
-        RegistCmd("PlayerLogin", false, CmdPriority.HIGH);
-        RegistCmd("Prop_Update", false, CmdPriority.HIGH);
-        RegistCmd("Prop_UpdateBatch", false, CmdPriority.HIGH);
+        this.RegistCmd("PlayerLogin", false, CmdPriority.HIGH);
+        this.RegistCmd("Prop_Update", false, CmdPriority.HIGH);
+        this.RegistCmd("Prop_UpdateBatch", false, CmdPriority.HIGH);
 
         m_qualityUpButton.onClick.AddListener(OnClickUpgrading);
         m_skillGroup.listener += SkillGroupHandler;
@@ -338,7 +339,7 @@ public class HeroQualityUpPanel : NetWorkCmdComponent
         // request that cannot succeed.
         if(m_hero.IsBattle())
         {
-            TipsCoontrol.Show(Language.Trans("##1393"), MessageColor.RED);
+            TipsCoontrol.Show(Language.Trans("##1393"), ColorCC.RED);
         }
         else
         {
@@ -349,7 +350,7 @@ public class HeroQualityUpPanel : NetWorkCmdComponent
             }
             else
             {
-                TipsCoontrol.Show(Language.Trans("##1366"), MessageColor.RED);
+                TipsCoontrol.Show(Language.Trans("##1366"), ColorCC.RED);
             }
         }
     }

@@ -109,7 +109,7 @@ public class HeroSkillPanel : CmdComponent
 
     private void SkillUpgradeCilckHandler(HeroSkill skill)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.SkillDetailsWindow, m_hero, skill);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroSkillWindow, m_hero, skill);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

@@ -101,7 +101,7 @@ public class HeroWikiWindow : BasePageWindow
     private void OfficerItemHandler(OfficerItem item)
     {
         Hero hero = item.Hero;
-        UIManager.Instance.ShowWindow((WINDOW_DEF)EWinID.WIN_HERO_DETAIL, hero);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPreviewWindow, hero);
     }
 
     public override void SetInitParams(params object[] args)

@@ -1,5 +1,4 @@
 using Core;
-using GameCmd;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -265,7 +264,7 @@ public class HintExtendManger : TimerComponent
     {
         // The first argument must be a boxed ushort technology sid, or the cast throws.
         Technology Info = Player.Instance.TecMgr.GetTechnology((ushort)args[0]);
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyResearchWindow, Info);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyInfoWindow, Info);
         return true;
     }
 
@@ -277,7 +276,7 @@ public class HintExtendManger : TimerComponent
     private bool HintProp(params object[] args)
     {
         Prop Info = BaseConfig<Prop, PropFactory>.CreateEntity((ushort)args[0]);
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BagWindow, 1);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow, 1);
         return true;
     }
 
@@ -353,23 +352,23 @@ public class HintExtendManger : TimerComponent
             // Only the first entry of the research queue is used. Its tree position's unit is
             // passed as the hint argument.
             int tid = BaseConfig<TechnologyTreePos, TechnologyTreePosFactory>.GetConfig(buildingQueue.GetQueue()[0].TechnologySid).unit;
-            CMDCenter.DispatchCmd("Hint_Start", (int)HintConst.TechResearch, tid);
+            CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.BingGongChang, tid);
         }
         else if (zbhInfo != null && zbhInfo.IsTraining())
         {
-            Hint(HintConst.ZhuBingImmediateHasty, args);
+            Hint(HintConst.RECRUIT_CAVALRY, args);
         }
         else if (bbhInfo != null && bbhInfo.IsTraining())
         {
-            Hint(HintConst.BuBingImmediateHasty, args);
+            Hint(HintConst.RECRUIT_INFANTRY, args);
         }
         else if (gbhInfo != null && gbhInfo.IsTraining())
         {
-            Hint(HintConst.GongBingImmediateHasty, args);
+            Hint(HintConst.RECRUIT_ARTILLERY, args);
         }
         else
         {
-            Hint(HintConst.XSCS, args);
+            Hint(HintConst.GO_UPGRADE, args);
         }
         return true;
     }
@@ -401,7 +400,7 @@ public class HintExtendManger : TimerComponent
             return false;
         }
 
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MapSearchWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapCoordinateWindow);
         return true;
     }
 
@@ -440,17 +439,17 @@ public class HintExtendManger : TimerComponent
             {
                 case BuildingType.BuBingYing:
                     {
-                        Hint(HintConst.MaxBuBing, args);
+                        Hint(HintConst.RECRUIT_INFANTRY, args);
                     }
                     break;
                 case BuildingType.QiBingYing:
                     {
-                        Hint(HintConst.MaxZhuBing, args);
+                        Hint(HintConst.RECRUIT_CAVALRY, args);
                     }
                     break;
                 case BuildingType.PaoBingYing:
                     {
-                        Hint(HintConst.MaxGongBing, args);
+                        Hint(HintConst.RECRUIT_ARTILLERY, args);
                     }
                     break;
             }
@@ -464,7 +463,7 @@ public class HintExtendManger : TimerComponent
     /// <returns></returns>
     private bool LegionShop(params object[] args)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionShopWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionStoreWindow);
         return true;
     }
     /// <summary>
@@ -494,7 +493,7 @@ public class HintExtendManger : TimerComponent
     /// <returns></returns>
     private bool HeadMore(params object[] args)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PhotoSelectWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerInfoWindow);
         
         return true;
     }
@@ -560,11 +559,11 @@ public class HintExtendManger : TimerComponent
         {
             if (heros[i].EquipCount > 0)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.EquipmentInfoWindow, heros[i]);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.HeroInfoWindow, heros[i]);
                 return true;
             }
         }
-        UIManager.Instance.ShowWindow(WINDOW_DEF.GetEquipWindow, (byte)0,null);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroEquipmentWindow, (byte)0,null);
         return true;
     }
     void UpgradeBuilding(bool open)

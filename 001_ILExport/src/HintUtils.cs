@@ -16,11 +16,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.CenterBase, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.ShiZhengTing, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.CenterBase, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.ShiZhengTing, page, isFast));
         }
     }
 
@@ -28,11 +28,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Hospital, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.YiYuan, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Hospital, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.YiYuan, page, isFast));
         }
     }
 
@@ -40,11 +40,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.InfantryBattalion, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.BuBingYing, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.InfantryBattalion, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.BuBingYing, page, isFast));
         }
     }
 
@@ -52,11 +52,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.CavalryBattalion, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.QiBingYing, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.CavalryBattalion, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.QiBingYing, page, isFast));
         }
     }
 
@@ -64,11 +64,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.ArtilleryBattalion, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.PaoBingYing, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.ArtilleryBattalion, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.PaoBingYing, page, isFast));
         }
     }
 
@@ -79,11 +79,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Arsenal, page, technology, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.BingGongChang, page, technology, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Arsenal, page, technology, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.BingGongChang, page, technology, isFast));
         }
     }
 
@@ -91,11 +91,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Tower, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.LiaoWangTa, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Tower, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.LiaoWangTa, page, isFast));
         }
     }
 
@@ -106,11 +106,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.WarStatues);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.ZhanZhengDiaoXiang);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.WarStatues));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.ZhanZhengDiaoXiang));
         }
     }
 
@@ -118,11 +118,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Staff, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.CanMouBu, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Staff, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.CanMouBu, page, isFast));
         }
     }
 
@@ -130,11 +130,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Warehouse, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.CangKu, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Warehouse, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.CangKu, page, isFast));
         }
     }
 
@@ -145,11 +145,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Gambiling);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.DuChang);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Gambiling));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.DuChang));
         }
     }
 
@@ -157,11 +157,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Barracks, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.JunYing, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Barracks, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.JunYing, page, isFast));
         }
     }
 
@@ -169,11 +169,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.Market);
+            Core.CMDCenter.DispatchCmd("Hint_Start", (int)BuildingType.ShangDian);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.Market));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.ShangDian));
         }
     }
 
@@ -185,11 +185,11 @@ public class HintUtils
     {
         if(UIManager.Instance.CurrentSceneName == SCENE_DEF.MainScene)
         {
-            Core.CMDCenter.DispatchCmd("Hint_Start", (uint)Hints.SourceBuilding, locNumber, page, isFast);
+            Core.CMDCenter.DispatchCmd("Hint_Start", HintEmlent.SOURCE_HINT, locNumber, page, isFast);
         }
         else
         {
-            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((uint)Hints.SourceBuilding, locNumber, page, isFast));
+            Player.Instance.ViewStates.Enqueue(new ViewStates.HintState(HintEmlent.SOURCE_HINT, locNumber, page, isFast));
         }
     }
 

@@ -194,11 +194,11 @@ public class HospitalBedPanel : CmdComponent
         {
             // The shortfall amount is passed only when the player lacks the resource; otherwise
             // the window opens with no amount.
-            UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePurchaseWindow, btn.Index, needSourece[btn.Index - 1]);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, btn.Index, needSourece[btn.Index - 1]);
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePurchaseWindow, btn.Index);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, btn.Index);
         }
     }
 
@@ -212,7 +212,7 @@ public class HospitalBedPanel : CmdComponent
         // An id of zero or less counts as no legion, the same as a null Self.
         if (mineLegion == null || mineLegion.Id <= 0)
         {
-            TipsCoontrol.Show(Language.Trans("##14027"), TipColor.Orange);
+            TipsCoontrol.Show(Language.Trans("##14027"), ColorCC.orangeColor);
             return;
         }
         MapManager.Instance.EnterMap(mineLegion.HallX, mineLegion.HallY, false);
@@ -264,7 +264,7 @@ public class HospitalBedPanel : CmdComponent
         }
         else
         {
-            TipsCoontrol.Show(Language.Trans("##14042"), TipColor.Orange);
+            TipsCoontrol.Show(Language.Trans("##14042"), ColorCC.orangeColor);
         }
     }
 
@@ -424,7 +424,7 @@ public class HospitalBedPanel : CmdComponent
     void Onclick_AddSpeed()
     {
         TreatmentInfo info = Player.Instance.HospitalMgr.TreatInfo;
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MaterialBuyWindow, info);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, info);
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Core;
 using DG.Tweening;
-using TableTool;
 using UnityEngine;
 using UnityEngine.UI;
 

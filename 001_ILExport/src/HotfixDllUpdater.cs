@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// 从服务器上更新"热修复dll"

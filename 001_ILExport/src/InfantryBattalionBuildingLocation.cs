@@ -22,10 +22,10 @@ public class InfantryBattalionBuildingLocation : TrainingBuildingLocation
 	{
 		// The focus command goes out before the window opens and the focus mask is set after,
 		// carrying the window id so the mask is tied to that window.
-		CMDCenter.DispatchCmd(CmdConsts.MainScene_HintFoucsBuilding);
+		CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
 		UIManager.Instance.ShowWindow(WINDOW_DEF.InfantryBattalionWindow, (int)page);
 		BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-		CMDCenter.DispatchCmd(CmdConsts.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, focus.Offset, WINDOW_DEF.InfantryBattalionWindow));
+		CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, focus.Offset, WINDOW_DEF.InfantryBattalionWindow));
 	}
 
 	public override void OnClick()
@@ -37,7 +37,7 @@ public class InfantryBattalionBuildingLocation : TrainingBuildingLocation
         if (OpenVerify(true))
         {
             BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-            CMDCenter.DispatchCmd(CmdConsts.MainScene_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, focus.Size, focus.Offset,0.0005f,0.25f));
+            CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, focus.Size, focus.Offset,0.0005f,0.25f));
         }
 	}
 
@@ -48,7 +48,7 @@ public class InfantryBattalionBuildingLocation : TrainingBuildingLocation
 		if (window.Key.Sid == (ushort)WINDOW_DEF.InfantryBattalionWindow)
 		{
 			BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-			CMDCenter.DispatchCmd(CmdConsts.MainScene_RecoverBuildingState, _type, 0, this.transform.position, focus.SceneLT,
+			CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position, focus.SceneLT,
 				focus.SceneScale, 0.001f, 1f);
 		}
 	}

@@ -138,8 +138,8 @@ public class JianZaoButton : CmdComponent
 			// gain 4 instead of opening building.
 			if (index == 1 && Player.Instance.City.BuildInfosMgr.MaxCount < 2)
 			{
-				UIManager.Instance.ShowWindow(WINDOW_DEF.HINT_FUNCTION_OPEN_INFO, 
-					(byte)HINT_FUNCTION_OPEN_INFO.TYPE_QUEUE,
+				UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, 
+					PropQuickUseWindow.PROPS,
 					BaseConfig<BaseGain, BaseGainFactory>.GetConfig(4).GetPresetProps()
 				);
 				return;
@@ -151,7 +151,7 @@ public class JianZaoButton : CmdComponent
 				TipsCoontrol.Show(Language.Trans("##8424", time), 24);
 			}
 			//跳转到游戏建造界面
-			HintExtendManger.Instance.Hint(HintConst.GameBuilding);
+			HintExtendManger.Instance.Hint(HintConst.GO_UPGRADE);
 		}
 	}
 

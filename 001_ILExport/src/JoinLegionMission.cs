@@ -1,8 +1,8 @@
 public class JoinLegionMission : Mission
 {
     static string[] Cmds = new string[] {
-        UnityEventCmds.Legion_Joined_Legion,
-        UnityEventCmds.Legion_OutLegion
+        CMDDef.Legion_Joined_Legion,
+        CMDDef.Legion_OutLegion
         };
     public override string[] GetCmds()
     {

@@ -41,8 +41,8 @@ public class LadyDesktop : NetWorkCmdComponent,IInitializePotentialDragHandler,I
     private void Start()
     {
         isInit = true;
-        CMDCenter.RegistCmd(this, "Lady_On_Exchange");
-        CMDCenter.RegistCmd(this, "Lady_Complete_Exchange");
+        ExtensionICmdReceiver.RegistCmd(this, "Lady_On_Exchange");
+        ExtensionICmdReceiver.RegistCmd(this, "Lady_Complete_Exchange");
 
 
         RawImage rimg = transform.Find("RawImage").GetComponent<RawImage>();
@@ -88,7 +88,7 @@ public class LadyDesktop : NetWorkCmdComponent,IInitializePotentialDragHandler,I
                     if (m_ladyAvator != null)
                     {
 
-                        m_ladyAvator.PlayeAction(LadyAction.VISIT);
+                        m_ladyAvator.PlayeAction(LadyModeControl.ACTION_SHY);
                     }
                 });
 
@@ -214,7 +214,7 @@ public class LadyDesktop : NetWorkCmdComponent,IInitializePotentialDragHandler,I
             return;
         }
 
-        m_ladyAvator.PlayeAction(LadyAction.CLICK);
+        m_ladyAvator.PlayeAction(LadyModeControl.ACTION_PERTY);
 
     }
 
@@ -250,7 +250,7 @@ public class LadyDesktop : NetWorkCmdComponent,IInitializePotentialDragHandler,I
             {
                 if (gameWithLady.IsRight)
                 {
-                    m_ladyAvator.PlayeAction(LadyAction.CLICK);
+                    m_ladyAvator.PlayeAction(LadyModeControl.ACTION_PERTY);
                 }
             }
             return;
@@ -288,7 +288,7 @@ public class LadyDesktop : NetWorkCmdComponent,IInitializePotentialDragHandler,I
         }
         if (cmd == "Lady_Complete_Exchange")
         {
-            m_ladyAvator.PlayeAction(LadyAction.RERLAX);
+            m_ladyAvator.PlayeAction(LadyModeControl.ACTION_SEXY);
             UIManager.Instance.HideMask();
 
             if (!GuideTriggerControl.Instance.IsCompleteGuide((GuideEnum)250))

@@ -174,7 +174,7 @@ public class LadyGamePanel : NetWorkCmdComponent
         }
         else
         {
-            TipsCoontrol.Show(Language.Trans("##1674", m_lady.GetRoseCost()), tipsid: 24);
+            TipsCoontrol.Show(Language.Trans("##1674", m_lady.GetRoseCost()), 24);
         }
     }
 
@@ -187,12 +187,12 @@ public class LadyGamePanel : NetWorkCmdComponent
 
     public void HelpButtonClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LadyHelpWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.CSDHelpWindow);
     }
 
     public void HeartButtonClick()
     {
-        TipsDescCoontrol.Show(m_lady.Desc, m_lady.Name, UIManager.Instance.UICamera.WorldToScreenPoint(helpButton.transform.position), 0, maxwidth: 100, anchor:TextAnchor.UpperLeft);
+        TipsDescCoontrol.Show(m_lady.Desc, m_lady.Name, UIManager.Instance.UICamera.WorldToScreenPoint(helpButton.transform.position), 0, 100, TextAnchor.UpperLeft);
     }
 
     public void RoseAddButtonClick()
@@ -200,7 +200,7 @@ public class LadyGamePanel : NetWorkCmdComponent
         var props = Player.Instance.PropMgr.GetPresetProps(CommonCfgType.PROP_ROSE_PRESET, true);
         if (props.Count > 0)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.GetItemWindow, (byte)1, props);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)1, props);
         }
         else
         {

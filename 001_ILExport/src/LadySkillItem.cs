@@ -46,6 +46,6 @@ public class LadySkillItem : MonoBehaviour
         TipsDescCoontrol.Show(Language.Trans("##1662", m_skill.UnlockIntimacy)
             , m_skill.Name
             , UIManager.Instance.UICamera.WorldToScreenPoint(transform.position)
-            , (byte)0, maxwidth:70,anchor:TextAnchor.UpperCenter);
+            , (byte)0, 70, TextAnchor.UpperCenter);
     }
 }

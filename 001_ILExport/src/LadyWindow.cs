@@ -46,12 +46,12 @@ public class LadyWindow : UIWindow
     {
         base.Start();
 
-        CMDCenter.RegistCmd(this, "Lady_Sex_Complete");
-        CMDCenter.RegistCmd(this, "BaseGain_RemoveBuff");
-        CMDCenter.RegistCmd(this, "BaseGain_RefreshBuff");
-        CMDCenter.RegistCmd(this, "Lady_Begain_Exchange");
-        CMDCenter.RegistCmd(this, "Player_RoseUpdate");
-        CMDCenter.RegistCmd(this, "PlayerLogin");
+        ExtensionICmdReceiver.RegistCmd(this, "Lady_Sex_Complete");
+        ExtensionICmdReceiver.RegistCmd(this, "BaseGain_RemoveBuff");
+        ExtensionICmdReceiver.RegistCmd(this, "BaseGain_RefreshBuff");
+        ExtensionICmdReceiver.RegistCmd(this, "Lady_Begain_Exchange");
+        ExtensionICmdReceiver.RegistCmd(this, "Player_RoseUpdate");
+        ExtensionICmdReceiver.RegistCmd(this, "PlayerLogin");
 
 
         buttongroup.listener = ButtonGroupHadnler;
@@ -333,7 +333,7 @@ public class LadyWindow : UIWindow
             // reward is shown once.
             ShowAward.Show(dateAward, null);
 
-            ladyDesktop.LadyAvator?.PlayeAction(LadyAction.RERLAX);
+            ladyDesktop.LadyAvator?.PlayeAction(LadyModeControl.ACTION_SEXY);
 
             dateAward = null;
 

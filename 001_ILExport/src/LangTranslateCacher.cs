@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
+using Core;
 
 /// <summary>
 /// Cache of translated sentences keyed by source text, then by language code, persisted as one JSON

@@ -1,6 +1,5 @@
 using System;
 using Core;
-using Core.Net;
 using LitJson;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -54,6 +54,6 @@ public class LegionApplyItem : MonoBehaviour
     }
     public void OnClickPlayerHead()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionApplyInfoWindow, _data.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, _data.PlayerID);
     }
 }

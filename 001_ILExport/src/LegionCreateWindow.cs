@@ -81,7 +81,7 @@ public partial class LegionCreateWindow : UIWindow
         // short.
         if (Player.Instance.Gold < LegionCfg.LegionGoldCostForCreate)
         {
-            TipsCoontrol.Show(Language.Trans("##LegionCreate_GoldNotEnough"), TipsCoontrol.NORMAL_CENTER_WARN);
+            TipsCoontrol.Show(Language.Trans("##LegionCreate_GoldNotEnough"), TipType.TWO);
         }
         else
             new RqtCreateLegion(_uiNameInput.text, _uiShortNameInput.text, _uiLegionFlag.Data).Exec();
@@ -175,7 +175,7 @@ public partial class LegionCreateWindow : UIWindow
             if ((response as MyErrResponse).ErrCode == 0)
             {
                 Close();
-                UIManager.Instance.ShowWindow(WinDef.LEGION_WINDOW_ID);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionWindow);
             }
         }
     }

@@ -37,7 +37,7 @@ public class LegionFirstJionPrompt : UIPrompt
         // Closes every open window before opening the create window, so only the create window
         // stays on screen.
         UIManager.Instance.CloseAllWindows();
-        UIManager.Instance.ShowWindow(WinDef.LEGION_CREATE_WINDOW_ID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionCreateWindow);
     }
 
     private void Onclick_QuicklyCreate()

@@ -94,7 +94,7 @@ public class LegionFlagFramePanel : MonoBehaviour
         while (iter.MoveNext())
         {
             var config = iter.Current.Value as LegionFlag;
-            if(config.Type != (Byte)LegionIconType.Normal)
+            if(config.Type != LegionFlag.ElementType.Frame)
             {
                 continue;
             }

@@ -25,14 +25,14 @@ public class LegionGoldPurposePrompt : UIPrompt, IPointerClickHandler
     private void Onclick_Tec()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TECPRESENTWINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechMainWindow);
     }
 
     //黑宝石  -》黑宝石充值
     private void Onclick_Rec()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PAYWINDOW, PayWindow.PageIndex.Gold);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gold);
     }
 
     public static void Show()

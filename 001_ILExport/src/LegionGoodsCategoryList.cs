@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -44,7 +44,7 @@ public class LegionInfoPrompt : UIPrompt
         _uiLevel.text = Language.Trans("##Public_Level", _data.Level);
         _uiMemberCount.text = Language.Trans("##Legion_MemberCount", _data.MemberCount, _data.MemberMaxCount);
         // LangId 0 is shown as the language with id 1.
-        _uiLanguage.text = BaseConfig<LanguageInfo, LanguageInfoFactory>.GetConfig(_data.LangId != 0 ? _data.LangId : 1).Name;
+        _uiLanguage.text = BaseConfig<LanguageInfo, LanguageInfoFactory>.GetConfig(_data.LangId != 0 ? _data.LangId : (ushort)1).Name;
         _uiIntroduction.text = _data.Introduction;
     }
 
@@ -52,13 +52,13 @@ public class LegionInfoPrompt : UIPrompt
     {
         // The prompt closes before the next window opens, so only one is on screen.
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGIONSTATPANEL, _data.Id);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionStatisticsWindow, _data.Id);
     }
 
     public void OnClickMemberButton()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGIONMEMBERINFOWINDOW, _data);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionMemberWindow, _data);
     }
 
     public static void Show(Legion data)

@@ -44,7 +44,7 @@ public class LegionIntroductionPrompt : UIPrompt, IPointerClickHandler
         var jurisdiction = Player.Instance.LegionMgr.Self.SelfMemberInfo.Post.Jurisdiction;
         // Without the right the save button is greyed and disabled; OnClickSaveButton checks again
         // and just closes.
-        bool isGray = !((jurisdiction & (long)JurisdictionType.LegionIntroduct) > 0);
+        bool isGray = !((jurisdiction & (long)LegionJurisdiction.Value.ChangeNotice) > 0);
         _uiSaveButton.SetGray(isGray);
         _uiSaveButton.interactable = !isGray;
     }
@@ -63,11 +63,11 @@ public class LegionIntroductionPrompt : UIPrompt, IPointerClickHandler
     public void OnClickSaveButton()
     {
         var jurisdiction = Player.Instance.LegionMgr.Self.SelfMemberInfo.Post.Jurisdiction;
-        if ((jurisdiction & (long)JurisdictionType.LegionIntroduct) > 0)
+        if ((jurisdiction & (long)LegionJurisdiction.Value.ChangeNotice) > 0)
         {
             var introduction = _uiInput.text;
             // Mask is kept until the network reply in HandlerNetWorkCmd hides it.
-            UIManager.Instance.ShowMask(null, NetRespCmd.CmdId.ChangeLegionIntroduction);
+            UIManager.Instance.ShowMask(null, 60);
             new RqtChangeLegionIntroduction(introduction).Exec();
         }
         else

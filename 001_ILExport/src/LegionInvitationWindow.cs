@@ -1,7 +1,6 @@
 using UnityEngine;
 using Core;
 using UnityEngine.UI;
-using TableConfig;
 using DG.Tweening;
 
 /// <summary>
@@ -38,8 +37,8 @@ public class LegionInvitationWindow : NetWorkCmdComponent
     protected override void Awake()
     {
         base.Awake();
-        RegistCmd("Legion_InvitationInfo");
-        RegistCmd("Legion_Joined_Legion");
+        this.RegistCmd("Legion_InvitationInfo");
+        this.RegistCmd("Legion_Joined_Legion");
         closeBtn.onClick.AddListener(Close);
         jionBtn.onClick.AddListener(Onclick_Join);
         lookBtn.onClick.AddListener(Onclick_Look);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// One language entry in the legion language picker, created from a prefab under a ToggleGroup.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using Core;
 
 /// <summary>
 /// Picker for the legion language; a click on the backdrop closes it.

@@ -39,7 +39,7 @@ public class LegionListPanel : NetWorkCmdComponent
     void UpdateLegionItem()
     {
         // Cleared with no data before the new list is set.
-        _uiItemContainer.SetDatas();
+        _uiItemContainer.SetDatas(null);
 
         List<Legion> list = Player.Instance.LegionMgr.LegionList;
 
@@ -48,7 +48,7 @@ public class LegionListPanel : NetWorkCmdComponent
 
     void UpdateSearchLegionItem()
     {
-        _uiItemContainer.SetDatas();
+        _uiItemContainer.SetDatas(null);
 
         List<Legion> list = Player.Instance.LegionMgr.SearchLegionList;
 

@@ -65,7 +65,7 @@ public class LegionListWindow : BasePageWindow
     public void OnClickCreateButton()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_CREATE_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionCreateWindow);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
@@ -74,7 +74,7 @@ public class LegionListWindow : BasePageWindow
         if (cmd == "Legion_Joined_Legion")
         {
             Close();
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MAIN_WINDOW);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionWindow);
         }
     }
 }

@@ -44,7 +44,7 @@ public class LegionMailPrompt : UIPrompt, IPointerClickHandler
         UIManager.Instance.ShowMask(null, 60);
         long jurisdiction = Player.Instance.LegionMgr.Self.SelfMemberInfo.Post.Jurisdiction;
         // The member's post must include the MangeMail bit.
-        if ((jurisdiction & (long)Jurisdiction.MangeMail) > 0)
+        if ((jurisdiction & (long)LegionJurisdiction.Value.GroupMail) > 0)
         {
             new RqtLegionMailSend(content).Exec();
         }

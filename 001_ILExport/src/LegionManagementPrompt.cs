@@ -10,19 +10,19 @@ using UnityEngine.EventSystems;
 public class LegionManagementPrompt : UIPrompt, IPointerClickHandler
 {
     [SerializeField]
-    protected MultiUIClickable _uiLegionIntroductionButton = null;
+    protected Clickable _uiLegionIntroductionButton = null;
     [SerializeField]
-    protected MultiUIClickable _uiLookLegionJurisdiction = null;
+    protected Clickable _uiLookLegionJurisdiction = null;
     [SerializeField]
-    protected MultiUIClickable _uiOutLegionBtn = null;
+    protected Clickable _uiOutLegionBtn = null;
     [SerializeField]
     protected Text _uiOutLegionBtnTxt = null;
     [SerializeField]
-    protected MultiUIClickable _uiChangeLegionFlagBtn = null;
+    protected Clickable _uiChangeLegionFlagBtn = null;
     [SerializeField]
-    protected MultiUIClickable _uiChangeLegionLanguageBtn = null;
+    protected Clickable _uiChangeLegionLanguageBtn = null;
     [SerializeField]
-    protected MultiUIClickable _uiLegionBuffBtn = null;
+    protected Clickable _uiLegionBuffBtn = null;
 
     protected override void Awake()
     {
@@ -56,7 +56,7 @@ public class LegionManagementPrompt : UIPrompt, IPointerClickHandler
     protected void ToLookLegionJurisdiction()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionJurisdictionPopUpWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionJurisdictionWindow);
     }
     private void Onclick_OutLegion()
     {
@@ -111,7 +111,7 @@ public class LegionManagementPrompt : UIPrompt, IPointerClickHandler
              Close();
         // Bit 32 of the permission mask allows changing the language.
         if ((Player.Instance.LegionMgr.Self.SelfMemberInfo.Post.Jurisdiction & 32) > 0)
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionLanguageSelectPopUpWindow);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionLanguageWindow);
         else
             TipsCoontrol.Show(Language.Trans("##14320"));
     }
@@ -119,7 +119,7 @@ public class LegionManagementPrompt : UIPrompt, IPointerClickHandler
     private void Onclick_LegionBuff()
     {
         Close();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionPropertiesPopUpWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionBuffWindow);
     }
 
     #endregion

@@ -50,7 +50,7 @@ public class LegionMemberItem : MonoBehaviour
 
     public void OnClickPlayerHead()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MEMBER_INFO_WINDOW, _data.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, _data.PlayerID);
     }
 
     public void SetData(LegionMember data, CallBack<LegionMember> callBack)

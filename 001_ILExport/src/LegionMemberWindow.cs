@@ -178,7 +178,7 @@ public class LegionMemberWindow : UIWindow
         else if (cmd == "Legion_OutLegion")
         {
             UIManager.Instance.CloseAllWindows();
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_LIST_WINDOW, LegionListWindow.PageIndex.LegionList);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
         }
         else if(cmd== "Legion_Add_Member")
         {
@@ -265,7 +265,7 @@ public class LegionMemberWindow : UIWindow
     private void OnClick_MemberInfo()
     {
         Debug.LogFormat("执行玩家信息！");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MEMBER_INFO_WINDOW, _member.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, _member.PlayerID);
         BottomDown();
     }
 
@@ -273,14 +273,14 @@ public class LegionMemberWindow : UIWindow
     {
         Debug.LogFormat("执行发消息！");
         OtherPlayerInfo otherPlayerInfo = new OtherPlayerInfo() { ID = _member.PlayerID, PlayerName = _member.PlayerName, HeroHead= _member.PlayerHead };
-        UIManager.Instance.ShowWindow(WINDOW_DEF.CHATWINDOW, (int)Chat.ChatRoomType.SECRETCHAT, otherPlayerInfo);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PrivateSocialWindow, 1, otherPlayerInfo);
         BottomDown();
     }
 
     private void OnClick_Transport()
     {
         Debug.LogFormat("执行援助！");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_ALLIANCE_WINDOW, _member.PlayerID);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TransportAidWindow, _member.PlayerID);
         BottomDown();
     }
 

@@ -21,14 +21,14 @@ public class LegionMenu : BaseMenu
         // updates through the network handler.
         GetApplyData();
 
-        this.RegistCmd(CMD.LEGION_JOINED_LEGION);
-		this.RegistCmd(CMD.LEGION_OUTLEGION);
-		this.RegistCmd(CMD.LEGION_APPLYJOIN);							//申请加入公会
-		this.RegistCmd(CMD.LEGION_MODIFY_INTRODUCTION_NOTICE);			//公会介绍
-		this.RegistCmd(CMD.LEGION_MILITARY_REWARD_APPLY);
-		this.RegistCmd(CMD.PAY_COMPLETE);
-		this.RegistCmd(CMD.LEGION_REMOVE_APPLY);                        //处理申请
-		this.RegistCmd(CMD.LEGION_MILITARY_REMOVE_REWARD);              //会长处理军衔
+        this.RegistCmd(CMDDef.Legion_Joined_Legion);
+		this.RegistCmd(CMDDef.Legion_OutLegion);
+		this.RegistCmd(CMDDef.Legion_ApplyJoin);							//申请加入公会
+		this.RegistCmd(CMDDef.Legion_ModifyIntroductionNotice);			//公会介绍
+		this.RegistCmd(CMDDef.Legion_MilitaryRewardApply);
+		this.RegistCmd(CMDDef.Pay_Complete);
+		this.RegistCmd(CMDDef.Legion_RemoveApply);                        //处理申请
+		this.RegistCmd(CMDDef.Legion_RemoveMilitaryReward);              //会长处理军衔
 
 	}
 
@@ -51,7 +51,7 @@ public class LegionMenu : BaseMenu
         {
             // Only members whose post has the APPLYVERIFY permission bit fetch the application
             // list; every member fetches military awards.
-            if ((self.SelfMemberInfo.Post.Jurisdiction&(long)LegionJurisdiction.APPLYVERIFY) > 0)
+            if ((self.SelfMemberInfo.Post.Jurisdiction&(long)LegionJurisdiction.Value.ProcessingApplication) > 0)
             {
                 new RqtGetLegionApplyList().Exec();
             }
@@ -80,11 +80,11 @@ public class LegionMenu : BaseMenu
     public override void HandlerCmd(string cmd, params object[] args)
 	{
 		base.HandlerCmd(cmd, args);
-		if (cmd == CMD.LEGION_JOINED_LEGION)
+		if (cmd == CMDDef.Legion_Joined_Legion)
 		{
 			GetApplyData();
 		}
-		else if (cmd == CMD.LEGION_OUTLEGION)
+		else if (cmd == CMDDef.Legion_OutLegion)
 		{
 			// Leaving the guild clears all three counts so the dot hides.
 			applylCount = 0;
@@ -92,12 +92,12 @@ public class LegionMenu : BaseMenu
 			introductionCount = 0;
 			UpdatePoint();
 		}
-		else if (cmd == CMD.LEGION_APPLYJOIN)
+		else if (cmd == CMDDef.Legion_ApplyJoin)
 		{
             new RqtGetLegionApplyList().Exec();
 
         }
-        else if (cmd == CMD.LEGION_MODIFY_INTRODUCTION_NOTICE)
+        else if (cmd == CMDDef.Legion_ModifyIntroductionNotice)
         {
             // The count comes from args[0]; with null args the old count stays and only the dot
             // refreshes.
@@ -107,7 +107,7 @@ public class LegionMenu : BaseMenu
             }
             UpdatePoint();
         }
-        else if(cmd == CMD.LEGION_REMOVE_APPLY)//处理申请
+        else if(cmd == CMDDef.Legion_RemoveApply)//处理申请
         {
             if (args != null)
             {
@@ -116,7 +116,7 @@ public class LegionMenu : BaseMenu
             }
             UpdatePoint();
         }
-        else if(cmd == CMD.PAY_COMPLETE)
+        else if(cmd == CMDDef.Pay_Complete)
         {
             LegionSelf self = Player.Instance.LegionMgr.Self;
             if (self != null)
@@ -124,7 +124,7 @@ public class LegionMenu : BaseMenu
                 new RqtGetLegionMilitaryAward().Exec();
             }
         }
-        else if (cmd == CMD.LEGION_MILITARY_REWARD_APPLY)
+        else if (cmd == CMDDef.Legion_MilitaryRewardApply)
         {
             if (args != null)
             {
@@ -132,7 +132,7 @@ public class LegionMenu : BaseMenu
             }
             UpdatePoint();
         }
-        else if (cmd == CMD.LEGION_MILITARY_REMOVE_REWARD)
+        else if (cmd == CMDDef.Legion_RemoveMilitaryReward)
         {
             if (args != null)
             {
@@ -150,7 +150,7 @@ public class LegionMenu : BaseMenu
             LegionSelf self = Player.Instance.LegionMgr.Self;          
             // The count is taken only when the member can verify applications; otherwise the
             // previous count stays.
-            if ((self.SelfMemberInfo.Post.Jurisdiction&(long)LegionJurisdiction.APPLYVERIFY) > 0)
+            if ((self.SelfMemberInfo.Post.Jurisdiction&(long)LegionJurisdiction.Value.ProcessingApplication) > 0)
             {
                 int count = self.ApplyList.Count;
                 this.applylCount = count;
@@ -172,11 +172,11 @@ public class LegionMenu : BaseMenu
         {
             if (page == 0)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionWindow2);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionWindow);
             }
             else if (page == 1)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechnologyWindow, Player.Instance.LegionMgr.Self);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechMainWindow, Player.Instance.LegionMgr.Self);
             }
             else if (page == 2)
             {

@@ -70,7 +70,7 @@ public class LegionMilitaryAwardWindow : UIWindow {
 
         legionName.text = Language.Trans("##14181", legion.Name);
 
-        List<int> expList = CommonConfig.GetConfig(CommonCfgType.LEGION_LEVEL_EXP).Datas;
+        int[] expList = CommonConfig.GetConfig(CommonCfgType.LEGION_LEVEL_EXP).Datas;
 
         // The threshold is read at Level + 1, so the config list needs an entry past the current
         // level or this index throws.

@@ -31,7 +31,7 @@ public class LegionStoreWindow : UIWindow
         // Honor changes refresh only the honor label, and leaving the guild closes every window
         // and returns to the guild list.
         ExtensionICmdReceiver.RegistCmd(this, "Legion_Self_Honor_Changed");
-        ExtensionICmdReceiver.RegistCmd(this, Cmd.Legion_OutLegion);
+        ExtensionICmdReceiver.RegistCmd(this, CMDDef.Legion_OutLegion);
     }
 
     protected override void Start()
@@ -82,10 +82,10 @@ public class LegionStoreWindow : UIWindow
         {
             _uiHonor.text = Language.Trans("##LegionStore_HonorPoint", string.Format("{0:N0}", Player.Instance.LegionMgr.Self.SelfMemberInfo.Honor));
         }
-        if (cmd == Cmd.Legion_OutLegion)
+        if (cmd == CMDDef.Legion_OutLegion)
         {
             UIManager.Instance.CloseAllWindows();
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGIONLISTWINDOW, LegionListWindow.PageIndex.LegionList);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
         }
     }
 

@@ -32,7 +32,7 @@ public class LegionTecDonateRankWindow : UIWindow, IPointerClickHandler
         // Member data is fetched first, and once the reply succeeds HandlerNetWorkCmd selects this
         // week's ranking.
         new RqtGetLegionMemberList(Player.Instance.LegionMgr.Self).Exec();
-        ExtensionICmdReceiver.RegistCmd(this, Cmd.ServerTime, false, CmdPriority.Gui);
+        ExtensionICmdReceiver.RegistCmd(this, CMDDef.ServerTime, false, CmdPriority.Gui);
         this.UpdateTime();
     }
 
@@ -117,7 +117,7 @@ public class LegionTecDonateRankWindow : UIWindow, IPointerClickHandler
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if (cmd == Cmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             this.UpdateTime();
         }

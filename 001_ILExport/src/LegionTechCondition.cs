@@ -1,11 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using PdSubscriber;
 using Core;
-using PacketStructs;
-using Proto;
-using UI;
 //编写数据类时请带上 public class，并用中文注释，给类和变量添加上summary。
 
 // for文 请使用--i

@@ -136,7 +136,7 @@ public class LegionTechLevelUpPrompt : UIPrompt
                     selfInfo.DonationGoldCountOfToday < 1)
             {
                 this.Close();
-                UIManager.Instance.CloseWindow(WINDOW_DEF.LEGIONDONATEWINDOW);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.LegionTechMainWindow);
             }
         }
     }
@@ -155,7 +155,7 @@ public class LegionTechLevelUpPrompt : UIPrompt
 
     public static void Show(LegionTech tech)
     {
-        GameObject obj = UIPrompt.Show("UPrefabs/Window/Legion/LegionTech/LegionTechLevelUpPrompt.prefab");
+        GameObject obj = UIPrompt.Show("UPrefabs/Window/Legion/LegionTech/LegionTechLevelUpPrompt.prefab").gameObject;
         LegionTechLevelUpPrompt techLevelUpPrompt = obj.GetComponent<LegionTechLevelUpPrompt>();
         techLevelUpPrompt.Tech = tech;
     }

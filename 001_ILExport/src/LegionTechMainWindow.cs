@@ -123,9 +123,9 @@ public class LegionTechMainWindow : UIWindow
         if (donationPropCount < LegionCfg.LegionDonationPropMaxCount)
         {
             _uiPropDonationCDToNextReply.gameObject.SetActive(true);
-            _uiPropDonationCDToNextReply.text = Language.Trans("##LegionTech_CDToNextReply", (nextReplyTime - serverTime).Number2Time());
+            _uiPropDonationCDToNextReply.text = Language.Trans("##LegionTech_CDToNextReply", Number2StringUtils.Number2Time(nextReplyTime - serverTime));
             _uiPropDonationCDToAllReplies.gameObject.SetActive(true);
-            _uiPropDonationCDToAllReplies.text = Language.Trans("##LegionTech_CDToAllReplies", (allRepliesTime - serverTime).Number2Time());
+            _uiPropDonationCDToAllReplies.text = Language.Trans("##LegionTech_CDToAllReplies", Number2StringUtils.Number2Time(allRepliesTime - serverTime));
 
             // The slider cap uses the current refill count, while a full refill uses the
             // configured maximum.
@@ -151,7 +151,7 @@ public class LegionTechMainWindow : UIWindow
             // Disabling the button component blocks clicks, and SetGray alone only changes the
             // look.
             _uiDonationGoldButton.enabled = false;
-            _uiGoldDonationCDToReply.text = Language.Trans("##LegionTech_CDToAllReplies", deltaTime.Number2Time());
+            _uiGoldDonationCDToReply.text = Language.Trans("##LegionTech_CDToAllReplies", Number2StringUtils.Number2Time(deltaTime));
         }
         else
         {
@@ -225,7 +225,7 @@ public class LegionTechMainWindow : UIWindow
 
     public void OnClickDonationRankingEntrance()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_LEGION_TECH_RANK);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTecDonateRankWindow);
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ public class LegionTechMainWindow : UIWindow
     /// </summary>
     public void OnClickTechIcon()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_LEGION_TECH);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechTreeWindow);
     }
 
     public void OnClickRedDonationButton()
@@ -285,7 +285,7 @@ public class LegionTechMainWindow : UIWindow
         else if (cmd == "Legion_OutLegion")
         {
             UIManager.Instance.CloseAllWindows();
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_LIST, LegionListWindow.PageIndex.LegionList);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
         }
     }
 

@@ -118,12 +118,12 @@ public class LegionWindow : UIWindow
     public void OnClickRecentWarSituation()
     {
         Player.Instance.LegionMgr.Self.CheckedLegionRecentWar();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_RECENT_WAR_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionRecentWarWindow);
     }
 
     public void OnClickLegionLevel()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_LEVEL);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionMilitaryAwardWindow);
     }
     // 会议厅
     public void OnClickHuiYiTingButton()
@@ -135,28 +135,28 @@ public class LegionWindow : UIWindow
     // 财务
     public void OnClickCaiWuButton()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_CAIWU_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionPropertyDetailsWindow);
     }
     // 时间线帮助
     public void OnClickTimeHelpButton()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_TIME_HELP_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTimeHelpWindow);
     }
     // 商店
     public void OnClickStoreButton()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_STORE_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionStoreWindow);
     }
     // 统计
     public void OnClickTongJiButton()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_STATISTIC_WINDOW, Player.Instance.LegionMgr.Self.Id);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionStatisticsWindow, Player.Instance.LegionMgr.Self.Id);
         Debug.LogFormat("legion id is: {0}", Player.Instance.LegionMgr.Self.Id);
     }
     // 战力
     public void OnClickZhanLiButton()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_STATISTIC_ZHANLI);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionMemberFightRankWindow);
     }
     // 群发邮件
     public void OnClickQunFaYouJian()
@@ -176,7 +176,7 @@ public class LegionWindow : UIWindow
     // 成员管理
     public void OnClickChengYuanGuanLi()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MEMBER_LIST_WINDOW, Player.Instance.LegionMgr.Self);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LegionMemberWindow, Player.Instance.LegionMgr.Self);
     }
     // 成员招募
     public void OnClickChengYuanZhaoMu()
@@ -186,7 +186,7 @@ public class LegionWindow : UIWindow
         // SetZhaoMu_NoticeIcon shows a marker.
         if ((self.SelfMemberInfo.Post.Jurisdiction & (1L << 1)) > 0L)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_MEMBER_LEAVE_WINDOW);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionRecruitManagementWindow);
         }
         else
         {
@@ -209,7 +209,7 @@ public class LegionWindow : UIWindow
             // After leaving the legion every open window is closed, because they all describe a
             // legion the player no longer belongs to.
             UIManager.Instance.CloseAllWindows();
-            UIManager.Instance.ShowWindow(WINDOW_DEF.LEGION_LIST_WINDOW, LegionListWindow.PageIndex.LegionList);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
         }
         else if (cmd == "Legion_AssignMarshal")
         {

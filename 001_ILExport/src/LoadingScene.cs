@@ -1,6 +1,5 @@
 using System;
 using Core;
-using Core.Net;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

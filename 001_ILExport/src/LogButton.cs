@@ -28,6 +28,33 @@ public class LogButton : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
     public static bool Enbaled = false;
     protected readonly static OpenKey[] KEY = new OpenKey[5];
+
+    /// <summary>
+    /// Corner taps collected by LogSwitcher: once the last KEY.Length taps match KEY, the button is
+    /// enabled and shown. Older taps are dropped, so the list never holds more than KEY.Length.
+    /// </summary>
+    public static void Open(ref System.Collections.Generic.List<OpenKey> keys)
+    {
+        if (keys.Count > KEY.Length)
+        {
+            keys.RemoveRange(0, keys.Count - KEY.Length);
+        }
+        if (keys.Count < KEY.Length)
+        {
+            return;
+        }
+        for (int i = 0; i < KEY.Length; i++)
+        {
+            if (keys[i] != KEY[i])
+            {
+                return;
+            }
+        }
+        keys.Clear();
+        Enbaled = true;
+        UIManager.Instance.ShowLogBtn();
+    }
+
     public void OnBeginDrag(PointerEventData eventData)
     {
         if (eventData.button != PointerEventData.InputButton.Left) return;

@@ -23,10 +23,10 @@ public class LogInfoItem : MonoBehaviour, ILoopIItem
         Pair<LogInfoCache.LogLevel, string> p = data as Pair<LogInfoCache.LogLevel, string>;
         switch (p.Key)
         {
-            case LogInfoCache.LogLevel.Log:
+            case LogInfoCache.LogLevel.normal:
                 txt.color = Color.white;
                 break;
-            case LogInfoCache.LogLevel.Warning:
+            case LogInfoCache.LogLevel.warning:
                 txt.color = Color.yellow;
                 break;
             // Any level besides Log and Warning, such as Error, shows in red.

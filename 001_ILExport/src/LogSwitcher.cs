@@ -27,12 +27,12 @@ public class LogSwitcher : MonoBehaviour
     //打开
     protected void OnClickLogButtonLT()
     {
-        _logButtonOpenKeys.Add(LogButton.OpenKey.LeftTop);
+        _logButtonOpenKeys.Add(LogButton.OpenKey.Left);
         LogButton.Open(ref _logButtonOpenKeys);
     }
     protected void OnClickLogButtonRT()
     {
-        _logButtonOpenKeys.Add(LogButton.OpenKey.RightTop);
+        _logButtonOpenKeys.Add(LogButton.OpenKey.Right);
         LogButton.Open(ref _logButtonOpenKeys);
     }
 

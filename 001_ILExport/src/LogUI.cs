@@ -31,7 +31,7 @@ public class LogUI : MonoBehaviour
         ;
 
     private Button selectBtn = null;
-    private LogInfoCache.LogLevel selectStatus = LogInfoCache.LogLevel.All;
+    private LogInfoCache.LogLevel selectStatus = LogInfoCache.LogLevel.normal;
 
     void Awake()
     {
@@ -65,7 +65,7 @@ public class LogUI : MonoBehaviour
         selectBtn.GetComponent<Graphic>().raycastTarget = true;
         allBtn.GetComponent<Graphic>().raycastTarget = false;
         selectBtn = allBtn;
-        selectStatus = LogInfoCache.LogLevel.All;
+        selectStatus = LogInfoCache.LogLevel.normal;
         scroll.SetDatas(LogInfoCache.Instance.GetLogInfo(selectStatus).ToArray());
     }
     void WarningButtonHandler()
@@ -73,7 +73,7 @@ public class LogUI : MonoBehaviour
         selectBtn.GetComponent<Graphic>().raycastTarget = true;
         warningBtn.GetComponent<Graphic>().raycastTarget = false;
         selectBtn = warningBtn;
-        selectStatus = LogInfoCache.LogLevel.Warning;
+        selectStatus = LogInfoCache.LogLevel.warning;
         scroll.SetDatas(LogInfoCache.Instance.GetLogInfo(selectStatus).ToArray());
     }
     void ErrorButtonHandler()
@@ -81,7 +81,7 @@ public class LogUI : MonoBehaviour
         selectBtn.GetComponent<Graphic>().raycastTarget = true;
         errorBtn.GetComponent<Graphic>().raycastTarget = false;
         selectBtn = errorBtn;
-        selectStatus = LogInfoCache.LogLevel.Error;
+        selectStatus = LogInfoCache.LogLevel.error;
         scroll.SetDatas(LogInfoCache.Instance.GetLogInfo(selectStatus).ToArray());
     }
     void ClearButtonHandler()
@@ -110,7 +110,7 @@ public class LogUI : MonoBehaviour
     }
     void SimulationBackKeyButtonHandler()
     {
-        CMDCenter.DispatchCmd(CmdName.Native_KeyDown_Back);
+        CMDCenter.DispatchCmd(CMDDef.Native_KeyDown_Back);
     }
     void PrintLogPathButtonHandler()
     {
@@ -119,7 +119,7 @@ public class LogUI : MonoBehaviour
         {
         PromtInfo info = new PromtInfo();
         info.text = Application.persistentDataPath;
-            info.buttonStatus = PromptStatus.onlyOk;
+            info.buttonStatus = 1;
         PromptPop.Show(info);
         // The viewer is destroyed only if the prompt shows without an exception; otherwise the
         // path goes to a tip and the viewer stays open.
@@ -137,7 +137,7 @@ public class LogUI : MonoBehaviour
 
     void LogListener(Pair<LogInfoCache.LogLevel, string> info)
     {
-        if (selectStatus == LogInfoCache.LogLevel.All || selectStatus == info.Key)
+        if (selectStatus == LogInfoCache.LogLevel.normal || selectStatus == info.Key)
         {
             // Only logs that match the current filter are appended, so the view stays consistent
             // with the chosen level.

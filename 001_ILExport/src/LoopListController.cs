@@ -1803,22 +1803,3 @@ public class LoopListController : TimerComponent, IBeginDragHandler,IDragHandler
     }
 }
 
-
-public enum LoopListAligment
-{
-
-    /// <summary>
-    /// 垂直时，左侧对齐，水平时，上侧对齐
-    /// </summary>
-    LeftOrUpper,
-
-    /// <summary>
-    /// 垂直时，中间对齐，水平时，中间对齐
-    /// </summary>
-    Center,
-
-    /// <summary>
-    /// 垂直时，右侧对齐，水平时，下侧对齐
-    /// </summary>
-    RightOrBottom
-}

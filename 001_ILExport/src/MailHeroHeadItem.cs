@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Bright.Math;
 using Core;
 using ExpType = System.UInt32;
 

@@ -81,7 +81,7 @@ public class MailItem : NetWorkCmdComponent, ILoopIItem
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_INFO, m_mail);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MailInfoWindow, m_mail);
         }
     }
 

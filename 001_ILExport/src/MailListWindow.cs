@@ -28,10 +28,10 @@ public class MailListWindow : UIWindow
         base.Start();
 
         //在windows中方式重复注册 这些消息
-        this.RegistCmd(CmdConfigHelper.Mail_UnitInit);
-        this.RegistCmd(CmdConfigHelper.Mail_UnitNewStatusUpdate);
-        this.RegistCmd(CmdConfigHelper.Mail_Delete);
-        this.RegistCmd(CmdConfigHelper.PlayerLogin);
+        this.RegistCmd(CMDDef.Mail_UnitInit);
+        this.RegistCmd(CMDDef.Mail_UnitNewStatusUpdate);
+        this.RegistCmd(CMDDef.Mail_Delete);
+        this.RegistCmd(CMDDef.PlayerLogin);
 
         //请求数据
         titleText.text = mailUnit.Title;
@@ -217,7 +217,7 @@ public class MailListWindow : UIWindow
     {
         base.HandlerCmd(cmd, args);
 
-        if (cmd == CmdConfigHelper.Mail_UnitInit)
+        if (cmd == CMDDef.Mail_UnitInit)
         {
             // The first data arrival builds the whole list; later arrivals only append mails
             // flagged IsNewAdd and clear the flag, so no mail is added twice.
@@ -238,7 +238,7 @@ public class MailListWindow : UIWindow
                 }
             }
         }
-        else if (cmd == CmdConfigHelper.Mail_Delete)
+        else if (cmd == CMDDef.Mail_Delete)
         {
             List<BaseMail> delList = args[0] as List<BaseMail>;
 
@@ -262,7 +262,7 @@ public class MailListWindow : UIWindow
                 }
             }
         }
-        else if ( cmd == CmdConfigHelper.Mail_UnitNewStatusUpdate)
+        else if ( cmd == CMDDef.Mail_UnitNewStatusUpdate)
         {
             MailUnit unit = args[0] as MailUnit;
 
@@ -272,7 +272,7 @@ public class MailListWindow : UIWindow
                 new RqtMails(mailUnit).Exec();
             }
         }
-        else if (cmd == CmdConfigHelper.PlayerLogin)
+        else if (cmd == CMDDef.PlayerLogin)
         {
             // A new login invalidates this unit's data, so the window closes instead of
             // refreshing.

@@ -11,7 +11,7 @@ public class MailMenu : BaseMenu
 
 	protected void Start()
 	{
-		this.RegistCmd("Mail_UnreadCountUpdate", CmdPriority.medium);
+		this.RegistCmd("Mail_UnreadCountUpdate", false, CmdPriority.medium);
 
 		// The red point's visibility is set from the mail manager here and again on each
 		// unread-count update, so it starts out correct.
@@ -20,7 +20,7 @@ public class MailMenu : BaseMenu
 
 	public override void ChooseMenu(int page, params object[] args)
 	{
-		UIManager.Instance.ShowWindow(WINDOW_DEF.WND_MAIL);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.MailWindow);
 	}
 
 	public override void HandlerCmd(string cmd, params object[] args)

@@ -92,7 +92,7 @@ public class MailSocialUnitItem : CmdComponent, ILoopIItem
     public void ItemClickListener()
     {
         // Opens the mail list window with 0 and this unit as init parameters.
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_LIST, 0, m_mailUnit);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PrivateSocialWindow, 0, m_mailUnit);
     }
 
     void ToggleButtonListener(bool b)

@@ -58,27 +58,27 @@ public class MailUnitItem : MonoBehaviour
         // general unit window.
         if (m_unit.Type == MailType.Social)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_SOCIAL_UNIT);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.SocialMailListWindow);
         }
         else if(m_unit is BattleMailUnit)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_BATTLE_UNIT, m_unit);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BattleMailListWindow, m_unit);
         }
         else if(m_unit is BattlePVEMailUnit)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_BATTLE_PVE_UNIT, m_unit);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BattlePVEMailWindow, m_unit);
         }
         else if(m_unit is BattlePVBMailUnit)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_BATTLE_PVB_UNIT, m_unit);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BattlePVBMailWindow, m_unit);
         }
         else if(m_unit is FarmMailUnit)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_FARM_UNIT, m_unit);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.FarmMailListWindow, m_unit);
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WI_MAIL_GENERAL_UNIT, m_unit);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MailListWindow, m_unit);
         }
 
     }

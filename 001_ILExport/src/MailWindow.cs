@@ -14,12 +14,12 @@ public class MailWindow : UIWindow
     {
         // Registered before base.Start so the unread-count command is subscribed before any
         // request is sent.
-        this.RegistCmd(CmdConfigHelper.Mail_UnreadCountUpdate);
+        this.RegistCmd(CMDDef.Mail_UnreadCountUpdate);
         base.Start();
 
-        // The SystemChat group's init status decides whether counts must be fetched first; the
+        // The System group's init status decides whether counts must be fetched first; the
         // list is only built once they arrive with code 0.
-        if (Player.Instance.MailMgr.GetMailGroup(MailType.SystemChat).InitStatus == false)
+        if (Player.Instance.MailMgr.GetMailGroup(MailType.System).InitStatus == false)
         {
             new RqtGetAllUnreadCount().Exec();
         }
@@ -79,7 +79,7 @@ public class MailWindow : UIWindow
     {
         base.HandlerCmd(cmd, args);
 
-        if(cmd == CmdConfigHelper.Mail_UnreadCountUpdate)
+        if(cmd == CMDDef.Mail_UnreadCountUpdate)
         {
             // Unread counts are refreshed on the existing items rather than by rebuilding the
             // list.

@@ -75,7 +75,7 @@ public class MainScene : UIScene
         }
         if (Player.Instance.ChapterBattleMgr.AwardIsNoOpen)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.UI_CHAPTERBATTLEAWARDWINDOW);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
         }
         if (HintExtendManger.Instance.HaveGuide)
         {
@@ -182,7 +182,7 @@ public class MainScene : UIScene
 
     public void TimeLimitOnClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.UI_TIMELIMITWINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TimeLimitWindow);
     }
 
     private void CheckCityAward(float interval = 0f)

@@ -33,7 +33,7 @@ public class MainSceneEpicButton : CmdComponent
 
 	public void OnClick()
 	{
-		UIManager.Instance.ShowWindow(WINDOW_DEF.EPIC_MISSION_WINDOW);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.EpicMissionWindow);
 	}
 	public override void HandlerCmd(string cmd, params object[] args)
 	{

@@ -6,6 +6,6 @@ public class MainSceneMailButton : MonoBehaviour
 	public void OnClick()
 	{
 		// Opens the mailbox window.
-		UIManager.Instance.ShowWindow (WINDOW_DEF.EmailWindow);
+		UIManager.Instance.ShowWindow (WINDOW_DEF.MailWindow);
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using DataAccess;
 
 public class MainSceneTaskBar : NetWorkCmdComponent
 {
@@ -56,7 +55,7 @@ public class MainSceneTaskBar : NetWorkCmdComponent
     /// </summary>
     IEnumerator PrintTask()
     {
-        foreach (var mission in MissionFactory.GetConfigs().Values)
+        foreach (var mission in BaseConfig<Mission, MissionFactory>.GetConfigs().Values)
         {
             Debug.LogFormat("{0}    {1}\n{2}", mission.Sid, mission.Name, mission.Detailed);
             yield return 0;

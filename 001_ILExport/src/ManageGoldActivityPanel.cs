@@ -1,4 +1,3 @@
-using Config;
 using Core;
 
 using System.Collections.Generic;

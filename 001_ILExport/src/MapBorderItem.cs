@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Logic;
 
 public class MapBorderItem : MonoBehaviour
 {
@@ -75,17 +74,17 @@ public class MapBorderItem : MonoBehaviour
     switch (itemRole)
     {
       case Role.Self:
-        spriteRender.sprite = ClientScripts.Control.SpriteAtlasCache.Instance.GetSprite("Map_League_Border", "Map_Terrain");
+        spriteRender.sprite = SpriteAtlasCache.Instance.GetSprite("Map_League_Border", "Map_Terrain");
         // Own and rival areas share one sprite and differ only in tint, both at alpha 100.
         Color32 color = ColorCC.whiteColor;
         color.a = 100;
         spriteRender.color = color;
         break;
       case Role.World:
-        spriteRender.sprite = ClientScripts.Control.SpriteAtlasCache.Instance.GetSprite("Map_World_Border", "Map_Terrain");
+        spriteRender.sprite = SpriteAtlasCache.Instance.GetSprite("Map_World_Border", "Map_Terrain");
         break;
       case Role.Enemy:
-        spriteRender.sprite = ClientScripts.Control.SpriteAtlasCache.Instance.GetSprite("Map_League_Border", "Map_Terrain");
+        spriteRender.sprite = SpriteAtlasCache.Instance.GetSprite("Map_League_Border", "Map_Terrain");
         Color32 color1 = ColorCC.borderRedColor;
         color1.a = 100;
         spriteRender.color = color1;
@@ -100,7 +99,7 @@ public class MapBorderItem : MonoBehaviour
 
   public static MapBorderItem Create()
   {
-    GameObject temp = ClientScripts.Control.ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Map/MapBorderControl.prefab", null, false);
+    GameObject temp = Core.ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Map/MapBorderControl.prefab", null, false);
     MapBorderItem result = temp.GetComponent<MapBorderItem>();
     return result;
   }

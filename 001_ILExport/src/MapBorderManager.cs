@@ -1,9 +1,7 @@
 using Core;
 using UnityEngine;
 using DG.Tweening;
-using Logic;
 using System.Collections.Generic;
-using ClientScripts.Control;
 
 public class MapBorderManager : SingletonBehaviour<MapBorderManager>, ICmdReceiver
 {

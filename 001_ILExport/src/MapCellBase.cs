@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SexyMesh;
 
 public abstract class MapCellBase : CmdComponent
 {

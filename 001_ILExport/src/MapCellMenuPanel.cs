@@ -179,7 +179,7 @@ public class MapCellMenuPanel : MonoBehaviour
             case MapEnumManager.MapFunctionEnum.TroopInfo: //兵种详情
                 PlayerRouteMarchData playeRouteData = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH)
                   .GetMarchByPosition(gamePosition.X, gamePosition.Y) as PlayerRouteMarchData;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_LEVYDIALOG, (byte)BattalionPanel.BattalionPanelType.Detail,
+                UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT,
                     Player.Instance.BattalionMgr.GetNormalizeTroops(playeRouteData.FormationId));
                 break;
             case MapEnumManager.MapFunctionEnum.Collect: //采集资源
@@ -270,7 +270,7 @@ public class MapCellMenuPanel : MonoBehaviour
             case MapEnumManager.MapFunctionEnum.TroopDetailed:
                 // 把routeData强转为MapRouteMarchData，该类型中存有阵型ID
                 MapRouteMarchData mapRouteMarchData = routeData as MapRouteMarchData;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_LEVYDIALOG, (byte)BattalionPanel.BattalionPanelType.Detail, Player.Instance.BattalionMgr.GetNormalizeTroops(mapRouteMarchData.FormationId));
+                UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT, Player.Instance.BattalionMgr.GetNormalizeTroops(mapRouteMarchData.FormationId));
                 break;
             case MapEnumManager.MapFunctionEnum.FreeHelp:
                 break;

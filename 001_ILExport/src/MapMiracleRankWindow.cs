@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Core;
-using PCustomDataType;
-using Protocol;
 using UnityEngine.UI;
-using Logic;
 /// <summary>
 /// 神迹排行
 /// </summary>

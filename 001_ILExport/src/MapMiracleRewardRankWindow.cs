@@ -2,10 +2,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using Logic;
-using Protocol;
 using System.Collections.Generic;
-using PCustomDataType;
 
 public class MapMiracleRewardRankWindow : BasePageWindow
 {

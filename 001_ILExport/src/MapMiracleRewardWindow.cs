@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using Protocol;
-using PCustomDataType;
 using System.Collections.Generic;
-using Logic;
 /// <summary>
 /// 大神迹奖励窗口
 /// </summary>

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Core;
 using UnityEngine.UI;
-using PCustomDataType;
 using System;
-using Logic;
-using Protocol;
 
 /// <summary>
 /// Lists rivals for this site. Choosing one sends a set-obstacle request against that player.
@@ -38,7 +35,7 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
     void ChooseItem(MapSetDeBuffListData data)
     {
         //设置神迹障碍请求
-        new NetMapMiracleSetBuf((byte)PCustomDataType.OperateMiracleType.OMT_SET_MIRACLE_OBSTACLE, sid, data.RankPlayerId).Exec();
+        new NetMapMiracleSetBuf(11, sid, data.RankPlayerId).Exec();
     }
     /// <summary>
     /// 显示
@@ -58,7 +55,7 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
         switch (cmd)
         {
             case ProtoIndexCmd.Map_GetAttackList:
-                List<PCustomDataType.MapSetDeBuffListData> list = MapMiracleManager.Instance.GetAttackListInfo();
+                List<MapSetDeBuffListData> list = MapMiracleManager.Instance.GetAttackListInfo();
 
                 // Each attack-list message appends rows. Old rows are not removed, so a repeated
                 // message shows duplicates.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SimpleJSON;
 
 /// <summary>
 /// One row in the defender-assignment list; clicking its button hands the row's data to whoever set

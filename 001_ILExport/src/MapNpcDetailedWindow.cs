@@ -70,7 +70,7 @@ public class MapNpcDetailedWindow : UIWindow
                 TipsCoontrol.Show(Lang.Trans("##14322"), TipsRule.Up);
                 return;
             }
-            UIManager.Instance.ShowWindow(WINDOW_DEF.MAP_NPCOPERATION_UIWINDOW, (byte)NPCOperationWindowType.FIGHT, this.data);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsWindow, TroopsWindow.Battle, this.data);
         }
         this.Close();
     }

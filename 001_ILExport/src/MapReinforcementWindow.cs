@@ -1,7 +1,6 @@
 using Core;
 using UnityEngine;
 using UnityEngine.UI;
-using IL.Networks.Proto;
 
 /// <summary>
 /// Reinforcement detail window: it fills every field with fixed sample values on Start and

@@ -1,4 +1,3 @@
-using Logic.Core;
 
 public class MapRouteDataBase : RouteDataBase
 {

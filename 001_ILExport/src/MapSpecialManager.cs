@@ -1,4 +1,3 @@
-using Client;
 using Core;
 using System.Collections.Generic;
 using UnityEngine;
@@ -112,13 +111,13 @@ public class MapSpecialManager : SingletonBehaviour<MapSpecialManager>
         switch (sid)
         {
             case 12: // 拦截
-                index = (int)ConstDailyState.Hold_Spec_Attack_1;
+                index = DailyStateType.Hold_Spec_Attack_1;
                 break;
             case 14: // 拦截
-                index = (int)ConstDailyState.Hold_Spec_Attack_3;
+                index = DailyStateType.Hold_Spec_Attack_3;
                 break;
             case 13: // 拦截
-                index = (int)ConstDailyState.Hold_Spec_Attack_2;
+                index = DailyStateType.Hold_Spec_Attack_2;
                 break;
         }
         return index;

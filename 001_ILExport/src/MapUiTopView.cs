@@ -1,4 +1,3 @@
-using Mole;
 using UnityEngine;
 
 public class MapUiTopView : MonoBehaviour 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Core;
 using UnityEngine;
 using UnityEngine.UI;
-using IL.Networks.Proto;
 /// <summary>
 /// Score reward panel: it shows milestone scores and rewards, and advances a progress bar when a
 /// score command arrives.

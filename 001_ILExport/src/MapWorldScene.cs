@@ -496,7 +496,7 @@ public class MapWorldScene :TimerComponent,ICmdReceiver
                 ScoutMail scoutMail = args[0] as ScoutMail;
                 object personArmyMail = args[1];
                 object buildArmyMail = args[2];
-                UIManager.Instance.ShowWindow((WINDOW_DEF)UI_WINDOW.FIGHTINFO_WINDOW, scoutMail, personArmyMail, buildArmyMail);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.ScoutMailWindow, scoutMail, personArmyMail, buildArmyMail);
                 break;
             case "Map_Net_GoToPosition":
                 GamePosition jumpPoint = args[0] as GamePosition;
@@ -523,7 +523,7 @@ public class MapWorldScene :TimerComponent,ICmdReceiver
                 // Back returns to the city only when no UI window is open.
                 if (UIManager.Instance.GetWindowCount() <= 0)
                 {
-                    MapManager.Instance.GoToMainScene((int)ProcedureID.CITYSCENCEID);
+                    MapManager.Instance.GoToMainScene();
                 }
                 break;
         }

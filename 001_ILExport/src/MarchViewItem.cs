@@ -66,8 +66,8 @@ public class MarchViewItem : OverviewItem
         // Unregistering after base.Active is harmless because base only sets the flag; ServerTime
         // is re-added below only for an occupied slot.
         UnRegistAllCmd();
-        this.RegistCmd(EnumCmd.Map_Net_UpdateMarch);
-        this.RegistCmd(EnumCmd.Building_BuildComplete);
+        this.RegistCmd(CMDDef.Map_Net_UpdateMarch);
+        this.RegistCmd(CMDDef.Building_BuildComplete);
         List<PlayerRouteDataBase> marchs = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetAllMarch();
 
         if (Index >= marchs.Count)
@@ -77,7 +77,7 @@ public class MarchViewItem : OverviewItem
         else
         {
             MarchBase = marchs[Index];
-            this.RegistCmd(EnumCmd.ServerTime);
+            this.RegistCmd(CMDDef.ServerTime);
         }
     }
 
@@ -108,11 +108,11 @@ public class MarchViewItem : OverviewItem
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == EnumCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateTime();
         }
-        else if (cmd == EnumCmd.Map_Net_UpdateMarch || cmd == EnumCmd.Building_BuildComplete)
+        else if (cmd == CMDDef.Map_Net_UpdateMarch || cmd == CMDDef.Building_BuildComplete)
         {
             Active();
         }

@@ -15,7 +15,7 @@ public class MarketBuildingHint : BuildingLocationHint
     protected override void HandleHint(HintConfig config, params object[] args)
     {
         _isHinting = true;
-        CMDCenter.DispatchCmd(CmdConsts.Hint_Show, transform, _offset, _size);
+        CMDCenter.DispatchCmd(CMDDef.Hint_Show, transform, _offset, _size);
         Hint();
         // args[1], when present, must be an int page index; otherwise -1 means the hint closes
         // after a delay.

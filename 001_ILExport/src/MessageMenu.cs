@@ -40,12 +40,12 @@ public class MessageMenu : BaseMenu
         // needs a list.
         List<ChatMessage> list = null;
         string channel = null;
-        if (ChatPanel.Index == (int)ChatType.World)
+        if (ChatPanel.Index == (int)ChatWindow.PageIndex.WorldChat)
         {
             list = Player.Instance.ChatMgr.MessageList;
             channel = Language.Trans("##Chat_WindowPanel1");
         }
-        else if (ChatPanel.Index == (int)ChatType.Legion)
+        else if (ChatPanel.Index == (int)ChatWindow.PageIndex.LegionChat)
         {
             list = Player.Instance.ChatMgr.LegionChatMsgList;
             channel = Language.Trans("##Chat_WindowPanel2");

@@ -4,7 +4,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using ExcelData;
 
 /// <summary>
 /// One reward row with a live countdown refreshed by server-time ticks.

@@ -1,7 +1,6 @@
 using Core;
 using UnityEngine;
 using UnityEngine.UI;
-using IL.Networks.Proto;
 
 /// <summary>
 /// One row used for two kinds of record: a battle record with a replay option, or an occupation

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Core;
-using ConfigData;
 
 /// <summary>
 /// 单个任务的显示项

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using GameCmd;
-using ConfigData;
 
 public class MissionPanel : CmdComponent {
 

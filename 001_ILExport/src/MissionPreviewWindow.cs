@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Core;
-using ConfigData;
 
 public class MissionPreviewWindow : UIWindow
 {

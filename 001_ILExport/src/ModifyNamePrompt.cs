@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// Rename prompt: checks name length and that a rename item is owned before enabling confirm.

@@ -51,7 +51,7 @@ public class MoreWindow : UIWindow
 
     void OnClickIDManager()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.IDManagerWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.BindPlatformWindow);
     }
 
     void OnClickAssignGuide()

@@ -1,5 +1,4 @@
 using Core;
-using IL.Networks.Proto;
 using UnityEngine;
 
 

@@ -111,7 +111,7 @@ public class MysteryPokerWindow : UIWindow
                         // Only runs once the prompt returns OK; cancelling leaves the game and its
                         // draw data untouched.
                         GamblingManager.Instance.ChangeGamblingState(GamblingType.IN_ROULETTE);
-                        UIManager.Instance.ShowWindow(WinDef.ROULETTE_WINDOW);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.GamblingWindow);
                         Close();
                         // Draw data is cleared after the window closes, and the end request is
                         // sent last.
@@ -131,7 +131,7 @@ public class MysteryPokerWindow : UIWindow
     {
         new RqtMysteryPokerPreview().Exec();
         gbManager.ChangeGamblingState(GamblingType.IN_PREVIEW);
-        UIManager.Instance.ShowWindow(WinDef.GAMBLING_MYSTERY_POKER_PREVIEW_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MysteryPokerPreviewWindow);
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class MysteryPokerWindow : UIWindow
     /// </summary>
     public void OnClickBet()
     {
-        UIManager.Instance.ShowWindow(WinDef.QUICK_BUY_BET_WINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.QuickBuyBetWindow);
     }
 
     /// <summary>

@@ -33,4 +33,10 @@ public class NameUtils
 
         return charLen;
     }
+
+    /// <summary>计算字符串按UTF8编码的长度（null为0）</summary>
+    public static int GetLength(ref string text)
+    {
+        return text == null ? 0 : GetLength(System.Text.Encoding.UTF8.GetBytes(text));
+    }
 }

@@ -85,9 +85,9 @@ public class RqtTroopsMaxPoweSetting : MyNetRequester
             // troopsID is narrowed to byte, so an id above 255 wraps (256 becomes 0).
             Player.Instance.BattalionMgr.GetNormalizeTroops((byte)this.troopsID).SetPresetSoldier(m_sid, c_sid, a_sid);
             // The check keeps CompleteGuide from firing again on later successful replies.
-            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.做神机营分队2))
+            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_TROOPS_MAX_POWER))
             {
-                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.做神机营分队2, 0);
+                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_TROOPS_MAX_POWER, 0);
             }
         }
         return null;
@@ -148,10 +148,10 @@ public class RqtTroopsLeaderSetting : MyNetRequester
         if (base._code == 0)
         {
             Player.Instance.BattalionMgr.GetNormalizeTroops((byte)this.troopsID).SetLeader((byte)index, heroSid);
-            // The 位置ID170 guide step is completed only once, on the first successful reply.
-            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.位置ID170))
+            // The STEP_TROOPS_SETTING_HERO guide step is completed only once, on the first successful reply.
+            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_TROOPS_SETTING_HERO))
             {
-                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.位置ID170, 0);
+                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_TROOPS_SETTING_HERO, 0);
             }
         }
         return null;

@@ -18,7 +18,7 @@ public class NetGetFixedActivity : MyNetRequester
         // The base decode sets _code, which must happen before the payload is read.
         base.Decode(data);
 
-        if (_code == (int)ResultCode.SUCCESS)
+        if (_code == NetCode.SUCC)
         {
             Debug.Log("获取固定活动成功！");
             Player.Instance.FixedActivityMgr.ReadActivity(data);

@@ -19,7 +19,7 @@ public class NetGetFixedActivityHistoryRank : MyNetRequester
     {
         // The base decode fills _code before the result check.
         base.Decode(data);
-        if (_code == (int)ResultCode.SUCCESS)
+        if (_code == NetCode.SUCC)
         {
             Player.Instance.FixedActivityMgr.ReadRank(false, _type, data);
         }

@@ -23,7 +23,7 @@ public class NetMapGetMiracleIntegral : MyNetRequester
         UnityEngine.Debug.LogFormat("get miracle integral Result's{0}", _code);
         if (_code == 0)
         {
-            CMDCenter.DispatchCmd(eCmd.Mao_MiracleIntegral, data.ReadInt32());
+            CMDCenter.DispatchCmd(CMDDef.Map_MiracleIntegral, data.ReadInt32());
         }
         return null;
     }

@@ -33,7 +33,7 @@ public class NetMapGoToFight : MyNetRequester
             {
                 if ((mapdata as MapDataNpc).IsWorldBoss())
                 {
-                    Player.Instance.MainState.SetState(MainStateType.CountBossTime, ServerDateSync.Instance.ServerUTC + 300);
+                    Player.Instance.MainState.SetState(MainStateEnum.WORLDBOSS_COOLTIME, ServerDateSync.Instance.ServerUTC + 300);
                 }
                 else
                 {
@@ -68,7 +68,7 @@ public class NetMapGoToFight : MyNetRequester
                 Player.Instance.BaseGainMgr.UpdateUserBuffBySid(60, giveProtectTime);
             }
 
-            CMDCenter.DispatchCmd(eCmd.Map_Net_GoToFight, mapdata);
+            CMDCenter.DispatchCmd(CMDDef.Map_Net_GoToFight, mapdata);
         }
         return null;
     }

@@ -49,7 +49,7 @@ public class NetMapMiracleGetRank : MyNetRequester
             // This read consumes the trailing boolean so that the whole payload is read.
             bool isLast = data.ReadBoolean();
             //显示排行榜
-            CMDCenter.DispatchCmd(eCmd.Map_MiracleRank,
+            CMDCenter.DispatchCmd(CMDDef.Map_MiracleRank,
                     MapMiracleManager.Instance.GetRankInfo(), otherdata, rankdata);
 
         }

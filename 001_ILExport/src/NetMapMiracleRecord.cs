@@ -24,7 +24,7 @@ public class NetMapMiracleRecord : MyNetRequester
         if (_code == 0)
         {
             //占领记录
-            CMDCenter.DispatchCmd(eCmd.Map_MiracleOccupy, 
+            CMDCenter.DispatchCmd(CMDDef.Map_MiracleOccupy, 
                 new MapMiracleManager().BytesRead(data));
         }
         return null;

@@ -32,7 +32,7 @@ public class NetMapMiracleSetBuf : MyNetRequester
             new NetMapMiracleGetBufInfo(sid).Exec();
 
             //刷新界面
-            CMDCenter.DispatchCmd(eCmd.Map_RefreshBufInfo);
+            CMDCenter.DispatchCmd(CMDDef.Map_RefreshBufInfo);
         }
         else
         {

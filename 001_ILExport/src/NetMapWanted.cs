@@ -34,9 +34,9 @@ public class NetMapWanted : MyNetRequester
                 Player.Instance.GuideCensusManager.SendCensus(102);
 
                 // The camera moves to the returned position and the NPC there is highlighted.
-                CMDCenter.DispatchCmd(eCmd.Map_Net_GoToPosition, new GamePosition(x, y));
-                CMDCenter.DispatchCmd(eCmd.Hint_Npc, x,y);
-                CMDCenter.DispatchCmd(eCmd.Map_Wanted_Complete);
+                CMDCenter.DispatchCmd(CMDDef.Map_Net_GoToPosition, new GamePosition(x, y));
+                CMDCenter.DispatchCmd(CMDDef.Hint_Npc, x,y);
+                CMDCenter.DispatchCmd(CMDDef.Map_Wanted_Complete);
             }
             else
             {

@@ -60,7 +60,7 @@ public class NetPinger : ICmdReceiver
     {
         if (cmd == "cmd_network")
         {
-            System.Type requestType = args[0] as System.Type;
+            System.Type requestType = args[0].GetType();
             RqtPing.RspPing response = args[1] as RqtPing.RspPing;
             // Only replies to this pinger's own request object count.
             if (requestType == _ping.GetType() && response != null && response.Requester == _ping)

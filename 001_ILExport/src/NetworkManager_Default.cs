@@ -100,7 +100,7 @@ public class NetworkManager_Default : CmdComponent
 
                 PromtInfo info = new PromtInfo();
                 info.text = Language.Trans("##Network_Disconnect");
-                info.buttonStatus = PromtInfo.BUTTON_STATUS.WHOLE;
+                info.buttonStatus = 3;
                 info.confirmBtnName = Language.Trans("##Network_ImmediateReconnection");
                 info.callback = delegate (PromptResult result)
                 {

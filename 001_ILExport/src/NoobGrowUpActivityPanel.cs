@@ -1,5 +1,4 @@
 using System;
-using Config;
 using Core;
 
 using System.Collections.Generic;

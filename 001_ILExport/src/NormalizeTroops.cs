@@ -278,7 +278,7 @@ public class NormalizeTroops : BaseTroops
         else
         {
             int count = 0;
-            byte[] datas = { Soldier.TYPE_PT, Soldier.TYPE_GN, Soldier.TYPE_QQ };
+            byte[] datas = { Soldier.Bubing, Soldier.Qibing, Soldier.Paobing };
             for (int i = 0; i < datas.Length; i++)
             {
                 Soldier soldier = GetPresetSoldier(datas[i]);
@@ -308,7 +308,7 @@ public class NormalizeTroops : BaseTroops
         }
         else
         {
-            byte[] datas = { Soldier.TYPE_PT, Soldier.TYPE_GN, Soldier.TYPE_QQ };
+            byte[] datas = { Soldier.Bubing, Soldier.Qibing, Soldier.Paobing };
             for (int i = 0; i < datas.Length; i++)
             {
                 Soldier soldier = GetPresetSoldier(datas[i]);
@@ -406,7 +406,7 @@ public class NormalizeTroops : BaseTroops
         {
             return 0;
         }
-        return GetMaxCount(Soldier.TYPE_PT) + GetMaxCount(Soldier.TYPE_GN) + GetMaxCount(Soldier.TYPE_QQ);
+        return GetMaxCount(Soldier.Bubing) + GetMaxCount(Soldier.Qibing) + GetMaxCount(Soldier.Paobing);
     }
     /// <summary>
     /// 获取指定兵种当前队伍最大兵力数
@@ -421,7 +421,7 @@ public class NormalizeTroops : BaseTroops
         }
         decimal maxCount = 0;
         // Player properties plus those of the lead and of each sub-leader; e.g. ArmyAdd 1000 and
-        // M_ArmyAdd 200 give 1200 for TYPE_PT. An unknown type gets ArmyAdd alone.
+        // M_ArmyAdd 200 give 1200 for Bubing. An unknown type gets ArmyAdd alone.
         StatusPropertyCollect statsProps = Player.Instance.Property;
         Hero leader = Leader;
         if (leader != null)
@@ -439,13 +439,13 @@ public class NormalizeTroops : BaseTroops
         maxCount = statsProps.GetValue(StatusPropertyType.ArmyAdd);
         switch (soldierType)
         {
-            case Soldier.TYPE_PT:
+            case Soldier.Bubing:
                 maxCount += statsProps.GetValue(StatusPropertyType.M_ArmyAdd);
                 break;
-            case Soldier.TYPE_GN:
+            case Soldier.Qibing:
                 maxCount += statsProps.GetValue(StatusPropertyType.C_ArmyAdd);
                 break;
-            case Soldier.TYPE_QQ:
+            case Soldier.Paobing:
                 maxCount += statsProps.GetValue(StatusPropertyType.A_ArmyAdd);
                 break;
         }
@@ -501,11 +501,11 @@ public class NormalizeTroops : BaseTroops
                 decimal temp = item.Value.Count * item.Value.Capacity;
                 switch (item.Value.type)
                 {
-                    case Soldier.TYPE_PT:
+                    case Soldier.Bubing:
                         temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.M_CapUp); break;
-                    case Soldier.TYPE_GN:
+                    case Soldier.Qibing:
                         temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.C_CapUp); break;
-                    case Soldier.TYPE_QQ:
+                    case Soldier.Paobing:
                         temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.A_CapUp); break;
                 }
                 capacity += temp;
@@ -513,7 +513,7 @@ public class NormalizeTroops : BaseTroops
         }
         else
         {
-            byte[] datas = { Soldier.TYPE_PT, Soldier.TYPE_GN, Soldier.TYPE_QQ };
+            byte[] datas = { Soldier.Bubing, Soldier.Qibing, Soldier.Paobing };
             for (int i = 0; i < datas.Length; i++)
             {
                 Soldier soldier = GetPresetSoldier(datas[i]);
@@ -522,11 +522,11 @@ public class NormalizeTroops : BaseTroops
                     decimal temp = soldier.Count * soldier.Capacity;
                     switch (soldier.type)
                     {
-                        case Soldier.TYPE_PT:
+                        case Soldier.Bubing:
                             temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.M_CapUp); break;
-                        case Soldier.TYPE_GN:
+                        case Soldier.Qibing:
                             temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.C_CapUp); break;
-                        case Soldier.TYPE_QQ:
+                        case Soldier.Paobing:
                             temp *= decimal.One + playerStatusProps.GetValue(StatusPropertyType.A_CapUp); break;
                     }
 
@@ -558,7 +558,7 @@ public class NormalizeTroops : BaseTroops
         }
         else
         {
-            byte[] datas = { Soldier.TYPE_PT, Soldier.TYPE_GN, Soldier.TYPE_QQ };
+            byte[] datas = { Soldier.Bubing, Soldier.Qibing, Soldier.Paobing };
             for (int i = 0; i < datas.Length; i++)
             {
                 Soldier soldier = GetPresetSoldier(datas[i]);
@@ -645,12 +645,12 @@ public class NormalizeTroops : BaseTroops
         // Removes the leader's own ArmyAdd so the value shown is the troop's GetMaxCount.
         c.Add(StatusPropertyType.ArmyAdd, -c.GetRawValue(StatusPropertyType.ArmyAdd));
         c.Add(StatusPropertyType.ArmyAdd, GetMaxCount());
-        // The value shown becomes Attack minus HeroAttack plus the summed attack of all heroes;
-        // the same is done for defence below.
-        c.Add(StatusPropertyType.Attack, -c.GetRawValue(StatusPropertyType.HeroAttack));
-        c.Add(StatusPropertyType.Attack, GetAttack());
-        c.Add(StatusPropertyType.Defense, -c.GetRawValue(StatusPropertyType.HeroDefense));
-        c.Add(StatusPropertyType.Defense, GetDefense());
+        // The leader's own HeroAttack is replaced by the summed attack of all heroes; the same is
+        // done for defence below.
+        c.Add(StatusPropertyType.HeroAttack, -c.GetRawValue(StatusPropertyType.HeroAttack));
+        c.Add(StatusPropertyType.HeroAttack, GetAttack());
+        c.Add(StatusPropertyType.HeroDefense, -c.GetRawValue(StatusPropertyType.HeroDefense));
+        c.Add(StatusPropertyType.HeroDefense, GetDefense());
         return c;
     }
 

@@ -287,7 +287,7 @@ public class NormalizeTroopsItem : MonoBehaviour
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsInfoPanel.INFO_TYPE_EDITOR_EXIST, m_troops);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT, m_troops);
         }
     }
 

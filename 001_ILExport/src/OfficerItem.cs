@@ -79,7 +79,7 @@ public class OfficerItem : MonoBehaviour
         // listener.
         if (!hero.Unlock)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.CLOSE_HERO, hero.Sid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPreviewWindow, hero.Sid);
             return;
         }
         if (m_listener != null)
@@ -102,7 +102,7 @@ public class OfficerItem : MonoBehaviour
             {
                 // Source 0 opens the level-up window for the first item named in the unlock
                 // condition.
-                UIManager.Instance.ShowWindow(WINDOW_DEF.LEVELUP, BaseConfig<Condition, ConditionFactory>.CreateEntity(hero.t_unlockCondition).ParseCondition()[0].Sid);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.CenterbaseWindow, BaseConfig<Condition, ConditionFactory>.CreateEntity(hero.t_unlockCondition).ParseCondition()[0].Sid);
             }
             else if (hero.t_source == 6)
             {
@@ -137,7 +137,7 @@ public class OfficerItem : MonoBehaviour
 
                 if (a != null)
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY, a.Sid);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityCommonWindow, a.Sid);
                 }
                 else
                     TipsCoontrol.Show(Language.Trans("##1695"), 24);

@@ -27,7 +27,7 @@ public class OperaHouseLocation : FunctionBuildingLocation
             }
         }
         Player.Instance.GuideCensusManager.SendCensus(32);
-        UIManager.Instance.ShowWindow(WINDOW_DEF.OperaHouse);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.LadyWindow);
     }
 
     protected override void Start()
@@ -35,9 +35,9 @@ public class OperaHouseLocation : FunctionBuildingLocation
         base.Start();
         // Commands are registered in Start with no matching unregister shown, so they stay
         // registered for this object's life.
-        this.RegistCmd(CmdConsts.PlayerLogin);
-        this.RegistCmd(CmdConsts.Player_RoseUpdate);
-        this.RegistCmd(CmdConsts.DailyStateUpdate);
+        this.RegistCmd(CMDDef.PlayerLogin);
+        this.RegistCmd(CMDDef.Player_RoseUpdate);
+        this.RegistCmd(CMDDef.DailyStateUpdate);
         UpdateState();
     }
 
@@ -74,11 +74,11 @@ public class OperaHouseLocation : FunctionBuildingLocation
     {
         base.HandlerCmd(cmd, args);
         // Login refreshes all state; rose and daily-state updates redraw only the bubble.
-        if (cmd == CmdConsts.PlayerLogin)
+        if (cmd == CMDDef.PlayerLogin)
         {
             UpdateState();
         }
-        else if (cmd == CmdConsts.Player_RoseUpdate || cmd == CmdConsts.DailyStateUpdate)
+        else if (cmd == CMDDef.Player_RoseUpdate || cmd == CMDDef.DailyStateUpdate)
         {
             UpdateRoseBubble();
         }

@@ -34,8 +34,8 @@ public class Overview : CmdComponent
         // Single live instance; a later Awake replaces it.
         Instance = this;
         popBtn.onClick.AddListener(ShowView);
-        RegistCmd("UI_Close_OverView", false, CmdPriority.MEDIUM);
-        RegistCmd("Native_KeyDown_Back", false, CmdPriority.MEDIUM);
+        this.RegistCmd("UI_Close_OverView", false, CmdPriority.MEDIUM);
+        this.RegistCmd("Native_KeyDown_Back", false, CmdPriority.MEDIUM);
         InitView();
         GetComponent<ViewStateTransition>().OnComplete += HandleComplete;
     }

@@ -1,7 +1,6 @@
 using System;
 using Core;
 using UnityEngine;
-using Data;
 
 public class Player : Core.Singleton<Player>
 {
@@ -1134,7 +1133,7 @@ public class Player : Core.Singleton<Player>
         _towerMgr.Reset();
         _baseGainMgr.Reset();
         _dailyMgr.Reset();
-        Data.GamblingManager.Instance.Reset();
+        GamblingManager.Instance.Reset();
     }
 
     /// <summary>

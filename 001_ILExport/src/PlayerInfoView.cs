@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// Player summary panel; refreshes its fields from Player.Instance on the events it registers.
@@ -125,7 +126,7 @@ public class PlayerInfoView: NetWorkCmdComponent
 
 
     public void OnClickMore() {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerMoreInfoWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerInfoWindow);
     }
 
     private void OnClickCue()
@@ -150,7 +151,7 @@ public class PlayerInfoView: NetWorkCmdComponent
         TipsCoontrol.Show(Core.Language.Trans("##PlayerInfo_CopiedNameTip"), 24);
     }
     public void OnClickRank() {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PrestigeRankWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.RankWindow);
     }
     /// <summary>
     /// 查看更多军团
@@ -169,7 +170,7 @@ public class PlayerInfoView: NetWorkCmdComponent
     {
         // Requests market data, then opens the market window.
         new RqtMarket().Exec();
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PropMarketWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow);
     }
     public override void HandlerCmd(string cmd, params object[] args)
     {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Core;
 
 /// <summary>
 /// Player info window with three pages: statistics, attributes and base info.

@@ -114,7 +114,7 @@ public class PlayerRouteMarchData : PlayerRouteDataBase
     {
         // The wire value is in hundredths: 250 becomes 2.5 per second.
         this.collectSpeed = collectSpeed * 0.01f;
-        if ((MapElementType)this.TargetType == MapElementType.RESOURCES_POINT && Core.BaseConfig<MapResourcesModel, MapResourcesFactory>.GetConfig((ushort)TargetId).Type == (int)ResourceType.CJY)
+        if ((MapElementType)this.TargetType == MapElementType.RESOURCES_POINT && Core.BaseConfig<MapResourcesModel, MapResourcesFactory>.GetConfig((ushort)TargetId).Type == (int)GoodsType.SILVER)
         {
             // For this resource type the rate is scaled down a further thousandfold, e.g. 250
             // gives 0.0025 per second.

@@ -43,16 +43,16 @@ public class PlayerStatisticaManager
     private void CalculationWinningProbability()
     {
         int victory, failed;
-        _playerStatistica.TryGetValue(PlayerStatisticaType.PvPVictory, out victory);
-        _playerStatistica.TryGetValue(PlayerStatisticaType.PvPFailed, out failed);
+        _playerStatistica.TryGetValue(PlayerStatisticaType.ATTACK_WIN_NUM, out victory);
+        _playerStatistica.TryGetValue(PlayerStatisticaType.ATTACK_LOSE_NUM, out failed);
         // With no victories the previous or seeded value is kept, which also avoids dividing by
         // zero. Example: 3 wins and 1 loss give 75.
         if (victory != 0)
         {
             // Float division, then truncated to a whole percent.
             var probability = (victory/((float)failed + (float)victory))*100f;
-            _playerStatistica.Remove(PlayerStatisticaType.PvPWinningProbability);
-            _playerStatistica.Add(PlayerStatisticaType.PvPWinningProbability, (int) probability);
+            _playerStatistica.Remove(PlayerStatisticaType.REDATORY_VICTORY);
+            _playerStatistica.Add(PlayerStatisticaType.REDATORY_VICTORY, (int) probability);
         }
     }
 
@@ -68,7 +68,7 @@ public class PlayerStatisticaManager
     public int GetWinningProbability()
     {
         int winningp;
-        _playerStatistica.TryGetValue(PlayerStatisticaType.PvPWinningProbability, out winningp);
+        _playerStatistica.TryGetValue(PlayerStatisticaType.REDATORY_VICTORY, out winningp);
 
         return winningp;
     }
@@ -76,7 +76,7 @@ public class PlayerStatisticaManager
     public int GetDefenseProbability()
     {
         int defensivep;
-        _playerStatistica.TryGetValue(PlayerStatisticaType.DefensiveProbability, out defensivep);
+        _playerStatistica.TryGetValue(PlayerStatisticaType.DEFENSE_VICTORY, out defensivep);
 
         return defensivep;
     }

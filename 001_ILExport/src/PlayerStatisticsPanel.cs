@@ -63,7 +63,7 @@ public class PlayerStatisticsPanel : NetWorkCmdComponent
             int _win;
             _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_VICTORY, out _win);
             int _lose;
-            _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_FAILURE, out _lose);
+            _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_LOS_NUM, out _lose);
             // With no wins nothing is written, which also avoids dividing by zero when both counts
             // are zero.
             if (_win != 0)

@@ -8,6 +8,6 @@ public class PopUIWindow : UIWindow
 		base.Close();
 		// Each close sends the command that PopWindowManager listens for to step its queue
 		// forward.
-		Core.CMDCenter.DispatchCmd(CMD.Close_PopWindow);
+		Core.CMDCenter.DispatchCmd(CMDDef.Close_PopWindow);
 	}
 }

@@ -45,10 +45,10 @@ public class PopWindowManager : CmdComponent
 
     protected override void Awake()
     {
-        this.RegistCmd(CMD.Close_PopWindow);
+        this.RegistCmd(CMDDef.Close_PopWindow);
         // Added in Awake, so the continuous-login window always comes first, ahead of windows
         // added by other code.
-        AddPopWindow(WINDOW_DEF.POP_CONTINUOUS_WINDOW, Player.Instance.CommonActivityMgr.CheckActivity<ContinuousLogin>);
+        AddPopWindow(WINDOW_DEF.ContinuousLoginWindow, Player.Instance.CommonActivityMgr.CheckActivity<ContinuousLogin>);
     }
 
     // 将待弹窗口加入popWindows队列
@@ -115,7 +115,7 @@ public class PopWindowManager : CmdComponent
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == CMD.Close_PopWindow)
+        if (cmd == CMDDef.Close_PopWindow)
         {
             ClosePopWindow();
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// One window serves two entry paths chosen by args[0]: 0 opens an existing mail unit, any other
@@ -79,7 +80,7 @@ public class PrivateSocialWindow : UIWindow
         else
         {
             var toPlayer = (OtherPlayerInfo)args[1];
-            var mg = Player.Instance.MailMgr.GetMailGroup<SocialMailGroup>(MailType.Private);
+            var mg = Player.Instance.MailMgr.GetMailGroup<SocialMailGroup>(MailType.Social);
             // Reuses the existing unit for this player, or creates one from their name and head so
             // a first conversation has somewhere to store mail.
             m_smu = (SocialMailUnit)(mg.GetUnit(toPlayer.ID) ?? mg.GetAndAddUnit(toPlayer.ID,
@@ -134,7 +135,7 @@ public class PrivateSocialWindow : UIWindow
         }
         else if (cmd == "PlayerLogin")
         {
-            var mg = Player.Instance.MailMgr.GetMailGroup<SocialMailGroup>(MailType.Private);
+            var mg = Player.Instance.MailMgr.GetMailGroup<SocialMailGroup>(MailType.Social);
             // After a login the mail group may have been rebuilt, so the unit is looked up again
             // by ID and recreated from the old title and icon if absent.
             m_smu = (SocialMailUnit)(mg.GetUnit(m_smu.ID) ?? mg.GetAndAddUnit(m_smu.ID,

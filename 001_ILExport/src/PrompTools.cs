@@ -1,4 +1,3 @@
-using CMD.Data;
 using Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,7 +25,7 @@ public class PrompTools
                 {
                     // OK opens the payment window on its gold page; Cancel only dismisses the
                     // prompt.
-                    UIManager.Instance.ShowWindow(W_Payment.DEF, PayWindow.PageIndex.Gold);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gold);
                 }
             };
             PromptPop.Show(info);
@@ -49,7 +48,7 @@ public class PrompTools
                 {
                     // Closes all windows before opening the deposit window.
                     UIManager.Instance.CloseAllWindows();
-                    UIManager.Instance.ShowWindow(W_Deposit.DEF);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow);
                 }
             };
             PromptPop.Show(info);

@@ -96,6 +96,34 @@ public partial class Prop : BaseConfig<Prop, PropFactory>, IDataDisplayIcon
         }
     }
 
+    /// <summary>
+    /// The prop's value as a short label for its icon and name: a duration for time props, an
+    /// amount for resources, experience, action points and chips. Other props have none and give
+    /// false with an empty label.
+    /// </summary>
+    public bool TryGetValueDesc(out string desc)
+    {
+        switch (this.type)
+        {
+            case TYPE_TIME:
+            case TYPE_VIP_TIME:
+                desc = Number2StringUtils.Number2TimeString(this.value);
+                return true;
+            case TYPE_WOOD:
+            case TYPE_IRON:
+            case TYPE_SILVER:
+            case TYPE_COIN:
+            case TYPE_BET:
+            case TYPE_VIP_EXP:
+            case TYPE_HEROEXP:
+            case TYPE_ACTIONPOINT:
+                desc = Number2StringUtils.Number2String(this.value);
+                return true;
+        }
+        desc = "";
+        return false;
+    }
+
     public virtual string NickName
     {
         get

@@ -65,7 +65,7 @@ public class PropBuyOrUseWindow : UIWindow, IPointerClickHandler
         base.Awake();
         // Market data can arrive after the window opens, so the goods lookup is redone when
         // Market_Init is received.
-        ExtensionICmdReceiver.RegistCmd(this,Command.Market_Init,false,CmdPriority.WINDOW);
+        ExtensionICmdReceiver.RegistCmd(this,CMDDef.Market_Init,false,CmdPriority.WINDOW);
         titleText.text = Language.Trans("##8435");
         backButton.onClick.AddListener(Close);
         buy_btn.onClick.AddListener(Buy);
@@ -146,7 +146,7 @@ public class PropBuyOrUseWindow : UIWindow, IPointerClickHandler
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd,args);
-        if(cmd == Command.Market_Init)
+        if(cmd == CMDDef.Market_Init)
         {
             goods = Player.Instance.Market.GetGoods(PropSid);
             UpdateButton();

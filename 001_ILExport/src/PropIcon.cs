@@ -1,5 +1,4 @@
 using Core;
-using Framework;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

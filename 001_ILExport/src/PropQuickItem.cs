@@ -1,5 +1,4 @@
 using Core;
-using Framework;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

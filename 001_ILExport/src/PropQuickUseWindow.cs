@@ -18,7 +18,7 @@ public class PropQuickUseWindow : UIWindow,IPointerClickHandler
     {
         base.Awake();
         backButton.onClick.AddListener(Close);
-        ExtensionICmdReceiver.RegistCmd(this, Command.Prop_Remove, false, CmdPriority.WINDOW);
+        ExtensionICmdReceiver.RegistCmd(this, CMDDef.Prop_Remove, false, CmdPriority.WINDOW);
     }
 
     private void UpdateDisplay()
@@ -39,7 +39,7 @@ public class PropQuickUseWindow : UIWindow,IPointerClickHandler
     }
     /// <summary>
     /// With none owned it buys one with coin, with exactly one it uses it directly, and with more
-    /// it reopens this window in DEFAULT mode for the prop.
+    /// it opens PropUsingWindow in Use mode to pick the count.
     /// </summary>
     private void UsingButtonClick(Prop p)
     {
@@ -53,7 +53,7 @@ public class PropQuickUseWindow : UIWindow,IPointerClickHandler
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_PROP_USE_QUICK,DEFAULT,p);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow,DEFAULT,p);
         }
     }
     public override void SetInitParams(params object[] args)
@@ -93,7 +93,7 @@ public class PropQuickUseWindow : UIWindow,IPointerClickHandler
     public override void HandlerCmd(string cmd, params object[] args)
     {
         base.HandlerCmd(cmd, args);
-        if(cmd == Command.Prop_Remove)
+        if(cmd == CMDDef.Prop_Remove)
         {
             ushort sid = (args[0] as Prop).Sid;
             List<PropQuickItem> items = m_loopScroll.GetItemComponent<PropQuickItem>();

@@ -1,5 +1,4 @@
 using Core;
-using Framework;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -67,7 +66,7 @@ public class PropTipItem : MonoBehaviour
             if (prop.Count > 1 && prop.useType != UseType.Simple)
             {
                 //打开选择数量界面
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_PROP_SELECT, (byte)0, prop);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)0, prop);
             }
             else
             {
@@ -83,7 +82,7 @@ public class PropTipItem : MonoBehaviour
             }
         }else//打开能力界面
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_EQUIP_TIP, m_data, null);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroEquipmentInfodWindow, m_data, null);
         }
 	}
 

@@ -13,7 +13,7 @@ public class ProsperityMenu : BaseMenu
 	protected override void Awake()
 	{
 		base.Awake();
-		this.RegistCmd("Player_UpdateStatusProperty", CmdPriority.medium);
+		this.RegistCmd("Player_UpdateStatusProperty", false, CmdPriority.medium);
 	}
 
 	public void OnClickMenu()
@@ -24,7 +24,7 @@ public class ProsperityMenu : BaseMenu
 		new RqtGetMyRank(5).Exec();
 		new RqtGetMyRank(7).Exec();
 		new RqtGetMyRank(9).Exec();
-		UIManager.Instance.ShowWindow(WINDOW_DEF.WND_RANK_MAIN);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.RankWindow);
 	}
 
 	private void Start()

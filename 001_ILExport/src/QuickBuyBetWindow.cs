@@ -87,7 +87,7 @@ public class QuickBuyBetWindow : UIWindow
         }
         else
         {
-            UIManager.Instance.ShowWindow(WinDef.BUY_COMFIRM_WINDOW, BusinessPopType.QUICK, p);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)1, p);
         }
     }
 }

@@ -64,22 +64,22 @@ public class RecruitViewItem : OverviewItem
             HintExtendManger.Instance.Hint(ischange ? HintConst.RECRUIT_ARTILLERY : HintConst.HINT_ARTILLERY);
         }
 
-        CMDCenter.DispatchCmd(EnumCmd.UI_Close_OverView);
+        CMDCenter.DispatchCmd(CMDDef.UI_Close_OverView);
     }
     /// <summary>
     /// 招募速度
     /// </summary>
     public void OnClickSpeed()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BUILD_WINDOW_SPEED, recruitInfo);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, recruitInfo);
     }
 
     public override void Active()
     {
         base.Active();
-        UnRegistAllCmd();
-        this.RegistCmd(EnumCmd.Recruit_Began);
-        this.RegistCmd(EnumCmd.Recruit_Complete);
+        this.UnRegistAllCmd();
+        this.RegistCmd(CMDDef.Recruit_Began);
+        this.RegistCmd(CMDDef.Recruit_Complete);
         if (Index == 0)
         {
             this.RecruitInfo = Player.Instance.BattalionMgr.RecruitMgr.GetRecruitInfo(BuildingType.BuBingYing);
@@ -95,7 +95,7 @@ public class RecruitViewItem : OverviewItem
         // ServerTime is registered only while time remains, matching UpdateDisplay's rule.
         if (this.RecruitInfo != null && this.RecruitInfo.GetRemainingtime() > 0)
         {
-            this.RegistCmd(EnumCmd.ServerTime);
+            this.RegistCmd(CMDDef.ServerTime);
         }
     }
 
@@ -119,16 +119,16 @@ public class RecruitViewItem : OverviewItem
     public override void DisActive()
     {
         base.DisActive();
-        UnRegistAllCmd();
+        this.UnRegistAllCmd();
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == EnumCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateTime();
         }
-        else if (cmd == EnumCmd.Recruit_Began || cmd == EnumCmd.Recruit_Complete)
+        else if (cmd == CMDDef.Recruit_Began || cmd == CMDDef.Recruit_Complete)
         {
             Active();
         }

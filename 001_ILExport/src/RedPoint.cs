@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// Red dot whose visibility is the Tip flag; positioned from a 3x3 anchor grid unless fixedPosition
@@ -48,19 +49,4 @@ public class RedPoint : MonoBehaviour
 		t._offset = offset;
 		return t;
 	}
-}
-
-public enum IconAnchor
-{
-	UpperLeft,
-	UpperMiddle,
-	UpperRight,
-
-	MiddleLeft,
-	Center,
-	MiddleRight,
-
-	BottomLeft,
-	BottomMiddle,
-	BottomRight,
 }

@@ -1,6 +1,5 @@
 using Core;
 
-using com.obnorio.sanguo;
 
 public class RqtGetTotalRecharge : MyNetRequester
 {

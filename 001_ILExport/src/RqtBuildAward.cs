@@ -1,5 +1,4 @@
 using Core;
-using com.obnorio.sanguo;
 
 public class RqtBuildAward : MyNetRequester
 {
@@ -14,8 +13,8 @@ public class RqtBuildAward : MyNetRequester
         {
             // The previous award date is read before it is overwritten, because the prompt shows
             // the span since the last claim.
-            int _lastDate = Player.Instance.MainState.GetState((ushort)MainCityStatusType.BUILDING_AWARD_DATE);
-            Player.Instance.MainState.SetState((ushort)MainCityStatusType.BUILDING_AWARD_DATE, data.ReadInt32());
+            int _lastDate = Player.Instance.MainState.GetState((ushort)MainStateEnum.CITY_AWARD);
+            Player.Instance.MainState.SetState((ushort)MainStateEnum.CITY_AWARD, data.ReadInt32());
             // The count is one byte, so at most 255 award entries come in one reply.
             int count = data.ReadUInt8();
             AwardData _award = new AwardData();

@@ -1,4 +1,3 @@
-using com.obnorio.sanguo;
 using Core;
 
 public class RqtBuyRechargeDiscountGood : MyNetRequester
@@ -22,7 +21,7 @@ public class RqtBuyRechargeDiscountGood : MyNetRequester
             // Goods are unpacked and the buy count raised by the same count sent, so a multi-buy
             // moves both by the full amount.
             goods.UnpackGoods(count);
-            TipsCoontrol.Show(Language.Trans("##1201"), TipsLevel.Normal);
+            TipsCoontrol.Show(Language.Trans("##1201"), ColorCC.YELLOW);
             // The new count is built from the cached BuyCount, so it stays right only while no
             // other path changes that count in between.
             goods.SetBuyCount(goods.BuyCount + count);

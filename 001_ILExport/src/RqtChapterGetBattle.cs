@@ -39,9 +39,9 @@ public class RqtChapterGetBattle : MyNetRequester
         {
             Player.Instance.ChapterBattleMgr.Battle(data, battleSid);
             // The first successful battle also marks this guide step complete, once only.
-            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.GuideTrigger_3_24))
+            if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_TROOPS_CHAPTER_BATTLE))
             {
-                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.GuideTrigger_3_24);
+                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_TROOPS_CHAPTER_BATTLE);
             }
         }
         return null;

@@ -4,6 +4,11 @@ public class RqtFreeMedicalCompleteNotify : MyNetRequester
 {
 	public const byte TYPE = 24;
 	private TreatmentInfo treatmentInfo;
+	public RqtFreeMedicalCompleteNotify(TreatmentInfo treatmentInfo)
+		: base(NetChannels.City, NetConnectName.Default)
+	{
+		this.treatmentInfo = treatmentInfo;
+	}
 	/// <summary>
 	/// The base call sets _code; it must run before the check below reads it.
 	/// </summary>

@@ -22,7 +22,7 @@ public class RqtGetBranchHistoryRank : MyNetRequester
         private set { this._activitySid = value; }
     }
     public RqtGetBranchHistoryRank(ushort sid)
-        : base(NetChannels.CommonActivity, Core.NetConnectName.Default)
+        : base(NetChannels.CommonActivity, NetConnectName.Default)
     {
         this.ActivitySid = sid;
     }

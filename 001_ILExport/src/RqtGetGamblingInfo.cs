@@ -1,5 +1,4 @@
 using Core;
-using HotIL.My;
 
 /// <summary>
 /// Loads gambling info; isFirst is handed to the manager to choose how the data is read.

@@ -1,5 +1,4 @@
 using Core;
-using com.obnorio.sanguo;
 
 public class RqtGetLegion : MyNetRequester
 {

@@ -18,6 +18,17 @@ public class RqtLogin : MyNetRequester
         this.netState = netState;
     }
 
+    /// <summary>
+    /// The constructor's arguments, in its order.
+    /// </summary>
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUTF8(uid);
+        data.WriteUInt8(netState);
+        data.WriteBoolean(isSendSystemInfo);
+        data.WriteUTF8(systemInfoJson);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         // Consumes the result code byte; on a non-zero code the error tip has already been shown.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Core;
-using com.obnorio.sanguo;
 
 /// <summary>
 /// 删除邮件然协议<para />
@@ -83,9 +82,9 @@ public class RqtDeleteMailUnits : MyNetRequester
         base.Decode(data);
         if (_code == 0)
         {
-            // Units are always removed from the SystemMail group, whatever group the given units
+            // Units are always removed from the Social group, whatever group the given units
             // came from.
-            Player.Instance.MailMgr.GetMailGroup(MailType.SystemMail).DeleteUnits(m_units);
+            Player.Instance.MailMgr.GetMailGroup(MailType.Social).DeleteUnits(m_units);
         }
         return null;
     }
@@ -103,10 +102,10 @@ public class RqtGetAllUnreadCount : MyNetRequester
         base.Decode(data);
         if (_code == 0)
         {
-            // The SystemMail unread total is read first and the GameMail block after it, so the
+            // The Social unread total is read first and the System block after it, so the
             // read order must match the reply.
-            Player.Instance.MailMgr.GetMailGroup(MailType.SystemMail).GroupUnreadCount = data.ReadInt32();
-            Player.Instance.MailMgr.GetMailGroup(MailType.GameMail).InitBytesRead(data);
+            Player.Instance.MailMgr.GetMailGroup(MailType.Social).GroupUnreadCount = data.ReadInt32();
+            Player.Instance.MailMgr.GetMailGroup(MailType.System).InitBytesRead(data);
         }
         return null;
     }
@@ -163,8 +162,8 @@ public class RqtGetMailsAward : MyNetRequester
             }
 
             // Mails are marked claimed even when no award came back, and always within the
-            // GameMail group.
-            Player.Instance.MailMgr.GetMailGroup(MailType.GameMail).GetUnit(unitID).SetGetAwardMails(m_mails);           
+            // System group.
+            Player.Instance.MailMgr.GetMailGroup(MailType.System).GetUnit(unitID).SetGetAwardMails(m_mails);           
         }
         return null;
     }

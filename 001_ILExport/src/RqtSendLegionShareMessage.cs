@@ -3,7 +3,6 @@
 /// </summary>
 
 using Core;
-using HotIL.My;
 using UnityEngine;
 
 /// <summary>
@@ -30,7 +29,7 @@ public class RqtSendLegionShareMessage : MyNetRequester
         if (this._code == 0)
         {
             TipsCoontrol.Show(Language.Trans("##14368"),
-                              (int)Resource.CommonIcon.SucceessBallon);
+                              24);
         }
         // Returning null means callers receive no response object.
         return null;

@@ -1,5 +1,4 @@
 using Core;
-using com.obnorio.sanguo;
 
 /// <summary>
 /// 立即回满<para />
@@ -57,7 +56,7 @@ public class RqtAddDefenceValue : MyNetRequester
             // The fire date is kept as it was; only the wall value changes.
             _wall.SetWallStatus(data.ReadInt32(), _wall.OutFireDate);
             // The two ints must be read in this order: wall value first, then the DEC_MONEY state.
-            p.MainState.SetState((ushort)MainCityStatusType.DEC_MONEY, data.ReadInt32());
+            p.MainState.SetState((ushort)MainStateEnum.DEFENCE_VALUE_TIME, data.ReadInt32());
             
         }
         return null;

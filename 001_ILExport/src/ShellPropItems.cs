@@ -31,7 +31,7 @@ public class ShellPropItems : MonoBehaviour
 	private void UpdateDisplay()
 	{
 		float h = 0;
-		List<Prop> presetPropData = PropBuffTypeFactory.GetConfig(BuffShell.Sid).GetPresetProps();//预设
+		List<Prop> presetPropData = BaseConfig<PropBuffType, PropBuffTypeFactory>.GetConfig(BuffShell.Sid).GetPresetProps();//预设
 		int propId = 0;
 		int propCount = presetPropData.Count;
 		int cap = Player.Instance.TentMgr.GetMaxCount();
@@ -62,7 +62,7 @@ public class ShellPropItems : MonoBehaviour
 			new RqtUsePropByCoin(p, 1).Exec();
 		}
 		else
-			UIManager.Instance.ShowWindow(WINDOW_DEF.UseProp, (byte)0, p);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)0, p);
 	}
 
 	#region 开放接口

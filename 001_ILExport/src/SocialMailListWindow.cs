@@ -24,17 +24,17 @@ public class SocialMailListWindow : UIWindow
         base.Start();
 
         //在windows中方式重复注册 这些消息
-        this.RegistCmd(CmdConfigHelper.Mail_GroupAdd);
-        this.RegistCmd(CmdConfigHelper.Mail_UnitDelete);
-        this.RegistCmd(CmdConfigHelper.PlayerLogin);
+        this.RegistCmd(CMDDef.Mail_GroupAdd);
+        this.RegistCmd(CMDDef.Mail_UnitDelete);
+        this.RegistCmd(CMDDef.PlayerLogin);
 
         //开启定时更新
         MailActiveUtils.Instance.ActiveSocial();
 
-        MailGrounp mailGroup = Player.Instance.MailMgr.GetMailGroup(MailType.PrivateSocial);
+        MailGrounp mailGroup = Player.Instance.MailMgr.GetMailGroup(MailType.Social);
 
         // The title is always read from config entry 1.
-        titleText.text = (BaseConfig<MailUnit,MailUnitFactory>.GetConfig(1) as MailUnitFactory).Title;
+        titleText.text = BaseConfig<MailUnit,MailUnitFactory>.GetConfig(1).Title;
 
         // A group that is already initialised is checked for new threads and drawn from cache;
         // otherwise the group is requested and drawn when RqtMailGroup returns.
@@ -52,7 +52,7 @@ public class SocialMailListWindow : UIWindow
 
     void UpdateDisplay()
     {
-        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.PrivateSocial).GetAllUnits();
+        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.Social).GetAllUnits();
 
         // Selection flags are cleared on each redraw, so a deletion only acts on threads chosen
         // since the last refresh.
@@ -121,7 +121,7 @@ public class SocialMailListWindow : UIWindow
     {
         isAllSelect = !isAllSelect;
 
-        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.PrivateSocial).GetAllUnits();
+        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.Social).GetAllUnits();
 
         for (int i = 0; i < units.Count; i++)
         {
@@ -137,7 +137,7 @@ public class SocialMailListWindow : UIWindow
 
     public void DeleteButtonClick()
     {
-        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.PrivateSocial).GetAllUnits(); ;
+        List<MailUnit> units = Player.Instance.MailMgr.GetMailGroup(MailType.Social).GetAllUnits(); ;
 
         List<MailUnit> sendList = new List<MailUnit>();
 
@@ -174,7 +174,7 @@ public class SocialMailListWindow : UIWindow
         // Every command causes a full redraw first, before the per-command handling below.
         UpdateDisplay();
 
-        if (cmd == CmdConfigHelper.Mail_UnitDelete)
+        if (cmd == CMDDef.Mail_UnitDelete)
         {
             // For Mail_UnitDelete the deleted list is the second argument, unlike Mail_Delete in
             // MailListWindow.
@@ -194,18 +194,18 @@ public class SocialMailListWindow : UIWindow
 
                 UpdateItemSelectDisplay();
 
-                if (Player.Instance.MailMgr.GetMailGroup(MailType.PrivateSocial).GetAllUnits().Count == 0)
+                if (Player.Instance.MailMgr.GetMailGroup(MailType.Social).GetAllUnits().Count == 0)
                 {
                     m_noMessageTxt.text = Language.Trans("##1262"/*暂无邮件*/);
                 }
             }
         }
-        else if (cmd == CmdConfigHelper.Mail_GroupAdd)//如果出现插入的情况，一定只有1条
+        else if (cmd == CMDDef.Mail_GroupAdd)//如果出现插入的情况，一定只有1条
         {
             m_scrollView.AppendDatas(args[0] as MailUnit,true, true);
             UpdateItemSelectDisplay();
         }
-        else if (cmd == CmdConfigHelper.PlayerLogin)
+        else if (cmd == CMDDef.PlayerLogin)
         {
             UpdateDisplay();
         }

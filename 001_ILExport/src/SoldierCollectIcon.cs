@@ -66,12 +66,12 @@ public class SoldierCollectIcon : CmdComponent
     protected void OnEnable()
     {
         UpdateState();
-        RegistCmd("ServerTime");
+        this.RegistCmd("ServerTime");
     }
 
     protected void OnDisable()
     {
-        UnRegistCmd("ServerTime");
+        this.UnRegistCmd("ServerTime");
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

@@ -41,7 +41,7 @@ public class SoldierHeadItem : MonoBehaviour
         else
         {
             head.sprite = ResourceManager.Instance.GetAsset<Sprite>(Soldier.icon);
-            levelTxt.text = "##1500".Trans(Soldier.t_level);
+            levelTxt.text = Language.Trans("##1500", Soldier.t_level);
             count.text = Soldier.Count.ToString();
         }
     }

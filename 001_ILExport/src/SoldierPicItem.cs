@@ -99,7 +99,7 @@ public class SoldierPicItem : CmdComponent
 
     private void ButtonHandler()
     {
-        UIManager.Instance.ShowWindow(Konst.WINDOW_SOLDIERINFO, soldier);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.SoldierInfoWindow, soldier);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

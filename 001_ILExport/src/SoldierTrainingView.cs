@@ -85,9 +85,9 @@ public class SoldierTrainingView : CmdComponent
 	protected override void Awake()
 	{
 		base.Awake();
-		RegistCmd("Building_BuildComplete");
-		RegistCmd("Building_BuildCompleteByCoin");
-		RegistCmd("Player_SourceChanged");
+		this.RegistCmd("Building_BuildComplete");
+		this.RegistCmd("Building_BuildCompleteByCoin");
+		this.RegistCmd("Player_SourceChanged");
 		m_sourceBtnGroup.listener += SourceClick;
 		m_countTxt.onEndEdit.AddListener(InputTextEndEditor);
 		m_slider.onValueChanged.AddListener(SliderChangedHandler);
@@ -157,7 +157,7 @@ public class SoldierTrainingView : CmdComponent
 
 	private void UpdateTrain()
 	{
-		UnRegistCmd("ServerTime");
+		this.UnRegistCmd("ServerTime");
 
 		m_Button.Text = Language.Trans("##1154");
 		m_CoinButton.Text = Language.Trans("##1523");
@@ -213,7 +213,7 @@ public class SoldierTrainingView : CmdComponent
 	{
 		// Progress ticks come only through ServerTime, which is registered here and dropped in
 		// UpdateTrain.
-		RegistCmd("ServerTime");
+		this.RegistCmd("ServerTime");
 
 		m_Button.Text = Language.Trans("##1134");
 		m_CoinButton.Text = Language.Trans("##1524");
@@ -270,11 +270,11 @@ public class SoldierTrainingView : CmdComponent
 		// When short, the buy window also gets the required amount.
 		if(recruitInfo[btn.Index] > Player.Instance[btn.Index])
 		{
-			UIManager.Instance.ShowWindow(WINDOW_DEF.SOURCEBUYWINDOW,btn.Index,recruitInfo[btn.Index]);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow,btn.Index,recruitInfo[btn.Index]);
 		}
 		else
 		{
-			UIManager.Instance.ShowWindow (WINDOW_DEF.SOURCEBUYWINDOW,btn.Index);
+			UIManager.Instance.ShowWindow (WINDOW_DEF.SourcePropWindow,btn.Index);
 		}
 	}
 
@@ -386,7 +386,7 @@ public class SoldierTrainingView : CmdComponent
 	{
 		if(recruitInfo.IsTraining())
 		{
-			UIManager.Instance.ShowWindow (WINDOW_DEF.SPEEDUP_WINDOW, recruitInfo);
+			UIManager.Instance.ShowWindow (WINDOW_DEF.AcceleratePropWindow, recruitInfo);
 		}
 		else
 		{

@@ -84,7 +84,7 @@ public class SourceBuildingBuildWindow : UIWindow
         base.Start();
 
         // 界面打开的时候指引
-        Player.Instance.GuideCensusManager.SendCensus(GuideCensusType.OpenBuildResource);
+        Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.ClickSpace);
     }
     /// <summary>
     /// 镂空区域点击

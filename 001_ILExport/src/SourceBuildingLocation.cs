@@ -16,7 +16,7 @@ public class SourceBuildingLocation : UpgradableSourceBuildingLocation
 
     public void OpenWindow(SourceBuildingWindow.PageIndex page)
     {
-        CMDCenter.DispatchCmd(CmdConsts.MainScene_HintFoucsBuilding);
+        CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         // A null building at this location number means nothing is built there yet.
         SourceBuilding building = Player.Instance.City.GetSourceBuilding(_locNumber);
         if (building != null)
@@ -24,13 +24,13 @@ public class SourceBuildingLocation : UpgradableSourceBuildingLocation
             UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingWindow, (int)page, building);
             BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
             // The focus offset is negated here, unlike the battalion building.
-            CMDCenter.DispatchCmd(CmdConsts.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.SourceBuildingWindow));
+            CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.SourceBuildingWindow));
         }
         else
         {
             UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, _locNumber);
             BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-            CMDCenter.DispatchCmd(CmdConsts.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.SourceBuildingBuildWindow));
+            CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.SourceBuildingBuildWindow));
         }
     }
 
@@ -50,7 +50,7 @@ public class SourceBuildingLocation : UpgradableSourceBuildingLocation
             if (destSourceBuilding != null && destSourceBuilding.LocNumber == _locNumber)
             {
                 BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-                CMDCenter.DispatchCmd(CmdConsts.MainScene_RecoverBuildingState, (BuildingType)destSourceBuilding.Sid, destSourceBuilding.LocNumber, this.transform.position, focus.SceneLT,
+                CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, (BuildingType)destSourceBuilding.Sid, destSourceBuilding.LocNumber, this.transform.position, focus.SceneLT,
                     focus.SceneScale, 0.001f, 1f);
             }
         }
@@ -61,7 +61,7 @@ public class SourceBuildingLocation : UpgradableSourceBuildingLocation
                 BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
                 // The empty-plot window has no building data, so a fixed building type is sent
                 // with this plot's number.
-                CMDCenter.DispatchCmd(CmdConsts.MainScene_RecoverBuildingState, BuildingType.FaMuChang, _locNumber, this.transform.position, focus.SceneLT,
+                CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, BuildingType.FaMuChang, _locNumber, this.transform.position, focus.SceneLT,
                     focus.SceneScale, 0.001f, 1f);
             }
         }

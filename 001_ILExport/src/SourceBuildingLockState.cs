@@ -1,5 +1,4 @@
 using UnityEngine;
-using HotfixEngine;
 using UnityEngine.UI;
 using Core;
 

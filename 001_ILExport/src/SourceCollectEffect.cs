@@ -12,7 +12,7 @@ public class SourceCollectEffect : CmdComponent
     protected override void Awake()
     {
         base.Awake();
-        RegistCmd(ConstMsg.MainSceneEffect_CollectSource);
+        this.RegistCmd(CMDDef.MainSceneEffect_CollectSource);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class SourceCollectEffect : CmdComponent
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == ConstMsg.MainSceneEffect_CollectSource)
+        if (cmd == CMDDef.MainSceneEffect_CollectSource)
         {
             HandleCollectSource(args);
         }

@@ -1,5 +1,4 @@
 using Core;
-using GameEvent;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,8 +29,8 @@ public class SourceInfoPanel : CmdComponent
 
     void Start()
     {
-        this.RegistCmd(NotifyCmd.Building_BuildComplete);
-        this.RegistCmd(NotifyCmd.Building_BuildCompleteByCoin);
+        this.RegistCmd(CMDDef.Building_BuildComplete);
+        this.RegistCmd(CMDDef.Building_BuildCompleteByCoin);
         uiHollowedArea.OnClick.AddListener(Onclick_HollowedArea);
         UpdateInfo();
     }
@@ -89,7 +88,7 @@ public class SourceInfoPanel : CmdComponent
     {
         // args[0] must be the finished BuildingBuildInfo; only builds of this building redraw the
         // panel.
-        if (cmd == NotifyCmd.Building_BuildComplete || cmd == NotifyCmd.Building_BuildCompleteByCoin)
+        if (cmd == CMDDef.Building_BuildComplete || cmd == CMDDef.Building_BuildCompleteByCoin)
         {
             if ((args[0] as BuildingBuildInfo).BuildingId == buildingData.Id)
             {

@@ -39,7 +39,7 @@ public class SourceMenu : BaseMenu
 		// Set before base.Awake, which may read defaultPage.
 		this.defaultPage = 1;
 		base.Awake();
-		this.RegistCmd("Player_SourceChanged", CmdPriority.medium);
+		this.RegistCmd("Player_SourceChanged", false, CmdPriority.medium);
 		// Pages 1, 2 and 3 open the production window at wood, iron and silver.
 		woodClick.OnClick.AddListener(() => { this.ChooseMenu(1); });
 		ironClick.OnClick.AddListener(() => { this.ChooseMenu(2); });
@@ -91,7 +91,7 @@ public class SourceMenu : BaseMenu
 
 	public override void ChooseMenu(int page, params object[] args)
 	{
-		UIManager.Instance.ShowWindow(WINDOW_DEF.WND_RESOURCE_PRODUCTION, page);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, page);
 	}
 
 	public override void HandlerCmd(string cmd, params object[] args)

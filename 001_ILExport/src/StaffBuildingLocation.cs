@@ -20,7 +20,7 @@ public class StaffBuildingLocation : UpgradableFunctionBuildingLocation
 		base.Start();
 		// Only Staff_BoxOpened re-checks the bubble, so a reward that appears without that command
 		// stays hidden until the next Start.
-		this.RegistCmd(CmdConsts.Staff_BoxOpened); ;
+		this.RegistCmd(CMDDef.Staff_BoxOpened); ;
 		UpdateBubbleState();
 	}
 
@@ -66,10 +66,10 @@ public class StaffBuildingLocation : UpgradableFunctionBuildingLocation
             TipsCoontrol.Show(Core.Language.Trans("##14104"), 24);
             return;
         }
-        CMDCenter.DispatchCmd(CmdConsts.MainScene_HintFoucsBuilding);
+        CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         UIManager.Instance.ShowWindow(WINDOW_DEF.StaffWindow, (int)page);
         BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-        CMDCenter.DispatchCmd(CmdConsts.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.StaffWindow));
+        CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(transform, focus.Size, -focus.Offset, WINDOW_DEF.StaffWindow));
 	}
 
 	public override void OnClick()
@@ -81,7 +81,7 @@ public class StaffBuildingLocation : UpgradableFunctionBuildingLocation
         if (OpenVerify(true))
         {
             BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-            CMDCenter.DispatchCmd(CmdConsts.MainScene_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, focus.Size, focus.Offset, 0.0005f, 0.25f));
+            CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, focus.Size, focus.Offset, 0.0005f, 0.25f));
         }
 	}
 
@@ -92,7 +92,7 @@ public class StaffBuildingLocation : UpgradableFunctionBuildingLocation
 		if (window.Key.Sid == (ushort)WINDOW_DEF.StaffWindow)
 		{
 			BuildingFocusArgments focus = GetComponent<BuildingFocusArgments>();
-			CMDCenter.DispatchCmd(CmdConsts.MainScene_RecoverBuildingState, _type, 0, this.transform.position, focus.SceneLT,
+			CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position, focus.SceneLT,
 				focus.SceneScale, 0.001f, 1f);
 		}
 	}
@@ -107,7 +107,7 @@ public class StaffBuildingLocation : UpgradableFunctionBuildingLocation
 	public override void HandlerCmd(string cmd, params object[] args)
 	{
 		base.HandlerCmd(cmd, args);
-		if (cmd == CmdConsts.Staff_BoxOpened)
+		if (cmd == CMDDef.Staff_BoxOpened)
 		{
 			UpdateBubbleState();
 		}

@@ -68,7 +68,7 @@ public class StartNewGameWindow : UIWindow
 		if(setp == 0)
 		{
 			Close();
-			UIManager.Instance.ShowWindow(WINDOW_DEF.WIN_COWESHALL_NOTICE0, 1);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.StartNewGameWindow, 1);
 			return;
 		}
 

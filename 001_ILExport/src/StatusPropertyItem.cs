@@ -1,6 +1,5 @@
 using UnityEngine;
 using Core;
-using Framework;
 using UnityEngine.UI;
 
 public class StatusPropertyItem : MonoBehaviour

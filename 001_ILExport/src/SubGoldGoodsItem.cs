@@ -34,7 +34,7 @@ public class SubGoldGoodsItem : MonoBehaviour
     }
     protected void OnClickBuyBtn()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PropMallShowWindow, BuyingWay.subGoldMarket, SubGoldGoods);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)4, SubGoldGoods);
     }
     /// <summary>
     /// Fills the icon, name and price, then shows remaining purchases out of the limit.

@@ -10,7 +10,7 @@ public class SupplyViewItem : OverviewItem
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(EnumCmd.ServerTime);
+        this.RegistCmd(CMDDef.ServerTime);
         title.text = Language.Trans("##8649");
         ShowState = false;
         ShowTip = false;
@@ -32,8 +32,8 @@ public class SupplyViewItem : OverviewItem
 
     public void OnClick()
     {
-        CMDCenter.DispatchCmd(EnumCmd.UI_Close_OverView);
-        HintExtendManger.Instance.Hint(HintConst.GIFT_0XP);
+        CMDCenter.DispatchCmd(CMDDef.UI_Close_OverView);
+        HintExtendManger.Instance.Hint(HintConst.TIME_GIFT);
     }
 
     public void UpdateTime()
@@ -62,7 +62,7 @@ public class SupplyViewItem : OverviewItem
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == EnumCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateTime();
         }

@@ -42,19 +42,19 @@ public class TechUpgradeInfoBar : CmdComponent
     protected void OnEnable()
     {
         //计时器
-        this.RegistCmd(CmdName.ServerTime);
+        this.RegistCmd(CMDDef.ServerTime);
         UpdateState();
     }
 
     protected void OnDisable()
     {
         //停止计时，节约性能。
-        this.UnRegistCmd(CmdName.ServerTime);
+        this.UnRegistCmd(CMDDef.ServerTime);
     }
 
     private void UpdateState()
     {
-        TechnologyTreatingMgr mgr = Player.Instance.TecMgr.UpgradingMgr;
+        TechnologyUpgradingManager mgr = Player.Instance.TecMgr.UpgradingMgr;
         //队列
         var queue = mgr.GetQueue();
         //队列长度
@@ -94,7 +94,7 @@ public class TechUpgradeInfoBar : CmdComponent
     {
         switch (cmd)
         {
-            case CmdName.ServerTime:
+            case CMDDef.ServerTime:
                 //特殊需求，UpdateState调用的不频繁，为了进度条的渲染效果，跟随计时器更新。
                 UpdateState();
                 break;

@@ -1,7 +1,6 @@
 using HotIL;
 using HotIL.Generated;
 using Core;
-using Logic;
 using System.Collections.Generic;
 
 /// <summary>

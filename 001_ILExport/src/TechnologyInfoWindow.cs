@@ -204,7 +204,7 @@ public class TechnologyInfoWindow : UIWindow {
             if (Player.Instance.LegionMgr.Self != null && (m_tecInfo.IsAlreadyRequestTimeHeop == false)) {
                 new RqtRequestTimeHelp_Tech(m_tecInfo.Id).Exec();
             } else {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.PROMOTTECTTIMEWINDOW, m_tecInfo);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, m_tecInfo);
             }
         } else {
             // The queue check returns before the condition check, so the "##1135" tip appears only
@@ -248,7 +248,7 @@ public class TechnologyInfoWindow : UIWindow {
     }
 
     public void TecIconClickHandler() {
-        TipsDescCoontrol.Show(m_technology.Desc, m_technology.Name, UIManager.Instance.UICamera.WorldToScreenPoint(m_tecIcon.transform.position));
+        TipsDescCoontrol.Show(m_technology.Desc, m_technology.Name, UIManager.Instance.UICamera.WorldToScreenPoint(m_tecIcon.transform.position), 0);
     }
 
     public override void SetInitParams(params object[] args) {

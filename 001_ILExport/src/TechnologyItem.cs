@@ -95,7 +95,7 @@ public class TechnologyItem : MonoBehaviour {
     }
 
     private void ClickHandler() {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY, m_technology);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyInfoWindow, m_technology);
     }
 
     public static TechnologyItem Create(Technology tec) {

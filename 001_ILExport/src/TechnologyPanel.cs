@@ -431,7 +431,7 @@ public class TechnologyPanel : NetWorkCmdComponent
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY_HINT3_WINDOW, m_tecInfo);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, m_tecInfo);
         }
     }
 
@@ -550,7 +550,7 @@ public class TechnologyPanel : NetWorkCmdComponent
             m_tecInfo = args[0] as TechnologyUpgradingInfo;
             UpdateBottomDisplay();
             // The bar slides in only when this tree's window is on top.
-            if (UIManager.Instance.GetTopWindow().Key.Sid == (ushort)WINDOW_DEF.TECHNOLOGY_MAIN_NEW_WINDOW)
+            if (UIManager.Instance.GetTopWindow().Key.Sid == (ushort)WINDOW_DEF.ArsenalWindow)
             {
                 ShowOrHideBottomView(true);
             }
@@ -565,7 +565,7 @@ public class TechnologyPanel : NetWorkCmdComponent
             // The bar stays visible only while this tree's window is the top window.
             if (m_tecInfo != null && UIManager.Instance.GetTopWindow() != null)
             {
-                ShowOrHideBottomView(UIManager.Instance.GetTopWindow().Key.Sid == (ushort)WINDOW_DEF.TECHNOLOGY_MAIN_NEW_WINDOW);
+                ShowOrHideBottomView(UIManager.Instance.GetTopWindow().Key.Sid == (ushort)WINDOW_DEF.ArsenalWindow);
             }
         }
         else if (cmd == "PlayerLogin")

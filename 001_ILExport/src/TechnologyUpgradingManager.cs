@@ -186,7 +186,7 @@ public class TechnologyUpgradingManager : ICmdReceiver
                 // The extra 0.5 can add one more item when the shortfall divides exactly, e.g.
                 // diff 3600 with value 3600 gives 2.
                 int needC = Mathf.CeilToInt((float)diff / (float)pr.value + 0.5f);
-                UIManager.Instance.ShowWindow(WINDOW_DEF.PromptTecQueueWnd, TXT_TYPE.Tec, pr, needC,
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, PropUsingWindow.Use, pr, needC,
                     Language.Trans("##1251", needC, pr.Name));
             }
             else//使用时间加速道具及剩余金币弹出框
@@ -195,8 +195,8 @@ public class TechnologyUpgradingManager : ICmdReceiver
                 string desc = "";
                 if (pr.Count == 0)//没有时间加速道具
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.PromptTecQueueWnd,
-                      TXT_TYPE.NoTimeProp, pr, needC, desc = Language.Trans("##1253", needC, pr.Name));
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow,
+                      PropUsingWindow.BuyAndUse, pr, needC, desc = Language.Trans("##1253", needC, pr.Name));
                 }
                 else
                 {
@@ -205,13 +205,13 @@ public class TechnologyUpgradingManager : ICmdReceiver
                         // With hour items the whole diff is counted in items, not just the part
                         // left after existing stock.
                         needC = Mathf.CeilToInt((float)diff / (float)pr.value);
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.PromptTecQueueWnd, TXT_TYPE.Tec, pr, needC,
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, PropUsingWindow.Use, pr, needC,
                             Language.Trans("##1251", pr.Count, pr.Name));
                     }
                     else
                     {
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.PromptTecQueueWnd,
-                       TXT_TYPE.HaveTimeProp, pr, needC,
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow,
+                       PropUsingWindow.BuyAndUse_UseAllProp, pr, needC,
                        desc = Language.Trans("##1252", pr.Count, pr.Name, needC));
                     }
                 }

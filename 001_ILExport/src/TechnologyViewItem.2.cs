@@ -155,7 +155,7 @@ public class TechnologyViewItem : OverviewItem
            {
                 // A locked second queue opens the buff item window with base gain 3's preset props
                 // instead of navigating.
-                UIManager.Instance.ShowWindow(WINDOW_DEF.BUFF_ITEM_WINDOW, (byte)1, BaseConfig<BaseGain, BaseGainFactory>.GetConfig(3).GetPresetProps());
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)1, BaseConfig<BaseGain, BaseGainFactory>.GetConfig(3).GetPresetProps());
                 return;
            }
         }
@@ -165,12 +165,12 @@ public class TechnologyViewItem : OverviewItem
     void GoBuilding()
     {
         CMDCenter.DispatchCmd("UI_Close_OverView");
-        HintExtendManger.Instance.Hint((HintConst)HINT_DEF.BUILDUP_9003);
+        HintExtendManger.Instance.Hint(HintConst.TECHNOLOGY_GROWTH);
     }
 
     public void OnClickSpeed()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY_SPEED_WINDOW,upgradingInfo);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow,upgradingInfo);
     }
 
     void UpdateTime()

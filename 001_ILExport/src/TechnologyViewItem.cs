@@ -47,7 +47,7 @@ public class TechnologyViewItem : OverviewItem
         // Any command re-evaluates the researching state first, so a finished research switches
         // the row back to the button.
         UpdateState();
-        if (cmd == EnumCmd.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             HandlerMessage();
         }
@@ -69,7 +69,7 @@ public class TechnologyViewItem : OverviewItem
 
     void GotoTech()
     {
-        CMDCenter.DispatchCmd(EnumCmd.UI_Close_OverView);
+        CMDCenter.DispatchCmd(CMDDef.UI_Close_OverView);
         HintExtendManger.Instance.Hint(HintConst.SCIENCE);
     }
 

@@ -50,7 +50,7 @@ public class TentManager : ICmdReceiver
         }
         // A sid found in no tent still yields a fresh entity from the factory, so callers never
         // receive null.
-        return SoldierFactory.CreateEntity(sid);
+        return BaseConfig<Soldier, SoldierFactory>.CreateEntity(sid);
     }
     public List<TentInfo> GetTentInfos()
     {
@@ -85,7 +85,7 @@ public class TentManager : ICmdReceiver
         int sumCoinCount = 0;
         foreach (var item in datas.Values)
         {
-            var condition = SoldierFactory.GetConfig(item.Sid).GetTentCondition();
+            var condition = BaseConfig<Soldier, SoldierFactory>.GetConfig(item.Sid).GetTentCondition();
             sumCoinCount += condition.coin * item.Count;
         }
         return sumCoinCount;
@@ -101,7 +101,7 @@ public class TentManager : ICmdReceiver
         List<Soldier> soldiers = GetTentSoldiers();
         for (int i = 0; i < soldiers.Count; i++)
         {
-            var condition = SoldierFactory.GetConfig(soldiers[i].Sid).GetTentCondition();
+            var condition = BaseConfig<Soldier, SoldierFactory>.GetConfig(soldiers[i].Sid).GetTentCondition();
             var coinOne = condition.coin;
             // A zero cost is treated as 1 for the division only, so at most the gold amount is
             // counted and nothing is subtracted.

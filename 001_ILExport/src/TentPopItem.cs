@@ -78,7 +78,7 @@ public class TentPopItem : MonoBehaviour
 
                 _height += (item.transform as RectTransform).rect.height;
 
-                var sol = GameConfig.CreateEntity<Soldier>(list[index].Sid);
+                var sol = BaseConfig<Soldier, SoldierFactory>.CreateEntity(list[index].Sid);
                 sol.Count = count;
                 // Add throws on a duplicate Sid, so the tent list must not hold two entries with
                 // the same soldier id.

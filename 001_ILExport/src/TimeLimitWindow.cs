@@ -283,7 +283,7 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
         // view.
         if (_openSource == OpenSource.Building)
         {
-            CMDCenter.DispatchCmd(CmdName.MainScene_BackFromBuildingWindow, this);
+            CMDCenter.DispatchCmd(CMDDef.MainScene_BackFromBuildingWindow, this);
         }
     } 
 }

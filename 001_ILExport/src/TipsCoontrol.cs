@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Core;
-using Framework;
 
 /// <summary>
 /// Short animated notice. New ones go to the front of a shared list; the front one lays out and

@@ -179,12 +179,12 @@ public class TipsDescCoontrol : MonoBehaviour {
         // Heroes and equipment open their own windows instead of a text tooltip.
         if(data is Hero)
         {
-			UIManager.Instance.ShowWindow(WINDOW_DEF.WD_HERO_DETAIL_PAGE2, (data as Hero).Sid);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPreviewWindow, (data as Hero).Sid);
             return;
         }
         if (data is HeroEquip)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WD_HERO_EQUIP_TIPS, data as HeroEquip);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.EquipPreviewWindow, data as HeroEquip);
             return;
         }
 

@@ -19,7 +19,7 @@ public class TowerBuildingHint : BuildingLocationHint
         // A building below level 1 gets a tip instead of a page, so its window is not opened.
         if (building != null && building.Level < 1)
         {
-			TipsCoontrol.Show (Language.Trans ("##8721", building.Name), TipsCoontrol.Pool.Normal);
+			TipsCoontrol.Show (Language.Trans ("##8721", building.Name), ColorCC.YELLOW);
             pageIndex = BuildingLocationHint.DefaultPage;
         }
 

@@ -15,10 +15,10 @@ public class TowerBuildingLocation : UpgradableFunctionBuildingLocation
     {
         // Clears any hint focus first so the focus dispatched below is the only one active once
         // the tower window is shown.
-        CMDCenter.DispatchCmd(Singleton.CmdName_HintFoucsBuidling);
+        CMDCenter.DispatchCmd(CMDDef.MainScene_HintFoucsBuilding);
         UIManager.Instance.ShowWindow(WINDOW_DEF.TowerWindow, (int)page);
         var args = this.GetComponent<BuildingFocusArgments>();
-        CMDCenter.DispatchCmd(Singleton.CmdName_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.TowerWindow));
+        CMDCenter.DispatchCmd(CMDDef.MainScene_FoucsBuilding, new BuildingFoucsMask.FoucsArgment(this.transform, args.Size, args.Offset, WINDOW_DEF.TowerWindow));
     }
 
     public override void OnClick()
@@ -30,7 +30,7 @@ public class TowerBuildingLocation : UpgradableFunctionBuildingLocation
         if (OpenVerify())
         {
             var args = this.GetComponent<BuildingFocusArgments>();
-			CMDCenter.DispatchCmd(Singleton.CmdName_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, args.Size, args.Offset, 0.0005f, 0.25f));
+			CMDCenter.DispatchCmd(CMDDef.MainScene_PreOpenBuilding, new BuildingOpenArgment(_type, 0, this.transform.position, args.Size, args.Offset, 0.0005f, 0.25f));
         }
     }
 
@@ -38,10 +38,10 @@ public class TowerBuildingLocation : UpgradableFunctionBuildingLocation
     {
         // Only the tower window restores this building's camera state; backing out of any other
         // window leaves it alone.
-        if ((Sample)window.Key == WINDOW_DEF.TowerWindow)
+        if (((Sample)window.Key).Sid == (int)WINDOW_DEF.TowerWindow)
         {
             var args = this.GetComponent<BuildingFocusArgments>();
-			CMDCenter.DispatchCmd(Singleton.CmdName_RecoverBuildingState, _type, 0, this.transform.position, args.SceneLT, args.SceneScale, 0.001f, 1f);
+			CMDCenter.DispatchCmd(CMDDef.MainScene_RecoverBuildingState, _type, 0, this.transform.position, args.SceneLT, args.SceneScale, 0.001f, 1f);
         }
     }
     

@@ -36,7 +36,7 @@ public class TowerItem : CmdComponent
 
     void Onclick_AtkItem()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TowerInfoWindow, TowerAttackMessage);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TowerAttackWindow, TowerAttackMessage);
     }
 
 

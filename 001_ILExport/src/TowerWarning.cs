@@ -88,7 +88,7 @@ public class TowerWarning : CmdComponent
         // otherwise a tip is shown.
         if (tmpBuilding.IsOpen() && tmpBuilding.Level > 0)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.TOWERWINDOW_WNDID, TowerWindow.PageIndex.Warning);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TowerWindow, TowerWindow.PageIndex.Warning);
         }
         else {
             TipsCoontrol.Show(Language.Trans("##14377"));

@@ -17,8 +17,8 @@ public class TrainingBuildingLocation : UpgradableFunctionBuildingLocation
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(Singleton.CmdName_RecruitBegin);//收到征兵开始消息时，UI需要更新;
-        this.RegistCmd(Singleton.CmdName_RecruitComplete);//收到征兵完成消息时，UI需要更新;
+        this.RegistCmd(CMDDef.Recruit_Began);//收到征兵开始消息时，UI需要更新;
+        this.RegistCmd(CMDDef.Recruit_Complete);//收到征兵完成消息时，UI需要更新;
     }
 
     protected override void UpdateState()
@@ -55,7 +55,7 @@ public class TrainingBuildingLocation : UpgradableFunctionBuildingLocation
 	{
 		if (_uiRecruitInfoBar == null)
 		{
-			var pregab = ResourceManager.Instance.GetAsset<GameObject>(Singleton.AssetName_RecruitInfoBar);
+			var pregab = ResourceManager.Instance.GetAsset<GameObject>("RecruitInfoBar");
 			_uiRecruitInfoBar = GameObject.Instantiate(pregab, transform, false).GetComponent<RecruitInfoBar>();
 			_uiRecruitInfoBar.GetComponent<RectTransform>().anchoredPosition = _pregressBarAnchoredPosition;
 			_uiRecruitInfoBar.BuildingType = this._type;
@@ -83,7 +83,7 @@ public class TrainingBuildingLocation : UpgradableFunctionBuildingLocation
 	{
 		if (_uiSoldierCollectIcon == null)
 		{
-			var pregab = ResourceManager.Instance.GetAsset<GameObject>(Singleton.AssetName_SoldierCollectIcon);
+			var pregab = ResourceManager.Instance.GetAsset<GameObject>("SoldierCollectIcon");
 			_uiSoldierCollectIcon = GameObject.Instantiate(pregab, transform, false).GetComponent<SoldierCollectIcon>();
 			_uiSoldierCollectIcon.GetComponent<RectTransform>().anchoredPosition = _bubbleAnchoredPosition;
 			_uiSoldierCollectIcon.BuildingType = this._type;
@@ -136,10 +136,10 @@ public class TrainingBuildingLocation : UpgradableFunctionBuildingLocation
 				}
 				else
 				{
-					// Time-sliced rotation: with a build slot of 3 and a recruit slot of 2,
-					// ServerUTC mod 5 below 3 shows the build bar and 3 or 4 shows the recruit
-					// bar, so every location switches in step.
-					if (ServerDateSync.Instance.ServerUTC % (Singleton.DORATE_RECRUIT_INFOBAR + Singleton.DORATE_BUILD_INFOBAR) < Singleton.DORATE_BUILD_INFOBAR)
+					// Time-sliced rotation, 3 seconds each as the hospital's bars: ServerUTC mod 6
+					// below 3 shows the build bar and 3 to 5 shows the recruit bar, so every
+					// location switches in step.
+					if (ServerDateSync.Instance.ServerUTC % (3 + 3) < 3)
 					{
 						_uiBuildProgressBar?.gameObject.SetActive(true);//建造、征兵轮转显示状态1：显示建造队列;
 						// The recruit bar is created but hidden so it already exists when the
@@ -235,11 +235,11 @@ public class TrainingBuildingLocation : UpgradableFunctionBuildingLocation
 	{
 		base.HandlerCmd(cmd, args);
 		
-		if(cmd == Singleton.CmdName_RecruitComplete)//收到征兵完成消息时，UI需要更新;
+		if(cmd == CMDDef.Recruit_Complete)//收到征兵完成消息时，UI需要更新;
 		{
 			UpdateState();
 		}
-		else if (cmd == Singleton.CmdName_RecruitBegin)//收到征兵开始消息时，UI需要更新;
+		else if (cmd == CMDDef.Recruit_Began)//收到征兵开始消息时，UI需要更新;
 		{
 			UpdateState();
 		}

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Core;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using Snapshot;
 
 
 /// <summary>

@@ -24,13 +24,13 @@ public class TreatingInfoBar : CmdComponent
 
     protected void OnEnable()
     {
-        this.RegistCmd(CmdConsts.ServerTime);
+        this.RegistCmd(CMDDef.ServerTime);
         UpdateState();
     }
 
     protected void OnDisable()
     {
-        this.UnRegistCmd(CmdConsts.ServerTime);
+        this.UnRegistCmd(CMDDef.ServerTime);
     }
 
     void UpdateState()
@@ -58,7 +58,7 @@ public class TreatingInfoBar : CmdComponent
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == CmdConsts.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateState();
         }

@@ -32,7 +32,7 @@ public class TreatmentInfo : TimeQueue
         _soldiersList.Clear();
         for (int i = 0; i < list.Count; i++)
         {
-            var tmpSol = SoldierFactory.CreateEntity(list[i].Sid);
+            var tmpSol = BaseConfig<Soldier, SoldierFactory>.CreateEntity(list[i].Sid);
             tmpSol.Count = list[i].Count;
 
             _soldiersList.Add(tmpSol);
@@ -67,7 +67,7 @@ public class TreatmentInfo : TimeQueue
         for (int i = 0; i < len; i++)
         {
             ushort sid = (ushort)data.ReadInt16();
-            Soldier soldier = SoldierFactory.CreateEntity(sid).BytesRead(data);
+            Soldier soldier = BaseConfig<Soldier, SoldierFactory>.CreateEntity(sid).BytesRead(data);
             _soldiersList.Add(soldier);
         }
         return this;

@@ -37,7 +37,7 @@ public class TroopsListPanel : CmdComponent
 
     void TroopsItemClick(byte tp, NormalizeTroopsItem item)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsInfoPanel.INFO_TYPE_EDITOR_EXIST, item.Troops);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT, item.Troops);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

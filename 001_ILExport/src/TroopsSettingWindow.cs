@@ -217,7 +217,7 @@ public class TroopsSettingWindow : UIWindow
             m_listener?.Invoke(troops);
         }
 
-        Player.Instance.GuideCensusManager.SendCensus(GuideCensusType.TroopsConfirm);
+        Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.FormationSure);
         Close();
     }
 
@@ -293,7 +293,7 @@ public class TroopsSettingWindow : UIWindow
         }
         else
         {
-            UIWindow uiWindow = UIManager.Instance.ShowWindow(Konst.WINDOW_HEROLIST, (byte)1);
+            UIWindow uiWindow = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroListWindow, (byte)1);
 
             (uiWindow as HeroListWindow).Listener += HeroSelectHandler;
         }
@@ -311,7 +311,7 @@ public class TroopsSettingWindow : UIWindow
             return;
         }
 
-        UIWindow uiWindow = UIManager.Instance.ShowWindow(Konst.WINDOW_CHOOSESOLDIER, soldierType);
+        UIWindow uiWindow = UIManager.Instance.ShowWindow(WINDOW_DEF.ChooseSoldierWindow, soldierType);
 
         (uiWindow as ChooseSoldierWindow).Listener += SoldierSelectHandler;
     }
@@ -320,7 +320,7 @@ public class TroopsSettingWindow : UIWindow
     {
         if (troops.IsEnable())
         {
-            UIManager.Instance.ShowWindow(Konst.WINDOW_TROOPSINFO, troops.GetShowStatusProperty());
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPropertyWindow, troops.GetShowStatusProperty());
         }
     }
 

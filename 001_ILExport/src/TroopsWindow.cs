@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using Core;
 
 /// <summary>
 /// 出征窗口
@@ -47,10 +48,10 @@ public class TroopsWindow : UIWindow
 	protected override void Start()
 	{
 		base.Start();
-		RegistCmd("Troops_Update");
-		RegistCmd("PlayerLogin");
-		RegistCmd("Building_BuildComplete");
-		RegistCmd("Building_BuildCompleteByCoin");
+		this.RegistCmd("Troops_Update");
+		this.RegistCmd("PlayerLogin");
+		this.RegistCmd("Building_BuildComplete");
+		this.RegistCmd("Building_BuildCompleteByCoin");
 
 		backButton.onClick.AddListener(Close);
 		m_confirmBtn.onClick.AddListener(ConfirmBtnClick);
@@ -105,15 +106,15 @@ public class TroopsWindow : UIWindow
 		{
 			if (list[0].IsNull())
 			{
-				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.GUIDE_TROOPS_CHECK, 0);
+				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_ENTER_CHAPTER, 0);
 			}
 			else if (!list[0].IsEnable())
 			{
-				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.GUIDE_TROOPS_CHECK, 1);
+				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_ENTER_CHAPTER, 1);
 			}
 			else
 			{
-				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.GUIDE_TROOPS_CHECK, 2);
+				GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_ENTER_CHAPTER, 2);
 			}
 		}
 		for (int i = 0; i < list.Count; i++)
@@ -135,7 +136,7 @@ public class TroopsWindow : UIWindow
 			
 			// While the science guide is unfinished, the first row carries the guide trigger and
 			// scrolling is locked so the row stays in place.
-			if (i==0 && !GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.GUIDE_SCIENCE_FINISH))
+			if (i==0 && !GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_TROOPS_MAX_POWER))
 			{
 				item.AddGuideTrggle();
 				m_scrollView.vertical = false;
@@ -167,19 +168,19 @@ public class TroopsWindow : UIWindow
 			//出征窗口
 			if (type == Battle && item.Troops.IsBattle())
 			{
-				TipsCoontrol.Show(Language.Trans("##1474"), TipsCoontrol.MsgColor.Red);
+				TipsCoontrol.Show(Language.Trans("##1474"), ColorCC.RED);
 			}
 			else if (!item.Troops.IsEnable())
 			{
 				UIWindow win = null;
 				if (type == Battle)
 				{
-					win = UIManager.Instance.ShowWindow(WINDOW_DEF.TROOPS_SETTING_WINDOW, (byte)3, item.Troops, subData);
+					win = UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, (byte)3, item.Troops, subData);
 				}
 				else
 				{
-					Player.Instance.GuideCensusManager.SendCensus((int)CensusListEnum.Battle);
-					win = UIManager.Instance.ShowWindow(WINDOW_DEF.TROOPS_SETTING_WINDOW, (byte)2, item.Troops);
+					Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.FormationClick);
+					win = UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, (byte)2, item.Troops);
 				}
 				(win as TroopsSettingWindow).Listener += (troops) =>
 				{
@@ -221,7 +222,7 @@ public class TroopsWindow : UIWindow
 			}
 			else
 			{
-				UIManager.Instance.ShowWindow(WINDOW_DEF.TROOPS_SETTING_WINDOW, (byte)2, item.Troops);
+				UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, (byte)2, item.Troops);
 			}
 		}
 	}
@@ -235,15 +236,15 @@ public class TroopsWindow : UIWindow
 		// Only the first failure is shown.
 		if (selectItem == null)
 		{
-			TipsCoontrol.Show(Language.Trans("##1473"), TipsCoontrol.MsgColor.Red);
+			TipsCoontrol.Show(Language.Trans("##1473"), ColorCC.RED);
 		}
 		else if (!selectItem.Troops.IsEnable())
 		{
-			TipsCoontrol.Show(Language.Trans("##1475"), TipsCoontrol.MsgColor.Red);
+			TipsCoontrol.Show(Language.Trans("##1475"), ColorCC.RED);
 		}
 		else if (!selectItem.Troops.TroopsLargeHalf())
 		{
-			TipsCoontrol.Show(Language.Trans("##1476"), TipsCoontrol.MsgColor.Red);
+			TipsCoontrol.Show(Language.Trans("##1476"), ColorCC.RED);
 		}
 		else
 		{
@@ -280,7 +281,7 @@ public class TroopsWindow : UIWindow
 		int time = Player.Instance.MainState.GetState(147);
 		if (time > ServerDateSync.Instance.ServerUTC)
 		{
-			RegistCmd("ServerTime");
+			this.RegistCmd("ServerTime");
 			WorldBossTimeEvent();
 		}
 		else
@@ -321,7 +322,7 @@ public class TroopsWindow : UIWindow
 			int time = Player.Instance.MainState.GetState(147);
 			if (time > ServerDateSync.Instance.ServerUTC)
 			{
-				TipsCoontrol.Show(Language.Trans("##3213"), TipsCoontrol.MsgColor.Red);
+				TipsCoontrol.Show(Language.Trans("##3213"), ColorCC.RED);
 				return false;
 			}
 		}

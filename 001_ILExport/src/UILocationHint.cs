@@ -18,7 +18,7 @@ public class UILocationHint : HintEmlent
     {
         base.Awake();
 
-        RegistCmd("UIHint_Start");
+        this.RegistCmd("UIHint_Start");
     }
 
     /// <summary>

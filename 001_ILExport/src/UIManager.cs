@@ -5,26 +5,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public enum WINDOW_DEF
-{
-    //切记 可能id会被相加（需逆运算）
-    WINDOW_REGIST = 1, //注册
-    WINDOW_NOTICE,  //收件箱
-    WINDOW_BIRTHDAY,//生日
-    WINDOW_SUCCESS_LIST,//成就界面
-    WINDOW_SETTING,//设置界面
-    WINDOW_PAYMENT,//充值引导界面
-}
-
 public enum PROMPT_DEF
 {
     PROMPT_TIP,
-}
-
-public enum SCENE_DEF
-{
-    LaunchScene,//登录场景	
-    MainScene,//主场景
 }
 
 public sealed class UIManager
@@ -479,7 +462,7 @@ public sealed class UIManager
                     /// 显示最顶层窗口和后续所有的全屏窗口
                     pair.Value.SetVisible(visable);
                     /// 如果全屏, 下面那个窗口不需要显示
-                    visable = (pair.Value.Key.type == WindowType.WINDOWTYPE_FULLSCREEN);
+                    visable = (pair.Value.Key.type == WindowDefine.WIDNOW_TYPE_HIDE_FORWARD);
                 }
             }
             Stage.GetComponent<UIScene>().SetVisible(visable);

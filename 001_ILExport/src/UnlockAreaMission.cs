@@ -1,4 +1,3 @@
-using Logic.Core;
 
 /// <summary>
 /// 解锁区域任务

@@ -59,7 +59,7 @@ public class UpdatingUI: MonoBehaviour
                     LaunchPromptPop.PromtInfo info = new LaunchPromptPop.PromtInfo();
                     info.touchClose = false;
                     info.text = Language.Trans("##UpdateScene_ForceUpdateTip");
-                    info.buttonStatus = LaunchPromptPop.ButtonStatus.OK;
+                    info.buttonStatus = 1;
                     info.confirmBtnName = Language.Trans("##UpdateScene_immediatelyUpdate");
                     info.callback = (result) =>
                     {
@@ -80,7 +80,7 @@ public class UpdatingUI: MonoBehaviour
                     LaunchPromptPop.PromtInfo info = new LaunchPromptPop.PromtInfo();
                     info.touchClose = false;
                     info.text = Language.Trans("##UpdateScene_SuggestUpdateTip");
-                    info.buttonStatus = LaunchPromptPop.ButtonStatus.ConfirmCancel2;
+                    info.buttonStatus = 3;
                     info.cancelBtnName = Language.Trans("##UpdateScene_Cancel");
                     info.confirmBtnName = Language.Trans("##UpdateScene_immediatelyUpdate");
                     info.callback = (result) =>
@@ -119,7 +119,7 @@ public class UpdatingUI: MonoBehaviour
         }
         LaunchPromptPop.PromtInfo info = new LaunchPromptPop.PromtInfo();
         info.text = Language.Trans("##UpdateScene_CheckUpdateFail");
-        info.buttonStatus = LaunchPromptPop.ButtonStatus.OK;
+        info.buttonStatus = 1;
         info.confirmBtnName = Language.Trans("##UpdateScene_RetryCheck");
         info.callback = (result) =>
         {
@@ -181,7 +181,7 @@ public class UpdatingUI: MonoBehaviour
         Debug.LogErrorFormat("Updating Failure:{0},{1}", itemName, detail);
         LaunchPromptPop.PromtInfo info = new LaunchPromptPop.PromtInfo();
         info.text = Language.Trans("##UpdateScene_CheckUpdateFail");
-        info.buttonStatus = LaunchPromptPop.ButtonStatus.OK;
+        info.buttonStatus = 1;
         info.confirmBtnName = Language.Trans("##UpdateScene_RetryCheck");
         info.callback = (result) =>
         {

@@ -33,11 +33,11 @@ public abstract class UpgradableBuildingLocation : BuildingLocation
         _uiBuildProgressBar = Instantiate(_buildProgressBarTemplate, transform, false);
         _uiBuildProgressBar.GetComponent<RectTransform>().anchoredPosition = _pregressBarAnchoredPosition;
 
-        RegistCmd("PlayerLogin");
-        RegistCmd("ServerTime");
-        RegistCmd("Building_BuildStart");
-        RegistCmd("Building_BuildComplete");
-        RegistCmd("Building_BuildCompleteByCoin");
+        this.RegistCmd("PlayerLogin");
+        this.RegistCmd("ServerTime");
+        this.RegistCmd("Building_BuildStart");
+        this.RegistCmd("Building_BuildComplete");
+        this.RegistCmd("Building_BuildCompleteByCoin");
     }
 
     protected override void Start()

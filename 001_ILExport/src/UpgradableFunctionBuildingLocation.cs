@@ -131,7 +131,7 @@ public class UpgradableFunctionBuildingLocation : UpgradableBuildingLocation
         {
             // When the city has no such building yet, a fresh entity is made from the type id so
             // its level, conditions and name can still be read.
-            building = BuildingFactory.CreateEntity((ushort)_type);
+            building = BaseConfig<Building, BuildingFactory>.CreateEntity((ushort)_type);
         }
 
         //未开启(解锁)
@@ -157,7 +157,7 @@ public class UpgradableFunctionBuildingLocation : UpgradableBuildingLocation
 
                     // One "##1098" entry is added per required building, joined with commas, e.g.
                     // "A 3,B 5" for two requirements.
-                    strCond += Language.Trans("##1098", BuildingFactory.CreateEntity(buildings[i].Sid).Name, buildings[i].Value);
+                    strCond += Language.Trans("##1098", BaseConfig<Building, BuildingFactory>.CreateEntity(buildings[i].Sid).Name, buildings[i].Value);
                 }
 
                 PromtInfo info = new PromtInfo();

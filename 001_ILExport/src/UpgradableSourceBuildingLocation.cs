@@ -32,7 +32,7 @@ public class UpgradableSourceBuildingLocation : UpgradableBuildingLocation
         _uiCollectIcon.gameObject.SetActive(false);
         _uiCollectIcon.GetComponent<RectTransform>().anchoredPosition = _bubbleAnchoredPosition;
 
-        RegistCmd("Building_SourceCollected");
+        this.RegistCmd("Building_SourceCollected");
     }
 
     protected override void UpdateState()
@@ -143,7 +143,7 @@ public class UpgradableSourceBuildingLocation : UpgradableBuildingLocation
                         strCond += ",";
                     }
 
-                    strCond += Language.Trans("##1098", BuildingFactory.CreateEntity(buildings[i].Sid).Name, buildings[i].Value);
+                    strCond += Language.Trans("##1098", BaseConfig<Building, BuildingFactory>.CreateEntity(buildings[i].Sid).Name, buildings[i].Value);
                 }
 
                 PromtInfo info = new PromtInfo();

@@ -59,7 +59,7 @@ public class UtilsApplication
         {
             TipsCoontrol.Show(Language.Trans("##3107"), 24);
             ushort windowParam = 5111;
-            UIManager.Instance.ShowWindow(WINDOW_DEF.UIBuyActionPoint, windowParam);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ActionRecoveryWindow, windowParam);
             return false;
         }
 

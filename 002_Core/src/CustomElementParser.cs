@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Core;
-using Core.ReferencePool;
 
 /// <summary>
 /// 富文本控件自定义格式字符串解析器<br />
@@ -92,14 +91,14 @@ public class CustomElementParser
                         // 超链接: [^-1|详情$参数]
                         case (byte)'-':
                             // 保险起见 通过字符构造判断
-                            if (index < count
-                                && array[index] == ID_END_CHAR
+                            if (index + 1 < count
+                                && array[index] == (byte)'1' && array[index + 1] == ID_END_CHAR
                                 && fallbackBuff.Length - idBuffIndex == 1)
                             {
-                                ++index;
+                                index += 2;
 
-                                fallbackBuff.WriteInt8(ID_END_CHAR);
-                                ++fallbackCharCount;
+                                fallbackBuff.WriteInt8('1').WriteInt8(ID_END_CHAR);
+                                fallbackCharCount += 2;
 
                                 ret = -1;
                             }

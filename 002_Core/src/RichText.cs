@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Core;
-using Core.ReferencePool;
 
 using Type = System.Type;
 using Action = System.Action;

@@ -353,7 +353,7 @@ namespace HotIL.Generated
             delegateMgr.RegisterFunctionDelegate<UnityEngine.Vector4, System.Boolean>();
             delegateMgr.RegisterMethodDelegate<UnityEngine.Vector4>();
             delegateMgr.RegisterFunctionDelegate<UnityEngine.Vector4, UnityEngine.Vector4, System.Int32>();
-            delegateMgr.RegisterFunctionDelegate<System.UInt16, DialogueRoleView, System.Collections.DictionaryEntry>();
+            delegateMgr.RegisterFunctionDelegate<System.UInt16, DialogueRoleData, System.Collections.DictionaryEntry>();
             delegateMgr.RegisterFunctionDelegate<UnityEngine.Component, System.Boolean>();
             delegateMgr.RegisterMethodDelegate<UnityEngine.Component>();
             delegateMgr.RegisterFunctionDelegate<UnityEngine.Component, UnityEngine.Component, System.Int32>();
@@ -634,7 +634,7 @@ namespace HotIL.Generated
             delegateMgr.RegisterFunctionDelegate<System.UInt16, MapSpecialCell, System.Collections.DictionaryEntry>();
             // A Byte and Vector2 callback. The order matters, and a Vector2 first would not match.
             delegateMgr.RegisterMethodDelegate<System.Byte, UnityEngine.Vector2>();
-            delegateMgr.RegisterFunctionDelegate<System.String, ChapterMapField, System.Collections.DictionaryEntry>();
+            delegateMgr.RegisterFunctionDelegate<System.String, ChapterMapData, System.Collections.DictionaryEntry>();
             delegateMgr.RegisterFunctionDelegate<ChapterItem, System.Boolean>();
             delegateMgr.RegisterMethodDelegate<ChapterItem>();
             delegateMgr.RegisterFunctionDelegate<ChapterItem, ChapterItem, System.Int32>();

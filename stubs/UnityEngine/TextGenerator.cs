@@ -1,0 +1,96 @@
+// Stand-in of the Unity engine written for this project: text layout types used by the UI. No
+// glyphs exist: each character is one fontSize wide, laid out on one line from the top-left.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct UIVertex
+    {
+        public Vector3 position;
+        public Color32 color;
+        public Vector4 uv0;
+    }
+
+    public struct CharacterInfo
+    {
+        public int advance { get; set; }
+    }
+
+    // Named only in the project's delegate registrations.
+    public struct UICharInfo
+    {
+    }
+
+    public struct UILineInfo
+    {
+    }
+
+    public struct TextGenerationSettings
+    {
+        public Font font;
+        public Color color;
+        public int fontSize;
+        public float lineSpacing;
+        public bool richText;
+        public float scaleFactor;
+        public FontStyle fontStyle;
+        public TextAnchor textAnchor;
+        public Vector2 generationExtents;
+        public Vector2 pivot;
+    }
+
+    public sealed class TextGenerator
+    {
+        readonly List<UIVertex> m_Verts = new List<UIVertex>();
+
+        public IList<UIVertex> verts
+        {
+            get { return m_Verts; }
+        }
+
+        // Four vertices per character, and the closing four Unity adds after the last one.
+        public bool PopulateWithErrors(string str, TextGenerationSettings settings, GameObject context)
+        {
+            m_Verts.Clear();
+            float size = settings.fontSize;
+            float left = -settings.pivot.x * settings.generationExtents.x;
+            float top = (1f - settings.pivot.y) * settings.generationExtents.y;
+            int count = str == null ? 0 : str.Length;
+            for (int i = 0; i <= count; i++)
+            {
+                float x = left + i * size;
+                AddVertex(new Vector3(x, top), settings.color);
+                AddVertex(new Vector3(x + size, top), settings.color);
+                AddVertex(new Vector3(x + size, top - size), settings.color);
+                AddVertex(new Vector3(x, top - size), settings.color);
+            }
+            return true;
+        }
+
+        void AddVertex(Vector3 position, Color color)
+        {
+            UIVertex v = new UIVertex();
+            v.position = position;
+            v.color = color;
+            m_Verts.Add(v);
+        }
+    }
+
+    public class RectOffset
+    {
+        public int left { get; set; }
+        public int right { get; set; }
+        public int top { get; set; }
+        public int bottom { get; set; }
+
+        public int horizontal
+        {
+            get { return left + right; }
+        }
+
+        public int vertical
+        {
+            get { return top + bottom; }
+        }
+    }
+}
