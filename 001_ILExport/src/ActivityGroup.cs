@@ -47,12 +47,12 @@ public class ActivityGroup : CmdComponent
 
     void Start()
     {
-        RegistCmd(ConstMsg.Common_Activity_Update);
-        RegistCmd(ConstMsg.Common_Activity_UpdateAll);
-        RegistCmd(ConstMsg.Activity_TimeLimit_Get);
-        RegistCmd(ConstMsg.Pay_GetGiftData);
-        RegistCmd(ConstMsg.ServerTime);
-        RedPoint redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
+        this.RegistCmd(CMDDef.Common_Activity_Update);
+        this.RegistCmd(CMDDef.Common_Activity_UpdateAll);
+        this.RegistCmd(CMDDef.Activity_TimeLimit_Get);
+        this.RegistCmd(CMDDef.Pay_GetGiftData);
+        this.RegistCmd(CMDDef.ServerTime);
+        RedPointEx redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
         redPoint.EnablePoint = Player.Instance.CommonActivityMgr.CanRecived;
         btnFirstRecharge.gameObject.SetActive(Player.Instance.MainState.GetState(127) == 0);
 
@@ -208,29 +208,29 @@ public class ActivityGroup : CmdComponent
 
     public void ButtonWorldEventClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY_WORLD_EVENT);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TimeLimitWindow);
     }
 
     public void ButtonEventClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY_EVENT);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityCommonWindow);
     }
 
     public void ButtonGiftClick()
     {
         //暂时默认为快速秒杀礼包
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PAY_GIFT);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PayGiftWindow);
     }
     public void ButtonFirstRechargeClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ACTIVITY_EVENT, FirstRecharge.ActivitySid);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityCommonWindow, FirstRecharge.ActivitySid);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == ConstMsg.Common_Activity_Update)
+        if (cmd == CMDDef.Common_Activity_Update)
         {
-            RedPoint redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
+            RedPointEx redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
             redPoint.EnablePoint = Player.Instance.CommonActivityMgr.CanRecived;
             // args[0] must be a boxed ushort; any other boxed type throws here.
             if ((ushort)args[0] == FirstRecharge.ActivitySid)
@@ -238,22 +238,22 @@ public class ActivityGroup : CmdComponent
                 btnFirstRecharge.gameObject.SetActive(Player.Instance.MainState.GetState(127) == 0);
             }
         }
-        else if (cmd == ConstMsg.Common_Activity_UpdateAll)
+        else if (cmd == CMDDef.Common_Activity_UpdateAll)
         {
-            RedPoint redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
+            RedPointEx redPoint = RedPointEx.Get(btnEvent.gameObject, new Vector3(1, 0.5f, -20), new Vector3(1, 0.5f, -15));
             redPoint.EnablePoint = Player.Instance.CommonActivityMgr.CanRecived;
         }
-        else if (cmd == ConstMsg.Activity_TimeLimit_Get)
+        else if (cmd == CMDDef.Activity_TimeLimit_Get)
         {
             // Rebuilds the list in place without resetting eventIndex. Rebuilding also sets
             // eventDuration to longTime, which forces an immediate icon switch.
             InitBossData(args[0] as List<TimeLimitData>);
         }
-        else if (cmd == ConstMsg.ServerTime)
+        else if (cmd == CMDDef.ServerTime)
         {
             UpdateTime();
         }
-        else if (cmd == ConstMsg.Pay_GetGiftData)
+        else if (cmd == CMDDef.Pay_GetGiftData)
         {
             time = 0;
             PayGift gift = Player.Instance.PayGiftManager.GetFastGift();

@@ -51,7 +51,7 @@ public class ActivityTaskItem : MonoBehaviour
         if (target == null)
             return;
 
-        m_panel.ClearAll();
+        UIUtils.ClearAll(m_panel);
         List<IDataDisplayIcon> awards = target.Award.GetAllAward();
         foreach (IDataDisplayIcon award in awards)
         {
@@ -100,11 +100,11 @@ public class ActivityTaskItem : MonoBehaviour
         if (target is LimitUpgradeTarget)
         {
             // Level-up tasks send a hint instead of opening the shop.
-            HintExtendManger.Instance.Hint(HintConst.From +3);      
+            HintExtendManger.Instance.Hint(HintConst.CENTERBASE_UPGRADE);      
         }
         else
         {
-            UIManager.Instance.ShowWindow(WindowID.PayWindow, PayWindow.PageIndex.Gift);        
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gift);        
         }
     }
     public void OnClickRecive()

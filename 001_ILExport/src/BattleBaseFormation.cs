@@ -151,10 +151,10 @@ public abstract class BattleBaseFormation : BattleCampType
     {
         // Needs SetExplodedCount this round; otherwise singleExplodeDieCount is 0 and nothing
         // dies.
-        if(singleExplodeDieCount > 0 && dieCountDy[BattleEnumManager.TroopEnum.FireBrand] > 0)
+        if(singleExplodeDieCount > 0 && dieCountDy[BattleEnumManager.TroopEnum.Cannon] > 0)
         {
-            int realCount = singleExplodeDieCount > dieCountDy[BattleEnumManager.TroopEnum.FireBrand] ? dieCountDy[BattleEnumManager.TroopEnum.FireBrand] : singleExplodeDieCount;
-            dieCountDy[BattleEnumManager.TroopEnum.FireBrand] -= realCount;
+            int realCount = singleExplodeDieCount > dieCountDy[BattleEnumManager.TroopEnum.Cannon] ? dieCountDy[BattleEnumManager.TroopEnum.Cannon] : singleExplodeDieCount;
+            dieCountDy[BattleEnumManager.TroopEnum.Cannon] -= realCount;
             FighterDeath(realCount);
         }
     }
@@ -190,9 +190,9 @@ public abstract class BattleBaseFormation : BattleCampType
     /// </summary>
     public void SetExplodedCount(int count)
     {
-        // Integer division before rounding, e.g. 7 FireBrand deaths over 2 gives 3; count 0 throws
+        // Integer division before rounding, e.g. 7 cannon-shell deaths over 2 gives 3; count 0 throws
         // DivideByZeroException.
-        singleExplodeDieCount = Mathf.CeilToInt(dieCountDy[BattleEnumManager.TroopEnum.FireBrand] / count);
+        singleExplodeDieCount = Mathf.CeilToInt(dieCountDy[BattleEnumManager.TroopEnum.Cannon] / count);
     }
   
     /// <summary>

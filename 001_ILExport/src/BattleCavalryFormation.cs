@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 
@@ -150,7 +151,7 @@ public class BattleCavalryFormation : BattleBaseFormation
                 var end = start + rowCount;
                 // Clamped so the short last row does not run past the soldier count.
                 end = end >= SoldierCount ? SoldierCount : end;
-                UpdateSoldierState(BattleEnumManager.ActionEnum.Running, start, end);
+                UpdateSoldierState(BattleEnumManager.ActionEnum.Attack, start, end);
                 temp++;
             });
         }

@@ -2,6 +2,7 @@ using LitJson;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Core;
 using UnityEngine;
 
 public class BattleConfig

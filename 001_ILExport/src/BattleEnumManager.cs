@@ -35,6 +35,7 @@ public class BattleEnumManager
         Normal = 0,
         Attack = 1,
         Die = 2,
+        Move = 3,
     }
 
     /// <summary>

@@ -126,7 +126,7 @@ public class BattleMailItem : NetWorkCmdComponent,ILoopIItem
 
     public void UpdateReadStatus()
     {
-        RedPointEx.Get(this.gameObject, new Vector3(1f, 0.5f, -10)).EnablePoint = !m_mail.Readed;
+        RedPointEx.Get(this.gameObject, new Vector3(1f, 0.5f, -10), new Vector3(1f, 0.5f, -10)).EnablePoint = !m_mail.Readed;
     }
 
     /// <summary>
@@ -144,15 +144,15 @@ public class BattleMailItem : NetWorkCmdComponent,ILoopIItem
 
         if (m_mail.ReportType == 3)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_DEF_SPY_MAIL, m_mail);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MailInfoWindow, m_mail);
         }
         else if (m_mail.ReportType == 4)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_DEF_SCOUT_MAIL, m_mail);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ScoutMailWindow, m_mail);
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_DEF_REPORT_MAIL, m_mail);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BattleMailWindow, m_mail);
         }
         
     }

@@ -46,7 +46,7 @@ public class BattleMapItem : MonoBehaviour
     /// <summary> 更新显示 </summary>
     void UpdateDisplay()
     {
-        bool active = m_data.State != ChapterBattleData.OpenState.Close;
+        bool active = m_data.State != ChapterBattleData.OpenState.Default;
         // Boss markers (Type 1) stay clickable in any visible state; small ones only while Open.
         bool interactable = m_data.State == ChapterBattleData.OpenState.Open || m_data.Type == 1;
         bool passed = m_data.State == ChapterBattleData.OpenState.Finish;
@@ -95,16 +95,16 @@ public class BattleMapItem : MonoBehaviour
     private void Onclick_Item()
     {
         Debug.LogFormat("Item sid is:{0}", m_data.Sid);
-        Player.Instance.GuideCensusManager.SendCensus(CENSUS_TYPE.OPEN_CHAPTER);
+        Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.WarStatueFirstFirst);
 
         // An open battle with dialogue plays the dialogue first, then opens the battle window.
         if (Data.State == ChapterBattleData.OpenState.Open && !string.IsNullOrEmpty(Data.Dialogue))
         {
-            DialogueUI.StartDialogue(Data.Dialogue, () => UIManager.Instance.ShowWindow(WINDOW_DEF.WIN_BATTLE, Data));
+            DialogueUI.StartDialogue(Data.Dialogue, () => UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, Data));
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WIN_BATTLE, Data);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, Data);
         }
     }
 

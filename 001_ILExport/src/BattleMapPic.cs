@@ -113,11 +113,11 @@ public class BattleMapPic : CmdComponent
         {
             if (next.State == ChapterBattleData.OpenState.Open && !string.IsNullOrEmpty(next.Dialogue))
             {
-                DialogueUI.StartDialogue(next.Dialogue, () => UIManager.Instance.ShowWindow(WINDOW_DEF.WIN_BATTLE, next));
+                DialogueUI.StartDialogue(next.Dialogue, () => UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, next));
             }
             else
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WIN_BATTLE, next);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, next);
             }
         }
     }
@@ -157,7 +157,7 @@ public class BattleMapPic : CmdComponent
             }
             items.Add(cell.Sid, item);
             // 连线
-            if (items.Count > 1 && cell.State != ChapterBattleData.OpenState.Close)
+            if (items.Count > 1 && cell.State != ChapterBattleData.OpenState.Default)
             {
                 lines.Add(last.Data.Sid, ChapterBattleLine.Create(m_lineArea, last, item));
             }

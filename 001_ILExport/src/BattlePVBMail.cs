@@ -72,7 +72,7 @@ public class BattlePVBMail : BattleMail {
 		// Empty slots add null, so the list always has three entries and index k matches slot k.
 		for (int i = 0; i < this.leaderDatas.Length; i += 3) {
 			if (this.leaderDatas[i] != 0) {
-				Hero entity = Core.BaseConfig<Hero, HeroFactory>.CreateEntity((int)this.leaderDatas[i]);
+				Hero entity = Core.BaseConfig<Hero, HeroFactory>.CreateEntity((ushort)this.leaderDatas[i]);
 				entity.QualityLevel = (byte)this.leaderDatas[i + 1];
 				list.Add(entity);
 			} else {
@@ -88,7 +88,7 @@ public class BattlePVBMail : BattleMail {
 		for (int i = 0; i < this.leaderDatas.Length; i += 3) {
 			if (this.leaderDatas[i] != 0) {
 				// Slot offset 6 maps to index 2. Empty slots stay 0.
-				array[i / 3] = Award.GetHeroExp((int)this.leaderDatas[i]);
+				array[i / 3] = Award.GetHeroExp((ushort)this.leaderDatas[i]);
 			}
 		}
 		return array;
@@ -96,7 +96,7 @@ public class BattlePVBMail : BattleMail {
 
 	public MapNpcModel GetBoss() {
         if (BattlePVBMail.__fix_GetBoss__ != null) return (MapNpcModel)HotIL.Generated.FixerEx.__FixFunction_13__((HotIL.Fixer)BattlePVBMail.__fix_GetBoss__, this);
-        return Core.BaseConfig<MapNpcModel, MapNpcFactory>.CreateEntity((int)this.bossSid);
+        return Core.BaseConfig<MapNpcModel, MapNpcFactory>.CreateEntity((ushort)this.bossSid);
 	}
 
 	public override BaseMail ContentBytesRead(Core.ByteArray data) {

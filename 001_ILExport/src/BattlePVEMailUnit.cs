@@ -14,6 +14,6 @@ public class BattlePVEMailUnit : MailUnit
             m_mails.Add(mail);
         }
         // Dispatched only after every mail has been added.
-        CMDCenter.DispatchAsynCmd(UnityEventCmds.Mail_UnitInit, 0f, this);
+        CMDCenter.DispatchAsynCmd(CMDDef.Mail_UnitInit, 0f, this);
     }
 }

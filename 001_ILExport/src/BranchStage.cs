@@ -51,7 +51,7 @@ public class BranchStage : ActivityType
         // there too.
         foreach (ushort sid in targets)
         {
-            ActivityTarget target = ActivityTargetFactory.CreateEntity(sid);
+            ActivityTarget target = Core.BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity(sid);
 
             if (target is BranchStageIntegralTaskTarget)
             {
@@ -71,7 +71,7 @@ public class BranchStage : ActivityType
             // kind.
             foreach (ushort sid in ranks)
             {
-                ActivityRankAward config = RankAwardFactory.CreateEntity<ActivityRankAward>(sid);
+                ActivityRankAward config = Core.BaseConfig<RankAward, RankAwardFactory>.CreateEntity<ActivityRankAward>(sid);
 
                 if (!rankAwards.ContainsKey(config.TaskType))
                 {

@@ -179,18 +179,18 @@ public class BranchStagePanel : CommonActivityPanel
 
     public void OnClickIntegral()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOWID_INTEGRALDESCRIBE, currentModel.GetIntegralDesc());
+        UIManager.Instance.ShowWindow(WINDOW_DEF.IntegralWindow, currentModel.GetIntegralDesc());
     }
 
     public void OnClickRankAward()
     {
         // Rank rewards for the current stage, then index 0 for the overall ranking.
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOWID_BRANCH_RANK_DESC, activity.GetRankAwards((byte)currentModel.StageSid),activity.GetRankAwards(0));
+        UIManager.Instance.ShowWindow(WINDOW_DEF.SwitchRankAwardWindow, activity.GetRankAwards((byte)currentModel.StageSid),activity.GetRankAwards(0));
     }
 
     public void OnClickRankList()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOWID_BRANCHHISTORYRANK, activity.Sid);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.BranchStageRankWindow, activity.Sid);
     }
 
     private void OnClickModel(BranchStageModel model)

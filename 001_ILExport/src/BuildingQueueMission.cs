@@ -1,8 +1,8 @@
 public class BuildingQueueMission : Mission
 {
     static string[] Cmds = new string[] {
-        UnityEventCmds.BaseGain_RefreshBuffTime,
-        UnityEventCmds.BaseGain_RemoveBuff
+        CMDDef.BaseGain_RefreshBuffTime,
+        CMDDef.BaseGain_RemoveBuff
         };
     public override string[] GetCmds()
     {

@@ -109,7 +109,7 @@ using Core;
                 {
                     if (result == PromptResult.OK)
                     {
-                        HintExtendManger.Instance.Hint(HintConst.UNLOCK, new object[0]);
+                        HintExtendManger.Instance.Hint(HintConst.GO_UPGRADE, new object[0]);
                     }
                 };
                 info.buttonStatus = 1;

@@ -145,7 +145,7 @@ public class ChapterBattleWindow : UIWindow
     /// </summary>
     private void Onclick_Strength()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.CHAPTER_ACTIONRECOVERY);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public class ChapterBattleWindow : UIWindow
     private void Onclick_Box()
     {
         //显示宝箱界面
-        UIManager.Instance.ShowWindow(WINDOW_DEF.CHAPTERBOX, m_data);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterRewardDetailWindow, m_data);
     }
 
     public void OnClickTip()

@@ -114,7 +114,7 @@ public class ChapterHallWindow : UIWindow
             
         // Until the challenge-end guide is complete, scrolling is locked so the map stays where
         // the guide expects it.
-        if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.GUIDE_CHALLENGE_END_TRIGGER_ID))
+        if (!GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_AWARD_BATTLE))
         {
             m_ScrollView.horizontal = m_ScrollView.vertical = false; //锁死,防止触发新手引导G32
         }
@@ -190,13 +190,13 @@ public class ChapterHallWindow : UIWindow
     /// <summary> 点击信息 </summary>
     private void Onclick_Info()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.HELP_INFO);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.CSDHelpWindow);
     }
 
     /// <summary> 点击体力购买</summary>
     private void Onclick_Strength()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BUY_STRENGTH);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
     }
     /// <summary> 精英提示</summary>
     public void OnClickTipBtn()
@@ -212,7 +212,7 @@ public class ChapterHallWindow : UIWindow
         {
             // If the manager still has an award to show, the chapter battle window for the current
             // battle's chapter opens straight away.
-            UIManager.Instance.ShowWindow(WINDOW_DEF.CHAPTER_BATTLE, mgr.GetChapterMapByBattle(mgr.CurrentBattle).Sid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, mgr.GetChapterMapByBattle(mgr.CurrentBattle).Sid);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Core;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -161,7 +162,7 @@ public class ChapterInfoWindow : UIWindow
 
 	private void OnUseActionProp()
 	{
-		this.ShowWindow(WINDOW_DEF.ChapterPropUseWindow);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
 	}
 	
 	private void SetSolidiersData()
@@ -209,7 +210,7 @@ public class ChapterInfoWindow : UIWindow
 		{
 			Close();
 			Player.Instance.GuideCensusManager.SendCensus(20);
-			this.ShowWindow(WINDOW_DEF.BattleInfoWindow, (byte)2, this.m_data);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsWindow, TroopsWindow.Chapter, this.m_data);
 		}
 	}
 	

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Core;
 using UnityEngine;
 
 public class ChapterMapEditor : ChapterMap
@@ -23,7 +24,7 @@ public class ChapterMapEditor : ChapterMap
     public ChapterMapEditor(ushort sid)
     {
         var map = CreateEntity(sid);
-        sid = map.Sid;
+        this.sid = map.Sid;
         width = map.Width;
         height = map.Height;
         enterX = map.EnterX;

@@ -1,7 +1,7 @@
 public class ChapterMapPassMission : Mission
 {
     static string[] Cmds = new string[] {
-        UnityEventCmds.ChapterUpdate
+        CMDDef.ChapterUpdate
         };
     public override string[] GetCmds()
     {

@@ -244,20 +244,21 @@ public class ChapterMission : BaseConfig<ChapterMission, ChapterMissionFactory>
             switch (condition.type)
             {
                 case CONDITION_TYPE.GOLD:
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.PAY_WINDOW, PayWindow.PageIndex.Gold);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gold);
                     break;
 
                 case CONDITION_TYPE.LEVEL:
                 case CONDITION_TYPE.PEOPLE:
                 case CONDITION_TYPE.LEGION_LEVEL:
                     // 跳转角色面板
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.ROLE_INFO_WINDOW, condition.type, condition.value);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerInfoWindow);
                     break;
 
                 case CONDITION_TYPE.BUILD_UPGRADE:
                     // The building target is set before switching scenes. The switch happens only
                     // when the main scene is not already current.
-                    HintUtils.ToBuilding_Upgrade_ByBuildingType((BuildingType)condition.subValue);
+                    Player.Instance.City.GetSourceOrLoc((SourceBuildingType)condition.subValue, out byte loc);
+                    HintUtils.ToBuilding_Upgrade_ByBuildingType((BuildingType)condition.subValue, loc);
                     if (UIManager.Instance.CurrentSceneName != SCENE_DEF.MainScene)
                     {
                         UIManager.Instance.GotoScene(SCENE_DEF.MainScene);
@@ -267,7 +268,7 @@ public class ChapterMission : BaseConfig<ChapterMission, ChapterMissionFactory>
                 case CONDITION_TYPE.HERO_LEVEL:
                 case CONDITION_TYPE.HERO_STAR:
                 case CONDITION_TYPE.HERO_QUALITY:
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.HERO_WINDOW, (byte)0);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.HeroListWindow, (byte)0);
                     break;
                 /*医护*/
                 case CONDITION_TYPE.HOS_CURE_ARMY_NUM:
@@ -298,7 +299,7 @@ public class ChapterMission : BaseConfig<ChapterMission, ChapterMissionFactory>
                 case CONDITION_TYPE.TECHNOLOGY:
                     {
                         // subValue holds the technology id to open.
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.PIONEERING_WINDOW, Player.Instance.TecMgr.GetTechnology((ushort)condition.subValue));
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyInfoWindow, Player.Instance.TecMgr.GetTechnology((ushort)condition.subValue));
                         break;
                     }
                 /*活动*/

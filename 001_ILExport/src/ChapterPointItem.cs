@@ -1,3 +1,4 @@
+using Core;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -67,11 +68,11 @@ public class ChapterPointItem : CmdComponent
         // chapter has one; the window opens when it ends.
         if (Player.Instance.ChapterBattleMgr.IsFirst && !string.IsNullOrEmpty(m_data.dialogue))
         {
-            DialogueUI.StartDialogue(m_data.dialogue, () => this.ShowWindow(WINDOW_DEF.ChapterBattleWindow, Data.Sid), DialogueUI.ShowType.Default, 0.05f);
+            DialogueUI.StartDialogue(m_data.dialogue, () => UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, Data.Sid), DialogueUI.ShowType.Default, 0.05f);
         }
         else
         {
-            this.ShowWindow(WINDOW_DEF.ChapterBattleWindow, Data.Sid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, Data.Sid);
         }
 	}
 	#endregion

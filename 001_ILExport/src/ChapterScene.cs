@@ -26,7 +26,7 @@ public class ChapterScene : UIScene
     {
         if (isEditor)
         {
-            ConfigFactory<ChapterUnitEditorEditorFactory>.Instance.LoadSample("Config/Game/Chapter/ChapterUnitEditor.txt");
+            ConfigFactory<ChapterUnitEditorEditorFactory>.Instance.LoadSample("Config/Game/Chapter/ChapterUnitEditor.txt", null);
         }
 
         base.Awake();
@@ -72,7 +72,7 @@ public class ChapterScene : UIScene
                     int dialogID = mission.GetNPCID();
                     if (dialogID == 0)
                     {
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.DialogWindow, mission);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterSessionWindow, mission);
                     }
                 }
             }

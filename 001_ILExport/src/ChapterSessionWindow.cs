@@ -153,7 +153,7 @@ public class ChapterSessionWindow : UIWindow
             if (ONTEST)
             {
                 //触发checkpoint 进行任务完成
-                if (m_misson.type == CHAPTER_MISSION_TYPE.CHAPTER_MISSION_TYPE_CONDITION_ALL || session.condition != 0)
+                if (m_misson.type == ChapterMission.DEFAULT || session.condition != 0)
                 {
                     Player.Instance.ChapterMission.CompleteMission();
                     // Accepts the mission whose Sid is one above the current one, e.g. 7 after 6.
@@ -169,7 +169,7 @@ public class ChapterSessionWindow : UIWindow
             {
                 // ALL missions check every condition together and send condition 0 or whatever the
                 // answer carries to the server.
-                if (m_misson.type == CHAPTER_MISSION_TYPE.CHAPTER_MISSION_TYPE_CONDITION_ALL)      //为ALL类型则对话一次出发一次服务器判定
+                if (m_misson.type == ChapterMission.DEFAULT)      //为ALL类型则对话一次出发一次服务器判定
                 {
                     if (m_misson.IsSatisfy())
                     {
@@ -190,11 +190,11 @@ public class ChapterSessionWindow : UIWindow
                         if (condition != null)
                         {
                             // Checkpoint conditions are not sent here; the window records the
-                            // choice and opens the teleport screen instead.
+                            // choice and opens the chapter battle hall, where the checkpoint is fought.
                             if (condition.type == CONDITION_TYPE.CHECK_POINT)
                             {
                                 m_misson.SelectCondition = session.condition;
-                                UIManager.Instance.ShowWindow((WINDOW_DEF)UIWindowSid.ChapterTaskShowWindow, (byte)ChapterTaskShowWindow.ShowTyp.RoomTeleport, m_misson);
+                                UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
                             }
                             else if (condition.IsSatisfy())
                             {
@@ -245,7 +245,7 @@ public class ChapterSessionWindow : UIWindow
         }
         if (mission != m_misson && mission.GetNPCID() == m_misson.GetNPCID())
         {
-            if (mission.type != CHAPTER_MISSION_TYPE.CHAPTER_MISSION_TYPE_CONDITION_ALL || mission.IsSatisfy())
+            if (mission.type != ChapterMission.DEFAULT || mission.IsSatisfy())
             {
                 m_misson = mission;
                 m_currentSession = m_misson.GetCurrentSession();

@@ -151,7 +151,7 @@ public class ContinuousLogin : ActivityType
             {
                 foreach (ushort sid in targets)
                 {
-                    Targets.Add(ActivityTargetFactory.CreateEntity<ContinuousLoginTarget>(sid));
+                    Targets.Add(Core.BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity<ContinuousLoginTarget>(sid));
                 }
             }
         }

@@ -68,7 +68,7 @@ public class ContinuousLoginPanel : CommonActivityPanel
         // items.
         foreach (var line in m_lines)
         {
-            line.ClearAll();
+            UIUtils.ClearAll(line);
         }
 
         items = new Dictionary<ushort, ContinuousLoginAwardItem>();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Core;
 
 public class ContinuousLoginWindow : PopUIWindow
 {
@@ -29,14 +30,14 @@ public class ContinuousLoginWindow : PopUIWindow
     #region UpdateDisplay -- OK
     private void UpdateDisplay()
     {
-        continuousLogin = Player.Instance.CommonActivityMgr.GetActivity<ContinuousLogin>(CommonActivitySid.ContinuousLogin);
+        continuousLogin = Player.Instance.CommonActivityMgr.GetActivity<ContinuousLogin>(0);
         // The claim button is greyed and disabled together whenever there is nothing to claim.
         bool recived = continuousLogin.CanRecived;
 
         m_recivedBtn.SetGray(!recived);
         m_recivedBtn.interactable = recived;
 
-        m_desc.text = "##8693".Trans(continuousLogin.TotalDay);
+        m_desc.text = Language.Trans("##8693", continuousLogin.TotalDay);
 
         List<ContinuousLoginTarget> targets = continuousLogin.Targets;
         int num = 0;

@@ -73,7 +73,7 @@ public class DayRecharge : ActivityType
         {
             // Any created target that is not a DayRechargeTarget becomes FiveTarget; when several
             // exist, the last one read wins.
-            var target = ActivityTargetFactory.CreateEntity(item);
+            var target = BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity(item);
             if (target is DayRechargeTarget)
             {
                 var entity = target as DayRechargeTarget;

@@ -37,14 +37,14 @@ public class DayRechargePanel : CommonActivityPanel
     {
         base.Awake();
 
-        RegistCmd("ServerTime");
+        this.RegistCmd("ServerTime");
 
         m_rechargeBtn.onClick.AddListener(OnClick);
     }
 
     void OnClick()
     {
-        UIManager.Instance.ShowWindow(WindowID.PayWindow, PayWindow.PageIndex.Gift);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gift);
     }
 
     void UpdateDisplay(bool init)
@@ -55,7 +55,7 @@ public class DayRechargePanel : CommonActivityPanel
         }
         if (init)
         {
-            m_panel.ClearAll();
+            UIUtils.ClearAll(m_panel);
             itemDict.Clear();
 
             // Target Sids must be unique within the activity, because Dictionary.Add throws on a

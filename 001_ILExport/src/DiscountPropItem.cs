@@ -94,7 +94,7 @@ public class DiscountPropItem : NetWorkCmdComponent
             // tip appears.
             if(rechargeDiscountGoods.GetMaxBuyCount() >= 1)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.PropDesWindow, (byte)5, rechargeDiscountGoods, 1, Language.Trans("##1227"));
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)5, rechargeDiscountGoods, 1, Language.Trans("##1227"));
             }
             else
             {

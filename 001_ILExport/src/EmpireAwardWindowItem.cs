@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 using UnityEngine.UI;
 
 public class EmpireAwardWindowItem : MonoBehaviour

@@ -170,7 +170,7 @@ public class EmpireTask : ActivityType
         unlockIntegralDict = new Dictionary<int, EmpireTaskIntegralTarget>();
         foreach (var item in targets)
         {
-            var target = ActivityTargetFactory.CreateEntity(item);
+            var target = BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity(item);
             if (target is EmpireTaskTarget)
             {
                 taskDict.Add(item, target as EmpireTaskTarget);

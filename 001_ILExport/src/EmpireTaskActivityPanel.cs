@@ -127,7 +127,7 @@ public class EmpireTaskActivityPanel : CommonActivityPanel {
         m_unlockDesc.gameObject.SetActive(!empireTask.Buy);
         // The price comes from the pay model of rechargeSid and is shown with at most two
         // decimals.
-        m_unlockBtn.uiText.text = "##8800".Trans(Player.Instance.PayGroup.GetModelById(empireTask.rechargeSid).PriceAmount.ToString("###.##"));
+        m_unlockBtn.uiText.text = Language.Trans("##8800", Player.Instance.PayGroup.GetModelById(empireTask.rechargeSid).PriceAmount.ToString("###.##"));
         m_tip.SetActive(empireTask.Buy);
 
         integral_Text.text = empireTask.Integral.ToString(); // 积分数
@@ -190,7 +190,7 @@ public class EmpireTaskActivityPanel : CommonActivityPanel {
     #region AwardOnClick 鼠标点击奖励背景 -- OK
     public void AwardOnClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.EmpireTaskAward, empireTask);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.EmpireTaskActivityAllAwardWindow, empireTask);
     }
     #endregion
 
@@ -222,7 +222,7 @@ public class EmpireTaskActivityPanel : CommonActivityPanel {
         // one.
         if(empireTask.Time < 0) // 永久活动
         {
-            m_time.text = "##8738".Trans();
+            m_time.text = Language.Trans("##8738");
             return;
         }
 
@@ -234,18 +234,18 @@ public class EmpireTaskActivityPanel : CommonActivityPanel {
             int surplusRunTime = empireTask.OverTime - ServerDateSync.Instance.ServerUTC;
             if(surplusRunTime < 0) // 活动已经结束
             {
-                m_time.text = "##8738".Trans();
+                m_time.text = Language.Trans("##8738");
                 return;
             }
             else // 活动属于运营中
             {
-                m_time.text = "##8794".Trans(Number2StringUtils.Number2Time_Ex(surplusRunTime)); // 运营中，
+                m_time.text = Language.Trans("##8794", Number2StringUtils.Number2Time_Ex(surplusRunTime)); // 运营中，
                 return;
             }
         }
         else // 活动未结算
         {
-            m_time.text = "##8730".Trans(Number2StringUtils.Number2Time_Ex(surplusTime));
+            m_time.text = Language.Trans("##8730", Number2StringUtils.Number2Time_Ex(surplusTime));
         }
     }
 

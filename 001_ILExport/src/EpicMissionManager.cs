@@ -57,7 +57,7 @@ public class EpicMissionManager : ICmdReceiver
                     DialogueUI.StartDialogue(chapter.dialogue, () =>
                     {
                         CMDCenter.DispatchCmd("RefreshEpicMission", null);
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.EPICMISSION_WINDOW);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.EpicMissionWindow);
                     }, DialogueUI.ShowType.PrintModel, 0.05f);
                 }
             }
@@ -80,7 +80,7 @@ public class EpicMissionManager : ICmdReceiver
             UIManager.Instance.CloseAllWindows();
             DialogueUI.StartDialogue(chapter.dialogue, () =>
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.EPICMISSION_WINDOW);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.EpicMissionWindow);
             }, DialogueUI.ShowType.PrintModel, 0.05f);
         }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
@@ -130,7 +131,7 @@ public class FightPowerUpActivityPanel : CommonActivityPanel
     {
         // Requests the rank list; the rank text is redrawn again when the response arrives in
         // HandlerNetWorkCmd.
-        new RqtRankByType(RankType.Red).Exec();
+        new RqtRankByType((byte)1).Exec();
 
         if (PowerUp.heroSid != 0)
             heroIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(BaseConfig<Hero, HeroFactory>.GetConfig(PowerUp.heroSid).t_headIcon);
@@ -170,7 +171,7 @@ public class FightPowerUpActivityPanel : CommonActivityPanel
         //我的战力
         power.text = Number2StringUtils.NumberFormatByChar(Player.Instance.Prosperity, ',');
         //获得土地排行名次
-        var localRank = Player.Instance.RankMgr.GetMyRank(RankType.Red);
+        var localRank = Player.Instance.RankMgr.GetMyRank((byte)1);
         // A rank below 1 is shown as "100+".
         var letterRank = Language.Trans("##8688", localRank < 1 ? "100+" : localRank.ToString());
         rank.text = letterRank;
@@ -198,12 +199,12 @@ public class FightPowerUpActivityPanel : CommonActivityPanel
 
     public void OnClickAwardBtn()
     {
-        UIManager.Instance.ShowWindow<EmpireAllAwardWindow>(PowerUp.RankAwards);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.RankAwardWindow, PowerUp.RankAwards);
     }
 
     public void OnClickRankBtn()
     {
-        UIManager.Instance.ShowWindow<ResPowerRankWindow>();
+        UIManager.Instance.ShowWindow(WINDOW_DEF.FightPowerUpRankWindow);
     }
 
     public override void SetActivity(ActivityType activity)

@@ -87,7 +87,7 @@ public class FirstRechargeActivityPanel : CommonActivityPanel
 
     private void GoClick()
     {
-        UIManager.Instance.ShowWindow<PayWindow>(PayWindow.PageIndex.Gift);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gift);
     }
 
     private void ReciveClick()

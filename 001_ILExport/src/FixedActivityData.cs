@@ -76,7 +76,7 @@ public class FixedActivityData : TimeLimitData
     {
         get
         {
-            return Open ? LimitState.NORMAL : LimitState.OVER;
+            return Open ? LimitState.Open : LimitState.Beat;
         }
     }
 
@@ -139,7 +139,7 @@ public class FixedActivityData : TimeLimitData
     public static List<List<FixedActivityData>> GetFixedDatasByType(byte type)
     {
         List<List<FixedActivityData>> result = new List<List<FixedActivityData>>();
-        var configs = BaseConfig<TimeLimitData, TimeLimitDataFactory>.GetConfigs();
+        var configs = BaseConfig<TimeLimitData, TimeLimitFactory>.GetConfigs();
         List<FixedActivityData> list = new List<FixedActivityData>();
         foreach (var item in configs)
         {

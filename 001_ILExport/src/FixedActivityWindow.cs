@@ -71,8 +71,8 @@ public class FixedActivityWindow : UIWindow
     {
         base.Awake();
         titleText.text = Language.Trans("##8501");
-        this.RegistCmd(NotifyCmdType.FixedAwardRefresh);
-        this.RegistCmd(NotifyCmdType.FixedAwardError);
+        this.RegistCmd(CMDDef.FixedAwardRefresh);
+        this.RegistCmd(CMDDef.FixedAwardError);
         backButton.onClick.AddListener(Close);
         awardBtn.onClick.AddListener(OnClickReward);
         historyRankBtn.onClick.AddListener(OnClickHistory);
@@ -84,14 +84,14 @@ public class FixedActivityWindow : UIWindow
     /// </summary>
     private void OnClickTime()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.FIXEDACTITCYWINDOW_ID, ActivityData.Type);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityTimeWindow, ActivityData.Type);
     }
     /// <summary>
     /// 点击积分
     /// </summary>
     private void OnClickIntegral()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.FIXEDACTITCYDESCWINDOW_ID, ActivityData.Desc);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.IntegralWindow, ActivityData.Desc);
         
     }
     /// <summary>
@@ -228,7 +228,7 @@ public class FixedActivityWindow : UIWindow
         // Cached rank pages for this activity are cleared first, so the rank window pages in fresh
         // history data through GetHistoryRank.
         Player.Instance.FixedActivityMgr.ClearRank(this.ActivityData.Sid);
-        UIManager.Instance.ShowWindow(WINDOW_DEF.RANK_WINDOW, (byte)1, ActivityData.historyRanking, new Action<int, int>(GetHistoryRank));
+        UIManager.Instance.ShowWindow(WINDOW_DEF.RankPopWindow, (byte)1, ActivityData.historyRanking, new Action<int, int>(GetHistoryRank));
     }
     /// <summary>
     /// 请求历史数据
@@ -245,7 +245,7 @@ public class FixedActivityWindow : UIWindow
     /// </summary>
     public void OnClickReward()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.FIXEDACTITCYAWARDWINDOW_ID, ActivityData.FixedAward);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.RankAwardWindow, ActivityData.FixedAward);
     }
 
     public override void SetInitParams(params object[] args)

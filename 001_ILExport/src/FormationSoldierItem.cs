@@ -86,10 +86,10 @@ public class FormationSoldierItem : MonoBehaviour
             s_levelBg.enabled = false;
             s_levelTxt.text = "";
             s_head.sprite = defaultHead;
-            s_name.text = defaultName.Trans();
+            s_name.text = Language.Trans(defaultName);
             if (maxCount > 0)
             {
-                s_count.text = "##8050".Trans(0, maxCount);
+                s_count.text = Language.Trans("##8050", 0, maxCount);
             }
             else
             {
@@ -99,7 +99,7 @@ public class FormationSoldierItem : MonoBehaviour
         else
         {
             s_levelBg.enabled = true;
-            s_levelTxt.text = "##8052".Trans(m_soldier.t_level);
+            s_levelTxt.text = Language.Trans("##8052", m_soldier.t_level);
             s_head.sprite = ResourceManager.Instance.GetAsset<Sprite>(m_soldier.icon);
             // The name label may be absent on some prefabs, so it is null-checked here but not in
             // the empty branch.
@@ -107,7 +107,7 @@ public class FormationSoldierItem : MonoBehaviour
                 s_name.text = m_soldier.Name;
             if (maxCount > 0)
             {
-                s_count.text = "##8050".Trans(m_soldier.Count, maxCount);
+                s_count.text = Language.Trans("##8050", m_soldier.Count, maxCount);
             }
             else
             {

@@ -87,9 +87,9 @@ public class GamblingBuildingLocation : FunctionBuildingLocation
     private void OpenGambling()
     {
         if (GamblingManager.Instance.GetGamblingType() == GamblingType.IN_ROULETTE)
-            UIManager.Instance.ShowWindow(WINDOW_DEF.GamblingInitWindow);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.GamblingWindow);
         else
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WheelPanWindow);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MysteryPokerWindow);
     }
 
     public override void OpenWindow()

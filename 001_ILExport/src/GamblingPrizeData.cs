@@ -10,12 +10,12 @@ public class GamblingPrizeData
     /// </summary>
     private Dictionary<GamblingPrizeType, ushort> pairs = new Dictionary<GamblingPrizeType, ushort>()
     {
-        { GamblingPrizeType.CASH,      65000 },
-        { GamblingPrizeType.COIN,      65001 },
-        { GamblingPrizeType.SUB_GOLD,  65002 },
-        { GamblingPrizeType.DIAMOND,   65003 },
-        { GamblingPrizeType.PROP,      65007 },
-        { GamblingPrizeType.GIFT_BOX,  65009 }
+        { GamblingPrizeType.COIN,      65000 },
+        { GamblingPrizeType.WOOD,      65001 },
+        { GamblingPrizeType.IRON,      65002 },
+        { GamblingPrizeType.SILVER,    65003 },
+        { GamblingPrizeType.SUBGOLD,   65007 },
+        { GamblingPrizeType.GAMBLINGCION, 65009 }
     };
 
     public GamblingPrizeType Type { get; protected set; }

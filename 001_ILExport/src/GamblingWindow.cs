@@ -55,14 +55,14 @@ using DG.Tweening;
         protected override void Awake()
         {
             base.Awake();
-            this.RegistCmd(EventDefine.SuccessfulDrawReply, false);
-            this.RegistCmd(EventDefine.GamblingGetInfoReply, false);
-            this.RegistCmd(EventDefine.GetRouletteSIDReply, false);
-            this.RegistCmd(EventDefine.PlayerSourceChanged, false);
-            this.RegistCmd(EventDefine.MysteryBoxNotify, false);
-            this.RegistCmd(EventDefine.StartTurnRouletteReply, false);
-            this.RegistCmd(EventDefine.PlayerLogin, false);
-            this.RegistCmd(EventDefine.ServerTimeReply, false);
+            this.RegistCmd(CMDDef.SuccessfulDraw, false);
+            this.RegistCmd(CMDDef.Get_GamblingInfo, false);
+            this.RegistCmd(CMDDef.Get_RouletteSID, false);
+            this.RegistCmd(CMDDef.Player_SourceChanged, false);
+            this.RegistCmd(CMDDef.Get_SpecialBox, false);
+            this.RegistCmd(CMDDef.StartTurn, false);
+            this.RegistCmd(CMDDef.PlayerLogin, false);
+            this.RegistCmd(CMDDef.ServerTime, false);
 
             backButton.onClick.AddListener(Close);
             quickBetBtn.onClick.AddListener(OnClickBet);
@@ -122,7 +122,7 @@ using DG.Tweening;
         /// </summary>
         public void OnClickBet()
         {
-            UIManager.Instance.ShowWindow<GamblingCionChargeWindow>(WINDOW_DEF.GAMBLINGCIONCHARGEWINDOW, this);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.QuickBuyBetWindow, this);
             SetRouletteModelEnabled(false);
         }
 
@@ -134,17 +134,17 @@ using DG.Tweening;
             // unregisters itself, so the refresh happens only once.
             nextFreeTimer--;
             nextFreeTime.text = Language.Trans("##10715", Number2StringUtils.Number2Time_Ex( nextFreeTimer));
-            if(nextFreeTimer<=0&&GamblingManager.Instance.GetGamblingCion()< GamblingManager.Instance.GetGamblingInfo().SignleCion && GamblingManager.Instance.GetGamblingType()==GamblingType.IN_LUCKYDRAW&&GamblingManager.Instance.IsFreeLuckDrawCoin())
+            if(nextFreeTimer<=0&&GamblingManager.Instance.GetGamblingCion()< GamblingManager.Instance.GetGamblingInfo().SignleCion && GamblingManager.Instance.GetGamblingType()==GamblingType.IN_LUCKDRAW&&GamblingManager.Instance.IsFreeLuckDrawCoin())
             {
                 quickBuyBetMask.gameObject.SetActive(false);
                 GamblingManager.Instance.UpdateFreeLuckDrawCoin();
-                this.UnRegistCmd(EventDefine.ServerTimeReply);
+                this.UnRegistCmd(CMDDef.ServerTime);
             }
         }
         //界面低部信息显示
         void InitInfo()
         {
-            if(GamblingManager.Instance.GetGamblingType() == GamblingType.IN_LUCKYDRAW&&GamblingManager.Instance.IsFreeLuckDrawCoin())
+            if(GamblingManager.Instance.GetGamblingType() == GamblingType.IN_LUCKDRAW&&GamblingManager.Instance.IsFreeLuckDrawCoin())
             {
                 if (GamblingManager.Instance.GetGamblingCion() < GamblingManager.Instance.GetGamblingInfo().SignleCion)
                 {
@@ -200,7 +200,7 @@ using DG.Tweening;
             StartTurn = false;
             // In lucky-draw mode with too few coins, the quick-buy mask is shown in place of the
             // lever.
-            if (GamblingManager.Instance.GetGamblingCion() < GamblingManager.Instance.GetGamblingInfo().SignleCion&&GamblingManager.Instance.GetGamblingType() == GamblingType.IN_LUCKYDRAW && GamblingManager.Instance.IsFreeLuckDrawCoin())
+            if (GamblingManager.Instance.GetGamblingCion() < GamblingManager.Instance.GetGamblingInfo().SignleCion&&GamblingManager.Instance.GetGamblingType() == GamblingType.IN_LUCKDRAW && GamblingManager.Instance.IsFreeLuckDrawCoin())
             {
                 quickBuyBetMask.gameObject.SetActive(true);
                 nextFreeTime.text = Language.Trans("##10715",Number2StringUtils.Number2Time_Ex( nextFreeTimer));
@@ -225,11 +225,11 @@ using DG.Tweening;
             {
                 base.HandlerCmd(cmd, args);
             }
-            if (cmd.Equals(EventDefine.GamblingGetInfoReply))
+            if (cmd.Equals(CMDDef.Get_GamblingInfo))
             {
                 InitInfo();
             }
-            else if (cmd.Equals(EventDefine.GetRouletteSIDReply))
+            else if (cmd.Equals(CMDDef.Get_RouletteSID))
             {
                 // The reply carries the prize SID as a byte and the award. The spin ends on the
                 // matching item.
@@ -237,7 +237,7 @@ using DG.Tweening;
                 awardData = args[1] as AwardData;
                 StartRouletteInfo(SID);
             }
-            else if(cmd.Equals(EventDefine.PlayerSourceChanged))
+            else if(cmd.Equals(CMDDef.Player_SourceChanged))
             {
                 ChangeGamblingCurrencyCoin();
                 if (GamblingManager.Instance.GetGamblingCion() >= GamblingManager.Instance.GetGamblingInfo().SignleCion ||GamblingManager.Instance.IsFreeLuckDrawCoin()==true)
@@ -246,11 +246,11 @@ using DG.Tweening;
                     SetRouletteModelEnabled(false);
                 }
             }
-            else if(cmd.Equals(EventDefine.MysteryBoxNotify))
+            else if(cmd.Equals(CMDDef.Get_SpecialBox))
             {
                 StartRouletteByMysteryBox();
             }
-            else if(cmd.Equals(EventDefine.SuccessfulDrawReply))
+            else if(cmd.Equals(CMDDef.SuccessfulDraw))
             {
                 if(GamblingManager.Instance.IsFreeLuckDrawCoin())
                 {
@@ -258,16 +258,16 @@ using DG.Tweening;
                     consumeImg.gameObject.SetActive(true);
                 }
             }
-            else if(cmd.Equals(EventDefine.PlayerLogin))
+            else if(cmd.Equals(CMDDef.PlayerLogin))
             {
                 GamblingManager.Instance.ClearGamblingDrawData();
                 new RqtGetGamblingInfo(true).Exec();
             }
-            else if(cmd.Equals(EventDefine.ServerTimeReply))
+            else if(cmd.Equals(CMDDef.ServerTime))
             {
                 UpdateNextTime();
             }
-            else if (cmd.Equals(EventDefine.StartTurnRouletteReply))
+            else if (cmd.Equals(CMDDef.StartTurn))
             {
                 // A box draw is requested first while boxes remain. Otherwise coins are spent if
                 // they cover a single bet, or the charge window opens and the spin flag is reset.
@@ -286,7 +286,7 @@ using DG.Tweening;
                         new RqtGamblingRouletteDraw(false,false).Exec();
                     else
                     {
-                        UIManager.Instance.ShowWindow<GamblingCionChargeWindow>(WINDOW_DEF.GAMBLINGCIONCHARGEWINDOW, this);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.QuickBuyBetWindow, this);
                         StartTurn = false;
                     }
                 }
@@ -356,8 +356,8 @@ using DG.Tweening;
             // The state is switched before the windows are swapped, so the poker window opens in
             // preview mode.
             GamblingManager.Instance.ChangeGamblingState(GamblingType.IN_PREVIEW);
-            UIManager.Instance.CloseWindow(WINDOW_DEF.GAMBLINGROULETTESITE);
-            UIManager.Instance.ShowWindow<MysteryPokerWindow>(WINDOW_DEF.MYSTERYPOKERWINDOW);
+            UIManager.Instance.CloseWindow(WINDOW_DEF.GamblingWindow);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MysteryPokerWindow);
         }
         
         protected override void OnEnterCompleted()
@@ -368,6 +368,6 @@ using DG.Tweening;
         public override void RealyClose()
         {
             base.RealyClose();
-            CMDCenter.DispatchCmd(EventDefine.BackFromBuildingWindow, this);
+            CMDCenter.DispatchCmd(CMDDef.MainScene_BackFromBuildingWindow, this);
         }
     }

@@ -1,5 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
+using Core;
 
 public class GoldButton : CmdComponent
 {
@@ -17,7 +18,7 @@ public class GoldButton : CmdComponent
 	public void GoldClick()
 	{
 		// Opens the recharge window directly on its gold page.
-		UIManager.Instance.ShowWindow(WINDOW_DEF.RechargeWindow, new object[] { PayWindow.PageIndex.Gold });
+		UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, new object[] { PayWindow.PageIndex.Gold });
 	}
 	public static void Create(Transform parent)
 	{

@@ -71,7 +71,7 @@ public class GoodsDiscountItem : NetWorkCmdComponent
             if (Player.Instance[(byte)m_goods.PriceType] < costValue)
             {
                 TipsCoontrol.Show(Language.Trans("##1642"), 24);
-                UIManager.Instance.ShowWindow(WINDOW_DEF.QuickAction, (int)m_goods.PriceType, costValue);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, (int)m_goods.PriceType, costValue);
                 return;
             }
         }

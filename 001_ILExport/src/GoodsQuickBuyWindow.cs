@@ -34,7 +34,7 @@ public class GoodsQuickBuyWindow : UIWindow
                 Close();
                 // With exactly one item there is no list to choose from, so purchase mode 3 opens
                 // straight on that item.
-                UIManager.Instance.ShowWindow(WINDOW_DEF.MODAL_PURCHASE_WINDOW, (byte)3, goods[0]);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)3, goods[0]);
             }
             else {
                 if (goods.Count < 5) {
@@ -162,7 +162,7 @@ public class PropBuyUsingWindow : UIWindow
             }
             else
             {
-                TipsCoontrol.Show("##8433", TipsType.Simple);
+                TipsCoontrol.Show("##8433", TipType.TWO);
             }
             // The window closes whether or not the prop can be used.
             Close();
@@ -172,7 +172,7 @@ public class PropBuyUsingWindow : UIWindow
             // Nothing is sent when there is not enough gold, and the window stays open.
             if (Player.Instance.Gold < _prop.coin)
             {
-                TipsCoontrol.Show(Language.Trans("##3109"), TipsType.Simple);
+                TipsCoontrol.Show(Language.Trans("##3109"), TipType.TWO);
             }
             else
             {

@@ -292,7 +292,7 @@ public class LegionWagesPayOffPrompt : UIPrompt
         // A zero total is refused before any request is sent.
         if (totalValue <= 0)
         {
-            TipsCoontrol.Show(Language.Trans("##LegionWages_Tip1"), ((int)TipsType.WARNING));
+            TipsCoontrol.Show(Language.Trans("##LegionWages_Tip1"), TipType.TWO);
             return;
         }
         // Percentages are cut to whole numbers by the byte cast, so 33.7 is sent as 33.
@@ -301,14 +301,14 @@ public class LegionWagesPayOffPrompt : UIPrompt
         int memberWagesRatio = (byte)_uiMemberItem.Value;
         if (marshaWagesRatio + postedWagesRatio + memberWagesRatio == 0)
         {
-            TipsCoontrol.Show(Language.Trans("##LegionWages_Tip2"), ((int)TipsType.WARNING));
+            TipsCoontrol.Show(Language.Trans("##LegionWages_Tip2"), TipType.TWO);
             return;
         }
         int memberCount = Player.Instance.LegionMgr.Self.MemberCount;
         // Every member must get at least 1 gold; 10 gold among 12 members is refused.
         if (totalValue / memberCount < 1)
         {
-            TipsCoontrol.Show(Language.Trans("##14378", memberCount), ((int)TipsType.WARNING));
+            TipsCoontrol.Show(Language.Trans("##14378", memberCount), TipType.TWO);
             return;
         }
         new RqtLegionPayWages(totalValue
@@ -364,7 +364,7 @@ public class LegionWagesPayOffPrompt : UIPrompt
             UpdateState();
             if (requester.Code == 0)
             {
-                TipsCoontrol.Show(Language.Trans("##LegionWages_PayWagesSuccTip"), ((int)TipsType.WARNING));
+                TipsCoontrol.Show(Language.Trans("##LegionWages_PayWagesSuccTip"), TipType.TWO);
             }
         }
         else if (requester is RqtLegionPayWageTime)

@@ -28,7 +28,7 @@ public class LimitUpgradePanel : CommonActivityPanel
     {
         base.Awake();
 
-        RegistCmd("ServerTime");
+        this.RegistCmd("ServerTime");
     }
 
     void UpdateDisplay()
@@ -37,7 +37,7 @@ public class LimitUpgradePanel : CommonActivityPanel
         {
             return;
         }
-        m_panel.ClearAll();
+        UIUtils.ClearAll(m_panel);
         itemDict.Clear();
 
         // Target Sids must be unique, because Dictionary.Add throws on a duplicate key.

@@ -71,7 +71,7 @@ public class MainScene : UIScene
         PopWindowManager.Instance.StartPop();
         if (Player.Instance.SetMgr.IsOpenMainMusic())
         {
-            AudioManager.Instance.PlayMusic("Audio/bgm/MainMusic.mp3");
+            AudioManager.Instance.PlayMusic("Audio/bgm/MainMusic.mp3", 0.1f);
         }
         if (Player.Instance.ChapterBattleMgr.AwardIsNoOpen)
         {

@@ -46,7 +46,7 @@ public class ManageGold:ActivityType,Core.ICmdReceiver {
         get
         {
             // The zero check must come first, since 0 is not a key and the lookup would throw.
-            if(CurrentSave != 0 && Targets[CurrentSave].State == ActivityItemState.CanRecived)
+            if(CurrentSave != 0 && Targets[CurrentSave].State == ManageGoldTarget.RECIVE)
                 return true;
             return false;
         }

@@ -153,7 +153,7 @@ public class ManageGoldActivityItem : CmdComponent
         {
             if (result == PromptResult.OK)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.PAY_WINDOW, PayWindow.PageIndex.Gift);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gift);
             }
         };
 
@@ -164,7 +164,7 @@ public class ManageGoldActivityItem : CmdComponent
 	private void OnClikcBuy()
 	{
 		// The buy window receives this target through SetInitParams as args[0].
-		UIManager.Instance.ShowWindow(WINDOW_DEF.MANAGE_GOLD_ACTIVITY_BUY_WINDOW, Target);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.ManageGoldActivityBuyWindow, Target);
     }
     /// <summary>
     /// 领取鎏金块

@@ -36,7 +36,7 @@ public class ManageGoldTarget : ActivityTarget
             // Rating 5 stays locked until the bank activity is bought; otherwise a zero deposit
             // means it can be bought, and a deposit waits until the server time reaches
             // CompleteTime, after which it can be claimed.
-            return rating == 5 && !Player.Instance.CommonActivityMgr.GetActivity<ManageGold>(CommonActivityType.ManageGold).Buy ? UNLOCK : Gold != 0 ? IsCompleted ? (byte)RECIVE : WAIT : BUY;
+            return rating == 5 && !Player.Instance.CommonActivityMgr.GetActivity<ManageGold>(0).Buy ? UNLOCK : Gold != 0 ? IsCompleted ? (byte)RECIVE : WAIT : BUY;
         }
     }
 
@@ -81,7 +81,7 @@ public class ManageGoldTarget : ActivityTarget
         // Principal plus interest, worked out before Gold is cleared.
         var value = RepayRatioCoin(Gold, repayRatio);
         Debug.Log("金币银行获取奖励金币：" + value + "个！");
-        ShowAward.Show(value);
+        ShowAward.Show(value, 0, 0, 0);
         Player.Instance.UpdateSource(value, 0, 0, 0);
         // Clearing the deposit returns State to BUY.
         Gold = 0;

@@ -139,7 +139,7 @@ public class MapCell : MapDataCell
         }
         else if (cellId >= 0 && cellId <= 900)
         {
-            if (Core.Player.Instance.IsLegionJuris())
+            if (Player.Instance.IsLegionJuris())
             {
                 return MapEnumManager.MapCellStateEnum.LegionNormal;
             }
@@ -151,8 +151,8 @@ public class MapCell : MapDataCell
             // MapDataResources; any other type makes the cast null and the next line throws.
             MapDataResources data = mapData as MapDataResources;
             if (data.PlayerSid == 0) return MapEnumManager.MapCellStateEnum.NorResourse;
-            if (data.PlayerSid == Core.Player.Instance.UserID) return MapEnumManager.MapCellStateEnum.SelfResourse;
-            if (Core.Player.Instance.IsSameLeague(data.LegionId)) return MapEnumManager.MapCellStateEnum.FriendResourse;
+            if (data.PlayerSid == Player.Instance.UserID) return MapEnumManager.MapCellStateEnum.SelfResourse;
+            if (Player.Instance.IsSameLeague(data.LegionId)) return MapEnumManager.MapCellStateEnum.FriendResourse;
             return MapEnumManager.MapCellStateEnum.EnemyResourse;
         }
         else if (cellId == 902)
@@ -164,9 +164,9 @@ public class MapCell : MapDataCell
             // Same pairing as 901: cellId 903 is set only for Player data, so the cast is expected
             // to succeed.
             MapDataPlayer data = mapData as MapDataPlayer;
-            if (data.Sid == Core.Player.Instance.UserID) return MapEnumManager.MapCellStateEnum.Self;
+            if (data.Sid == Player.Instance.UserID) return MapEnumManager.MapCellStateEnum.Self;
 
-            if (Core.Player.Instance.IsSameLeague(data.LegionId) )
+            if (Player.Instance.IsSameLeague(data.LegionId) )
             {
                 return MapEnumManager.MapCellStateEnum.Friend;
             }
@@ -182,7 +182,7 @@ public class MapCell : MapDataCell
             // A legion city that isn't the player's own league is coloured as an obstacle, not as
             // an enemy.
             MapDataLegion data = mapData as MapDataLegion;
-            if (Core.Player.Instance.IsSameLeague(data.Id))
+            if (Player.Instance.IsSameLeague(data.Id))
             {
                 return MapEnumManager.MapCellStateEnum.LegionCity;
             }
@@ -205,7 +205,7 @@ public class MapCell : MapDataCell
         MapDataPlayer data = mapData as MapDataPlayer;
         // An effect stays on until its time is strictly earlier than server UTC, so it is still
         // shown at the exact expiry second.
-        if (data.ProtectiveTime < Core.ServerDateSync.Instance.ServerUTC)
+        if (data.ProtectiveTime < ServerDateSync.Instance.ServerUTC)
         {
             ProtectiveEffectSwitch(false);
         }
@@ -214,7 +214,7 @@ public class MapCell : MapDataCell
             ProtectiveEffectSwitch(true);
         }
 
-        if (data.FireTime < Core.ServerDateSync.Instance.ServerUTC)
+        if (data.FireTime < ServerDateSync.Instance.ServerUTC)
         {
             FireEffectSwitch(false);
         }
@@ -431,7 +431,7 @@ public class MapCell : MapDataCell
         spriteCity.sprite = SpriteAtlasCache.Instance.GetSprite("Map_League_Base", "Map_Terrain");
 
         StateEnum sideState;
-        if (Core.Player.Instance.IsSameLeague(data.Id))
+        if (Player.Instance.IsSameLeague(data.Id))
         {
             sideState = StateEnum.Legion;
         }
@@ -452,11 +452,11 @@ public class MapCell : MapDataCell
             if (data.PlayerSid > 0)
             {
                 //我自己
-                if (data.PlayerSid == Core.Player.Instance.UserID)
+                if (data.PlayerSid == Player.Instance.UserID)
                 {
                     // For the player's own resource point, progress comes from their march at this
                     // tile. If there is no march, the label and progress are left as they were.
-                    PlayerRouteMarchData mData = Core.Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetMarchByPosition(Gp.X, Gp.Y) as PlayerRouteMarchData;
+                    PlayerRouteMarchData mData = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetMarchByPosition(Gp.X, Gp.Y) as PlayerRouteMarchData;
                     int mNum = 0;
                     if (mData != null)
                     {
@@ -522,7 +522,7 @@ public class MapCell : MapDataCell
         {
             // A city changes colour only when the local player joins or leaves, since that alone
             // changes IsSameLeague for it.
-            if (playerId == Core.Player.Instance.UserID)
+            if (playerId == Player.Instance.UserID)
             {
                 SetLegionState();
             }

@@ -122,21 +122,21 @@ public class MapCellMenuPanel : MonoBehaviour
                 // tile, and the owner is read from PlayerSid after the cast.
                 if (mapCellData.TargetId != 0)
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.PLAYERINFO, mapCellData.TargetId);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, mapCellData.TargetId);
                 }
                 else
                 {
                     MapDataResources resources = mapCellData as MapDataResources;
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.PLAYERINFO, resources.PlayerSid);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.MapPlayerInfoWindow, resources.PlayerSid);
                 }
                 break;
             case MapEnumManager.MapFunctionEnum.AidResources: //资源援助
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ASSISTANCERESOURSES, mapCellData.TargetId);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.TransportAidWindow, mapCellData.TargetId);
                 break;
             case MapEnumManager.MapFunctionEnum.AidTroops:
                 break;
             case MapEnumManager.MapFunctionEnum.Aggregate:
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MAPAGGREGATE);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapReinforcementWindow);
                 break;
             case MapEnumManager.MapFunctionEnum.Scout: //侦查
                 Building castle = Player.Instance.City.GetFuncBuilding(BuildingType.LiaoWangTa);
@@ -157,7 +157,7 @@ public class MapCellMenuPanel : MonoBehaviour
 
                 if (mapCellData.DataType == MapDataBase.MapDataType.Resources)
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_FARM_TIPSCELL);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.CSDHelpWindow);
                 }
                 else if (mapCellData.DataType == MapDataBase.MapDataType.NPC)
                 {
@@ -167,7 +167,7 @@ public class MapCellMenuPanel : MonoBehaviour
                 }
                 else
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MONSTERINFO);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.CSDHelpWindow);
                 }
                 break;
             case MapEnumManager.MapFunctionEnum.Recall: //撤回
@@ -190,27 +190,27 @@ public class MapCellMenuPanel : MonoBehaviour
                 break;
             case MapEnumManager.MapFunctionEnum.Hole: //奇点
                 MapDataSpecial hole = mapCellData as MapDataSpecial;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_ACTIVE_STATE, hole);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapCaveWindow, hole);
                 break;
             case MapEnumManager.MapFunctionEnum.TargetReward: //目标奖励
                 MapDataSpecial target = mapCellData as MapDataSpecial;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_TARGET_REWARD, target);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRewardWindow, target);
                 break;
             case MapEnumManager.MapFunctionEnum.WarSituation:
                 MapDataSpecial mapWar = mapCellData as MapDataSpecial;
                 new NetMapGetMiracleWarInfo((byte)mapWar.TargetId).Exec();
                 MapMiracleManager.Instance.RequestWarInfoData(mapWar);
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_TEAM_SITUATION, mapWar);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleWarWindow, mapWar);
                 break;
             case MapEnumManager.MapFunctionEnum.OccupyRecall:
                 MapDataSpecial mapcall = mapCellData as MapDataSpecial;
                 new NetMapMiracleRecord((byte)mapcall.TargetId).Exec();
                 MapDataSpecial recall = mapCellData as MapDataSpecial;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_RECORDED, recall);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleOccupyRecordWindow, recall);
                 break;
             case MapEnumManager.MapFunctionEnum.WinnerAward:
                 MapDataSpecial award = mapCellData as MapDataSpecial;
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_WINNER_REWARD, award, 0);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRewardRankWindow, award, 0);
                 break;
             case MapEnumManager.MapFunctionEnum.Title:
                 MapDataSpecial title = mapCellData as MapDataSpecial;
@@ -219,7 +219,7 @@ public class MapCellMenuPanel : MonoBehaviour
                     new RqtGetLegionMemberList(Player.Instance.LegionMgr.Self).Exec();
                 }
                 new NetMapMiracleGetBufInfo((byte)title.TargetId).Exec();
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MIRACLE_TITLE);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionTitleWindow);
                 break;
             #endregion
             #region 顶部按钮
@@ -262,10 +262,10 @@ public class MapCellMenuPanel : MonoBehaviour
                 }
                 break;
             case MapEnumManager.MapFunctionEnum.SpeedUp: //加速
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ACCELERATE, routeData);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapSpeedPropUseWindow, routeData);
                 break;
             case MapEnumManager.MapFunctionEnum.Retreat://撤退
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_INFORMATIONPROP, (ushort)5702, new Action(RetreatBuyOrUseEvent));
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropBuyOrUseWindow, (ushort)5702, new Action(RetreatBuyOrUseEvent));
                 break;
             case MapEnumManager.MapFunctionEnum.TroopDetailed:
                 // 把routeData强转为MapRouteMarchData，该类型中存有阵型ID
@@ -277,7 +277,7 @@ public class MapCellMenuPanel : MonoBehaviour
             #endregion
             #region 公会大厅功能
             case MapEnumManager.MapFunctionEnum.LegionTechnology://公会科技
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_LEGION_TECH);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechTreeWindow);
                 break;
             case MapEnumManager.MapFunctionEnum.LegionMove://迁移公会大厅
                 Prop prop_1 = Player.Instance.PropMgr.GetProp(2104);
@@ -290,7 +290,7 @@ public class MapCellMenuPanel : MonoBehaviour
                 }
                 else
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_INFORMATIONPROP, (ushort)2104, new Action(MoveLegionHallBuyOrUseEvent));
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.PropBuyOrUseWindow, (ushort)2104, new Action(MoveLegionHallBuyOrUseEvent));
                 }
                 break;
             case MapEnumManager.MapFunctionEnum.LegionExpel://驱逐大营
@@ -319,7 +319,7 @@ public class MapCellMenuPanel : MonoBehaviour
         else
         {
             Prop prop = Player.Instance.PropMgr.GetProp(2103);
-            UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_INFORMATIONPROP, (ushort)2103, new Action(MoveCityBuyOrUseEvent));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropBuyOrUseWindow, (ushort)2103, new Action(MoveCityBuyOrUseEvent));
         }
     }
 
@@ -369,11 +369,11 @@ public class MapCellMenuPanel : MonoBehaviour
                 RemindTip.Show(Language.Trans("##3187"), (state) =>
                 {
                     if (state == RemindTip.State.Sure)
-                        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MAP_SCOUT, gamePosition, mapCellData.TargetId);
+                        UIManager.Instance.ShowWindow(WINDOW_DEF.MapScoutWindow, gamePosition, mapCellData.TargetId);
                 });
             }
             else
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MAP_SCOUT, gamePosition, mapCellData.TargetId);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapScoutWindow, gamePosition, mapCellData.TargetId);
         }
     }
 
@@ -429,7 +429,7 @@ public class MapCellMenuPanel : MonoBehaviour
             MapDataSpecial special = mapCellData as MapDataSpecial;
             // A Hold-type special point can only be attacked when MapSpecialManager allows attacks
             // on that target id.
-            if (special.Type == MapMiracleType.Hold && !MapSpecialManager.Instance.IsAttackHold(special.TargetId))
+            if (special.Type == MapDataSpecial.MapSpecialType.Hole && !MapSpecialManager.Instance.IsAttackHold(special.TargetId))
             {
                 TipsCoontrol.Show(Language.Trans("##3094"));
                 return;
@@ -437,7 +437,7 @@ public class MapCellMenuPanel : MonoBehaviour
         }
         // The fight window gets mode 1 and the tile data; Attack, Mining and MiracleAttack all
         // reach here.
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_MAP_FIGHT, (byte)1, mapCellData);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsWindow, (byte)1, mapCellData);
     }
 
 

@@ -119,7 +119,7 @@ public void ShowCollectionWindow(MapCollectInfo info) {
 	// type and name.
 	if (collectDy.ContainsKey(info.Key))
 		info = collectDy[info.Key];
-	UIManager.Instance.ShowWindow(WINDOW_DEF.Map_Collection_Window, info);
+	UIManager.Instance.ShowWindow(WINDOW_DEF.MapCollectionWindow, info);
 }
 
 public void ChangeCollect(ushort x, ushort y, byte type,string name) {

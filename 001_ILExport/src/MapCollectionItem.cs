@@ -57,7 +57,7 @@ public class MapCollectionItem : MonoBehaviour
     {
         // The folder window closes before the map moves, so it does not stay open over the target
         // location.
-        UIManager.Instance.CloseWindow(WINDOW_DEF.MAP_COLLECTION_FOLDER_UIWINDOW);
+        UIManager.Instance.CloseWindow(WINDOW_DEF.MapCollectionFolderWindow);
         MapManager.Instance.EnterMap(this.data.X, this.data.Y);
     }
 

@@ -10,6 +10,9 @@ using Core;
 public class MapConfig {
     private static MapConfig sInstance;
 
+    //格子宽度比例，一格为 5 个世界单位
+    public const float GridWidth = 1f;
+
     public int[][] mapDatas;
     //地图位置菜单映射
     public Dictionary<MapEnumManager.MapCellStateEnum, MapMenuLocation> mapMenuConfigDy;

@@ -1,3 +1,4 @@
+using Core;
 using UnityEngine;
 using DG.Tweening;
 using System.Linq;

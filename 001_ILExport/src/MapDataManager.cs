@@ -57,19 +57,19 @@ public class MapDataManager : CmdComponent
             MapDataBase mapData;
             switch (mapType)
             {
-                case (byte)MapDataBase.MapDataType.RESOURCE:
+                case (byte)MapDataBase.MapDataType.Resources:
                     mapData = new MapDataResources();
                     break;
                 case (byte)MapDataBase.MapDataType.NPC:
                     mapData = new MapDataNpc();
                     break;
-                case (byte)MapDataBase.MapDataType.PLAYER:
+                case (byte)MapDataBase.MapDataType.Player:
                     mapData = new MapDataPlayer();
                     break;
                 case (byte)MapDataBase.MapDataType.League:
                     mapData = new MapDataLegion();
                     break;
-                case (byte)MapDataBase.MapDataType.SPECIAL:
+                case (byte)MapDataBase.MapDataType.Special:
                     mapData = new MapDataSpecial();
                     break;
                 default:
@@ -79,7 +79,7 @@ public class MapDataManager : CmdComponent
             
             mapData.ReadByte(data);
             // SPECIAL entries go to MapSpecialManager and are never stored in the grid.
-            if (mapType == (byte)MapDataBase.MapDataType.SPECIAL)
+            if (mapType == (byte)MapDataBase.MapDataType.Special)
             {
                 //高推状态数据
                 MapSpecialManager.Instance.UpdateSpecialData(mapData as MapDataSpecial);

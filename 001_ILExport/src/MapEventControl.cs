@@ -250,7 +250,7 @@ public class MapEventControl : SingletonBehaviour<MapEventControl>, ICmdReceiver
                     RouteDataBase routeInfoData = routeInfo.Model;
                     // Only the player's own routes can be selected. Other routes are ignored, but
                     // the route tween was already stopped above.
-                    if (routeInfoData != null && RouteDataBase.GetRole(routeInfoData) == RouteDataBase.RouteRole.SELF)
+                    if (routeInfoData != null && RouteDataBase.GetRole(routeInfoData) == 0)
                     {
                         selectLine = routeInfo;
                         ShowMenu(routeInfoData);
@@ -269,7 +269,7 @@ public class MapEventControl : SingletonBehaviour<MapEventControl>, ICmdReceiver
                 case "MapTipsBtn":
                     MapMenuControl.Instance.CloseMenu();
                     UIManager.Instance.CloseAllWindows();
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.OTHER_SEE_MAP_DEFENSE_POINT_MENU, hit.transform.parent.GetComponent<MapSpecialCellDisplayDefensePointTag>().GetSid());
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleOccupyCueWindow, hit.transform.parent.GetComponent<MapSpecialCellDisplayDefensePointTag>().GetSid());
                     break;
             }
         }
@@ -327,7 +327,7 @@ public class MapEventControl : SingletonBehaviour<MapEventControl>, ICmdReceiver
         }
         else
         {
-            bool showMenuResult = ShowMenu(cellX, cellZ, MapEnumManager.MapCellStateEnum.None, null);
+            bool showMenuResult = ShowMenu(cellX, cellZ, MapEnumManager.MapCellStateEnum.Normal, null);
             if (showMenuResult)
                 ShowClickAction(cellX, cellZ);
         }

@@ -33,7 +33,7 @@ public class MapHelpResourseWindow : UIWindow
         // Three entries, matching the three resource icons.
         for (int i = 0; i < 3; i++)
         {
-            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapNpcPropItem.prefab", null, dynamicLoad: false);
+            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapNpcPropItem.prefab", null, false);
             IconAndCount item = gameObject.GetComponent<IconAndCount>();
             item.SetValue(headUrls[i], "6.1K" );
             gameObject.transform.SetParent(upper_content_Panel, false);
@@ -43,7 +43,7 @@ public class MapHelpResourseWindow : UIWindow
     {
         for (int i = 0; i < 3; i++)
         {
-            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Common/ResourseSliderItem.prefab", null, dynamicLoad: false);
+            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Common/ResourseSliderItem.prefab", null, false);
             ResourseSliderItem item = gameObject.GetComponent<ResourseSliderItem>();
             // The max is set before the value, so 6000 is not clamped by a smaller default max.
             item.MaxValue = 10000;

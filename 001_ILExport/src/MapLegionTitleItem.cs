@@ -1,3 +1,4 @@
+using Core;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -103,7 +104,7 @@ public class MapLegionTitleItem : CmdComponent
 
 	protected override void Awake()
 	{
-		RegistCmd("Map_RefreshBufInfo");
+		this.RegistCmd("Map_RefreshBufInfo");
 	}
 
 	private void UpdateDeBufInfo()
@@ -199,18 +200,18 @@ public class MapLegionTitleItem : CmdComponent
 				}
 				else
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)1, _legionBuf, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)1, _legionBuf, baseGain);
 				}
 			}
 			else
 			{
 				if (!info.activeSelf)
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)1, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)1, baseGain);
 				}
 				else
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)1, _legionBuf, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)1, _legionBuf, baseGain);
 				}
 			}
 		}
@@ -225,18 +226,18 @@ public class MapLegionTitleItem : CmdComponent
 				}
 				else
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)2, DeBuf, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)2, DeBuf, baseGain);
 				}
 			}
 			else
 			{
 				if (info.activeSelf)
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)2, DeBuf, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)2, DeBuf, baseGain);
 				}
 				else
 				{
-					UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionMemberInfoCue, (byte)2, baseGain);
+					UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)2, baseGain);
 				}
 			}
 		}

@@ -35,12 +35,12 @@ public class MapLegionTitleWindow : UIWindow
         if (bufInfo.MarshalHead!=null)
         {
             //称王的buff中奖励找不到存在0的ID
-            UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionTakeWindow, (byte)0, bufInfo, BaseConfig<BaseGain,
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)0, bufInfo, BaseConfig<BaseGain,
             BaseGainFactory>.CreateEntity((ushort)idlist[0]));
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.MapLegionTakeWindow, (byte)0, BaseConfig<BaseGain, BaseGainFactory>.CreateEntity((ushort)idlist[0]));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleLegionTitleTip, (byte)0, BaseConfig<BaseGain, BaseGainFactory>.CreateEntity((ushort)idlist[0]));
         }
     }
 
@@ -141,7 +141,7 @@ public class MapLegionTitleWindow : UIWindow
         if ("Map_MiracleCheckBuf".Equals(cmd)|| "Map_RefreshBufInfo".Equals(cmd))
         {
             // Only the first buff info from the manager is shown.
-            bufInfo = SingletonBehaviour<MapMiracleManager>.Instance.GetMiracleBuffInfo()[0];
+            bufInfo = MapMiracleManager.Instance.GetMiracleBuffInfo()[0];
             Init();
         }
     }

@@ -223,7 +223,7 @@ class MapMarchContentTip : CmdComponent
         }
         else
         {
-            UIManager.Instance.ShowWindow<MobilizationWindow>(WINDOW_LAYER.FUNCTION, (byte) 1, Player.Instance.BattalionMgr.GetNormalizeTroops(((PlayerRouteMarchData)data).FormationId));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, (byte) 1, Player.Instance.BattalionMgr.GetNormalizeTroops(((PlayerRouteMarchData)data).FormationId));
         }
     }
 
@@ -240,7 +240,7 @@ class MapMarchContentTip : CmdComponent
     {
         if (marchState == MarchState.Normal)
         {
-            UIManager.Instance.ShowMsgBox(5702, BuyOrUseEvent);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropBuyOrUseWindow, (ushort)5702, new System.Action(BuyOrUseEvent));
         }
         else if (marchState == MarchState.Stationed)
         {
@@ -248,13 +248,13 @@ class MapMarchContentTip : CmdComponent
         }
         else
         {
-            UIManager.Instance.ShowWindow<MobilizationWindow>(WINDOW_LAYER.FUNCTION, (byte)1, Player.Instance.BattalionMgr.GetNormalizeTroops(((PlayerRouteMarchData)data).FormationId));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, (byte)1, Player.Instance.BattalionMgr.GetNormalizeTroops(((PlayerRouteMarchData)data).FormationId));
         }
     }
 
     private void SpeedUp()
     {
-        UIManager.Instance.ShowWindow<MapSpeedUpWindow>(WINDOW_LAYER.FUNCTION, data);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapSpeedPropUseWindow, data);
         //行军加速
     }
     #endregion

@@ -177,7 +177,7 @@ public class MapMarchItem : CmdComponent
         MacrchBar.Percent = progress.ProgressValue;
         // A full bar (Percent exactly 1) swaps the fill sprite to mark arrival.
         if (MacrchBar.Percent == 1) MacrchBar.transform.Find("Image").GetComponent<Image>().sprite = ResourceManager.Instance.GetAsset<Sprite>("pb_progress_bar_05");
-        if (MarchTroopsData.TargetType == MarchTargetType.Base&&MacrchBar.Percent==1)
+        if (MarchTroopsData.TargetType == RouteDataBase.TargetTypeEnum.Player&&MacrchBar.Percent==1)
         {
             // A march that has arrived at a Base gets a CanvasGroup and an Animator running
             // anim_c_icon, and its frame is shown. Every other case hides the frame.
@@ -204,7 +204,7 @@ public class MapMarchItem : CmdComponent
         {
             MacrchBar.Percent = progress.ProgressValue;
             if (MacrchBar.Percent == 1) MacrchBar.transform.Find("Image").GetComponent<Image>().sprite = ResourceManager.Instance.GetAsset<Sprite>("pb_progress_bar_05");
-            if (MarchTroopsData.TargetType == MarchTargetType.Base && MacrchBar.Percent == 1)
+            if (MarchTroopsData.TargetType == RouteDataBase.TargetTypeEnum.Player && MacrchBar.Percent == 1)
             {
                
                 // A frame destroyed on an earlier tick is not recreated, so it stays gone once the

@@ -63,7 +63,7 @@ public class MapMenuControl : SingletonBehaviour<MapMenuControl>
 			MapEnumManager.MapCellStateEnum mapState = state;
 			// The wonder menu uses the wonder's own state rather than the tapped cell state.
 			mapState = MapMiracleManager.Instance.GetBMiracleState(specialData);
-			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), mapState, data, height: -60f);//因为点击侦没找准 所以宽度高度做了调节
+			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), mapState, data, offsetY: -60f);//因为点击侦没找准 所以宽度高度做了调节
 			currentMenu = menu;
 		}
 		else if (state == MapEnumManager.MapCellStateEnum.SMiracle)
@@ -77,7 +77,7 @@ public class MapMenuControl : SingletonBehaviour<MapMenuControl>
 			MapEnumManager.MapCellStateEnum mapState = state;
 			MapDataSpecial specialData = data as MapDataSpecial;
 			mapState = MapMiracleManager.Instance.GetSMiracleState(specialData);
-			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos),mapState, data, height: -60f);//因为点击侦没找准 所以宽度高度做了调节
+			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos),mapState, data, offsetY: -60f);//因为点击侦没找准 所以宽度高度做了调节
 			currentMenu = menu;
 		}
 		else if (state == MapEnumManager.MapCellStateEnum.Hole)
@@ -85,14 +85,14 @@ public class MapMenuControl : SingletonBehaviour<MapMenuControl>
 			MapCellMenuPanel menu = GetMenuPanel(MapCellMenuPanel.MapMenuVolume.Two);
 			float x_pos = x * 5 * MapConfig.GridWidth + MapConfig.GridWidth * 0.5f * 10;
 			float y_pos = y * 5 * MapConfig.GridWidth + MapConfig.GridWidth * 0.5f * 10;
-			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), state, data, height: -120f);//因为点击侦没找准 所以宽度高度做了调节
+			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), state, data, offsetY: -120f);//因为点击侦没找准 所以宽度高度做了调节
 			currentMenu = menu;
 		}
 		else if (state == MapEnumManager.MapCellStateEnum.Npc)
 		{
 			// NPCs open a window instead of a map menu, so currentMenu stays null and false is
 			// returned.
-			UIManager.Instance.ShowWindow(WINDOW_DEF.NPCPanel, data);
+			UIManager.Instance.ShowWindow(WINDOW_DEF.MapNpcDetailedWindow, data);
 			return false;
 		}
 		else
@@ -101,7 +101,7 @@ public class MapMenuControl : SingletonBehaviour<MapMenuControl>
 			MapCellMenuPanel menu = GetMenuPanel(MapCellMenuPanel.MapMenuVolume.One);
 			float x_pos = x * 5 * MapConfig.GridWidth + MapConfig.GridWidth * 0.5f * 5;
 			float y_pos = y * 5 * MapConfig.GridWidth + MapConfig.GridWidth * 0.5f * 5;
-			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), state, data, height: -60f);//因为点击侦没找准 所以宽度高度做了调节
+			menu.ShowMenu(x, y, new Vector2(x_pos, y_pos), state, data, offsetY: -60f);//因为点击侦没找准 所以宽度高度做了调节
 			currentMenu = menu;
 		}
 		return true;
@@ -120,7 +120,7 @@ public class MapMenuControl : SingletonBehaviour<MapMenuControl>
 		MapCellMenuPanel menu = GetMenuPanel(MapCellMenuPanel.MapMenuVolume.One);
 		// Route menus get an exact world position, so no height or width offset is applied; the
 		// return value is always false.
-		menu.ShowMenu(x,y,worldPos,state,routeData, height:0, width:0);
+		menu.ShowMenu(x,y,worldPos,state,routeData, offsetY:0, offsetX:0);
 		currentMenu = menu;
 		return false;
 	}

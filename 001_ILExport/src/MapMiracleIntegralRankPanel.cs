@@ -102,7 +102,7 @@ public class MapMiracleIntegralRankPanel : CmdComponent
 
     private void OnClickAllAward()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleIntegralAwardPreviewWindow, new object[] { AwardData, mapMiracle });
+        UIManager.Instance.ShowWindow(WINDOW_DEF.WorldBossRankAwardWindow, new object[] { AwardData, mapMiracle });
     }
     protected  void SetData(object data)
     {

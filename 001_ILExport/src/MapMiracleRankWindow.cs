@@ -32,7 +32,7 @@ public class MapMiracleRankWindow : UIWindow
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(ProtoIndexCmd.Map_MiracleRankRes);
+        this.RegistCmd(CMDDef.Map_MiracleRankRes);
         backButton.onClick.AddListener(Close);
         ScrollView.onValueChanged.RemoveAllListeners();
         ScrollView.onValueChanged.AddListener(CheckRefresh);
@@ -95,7 +95,7 @@ public class MapMiracleRankWindow : UIWindow
 
         switch (cmd)
         {
-            case ProtoIndexCmd.Map_MiracleRankRes:
+            case CMDDef.Map_MiracleRankRes:
                 // Walks backwards while destroying. Destroy takes effect at frame end, so
                 // childCount still counts the old rows until then.
                 for (int i = ScrollView.content.childCount - 1; i >= 0; i--)

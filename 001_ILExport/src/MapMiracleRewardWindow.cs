@@ -60,8 +60,8 @@ public class MapMiracleRewardWindow : UIWindow
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(ProtoIndexCmd.ServerTime);
-        this.RegistCmd(ProtoIndexCmd.Map_GetMiracleInfo);
+        this.RegistCmd(CMDDef.ServerTime);
+        this.RegistCmd(CMDDef.Map_GetMiracleInfo);
         backButton.onClick.AddListener(Close);
     }
     public override void SetInitParams(params object[] args)
@@ -247,12 +247,12 @@ public class MapMiracleRewardWindow : UIWindow
         base.HandlerCmd(cmd, args);
         switch (cmd)
         {
-            case ProtoIndexCmd.ServerTime:
+            case CMDDef.ServerTime:
                 UpdateTime();
                 break;
             // An info update marks the site closed and sets the next opening one day (86400 s)
             // after the current server time before redrawing.
-            case ProtoIndexCmd.Map_GetMiracleInfo:
+            case CMDDef.Map_GetMiracleInfo:
                 IsState = false;
                 data.SetNextTime(ServerDateSync.Instance.ServerUTC + 86400);
                 UpdateInfos();

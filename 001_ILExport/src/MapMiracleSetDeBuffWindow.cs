@@ -30,7 +30,7 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
     {
         base.Awake();
         closeBtn.onClick.AddListener(Close);
-        this.RegistCmd(ProtoIndexCmd.Map_GetAttackList);
+        this.RegistCmd(CMDDef.Map_GetAttackList);
     }
     void ChooseItem(MapSetDeBuffListData data)
     {
@@ -45,7 +45,7 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
     {
         // Instantiating the prefab runs Awake, which registers for the attack list before Sid is
         // assigned.
-        GameObject go = UIPrompt.Show("UPrefabs/Window/Map/MapMiracleSetDeBuffWindow.prefab");
+        GameObject go = UIPrompt.Show("UPrefabs/Window/Map/MapMiracleSetDeBuffWindow.prefab").gameObject;
         MapMiracleSetDeBuffWindow set = go.GetComponent<MapMiracleSetDeBuffWindow>();
         set.Sid = sid;
     }
@@ -54,7 +54,7 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
         base.HandlerCmd(cmd, args);
         switch (cmd)
         {
-            case ProtoIndexCmd.Map_GetAttackList:
+            case CMDDef.Map_GetAttackList:
                 List<MapSetDeBuffListData> list = MapMiracleManager.Instance.GetAttackListInfo();
 
                 // Each attack-list message appends rows. Old rows are not removed, so a repeated

@@ -54,6 +54,6 @@ public class MapMiracleSignWindow : UIWindow
         base.SetInitParams(args);
         data = args[0] as MapDataSpecial;
         // TargetId is narrowed to ushort to look up the landmark entity, so ids above 65535 wrap.
-        mapMiracle = MapMiracleFactory.CreateEntity((ushort)data.TargetId);
+        mapMiracle = BaseConfig<MapMiracle, MapMiracleFactory>.CreateEntity((ushort)data.TargetId);
     }
 }

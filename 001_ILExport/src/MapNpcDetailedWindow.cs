@@ -57,7 +57,7 @@ public class MapNpcDetailedWindow : UIWindow
         // otherwise the window for raising it opens instead of the attack.
         if (Player.Instance.CityState.GetState(100) < data.Level - 1)//100 = fb
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.FB_TYPE_UIWINDOW);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
         }
         else
         {
@@ -67,7 +67,7 @@ public class MapNpcDetailedWindow : UIWindow
                 // since the return skips Close.
                 LegionFirstJionPrompt.Show();
 
-                TipsCoontrol.Show(Lang.Trans("##14322"), TipsRule.Up);
+                TipsCoontrol.Show(Lang.Trans("##14322"), ColorCC.YELLOW);
                 return;
             }
             UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsWindow, TroopsWindow.Battle, this.data);
@@ -87,7 +87,7 @@ public class MapNpcDetailedWindow : UIWindow
         // Sharing needs an alliance; otherwise only a tip is shown and nothing is sent.
         if (!Player.Instance.IsInLegion())
         {
-            TipsCoontrol.Show(Lang.Trans("##14161"), TipsRule.Up);
+            TipsCoontrol.Show(Lang.Trans("##14161"), ColorCC.YELLOW);
             return;
         }
         else

@@ -57,20 +57,20 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
         helpBtn.onClick.AddListener(OnClickHelpBtn);
         copyBtn.onClick.AddListener(OnClickCopy);
         // Listens for the player info event that SetInitParams triggers through its request.
-        this.RegistCmd(EventID.Get_Other_PlayerInfo, false, CmdPriority.Normal);
+        this.RegistCmd(CMDDef.Get_Other_PlayerInfo, false, CmdPriority.Normal);
     }
 
     private void OnClickHelpBtn()
     {
         // The wall defence window only opens once the wall building is open; otherwise a tip is
         // shown instead.
-        if (city.GetFuncBuilding((ushort)(BuildingType.WallBuilding)).IsOpen())
+        if (city.GetFuncBuilding((ushort)(BuildingType.JunYing)).IsOpen())
         {
-            UIManager.Instance.ShowWindow<ForcesConfigurationWindow>(2, false);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.BarracksWindow, 2, false);
         }
         else
         {  //未开放城墙
-            TipsCoontrol.Show(Language.Trans("##10649"), TipsCoontrol.Pos.Center);
+            TipsCoontrol.Show(Language.Trans("##10649"));
         }
     }
 
@@ -81,7 +81,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
     {
         (panel.transform as RectTransform).anchoredPosition = new Vector2(9, 466);
         myInfoPanel.SetActive(true);
-        if (city.GetFuncBuilding((ushort)(BuildingType.WallBuilding)).IsOpen())
+        if (city.GetFuncBuilding((ushort)(BuildingType.JunYing)).IsOpen())
         {
             CityWall wall = Player.Instance.Wall;
             cityDefense.text = Language.Trans("##1546", wall.WallValue, wall.MaxWallValue);
@@ -136,7 +136,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
 
         // A title row is added to the scroll list each time data arrives, so repeated updates add
         // more rows.
-        var item = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapPlayerInfoTitle.prefab", null, dynamicLoad: false).transform as RectTransform;
+        var item = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapPlayerInfoTitle.prefab", null, false).transform as RectTransform;
         item.SetParent(scroll_content, false);
 
         HandlerSpecialBtn();
@@ -216,7 +216,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
     {
         base.HandlerCmd(cmd, args);
        
-        if (cmd == EventID.Get_Other_PlayerInfo)
+        if (cmd == CMDDef.Get_Other_PlayerInfo)
         {
 			canvas.alpha = 1;
             // Any argument other than OtherPlayerInfo sets this to null, and UpdateInfoByType then
@@ -230,7 +230,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
     {
         if (playerInfo != null)
         {
-            UIManager.Instance.ShowWindow<MapCheckInPanel>(1, playerInfo);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PrivateSocialWindow, 1, playerInfo);
             // Closes only after a player info is present, so the check-in panel replaces this
             // popup.
             Close();
@@ -245,7 +245,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
         // HandlerNetWorkCmd.
         if (playerInfo.LegionId == 0)
         {
-            TipsCoontrol.Show(Language.Trans("##10103"), TipsCoontrol.Pos.Center);
+            TipsCoontrol.Show(Language.Trans("##10103"));
         }
         else
         {
@@ -259,7 +259,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
     private void OnClickUseEspionageProp()
     {
         ushort kind = 5703;
-        UIManager.Instance.ShowWindow<UseGameItemWindow>(kind);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.GoodsQuickBuyWindow, kind);
     }
     /// <summary>
     /// 运输
@@ -270,7 +270,7 @@ public class MapPlayerInfoWindow : UIWindow, IPointerClickHandler
         // members of the same legion.
         if (playerInfo.ID != Player.Instance.UserID)
         {
-            UIManager.Instance.ShowWindow<ResourcesTransportWindow>(playerInfo.ID);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.TransportAidWindow, playerInfo.ID);
         }
         else
         {

@@ -31,7 +31,7 @@ public class MapReinforcementNextWindow : UIWindow
         // Three rows, one per icon in headUrls; the count must not go past its length.
         for (int i = 0; i < 3; i++)
         {
-            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapNpcArmsItem.prefab", null, dynamicLoad: false);
+            GameObject gameObject = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapNpcArmsItem.prefab", null, false);
             // Expects the prefab to carry IconAndCount.
             IconAndCount item = gameObject.GetComponent<IconAndCount>();
             item.SetValue(headUrls[i], "0/1500");

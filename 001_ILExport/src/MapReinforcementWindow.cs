@@ -85,6 +85,6 @@ public class MapReinforcementWindow : UIWindow
     public void SureOnClick()
     {
         this.Close();
-        UIManager.Instance.ShowWindow(GameConstant.WINDOW_ID_MAPCREATETEAMWINDOW);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapTeamCollectionWindow);
     }
 }

@@ -107,7 +107,7 @@ public class MapRightPanel : NetWorkCmdComponent
         // listener before the tip shows.
         CMDCenter.DispatchCmd("Click_MapBtn");
         TipsCoontrol.Show(Language.Trans("##10603",
-Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetIdleCount()), TipsCoontrol.TipStatus.Refuse);
+Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetIdleCount()), ColorCC.RED);
     }
 
     // 点击行军单元
@@ -145,7 +145,7 @@ Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MAR
     // 空闲队列
     public void HandlerIdleInfo()
     {
-        TipsCoontrol.Show(Language.Trans("##10603", Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetIdleCount()), TipsCoontrol.TipStatus.Refuse);
+        TipsCoontrol.Show(Language.Trans("##10603", Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetIdleCount()), ColorCC.RED);
     }
 
     public override void HandlerNetWorkCmd(MyNetRequester requester, Core.INetResponse response)

@@ -1,3 +1,4 @@
+using Core;
 
 public class MapRouteDataBase : RouteDataBase
 {

@@ -1,3 +1,4 @@
+using Core;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -35,7 +35,7 @@ public class MapSmallMapDetailItem : MonoBehaviour
     /// </summary>
     public static MapSmallMapDetailItem Create(MapSpecialTypeModel data)
     {
-        Transform item = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapSmallMapDetailItem.prefab", null, dynamicLoad: false).transform;
+        Transform item = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Map/MapSmallMapDetailItem.prefab", null, false).transform;
         MapSmallMapDetailItem map = item.GetComponent<MapSmallMapDetailItem>();
         map.ShowData(data);
         return map;

@@ -21,8 +21,8 @@ public class MapSpecialCell : CmdComponent
     protected override void Awake()
     {
         this.mapCamera = GameObject.Find("MapCamera").GetComponent<Camera>();
-        this.RegistCmd(CmdConstant.Map_GetMiracleInfo);
-        this.RegistCmd(CmdConstant.Map_UpdateDefensePoint);
+        this.RegistCmd(CMDDef.Map_GetMiracleInfo);
+        this.RegistCmd(CMDDef.Map_UpdateDefensePoint);
     }
 
     private void Start()
@@ -226,7 +226,7 @@ public class MapSpecialCell : CmdComponent
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd.Equals(CmdConstant.Map_UpdateDefensePoint) || cmd.Equals(CmdConstant.Map_GetMiracleInfo))
+        if (cmd.Equals(CMDDef.Map_UpdateDefensePoint) || cmd.Equals(CMDDef.Map_GetMiracleInfo))
         {
             // "this != null" uses Unity's destroyed-object check, which skips commands that arrive
             // after the cell is destroyed.

@@ -45,9 +45,9 @@ public class MapSpecialCellDisplayDefensePointTag : CmdComponent
     protected override void Awake()
     {
         base.Awake();
-        RegistCmd(CmdConstant.Map_UpdateDefensePoint);
-        RegistCmd("ServerTime");
-        RegistCmd("PlayerLogin");
+        this.RegistCmd(CMDDef.Map_UpdateDefensePoint);
+        this.RegistCmd("ServerTime");
+        this.RegistCmd("PlayerLogin");
     }
 
     void Start()
@@ -79,7 +79,7 @@ public class MapSpecialCellDisplayDefensePointTag : CmdComponent
 
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd.Equals(CmdConstant.Map_UpdateDefensePoint)){
+        if (cmd.Equals(CMDDef.Map_UpdateDefensePoint)){
             ushort id = (ushort)args[0];
             UpdateCellTagState(id);
         }
@@ -88,7 +88,7 @@ public class MapSpecialCellDisplayDefensePointTag : CmdComponent
         }
         else if (cmd.Equals("ServerTime"))
             UpdateNextTime();
-        else if (cmd.Equals(CmdConstant.Map_GetMiracleInfo))
+        else if (cmd.Equals(CMDDef.Map_GetMiracleInfo))
         {
             if (data != null)
             {

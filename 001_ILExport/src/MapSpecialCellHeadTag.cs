@@ -48,8 +48,8 @@ public class MapSpecialCellHeadTag : CmdComponent
     protected override void Awake()
     {
         base.Awake();
-        RegistCmd("ServerTime");
-        RegistCmd(CmdConstant.Map_GetMiracleInfo);
+        this.RegistCmd("ServerTime");
+        this.RegistCmd(CMDDef.Map_GetMiracleInfo);
     }
 
     private void Start()
@@ -98,7 +98,7 @@ public class MapSpecialCellHeadTag : CmdComponent
             case "ServerTime":
                 UpdateTimeData();                
                 break;
-            case CmdConstant.Map_GetMiracleInfo:
+            case CMDDef.Map_GetMiracleInfo:
                 // Nothing here resets this flag, so once set it stays set for the tag's lifetime.
                 isUpdate = true;
                 break;

@@ -57,7 +57,7 @@ public class MapSpecialManager : SingletonBehaviour<MapSpecialManager>
             // 将类型一一对应
             MapDataSpecial.MapSpecialType type = MapDataSpecial.MapSpecialType.Miracle;
             // Only ShenMiao maps to Hole; every other config type becomes Miracle.
-            if (model.Type == (byte)MapEnumManager.MapSpecialType.ShenMiao)
+            if (model.Type == (byte)MapEnumManager.MapSpecialType.Hole)
             {
                 type = MapDataSpecial.MapSpecialType.Hole;
             }

@@ -64,7 +64,7 @@ public class MapUIScript : CmdComponent
     public void PositionOnClick()
     {
         CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_TIPS);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapCoordinateWindow);
     }
 
     private void MapBeginDragEvent()
@@ -122,21 +122,21 @@ public class MapUIScript : CmdComponent
     public void MapOnClick()
     {
         CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_WORLD);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapSmallMapWindow, new Vector2Int(MapWorldScene.Instance.CenterGP.X, MapWorldScene.Instance.CenterGP.Y));
     }
     public void BaseGainOnClick()
     {
         CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_BASE);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.BaseGainWindow);
     }
 
     public void OnClickQuickSign() {
-		UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_RECOMMEND);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleQuickSignWindow);
     }
     public void OnClickMiniMap()
     {
         CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_MINI_MAP, new Vector2Int(MapWorldScene.Instance.CenterGP.X, MapWorldScene.Instance.CenterGP.Y));
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapSmallMapWindow, new Vector2Int(MapWorldScene.Instance.CenterGP.X, MapWorldScene.Instance.CenterGP.Y));
     }
 
     public void OnClickBag() {

@@ -73,7 +73,7 @@ public class MapUiBottomView : CmdComponent
     {
         // Each button dispatches Click_MapBtn before opening its window.
         Core.CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.BagWindow, 1);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow, 1);
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class MapUiBottomView : CmdComponent
     public void OnHeroButtonClick()
     {
         Core.CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroBagWindow, (byte)0);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroListWindow, (byte)0);
     }
 
     /// <summary>
@@ -118,19 +118,19 @@ public class MapUiBottomView : CmdComponent
     public void BaseGainOnClick()
     {
         Core.CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.SevenGiftsWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityCommonWindow);
     }
 
     public void OnMoreButtonClick()
     {
         Core.CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MapMore);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MoreWindow);
     }
 
     public void WantedOnClick()
     {
         Core.CMDCenter.DispatchCmd("Click_MapBtn");
-        UIManager.Instance.ShowWindow(WINDOW_DEF.EmploymentWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapWantedWindow);
     }
     public void OnMessageClick()
     {

@@ -1,3 +1,4 @@
+using Core;
 using UnityEngine;
 
 public class MapUiTopView : MonoBehaviour 
@@ -41,7 +42,7 @@ public class MapUiTopView : MonoBehaviour
 
 	private void OnClickRes()
 	{
-		UIManager.Instance.ShowWindow (WINDOW_DEF.WINDOW_ID_RECOURSE_BAG);
+		UIManager.Instance.ShowWindow (WINDOW_DEF.ResourceDetailsWindow);
 	}
 
 	private void OnClickGold()
@@ -59,7 +60,7 @@ public class MapUiTopView : MonoBehaviour
 	}
 
 	public void OnClickWorld() {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WINDOW_ID_MINI_MAP);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapSmallMapWindow, new Vector2Int(MapWorldScene.Instance.CenterGP.X, MapWorldScene.Instance.CenterGP.Y));
     }
 
 }

@@ -74,12 +74,12 @@ public class MapWantedItem : MonoBehaviour
             if (Player.Instance.Silver >= needConsume)
             {
                 new NetMapWanted(mapNpcModel.Sid, needConsume).Exec();
-                UIManager.Instance.CloseWindow(UIWindowNames.MapWantedWindow);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapWantedWindow);
             }
             else
             {
                 // Not enough silver opens the silver source page along with a tip.
-                UIManager.Instance.ShowWindow(UIWindowNames.SourcePropWindow, SourcePropWindow.PageIndex.Silver);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, SourcePropWindow.PageIndex.Silver);
                 TipsCoontrol.Show(Language.Trans("##10666"));
             }
 

@@ -74,12 +74,12 @@ public class MapWantedPayWindow : UIWindow
             }
             else
             {//银币不足
-                TipsCoontrol.Show(Language.Trans("##10630"), TipsType.Double);
+                TipsCoontrol.Show(Language.Trans("##10630"), TipType.TWO);
             }
         }
         else
         {
-            TipsCoontrol.Show(Language.Trans("##3079"), TipsType.Double);
+            TipsCoontrol.Show(Language.Trans("##3079"), TipType.TWO);
         }
     }
 

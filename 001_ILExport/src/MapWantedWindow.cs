@@ -40,7 +40,7 @@ public class MapWantedWindow : UIWindow
 
         itemPanel_List = new List<RectTransform>();
 
-        RegistCmd("Map_Wanted_Complete");
+        this.RegistCmd("Map_Wanted_Complete");
     }
 
     protected override void Start()

@@ -49,7 +49,7 @@ public class MapWinnerRewardWindow : CmdComponent  {
 
     private void OnClickGetDesc()
     {
-        UIManager.Instance.ShowWindow(GameConstant.WINDOW_ID_MAPWINNERREWARDDESCRIBEWINDOW, new object[] { data });
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRewardWindow, new object[] { data });
    
     }
     /// <summary>

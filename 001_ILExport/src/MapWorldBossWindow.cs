@@ -93,7 +93,7 @@ public class MapWorldBossWindow : UIWindow
 
     public void QuestionOnClick()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.WORLDBOSSRULE, bossData.Sid);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.WorldBossRankAwardWindow, bossData.Sid);
     }
 
     public void BottomRankOnClick()
@@ -328,7 +328,7 @@ public class MapWorldBossWindow : UIWindow
             UIManager.Instance.HideMask();
             if (boosData != null)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.WORLDBOSSWINDOW, boosData);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.WorldBossWindow, boosData);
             }
         }).Exec();
     }

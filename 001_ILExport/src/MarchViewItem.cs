@@ -65,7 +65,7 @@ public class MarchViewItem : OverviewItem
         startTime = ServerDateSync.Instance.ServerUTC;
         // Unregistering after base.Active is harmless because base only sets the flag; ServerTime
         // is re-added below only for an occupied slot.
-        UnRegistAllCmd();
+        this.UnRegistAllCmd();
         this.RegistCmd(CMDDef.Map_Net_UpdateMarch);
         this.RegistCmd(CMDDef.Building_BuildComplete);
         List<PlayerRouteDataBase> marchs = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetAllMarch();

@@ -28,7 +28,7 @@ public class Market
     /// </summary>
     public int GetRefreshCoin()
     {
-        var config = CommonConfigFactory.CreateEntity(701);
+        var config = BaseConfig<CommonConfig, CommonConfigFactory>.CreateEntity(701);
         int[] cost = config.Datas;
         // Clamps to the last price, so a refresh count past the configured list keeps paying the
         // final entry; e.g. 3 prices and RefreshTimes 5 gives cost[2]. An empty list would throw

@@ -142,7 +142,7 @@ public class MarketPanel : NetWorkCmdComponent
         int hasRefreshTimes = Player.Instance.Market.RefreshTimes;
         if (hasRefreshTimes >= maxRefreshTimes)
         {
-            TipsCoontrol.Show(Language.Trans("##1643"), TipsType.MID);
+            TipsCoontrol.Show(Language.Trans("##1643"), TipType.TWO);
             return;
         }
         if (PrompTools.CheckCoin(Player.Instance.Market.GetRefreshCoin()))

@@ -77,7 +77,7 @@ public class MarketWindow : BasePageWindow, ICmdReceiver
         }
         else
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.ResourceWindow, new object[]
+            UIManager.Instance.ShowWindow(WINDOW_DEF.SourcePropWindow, new object[]
             {
                 btn.Index
             });

@@ -16,7 +16,7 @@ public class MiracleQuickMenu : CmdComponent
     {
         base.Awake();
         // Registered in Awake so updates arrive even before Start or while disabled.
-        RegistCmd("Map_GetMiracleInfo");
+        this.RegistCmd("Map_GetMiracleInfo");
     }
 
     public void OnClickQuickMenu()

@@ -22,7 +22,7 @@ public class MissionColorCfg
     }
     static void InitColor()
     {
-        CommonConfig cfg = CommonConfig.CreateEntity(CommonCfgType.My_MissionColor);
+        CommonConfig cfg = CommonConfig.CreateEntity(CommonCfgType.TIME_MISSION_QUALITY_COLOR);
         string[] strs = cfg.subDatas.Split(',');
         int len = strs.Length;
         colors = new Color32[len];

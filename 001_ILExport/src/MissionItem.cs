@@ -184,7 +184,7 @@ public class MissionItem : MonoBehaviour {
     /// </summary>
     public void ClickInfo()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MISSIONPREVIEW, Mission);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MissionPreviewWindow, Mission);
     }
     public static MissionItem Create(Transform parent, Mission mission) {
         GameObject obj = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Mission/MissionItem.prefab", parent, false);

@@ -22,9 +22,9 @@ public class MissionPanel : CmdComponent {
     /// </summary>
     public void Init()
     {
-        RegistCmd("PlayerLogin");
-        RegistCmd("MissionRefresh");
-        RegistCmd("MissionRecived");
+        this.RegistCmd("PlayerLogin");
+        this.RegistCmd("MissionRefresh");
+        this.RegistCmd("MissionRecived");
 
         Refresh();
     }

@@ -30,11 +30,11 @@ public class MissionWindow : BasePageWindow
             UpdateTimeTip((byte)i);
         }
 
-        RegistCmd("TimeMissionRefresh");
-        RegistCmd("MissionRefresh");
-        RegistCmd("MissionRecived");
-        RegistCmd("VIP_ACTIVING");
-        RegistCmd("VIP_DISABLE");
+        this.RegistCmd("TimeMissionRefresh");
+        this.RegistCmd("MissionRefresh");
+        this.RegistCmd("MissionRecived");
+        this.RegistCmd("VIP_ACTIVING");
+        this.RegistCmd("VIP_DISABLE");
     }
     #endregion
     #region Method
@@ -62,7 +62,7 @@ public class MissionWindow : BasePageWindow
                 data.text = Language.Trans("##8220");
                 data.callback = (result) =>
                 {
-                    if (result == PromptResult.OK) UIManager.Instance.ShowWindow(WINDOW_DEF.LEGIONLIST, LegionListWindow.PageIndex.LegionList);
+                    if (result == PromptResult.OK) UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
                 };
                 PromptPop.Show(data);
                 doNext = false;
@@ -79,7 +79,7 @@ public class MissionWindow : BasePageWindow
                 data.text = Language.Trans("##8221");
                 data.callback = (result) =>
                 {
-                    if (result == PromptResult.OK) UIManager.Instance.ShowWindow(WINDOW_DEF.VIP, (byte)0, CommonCfgType.PROP_VIPTIME_PRESET);
+                    if (result == PromptResult.OK) UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)0, CommonCfgType.PROP_VIPTIME_PRESET);
                 };
                 PromptPop.Show(data);
                 doNext = false;
@@ -127,7 +127,7 @@ public class MissionWindow : BasePageWindow
             {
                 // When VIP becomes active after a refused attempt, the VIP window closes and the
                 // VIP tab opens.
-                UIManager.Instance.CloseWindow(WINDOW_DEF.VIP);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropQuickUseWindow);
                 btngroup.SetSelectBtn(3);
             }
         }

@@ -56,7 +56,7 @@ public class MonthCard:ActivityType {
         {
             foreach(var target in targets)
             {
-                targetDict.Add(target,CreateEntity<MonthCardTarget>(target));
+                targetDict.Add(target,Core.BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity<MonthCardTarget>(target));
             }
         }
     }

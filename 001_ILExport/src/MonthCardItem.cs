@@ -75,7 +75,7 @@ public class MonthCardItem : MonoBehaviour
         // A null target leaves the previous texts, buttons and icons showing.
         if (Target == null)
             return;
-        DateTime utc = ServerDateSync.Instance.Convert2ServerDataTime();
+        DateTime utc = ServerDateSync.Instance.Convert2ServerDataTime(ServerDateSync.Instance.ServerUTC);
 
         int daysOfSeconds = ServerDateSync.Instance.GetDaysOfSeconds(0, ServerDateSync.Instance.ServerUTC);
         var award = Target.Award;
@@ -144,7 +144,7 @@ public class MonthCardItem : MonoBehaviour
 
     public void OnClickInfo()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MonthCardTubeTipPanel);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MonthCardInfoWindow);
     }
 
     public static MonthCardItem Create(Component parent, MonthCardTarget monthCardTarget)

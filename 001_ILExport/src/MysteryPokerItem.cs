@@ -264,12 +264,12 @@ public class MysteryPokerPreviewWindow : UIWindow
 		// Closing the preview puts the manager back into the lucky-draw state before the main draw
 		// window is shown.
 		gbManager.ChangeGamblingState(GamblingType.IN_LUCKDRAW);
-		UIManager.Instance.ShowWindow(WINDOW_DEF.GAMBLING_PV_WINDOW);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.MysteryPokerWindow);
 	}
 
 	public void OnClickBet()
 	{
-		UIManager.Instance.ShowWindow(WINDOW_DEF.CONFIRMPURCHASE);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.QuickBuyBetWindow);
 	}
 
 	void InitPokerPreview()

@@ -316,7 +316,7 @@ public class MysteryPokerWindow : UIWindow
                 // new move.
                 go.transform.DOKill();
                 go.transform.GetComponent<CanvasGroup>().DOKill();
-                go.transform.AsRectTransform().DOAnchorPos(new Vector2(75.5f, -91.5f), 0.5f);
+                (go.transform as RectTransform).DOAnchorPos(new Vector2(75.5f, -91.5f), 0.5f);
             }
 
             if (poker.GetPokerID() == 2 || poker.GetPokerID() == 5 || poker.GetPokerID() == 8 ||
@@ -326,7 +326,7 @@ public class MysteryPokerWindow : UIWindow
                 var go = poker.transform.gameObject;
                 go.transform.DOKill();
                 go.transform.GetComponent<CanvasGroup>().DOKill();
-                go.transform.AsRectTransform().DOAnchorPos(new Vector2(437.5f, -91.5f), 0.5f).OnComplete(OpenGroup);
+                (go.transform as RectTransform).DOAnchorPos(new Vector2(437.5f, -91.5f), 0.5f).OnComplete(OpenGroup);
             }
 
             poker.HandlerLuckStateItem();
@@ -355,7 +355,7 @@ public class MysteryPokerWindow : UIWindow
                 go.transform.DOKill();
                 go.transform.GetComponent<CanvasGroup>().DOKill();
                 // Outer cards of each tier slide to the middle slot's position to look stacked.
-                go.transform.AsRectTransform().DOAnchorPos(new Vector2(256.5f, -91.5f), 0.5f);
+                (go.transform as RectTransform).DOAnchorPos(new Vector2(256.5f, -91.5f), 0.5f);
             }
         }
 

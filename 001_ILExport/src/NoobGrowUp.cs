@@ -134,7 +134,7 @@ public class NoobGrowUp:ActivityType
         targetDict = new Dictionary<ushort, NoobGrowUpTarget>();
         foreach(var target in targets)
         {
-            targetDict.Add(target,CreateEntity<NoobGrowUpTarget>(target));
+            targetDict.Add(target,Core.BaseConfig<ActivityTarget, ActivityTargetFactory>.CreateEntity<NoobGrowUpTarget>(target));
         }
     }
 

@@ -116,7 +116,7 @@ public class NoobGrowUpActivityItem : CmdComponent {
         if (CheckBuy())
             new RqtGetGrowup(ActivityTarget.Sid).Exec();
         else
-            TipsCoontrol.Show(Language.Trans("##8665"),CostType.Gold);
+            TipsCoontrol.Show(Language.Trans("##8665"),TipType.TWO);
     }
 
     private void OnClickGo()
@@ -127,7 +127,7 @@ public class NoobGrowUpActivityItem : CmdComponent {
             HintUtils.ToBuilding_CenterBase(CenterbaseWindow.PageIndex.Upgrade, false);
         }
         else
-            TipsCoontrol.Show(Language.Trans("##8665"),CostType.Gold);
+            TipsCoontrol.Show(Language.Trans("##8665"),TipType.TWO);
     }
 
     /// <summary>

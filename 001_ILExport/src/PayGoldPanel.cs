@@ -35,7 +35,7 @@ public class PayGoldPanel : PagePanel
     {
         chargeGoldControl = new ChargeGoldControl();
         goldItemList = new List<PayItem>();
-        Dictionary<ushort, ChargeGoldModel> dic = ChargeGoldFactory.CreateEntities();
+        Dictionary<ushort, ChargeGoldModel> dic = BaseConfig<ChargeGoldModel, ChargeGoldFactory>.CreateEntities();
         // Items are built from chargeGoldControl.Models, so the list order and count follow those
         // models; the dic result is not used here.
         for (int i = 0; i < chargeGoldControl.Models.Count; ++i)

@@ -114,7 +114,7 @@ public class PlayerRouteMarchData : PlayerRouteDataBase
     {
         // The wire value is in hundredths: 250 becomes 2.5 per second.
         this.collectSpeed = collectSpeed * 0.01f;
-        if ((MapElementType)this.TargetType == MapElementType.RESOURCES_POINT && Core.BaseConfig<MapResourcesModel, MapResourcesFactory>.GetConfig((ushort)TargetId).Type == (int)GoodsType.SILVER)
+        if (this.TargetType == TargetTypeEnum.Resources && Core.BaseConfig<MapResourcesModel, MapResourcesFactory>.GetConfig((ushort)TargetId).Type == (int)GoodsType.SILVER)
         {
             // For this resource type the rate is scaled down a further thousandfold, e.g. 250
             // gives 0.0025 per second.
@@ -256,13 +256,13 @@ public class PlayerRouteMarchData : PlayerRouteDataBase
             else if (TargetType == TargetTypeEnum.Special)
             {
                 // Special sites collect for a quarter day after arrival.
-                int endCollectTime = EndTime + GlobalConfig.ONE_DAY_SECONDS / 4;
+                int endCollectTime = EndTime + 86400 / 4;
                 time = endCollectTime - ServerDateSync.Instance.ServerUTC;
                 time = time < 0 ? 0 : time;
                 progressModel.TimeStr = StringFormat.TimeFormat(time);
                 // Fraction of that quarter day elapsed since EndTime; not clamped, so it can
                 // exceed 1.
-                float progress = (ServerDateSync.Instance.ServerUTC - EndTime) / (GlobalConfig.ONE_DAY_SECONDS / 4f);
+                float progress = (ServerDateSync.Instance.ServerUTC - EndTime) / (86400 / 4f);
                 progressModel.ProgressValue = progress;
             }
         }

@@ -83,11 +83,11 @@ public class PlayerRouteTransportManager : PlayerRouteManager
         get
         {
             // The daily state is cast to byte, so values above 255 wrap.
-            return (byte)Player.Instance.DailyState.GetState(DailyState.DailyTimesState.TransportalCount);
+            return (byte)Player.Instance.DailyState.GetState(DailyStateType.TransportalCount);
         }
         protected set
         {
-            Player.Instance.DailyState.SetState(DailyState.DailyTimesState.TransportalCount, value);
+            Player.Instance.DailyState.SetState(DailyStateType.TransportalCount, value);
         }
     }
     public byte SetTransportCountOfToday(byte value)

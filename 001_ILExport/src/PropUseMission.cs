@@ -1,7 +1,7 @@
 public class PropUseMission : Mission
 {
     static string[] Cmds = new string[] {
-        UnityEventCmds.Prop_UpdateBatch
+        CMDDef.Prop_UpdateBatch
         };
     public override string[] GetCmds()
     {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// One ranking reward block: a title row followed by one wide icon row per award.

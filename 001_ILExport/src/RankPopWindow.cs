@@ -94,7 +94,7 @@ public class RankPopWindow : UIWindow
         base.Awake();
         backButton.onClick.AddListener(Close);
         // Page data arrives asynchronously through this command, which HandlerCmd consumes.
-        this.RegistCmd("RankPageRefresh", CmdPriority.MIDDLE);
+        this.RegistCmd("RankPageRefresh", false, CmdPriority.MIDDLE);
     }
 
     /// <summary>
@@ -199,7 +199,7 @@ public class RankPopWindow : UIWindow
         canvas.alpha = 1;
         if (list == null)
         {
-            scroll.content.ClearAll(0);
+            UIUtils.ClearAll(scroll.content, 0);
             return;
         }
 
@@ -209,7 +209,7 @@ public class RankPopWindow : UIWindow
         // are appended. For example, with 20 items and 30 entries, rows 20 to 29 are added.
         if (refresh)
         {
-            scroll.content.ClearAll(0);
+            UIUtils.ClearAll(scroll.content, 0);
             items.Clear();
         }
         else

@@ -148,7 +148,7 @@ public class RankTypeItem : MonoBehaviour
 
     public void Click()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.RankThreeWindow, Type);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.RankListWindow, Type);
     }
 
     public static RankTypeItem Create(Transform parent, ushort type,IRankData data)

@@ -40,8 +40,8 @@ public class RankTypePanel : CmdComponent
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd("ServerTime", CmdPriority.MIDDLE);
-        this.RegistCmd("Rank_Refresh", CmdPriority.MIDDLE);
+        this.RegistCmd("ServerTime", false, CmdPriority.MIDDLE);
+        this.RegistCmd("Rank_Refresh", false, CmdPriority.MIDDLE);
     }
     // Use this for initialization
     void Start()
@@ -56,7 +56,7 @@ public class RankTypePanel : CmdComponent
     {
         // Destroys the previous tiles before rebuilding, so repeated Rank_Refresh commands do not
         // duplicate entries.
-        content.ClearAll(0);
+        UIUtils.ClearAll(content, 0);
         List<Pair<ushort, IRankData>> pairs = Player.Instance.RankMgr.GetPairs((Type == 0));
         foreach (var data in pairs)
         {

@@ -102,7 +102,7 @@ public class RechargeDiscountPanel : CommonActivityPanel {
 
     private void OnClickGoToPay()
     {
-        UIManager.Instance.ShowWindow<PayWindow>(PayWindow.PageIndex.Gold);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gold);
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ public class RecoMissionItem : MonoBehaviour
 
     public void OnClickInfo()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.UI_RECO_AWARD, mission);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MissionPreviewWindow, mission);
     }
 
     public static RecoMissionItem Create(Transform parent, Mission mission)

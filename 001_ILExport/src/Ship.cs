@@ -57,8 +57,8 @@ public class Ship : CmdComponent {
     void Start () {
         giftRt = m_giftObj.transform as RectTransform;
         InitGift();
-        RegistCmd("ServerTime");
-        RegistCmd("TimeGift_Update");
+        this.RegistCmd("ServerTime");
+        this.RegistCmd("TimeGift_Update");
     }
 
     void UpdateScale () {

@@ -125,7 +125,7 @@ public class SourceBuildingBuildWindow : UIWindow
             // two; any other full queue falls through to the queue check below.
             if (queueMgr.IsFull() && queueMgr.MaxCount == 2)
             {
-                TipsCoontrol.Show(Core.Language.Trans("##SourceBuildingBuild_QueueFull"), TipsType.Plan);
+                TipsCoontrol.Show(Core.Language.Trans("##SourceBuildingBuild_QueueFull"), TipType.TWO);
                 return;
             }
 
@@ -141,7 +141,7 @@ public class SourceBuildingBuildWindow : UIWindow
         }
         else
         {
-            TipsCoontrol.Show(Core.Language.Trans("##SourceBuildingBuild_NoneSelected"), TipsType.Plan);
+            TipsCoontrol.Show(Core.Language.Trans("##SourceBuildingBuild_NoneSelected"), TipType.TWO);
         }
     }
 

@@ -142,7 +142,7 @@ public class SourcePropWindow : BasePageWindow
 		}
 		else if (cmd == "Prop_Remove")
 		{
-			InitCreatePage(((BasePageWindow)this).btngroup.SelectButton.Index);
+			InitCreatePage(this.btngroup.SelectButton.Index);
 		}
 	}
 }

@@ -70,8 +70,8 @@ public class SubGoldMarketWindow : UIWindow
 
     protected void OnClickGoToBtn()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.PropMallWindow);
-        UIManager.Instance.CloseWindow(WINDOW_DEF.HeadMallWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow);
+        UIManager.Instance.CloseWindow(WINDOW_DEF.SubGoldMarketWindow);
     }
     public override void HandlerCmd(string cmd, params object[] args)
     {

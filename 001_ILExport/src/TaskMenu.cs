@@ -12,10 +12,10 @@ public class TaskMenu : BaseMenu
 	{
 		this.defaultPage = MAIN;
 		base.Awake();
-		this.RegistCmd("TimeMissionRefresh", CmdPriority.medium);
-		this.RegistCmd("MissionRecived", CmdPriority.medium);
-		this.RegistCmd("MissionRefresh", CmdPriority.medium);
-		this.RegistCmd("ServerTime", CmdPriority.medium);
+		this.RegistCmd("TimeMissionRefresh", false, CmdPriority.medium);
+		this.RegistCmd("MissionRecived", false, CmdPriority.medium);
+		this.RegistCmd("MissionRefresh", false, CmdPriority.medium);
+		this.RegistCmd("ServerTime", false, CmdPriority.medium);
 		// Runs in Awake, while show is still false, so the red point starts hidden.
 		this.UpdatePoint();
 	}
@@ -27,11 +27,11 @@ public class TaskMenu : BaseMenu
 			case DAY:
 			case LEGION:
 			case VIP:
-				UIManager.Instance.ShowWindow(WINDOW_DEF.WND_TASK_MAIN, page);
+				UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow, page);
 				break;
 			// Unknown page numbers fall back to defaultPage, which is MAIN.
 			default:
-				UIManager.Instance.ShowWindow(WINDOW_DEF.WND_TASK_MAIN, defaultPage);
+				UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow, defaultPage);
 				break;
 		}
 	}

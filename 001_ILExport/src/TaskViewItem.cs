@@ -133,11 +133,11 @@ public class TaskViewItem : OverviewItem
             CMDCenter.DispatchCmd("UI_Close_OverView");
             if(Player.Instance.LegionMgr.Self==null)
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.LEGIONLIST_WINDOW, LegionListWindow.PageIndex.LegionList);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionListWindow, LegionListWindow.PageIndex.LegionList);
             }
             else
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY_PANEL, 2); 
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow, 2); 
             }
         }
         else if(Index == 2)
@@ -147,18 +147,18 @@ public class TaskViewItem : OverviewItem
             if(Player.Instance.VIPMgr.IsActiving())
             {
                 CMDCenter.DispatchCmd("UI_Close_OverView");
-                UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY_PANEL, 3); 
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow, 3); 
             }
             else
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.BUFF_ITEM_WINDOW, (byte)0,CommonCfgType.PROP_VIPTIME_PRESET);  
+                UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)0,CommonCfgType.PROP_VIPTIME_PRESET);  
             }
             
         }
         else
         {
             CMDCenter.DispatchCmd("UI_Close_OverView");
-            UIManager.Instance.ShowWindow(WINDOW_DEF.TECHNOLOGY_PANEL, 1);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow, 1);
         }
     }
 

@@ -47,8 +47,8 @@ public class TimeGiftWindow : UIWindow, IPointerClickHandler {
     protected override void Awake() {
         base.Awake();
 
-        RegistCmd("TimeGift_Update");
-        RegistCmd("ServerTime");
+        this.RegistCmd("TimeGift_Update");
+        this.RegistCmd("ServerTime");
 
         backButton.onClick.AddListener(Close);
         m_reciveBtn.onClick.AddListener(OnClickRecive);
@@ -109,10 +109,10 @@ public class TimeGiftWindow : UIWindow, IPointerClickHandler {
     void OnClickActivity () {
         // With no event, the button opens the gold payment page instead.
         if (Activity == null) {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.PAY, PayWindow.PageIndex.Gold);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PayWindow, PayWindow.PageIndex.Gold);
         }
         else {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.COMMONACTIVITY, Activity.Sid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.ActivityCommonWindow, Activity.Sid);
         }
 
         Close();

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Core;
 using UnityEngine;
 
-public class TimeLimitData : Core.BaseConfig<TimeLimitData, TimeLimitDataFactory>
+public class TimeLimitData : Core.BaseConfig<TimeLimitData, TimeLimitFactory>
 {
     public readonly string t_icon = string.Empty;
     protected readonly string t_banner = string.Empty;

@@ -54,7 +54,7 @@ public class TimeLimitItem : CmdComponent {
     /// </summary>
     private void Start()
     {
-        this.RegistCmd(NotifyCmdType.ServerTime);
+        this.RegistCmd(CMDDef.ServerTime);
     }
     /// <summary>
     /// 更新数据
@@ -71,7 +71,7 @@ public class TimeLimitItem : CmdComponent {
         m_uncoming.SetActive(data.State == TimeLimitData.LimitState.Uncoming);
         m_beatObj.SetActive(data.State == TimeLimitData.LimitState.Beat);
         // The fire marker shows only for a world boss that is currently active.
-        m_fire.gameObject.SetActive(data.State == TimeLimitData.LimitState.Current && data is LimitBossData);
+        m_fire.gameObject.SetActive(data.State == TimeLimitData.LimitState.Open && data is LimitBossData);
         UpdateTime();
     }
     /// <summary>
@@ -110,7 +110,7 @@ public class TimeLimitItem : CmdComponent {
             }
             else
             {
-                UIManager.Instance.ShowWindow(WINDOW_DEF.FIXEDACTIVITYRANKWINDOW_ID, activityData);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.FixedActivityWindow, activityData);
             }
         }
     }
@@ -139,7 +139,7 @@ public class TimeLimitItem : CmdComponent {
     {
         switch (cmd)
         {
-            case NotifyCmdType.ServerTime:UpdateTime();
+            case CMDDef.ServerTime:UpdateTime();
                 break;
         }
     }

@@ -36,7 +36,7 @@ public class TimeLimitShowItem : CmdComponent {
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd(NotifyCmdType.ServerTime);
+        this.RegistCmd(CMDDef.ServerTime);
     }
     /// <summary>
     /// 更新倒计时
@@ -113,7 +113,7 @@ public class TimeLimitShowItem : CmdComponent {
     /// <param name="args"></param>
     public override void HandlerCmd(string cmd, params object[] args)
     {
-        if (cmd == NotifyCmdType.ServerTime)
+        if (cmd == CMDDef.ServerTime)
         {
             UpdateTime();
         }

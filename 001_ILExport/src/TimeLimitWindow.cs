@@ -211,7 +211,7 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
                 // The announcement opens only for the type the player last clicked in the list.
                 if (currentType == (byte)args[0])
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.FIXEDACTIVITY_ANNOUCEMENTWND, args[1]);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.FixedActivityWindow, args[1]);
                 }
                 break;
             case "ServerTime":

@@ -124,7 +124,7 @@ public class TimeMissionItem : NetWorkCmdComponent
 
     void OnClickSpeed()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.UI_ACCELERATE, Mission.TimeQueue);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, Mission.TimeQueue);
     }
 
     void OnClickAccept()

@@ -113,7 +113,7 @@ public class TimeMissionPanel : NetWorkCmdComponent
         if (Page.CanRefresh)
             new RqtRefreshTimeMission(Type, false, 0).Exec();
         else
-            UIManager.Instance.ShowWindow(WINDOW_DEF.UI_ITEM_MESSAGE, RefreshSid, new System.Action(PropRefresh));
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PropBuyOrUseWindow, RefreshSid, new System.Action(PropRefresh));
     }
 
     void PropRefresh()

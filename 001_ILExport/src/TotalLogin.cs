@@ -64,7 +64,7 @@ public class TotalLogin : ActivityType
 
     public void InitDay()
     {
-        Day = Player.Instance.MainState.GetState(EStateDef.Activity_TotalLogin);
+        Day = Player.Instance.MainState.GetState(MainStateEnum.SIGN_COUNT);
 
         // Login days beyond the configured count are clamped to it.
         int max = Day < day ? Day : day;

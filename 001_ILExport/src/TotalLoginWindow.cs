@@ -30,7 +30,7 @@ public class TotalLoginWindow : PopUIWindow
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd("Common_Activity_Update", CmdPriority.Highest);
+        this.RegistCmd("Common_Activity_Update", false, CmdPriority.Highest);
     }
     /// <summary>
     /// 获取数据
@@ -38,7 +38,7 @@ public class TotalLoginWindow : PopUIWindow
     protected override void Start()
     {
         base.Start();
-        TotalLogin = Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>(CommonActivityType.TotalLogin);
+        TotalLogin = Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>(0);
     }
     /// <summary>
     /// 更新UI

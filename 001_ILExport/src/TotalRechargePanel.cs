@@ -63,7 +63,7 @@ public class TotalRechargePanel : CommonActivityPanel
     protected override void Awake()
     {
         base.Awake();
-        this.RegistCmd("ServerTime", CmdPriority.Highest);//服务器时间窗口更新
+        this.RegistCmd("ServerTime", false, CmdPriority.Highest);//服务器时间窗口更新
         m_rechargeBtn.onClick.AddListener(OnClick);
     }
     /// <summary>

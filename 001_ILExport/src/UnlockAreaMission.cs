@@ -7,7 +7,7 @@ public class UnlockAreaMission : Mission
     /// <summary>
     /// Both build-completion events are listened to, whether or not coin was used.
     /// </summary>
-    static string[] Cmds = new string[] {UnityEventCmds.Building_BuildComplete,UnityEventCmds.Building_BuildCompleteByCoin};
+    static string[] Cmds = new string[] {CMDDef.Building_BuildComplete,CMDDef.Building_BuildCompleteByCoin};
     public override string[] GetCmds()
     {
         return Cmds;

@@ -13,15 +13,15 @@ public class VIPMenu : BaseMenu
 	{
 		// Runs before the commands are registered, so the badge is correct on its first frame.
 		UpdateVip();
-		this.RegistCmd("VIP_LEVELUP", CmdPriority.medium);
-		this.RegistCmd("VIP_ACTIVING", CmdPriority.medium);
-		this.RegistCmd("VIP_DISABLE", CmdPriority.medium);
+		this.RegistCmd("VIP_LEVELUP", false, CmdPriority.medium);
+		this.RegistCmd("VIP_ACTIVING", false, CmdPriority.medium);
+		this.RegistCmd("VIP_DISABLE", false, CmdPriority.medium);
 	}
 
 	public override void ChooseMenu(int page, params object[] args)
 	{
 
-		UIManager.Instance.ShowWindow(WINDOW_DEF.WND_VIP_OVER);
+		UIManager.Instance.ShowWindow(WINDOW_DEF.VIPWindow);
 	}
 
 	private void UpdateVip()

@@ -69,7 +69,7 @@ public class VIPWindow : UIWindow
         properties = new List<StatusProperty>(presets.Length);
         for (int i = 0; i < presets.Length; i++)
         {
-            properties.Add(StatusPropertyFactory.CreateEntity((ushort)presets[i]));
+            properties.Add(BaseConfig<StatusProperty, StatusPropertyFactory>.CreateEntity((ushort)presets[i]));
         }
 
         int maxLevel = Player.Instance.VIPMgr.GetMaxLevel();
@@ -217,13 +217,13 @@ public class VIPWindow : UIWindow
     public void ActiveButtonClick()
     {
         //激活特权时间
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ADDCOMMONUSEWINDOW, (byte)0, CommonCfgType.PROP_VIPTIME_PRESET);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)0, CommonCfgType.PROP_VIPTIME_PRESET);
     }
 
     public void AddButtonClick()
     {
         //增加VIP经验
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ADDCOMMONUSEWINDOW, (byte)0, CommonCfgType.PROP_VIPPOINT_PRESET);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.PropQuickUseWindow, (byte)0, CommonCfgType.PROP_VIPPOINT_PRESET);
     }
 
     /// <summary>

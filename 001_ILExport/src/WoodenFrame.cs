@@ -1,4 +1,5 @@
 using UnityEngine;
+using Core;
 
 /// <summary>
 /// One scaffold floor whose Animator speed parameter sets both direction and rate.

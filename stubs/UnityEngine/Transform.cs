@@ -291,5 +291,11 @@ namespace UnityEngine
         {
             position = position + rotation * translation;
         }
+
+        public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
+        {
+            Vector3 translation = new Vector3(x, y, z);
+            position = relativeTo == Space.Self ? position + rotation * translation : position + translation;
+        }
     }
 }

@@ -1,0 +1,23 @@
+using Core;
+
+/// <summary>
+/// 采集邮件unit
+/// </summary>
+public class FarmMailUnit : MailUnit
+{
+    /// <summary>
+    /// 请求到的邮件：数量(byte)+(战报类型(byte)+邮件)...
+    /// </summary>
+    public override void RequstMailsBytesRead(ByteArray data)
+    {
+        byte len = data.ReadUInt8();
+        for (int i = 0; i < len; ++i)
+        {
+            byte type = data.ReadUInt8();
+            BaseMail mail = new FarmMail(ID, type).BytesRead(data);
+            mail.IsNewAdd = true;
+            m_mails.Add(mail);
+        }
+        OnMailsAdded();
+    }
+}

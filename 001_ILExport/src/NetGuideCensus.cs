@@ -1,0 +1,23 @@
+using Core;
+
+/// <summary>
+/// Reports one tutorial step to the server's statistics.<para />
+/// request: step(ushort)<para />
+/// response: code
+/// </summary>
+public class NetGuideCensus : MyNetRequester
+{
+    public const byte TYPE = 14;
+
+    private ushort step;
+
+    public NetGuideCensus(ushort step) : base(NetChannels.PlayerInfo, NetConnectName.Default)
+    {
+        this.step = step;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(step);
+    }
+}

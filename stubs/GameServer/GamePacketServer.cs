@@ -1,0 +1,148 @@
+// Plain stand-in of the game's servers, written for this project: the game server. It reads the
+// client's frames with Core's Serializer (the framing of Core's TcpConnection) and answers each
+// request on channel 0 with the request's id: login and server time with their data, ping with an
+// empty body, and every other request with its type byte and a non-zero result code.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Core;
+
+namespace GameServer
+{
+    public class GamePacketServer
+    {
+        // The client's NetChannels values (001_ILExport/src/HintConst.cs): Ping, Login.
+        public const short ChannelPing = 1;
+        public const short ChannelLogin = 1001;
+        // Request type bytes on the Login channel: RqtLogin.TYPE, ServerTimeRequester.Type.
+        public const byte TypeLogin = 1;
+        public const byte TypeServerTime = 5;
+        // Any non-zero result code is an error the client shows as a tip.
+        public const byte CodeError = 1;
+
+        readonly TcpListener _listener;
+        readonly PlayerData _player;
+        readonly int _openTime;
+        readonly List<TcpClient> _clients = new List<TcpClient>();
+
+        public int Port { get; private set; }
+
+        public GamePacketServer(int port, PlayerData player, int openTime)
+        {
+            _player = player;
+            _openTime = openTime;
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            StartThread(AcceptLoop);
+        }
+
+        public void Stop()
+        {
+            _listener.Stop();
+            lock (_clients)
+            {
+                foreach (TcpClient client in _clients)
+                {
+                    client.Close();
+                }
+                _clients.Clear();
+            }
+        }
+
+        void AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = _listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return; // stopped
+                }
+                lock (_clients)
+                {
+                    _clients.Add(client);
+                }
+                StartThread(() => Serve(client));
+            }
+        }
+
+        void Serve(TcpClient client)
+        {
+            Serializer serializer = new Serializer(new Encryption());
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                Packet packet;
+                while ((packet = serializer.Decode(stream)) != null)
+                {
+                    // Id 0 is a notice that expects no reply.
+                    if (packet.Id == 0)
+                    {
+                        continue;
+                    }
+                    byte[] frame = serializer.Encode(new Packet(packet.Id, 0, Answer(packet)));
+                    stream.Write(frame, 0, frame.Length);
+                }
+            }
+            catch (Exception)
+            {
+                // a cut frame or a closed socket ends this client
+            }
+            lock (_clients)
+            {
+                _clients.Remove(client);
+            }
+            client.Close();
+        }
+
+        ByteArray Answer(Packet packet)
+        {
+            ByteArray request = packet.Data;
+            ByteArray reply = new ByteArray();
+            // RqtPing sends no type byte and reads nothing back.
+            if (packet.Channel == ChannelPing)
+            {
+                return reply;
+            }
+            if (request.Length == 0)
+            {
+                reply.WriteUInt8(CodeError);
+                return reply;
+            }
+
+            byte type = request.ReadUInt8();
+            reply.WriteUInt8(type);
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            if (packet.Channel == ChannelLogin && type == TypeLogin)
+            {
+                reply.WriteUInt8(0);
+                LoginEncoder.WriteServerTime(reply, _player.timeZoneHours, now);
+                LoginEncoder.WritePlayer(reply, _player, now, _openTime);
+            }
+            else if (packet.Channel == ChannelLogin && type == TypeServerTime)
+            {
+                reply.WriteInt8(0);
+                LoginEncoder.WriteServerTime(reply, _player.timeZoneHours, now);
+            }
+            else
+            {
+                reply.WriteUInt8(CodeError);
+            }
+            return reply;
+        }
+
+        static void StartThread(ThreadStart start)
+        {
+            Thread thread = new Thread(start);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+    }
+}
