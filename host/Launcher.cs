@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
+using Core;
 using GameServer;
 using LitJson;
 using UnityEngine;
@@ -16,8 +16,8 @@ namespace Host
     /// The engine's and the launcher's part of starting the game. No scene files exist, so each
     /// scene's root objects are built here: UIRootCamera with its Camera; Float (Canvas,
     /// CanvasScaler) with WindowRoot, CoustomRoot, PromptRoot and HintRoot, which holds Mask
-    /// (MyUIMask) and LogBtn (LogButton); Stage (Canvas, CanvasScaler) with the scene's UIScene
-    /// component, built last because its Awake binds UIManager to the roots.
+    /// (MyUIMask) and, in the first scene, LogBtn (LogButton); Stage (Canvas, CanvasScaler) with
+    /// the scene's UIScene component, built last because its Awake binds UIManager to the roots.
     /// </summary>
     public static class Launcher
     {
@@ -52,10 +52,13 @@ namespace Host
         /// </summary>
         public static Main Start()
         {
-            SceneManager.sceneLoaded += (scene, mode) => BuildScene(scene.name);
-            BuildScene(SCENE_DEF.LaunchScene.ToString());
+            SceneManager.sceneLoaded += (scene, mode) => BuildScene(scene.name, false);
+            BuildScene(SCENE_DEF.LaunchScene.ToString(), true);
 
+            // The first scene's lasting object: the audio manager Main's parameters already use,
+            // and Main.
             GameObject go = new GameObject("Main");
+            go.AddComponent<AudioManager>();
             Main main = go.AddComponent<Main>();
             // The launcher reaches it by name; false: a first start, not a reload.
             go.SendMessage("SetInitParamFromLauncher", new object[] { false });
@@ -80,7 +83,10 @@ namespace Host
             }
         }
 
-        public static void BuildScene(string sceneName)
+        /// <summary>
+        /// The log button is the first scene's only: UIManager carries it over to later scenes.
+        /// </summary>
+        public static void BuildScene(string sceneName, bool withLogButton)
         {
             GameObject camera = new GameObject("UIRootCamera");
             camera.AddComponent<Camera>();
@@ -94,10 +100,13 @@ namespace Host
             GameObject mask = NewUI("Mask", hintRoot);
             mask.SetActive(false);
             mask.AddComponent<Image>();
-            FillReferences(mask.AddComponent<MyUIMask>(), 0);
-            GameObject logBtn = NewUI("LogBtn", hintRoot);
-            logBtn.SetActive(false);
-            FillReferences(logBtn.AddComponent<LogButton>(), 0);
+            Resources.FillSceneReferences(mask.AddComponent<MyUIMask>());
+            if (withLogButton)
+            {
+                GameObject logBtn = NewUI("LogBtn", hintRoot);
+                logBtn.SetActive(false);
+                Resources.FillSceneReferences(logBtn.AddComponent<LogButton>());
+            }
 
             GameObject stage = NewCanvas("Stage");
             stage.SetActive(false);
@@ -106,7 +115,7 @@ namespace Host
             {
                 sceneType = typeof(UIScene).Assembly.GetType(sceneName);
             }
-            FillReferences(stage.AddComponent(sceneType), 0);
+            Resources.FillSceneReferences(stage.AddComponent(sceneType));
             stage.SetActive(true);
         }
 
@@ -124,51 +133,6 @@ namespace Host
             go.AddComponent<RectTransform>();
             go.transform.SetParent(parent.transform, false);
             return go;
-        }
-
-        /// <summary>
-        /// The serialized references as the scene file gives them: a GameObject or component field
-        /// (public or [SerializeField]) refers to a child object named after the field, carrying
-        /// that component with its own references; arrays and lists are empty.
-        /// </summary>
-        static void FillReferences(Component component, int depth)
-        {
-            for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-            {
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    Type fieldType = f.FieldType;
-                    if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(component) != null)
-                    {
-                        continue;
-                    }
-                    if (fieldType.IsArray)
-                    {
-                        f.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
-                    }
-                    else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        f.SetValue(component, Activator.CreateInstance(fieldType));
-                    }
-                    else if (fieldType == typeof(GameObject))
-                    {
-                        f.SetValue(component, NewUI(f.Name, component.gameObject));
-                    }
-                    else if (typeof(Transform).IsAssignableFrom(fieldType))
-                    {
-                        f.SetValue(component, NewUI(f.Name, component.gameObject).transform);
-                    }
-                    else if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract)
-                    {
-                        Component child = NewUI(f.Name, component.gameObject).AddComponent(fieldType);
-                        if (child is MonoBehaviour && fieldType.Assembly != typeof(GameObject).Assembly && depth < 3)
-                        {
-                            FillReferences(child, depth + 1);
-                        }
-                        f.SetValue(component, child);
-                    }
-                }
-            }
         }
     }
 }

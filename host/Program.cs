@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using GameServer;
 
 namespace Host
 {
@@ -35,7 +34,7 @@ namespace Host
                 }
             }
 
-            using (Servers servers = Launcher.StartServers(gamePort))
+            using (Launcher.StartServers(gamePort))
             {
                 Launcher.Start();
                 Launcher.RunFrames(frames);

@@ -166,8 +166,8 @@ public class MyNetConnection : NetConnection, ICmdReceiver
 
     protected void WaitReconnect()
     {
-        // Nothing is scheduled unless reconnecting was enabled; IsAllowReconnect is not set in
-        // this class.
+        // Nothing is scheduled unless reconnecting was enabled (NetworkManager_Default enables it
+        // for the default connection).
         if (!_isAllowReconnect)
         {
             return;

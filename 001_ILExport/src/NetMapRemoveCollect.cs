@@ -19,7 +19,7 @@ public class NetMapRemoveCollect : MyNetRequester
 		if (_code == 0) 
 		{
 			// The local collect record changes only on success; failures are just logged.
-			MapCollectManager.Instance.UpdateCollect (info);
+			MapCollectManager.Instance.RemoveCollect (info);
 		} 
 		else 
 		{

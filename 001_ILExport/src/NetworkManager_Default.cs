@@ -122,6 +122,7 @@ public class NetworkManager_Default : CmdComponent
         var ins = go.AddComponent<NetworkManager_Default>();
         ins.transform.SetParent(UApplication.Instance.transform, false);
         MyNetConnection conn = new MyNetConnection(NetConnectName.Default, null);
+        conn.IsAllowReconnect = true;
         UserInfoResponse.ServerInfo info = ServerInfoGetter_Default.LastUserResponse?.Server;
         if (info != null)
         {

@@ -133,7 +133,9 @@ namespace GameServer
             }
             else
             {
+                // A refusal carries no data: the flag some replies read after the code is false.
                 reply.WriteUInt8(CodeError);
+                reply.WriteBoolean(false);
             }
             return reply;
         }

@@ -123,9 +123,12 @@ namespace Core
             return target != null && target.ContainsKey(key) ? target[key] : null;
         }
 
+        /// <summary>
+        /// A missing key reads as "", as PlayerPrefs.GetString gives it.
+        /// </summary>
         static string AsString(JsonData value)
         {
-            return value == null ? null : value.IsString ? (string)value : ToJson(value);
+            return value == null ? "" : value.IsString ? (string)value : ToJson(value);
         }
 
         /// <summary>

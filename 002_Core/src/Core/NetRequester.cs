@@ -71,7 +71,7 @@ namespace Core
 
         private FieldInfo RequestTypeField()
         {
-            const BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy;
             Type t = GetType();
             return t.GetField("TYPE", flags) ?? t.GetField("Type", flags);
         }

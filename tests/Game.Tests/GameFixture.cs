@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameServer;
+using Host;
+using LitJson;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The program as the host starts it, once for the tests of the "Game" collection (the engine
+    /// can start it once per process): the servers' stand-in in this process, the game from Main
+    /// through login into the main scene.
+    /// </summary>
+    public sealed class GameFixture : IDisposable
+    {
+        public readonly List<string> Scenes = new List<string>();
+        public readonly List<string> Logs = new List<string>();
+
+        readonly AccountServer account;
+        readonly PlayerData player;
+        readonly int gamePort;
+        GamePacketServer game;
+
+        public GameFixture()
+        {
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            Application.logMessageReceived += (text, stack, type) => Logs.Add(type + ": " + text + (type == LogType.Exception ? "\n" + stack : ""));
+            SceneManager.sceneLoaded += (scene, mode) => Scenes.Add(scene.name);
+
+            // As Launcher.StartServers, with the two servers apart so that a test can close the game's.
+            JsonData cfg = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.dataPath, LoadUtils.AppCfgUrl)));
+            player = PlayerData.Load(Path.Combine(Application.dataPath, "GameServer", "player.json"));
+            StartGameServer();
+            gamePort = game.Port;
+            account = new AccountServer(new Uri((string)cfg["ServerInfoGetUrl"]).Port, player, gamePort);
+
+            Launcher.Start();
+            RunUntil(InMainScene, 1200);
+            RunFrames(30);
+        }
+
+        public bool InMainScene()
+        {
+            return UIManager.Instance.IsScene(SCENE_DEF.MainScene) && Scenes.Count > 0 && Scenes[Scenes.Count - 1] == "MainScene";
+        }
+
+        public void StartGameServer()
+        {
+            game = new GamePacketServer(gamePort, player, (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+        }
+
+        public void StopGameServer()
+        {
+            game.Stop();
+        }
+
+        public void RunFrames(int count)
+        {
+            Launcher.RunFrames(count);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds; fails after maxFrames.
+        /// </summary>
+        public void RunUntil(Func<bool> condition, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition())
+                {
+                    return;
+                }
+                Launcher.RunFrames(1);
+            }
+            throw new TimeoutException("not reached in " + maxFrames + " frames; log:\n" + string.Join("\n", Logs));
+        }
+
+        /// <summary>
+        /// The newest prompt the game shows, or null.
+        /// </summary>
+        public PromptPop Prompt()
+        {
+            PromptPop[] prompts = UIManager.Instance.PromptRoot == null ? new PromptPop[0] : UIManager.Instance.PromptRoot.GetComponentsInChildren<PromptPop>();
+            return prompts.Length == 0 ? null : prompts[prompts.Length - 1];
+        }
+
+        /// <summary>
+        /// Clicks the button that the component's field of that name refers to, as a player would.
+        /// </summary>
+        public static void Click(Component owner, string buttonField)
+        {
+            owner.transform.Find(buttonField).GetComponent<Button>().onClick.Invoke();
+        }
+
+        public void Dispose()
+        {
+            account.Stop();
+            game.Stop();
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
