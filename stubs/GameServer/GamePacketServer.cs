@@ -1,7 +1,8 @@
 // Plain stand-in of the game's servers, written for this project: the game server. It reads the
 // client's frames with Core's Serializer (the framing of Core's TcpConnection) and answers each
 // request on channel 0 with the request's id: login and server time with their data, ping with an
-// empty body, and every other request with its type byte and a non-zero result code.
+// empty body, and every other request with its type byte and a non-zero result code, unless the
+// caller (a test playing the server's part) has given the answer to that request.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -25,6 +26,7 @@ namespace GameServer
         readonly TcpListener _listener;
         readonly PlayerData _player;
         readonly int _openTime;
+        readonly Dictionary<int, Queue<byte[]>> _answers = new Dictionary<int, Queue<byte[]>>();
         readonly List<TcpClient> _clients = new List<TcpClient>();
 
         public int Port { get; private set; }
@@ -37,6 +39,23 @@ namespace GameServer
             _listener.Start();
             Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
             StartThread(AcceptLoop);
+        }
+
+        /// <summary>
+        /// The reply to the next request of that channel and type: the bytes after the type byte,
+        /// result code first.
+        /// </summary>
+        public void Answer(short channel, byte type, byte[] body)
+        {
+            lock (_answers)
+            {
+                Queue<byte[]> queue;
+                if (!_answers.TryGetValue(channel << 8 | type, out queue))
+                {
+                    _answers[channel << 8 | type] = queue = new Queue<byte[]>();
+                }
+                queue.Enqueue(body);
+            }
         }
 
         public void Stop()
@@ -120,7 +139,20 @@ namespace GameServer
             byte type = request.ReadUInt8();
             reply.WriteUInt8(type);
             int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            if (packet.Channel == ChannelLogin && type == TypeLogin)
+            byte[] answer = null;
+            lock (_answers)
+            {
+                Queue<byte[]> queue;
+                if (_answers.TryGetValue(packet.Channel << 8 | type, out queue) && queue.Count > 0)
+                {
+                    answer = queue.Dequeue();
+                }
+            }
+            if (answer != null)
+            {
+                reply.CopyBytesFrom(answer, answer.Length, 0);
+            }
+            else if (packet.Channel == ChannelLogin && type == TypeLogin)
             {
                 reply.WriteUInt8(0);
                 LoginEncoder.WriteServerTime(reply, _player.timeZoneHours, now);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Core;
 using GameServer;
 using Host;
 using LitJson;
@@ -57,6 +58,19 @@ namespace Game.Tests
         public void StopGameServer()
         {
             game.Stop();
+        }
+
+        /// <summary>
+        /// The test plays the server's part for the next request of that channel and type: write
+        /// gets the reply after the type byte, result code first.
+        /// </summary>
+        public void Answer(NetChannels channel, byte type, Action<ByteArray> write)
+        {
+            ByteArray body = new ByteArray();
+            write(body);
+            byte[] bytes = new byte[body.Length];
+            Buffer.BlockCopy(body.Bytes(), 0, bytes, 0, body.Length);
+            game.Answer((short)channel, type, bytes);
         }
 
         public void RunFrames(int count)
