@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Core;
 using GameServer;
@@ -116,7 +117,88 @@ namespace Host
                 sceneType = typeof(UIScene).Assembly.GetType(sceneName);
             }
             Resources.FillSceneReferences(stage.AddComponent(sceneType));
+            BuildSceneObjects(sceneName, camera.GetComponent<Camera>(), stage);
             stage.SetActive(true);
+        }
+
+        /// <summary>
+        /// What a scene holds beside its UI roots, as its scene file places it. CloudLoadScene:
+        /// CloudLoadingUI, which loads the next scene's resources and goes on to it. BattleMapScene
+        /// (the world map): MapCamera (found by that name), the map object that is dragged, with
+        /// the map's managers on it, and the map UI on the stage (MapUIScript, and the cell menus'
+        /// layer MapMenuControl, which places them in UI space); their fields that refer to one
+        /// another joined as the scene file joins them. BattleScene: the battle's world and its UI.
+        /// </summary>
+        static void BuildSceneObjects(string sceneName, Camera uiCamera, GameObject stage)
+        {
+            if (sceneName == SCENE_DEF.CloudLoadScene.ToString())
+            {
+                Resources.FillSceneReferences(NewUI("CloudLoadingUI", stage).AddComponent<CloudLoadingUI>());
+            }
+            else if (sceneName == SCENE_DEF.MainScene.ToString())
+            {
+                // The city's building view: dragged and pinched (PinchZoom) within the part of the
+                // screen that open windows leave free (PinchZoomHelpler).
+                GameObject buildings = stage.transform.Find("uiBuildingContainer").gameObject;
+                Resources.FillSceneReferences(buildings.AddComponent<PinchZoom>());
+                Resources.FillSceneReferences(buildings.AddComponent<PinchZoomHelpler>());
+            }
+            else if (sceneName == SCENE_DEF.BattleMapScene.ToString())
+            {
+                Camera mapCamera = new GameObject("MapCamera").AddComponent<Camera>();
+                GameObject map = new GameObject("MapWorldScene");
+                map.SetActive(false);
+                MapUIScript ui = NewUI("MapUIScript", stage).AddComponent<MapUIScript>();
+                MapEventControl control = map.AddComponent<MapEventControl>();
+                MapWorldScene world = map.AddComponent<MapWorldScene>();
+                SetField(control, "uiCamera", uiCamera);
+                SetField(control, "mapCamera", mapCamera);
+                SetField(control, "gameCamera", mapCamera);
+                SetField(world, "uiScript", ui);
+                SetField(world, "gameCamera", mapCamera);
+                SetField(ui, "uiCamera", uiCamera);
+                SetField(ui, "mapCamera", mapCamera);
+                SetField(ui, "mapObject", control);
+                foreach (Component c in new Component[] { control, world, ui, map.AddComponent<MapCellManager>(), map.AddComponent<MapDataManager>(),
+                    map.AddComponent<MapRouteManager>(), map.AddComponent<MapSpecialManager>(), map.AddComponent<MapBorderManager>(), NewUI("MapMenuControl", stage).AddComponent<MapMenuControl>() })
+                {
+                    Resources.FillSceneReferences(c);
+                }
+                // What the map's code finds on their own objects: the world border draws with its
+                // SpriteRenderer, the miracle shortcut of the bottom bar shows its UIImage.
+                map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();
+                ui.transform.Find("bottomView/mapMiracleQuickSign").gameObject.AddComponent<UIImage>();
+                map.SetActive(true);
+            }
+            else if (sceneName == SCENE_DEF.BattleScene.ToString())
+            {
+                // The battle: the model camera, the world that plays the battle with its prefab pools,
+                // camera control and sounds (the pools start before the world asks them to load), and
+                // the battle UI on the stage with its top bar (found by name).
+                Camera modelCamera = new GameObject("ModelCamera").AddComponent<Camera>();
+                GameObject world = new GameObject("BattleWorldScene");
+                world.SetActive(false);
+                BattleUI ui = NewUI("BattleUI", stage).AddComponent<BattleUI>();
+                NewUI("TopRect", ui.gameObject);
+                BattlePrefabPoolManager pools = world.AddComponent<BattlePrefabPoolManager>();
+                BattleEventControl control = world.AddComponent<BattleEventControl>();
+                BattleWorldScene battle = world.AddComponent<BattleWorldScene>();
+                SetField(control, "modelCamera", modelCamera);
+                SetField(control, "uiCamera", uiCamera);
+                SetField(ui, "modelCamera", modelCamera);
+                SetField(ui, "uiCamera", uiCamera);
+                SetField(battle, "uiScript", ui);
+                foreach (Component c in new Component[] { pools, control, battle, ui, world.AddComponent<BattleSoundManager>() })
+                {
+                    Resources.FillSceneReferences(c);
+                }
+                world.SetActive(true);
+            }
+        }
+
+        static void SetField(Component owner, string field, object value)
+        {
+            owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
         }
 
         static GameObject NewCanvas(string name)

@@ -3,10 +3,18 @@ using System.Collections.Generic;
 public class BattleArmyEvent
 {
     /// <summary>
-    /// This dictionary is never created in this class, so every method here throws
-    /// NullReferenceException until it is filled.
+    /// One round's event per troop type of the army.
     /// </summary>
     private Dictionary<BattleEnumManager.TroopEnum, BattleTroopEvent> armyEventDy;
+
+    public BattleArmyEvent()
+    {
+        armyEventDy = new Dictionary<BattleEnumManager.TroopEnum, BattleTroopEvent>();
+        foreach (BattleEnumManager.TroopEnum type in System.Enum.GetValues(typeof(BattleEnumManager.TroopEnum)))
+        {
+            armyEventDy.Add(type, new BattleTroopEvent());
+        }
+    }
 
 
     public void SetDamagePercent(BattleEnumManager.TroopEnum attackTroop, BattleEnumManager.TroopEnum troop, float percent)

@@ -159,9 +159,8 @@ public class ChapterHallWindow : UIWindow
             m_CurrentSid = Player.Instance.ChapterBattleMgr.CurrentChapter;
         }
         ChapterBattleManager mgr = Player.Instance.ChapterBattleMgr;
-        // The name says this maps a battle to its chapter; the result's Sid is then matched
-        // against the point items.
-        ChapterMapData data = mgr.GetChapterMapByBattle(CurrentSid);
+        // CurrentSid is a chapter sid; its map's Sid is matched against the point items.
+        ChapterMapData data = mgr.GetChapterMapBySid(CurrentSid);
         float tmpDis = 0.0f;
         foreach (var item in m_PointItems)
         {

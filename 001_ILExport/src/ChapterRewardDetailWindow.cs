@@ -64,10 +64,7 @@ public class ChapterRewardDetailWindow : UIWindow
         base.HandlerNetWorkCmd(requester, response);
         if (requester is RqtChapterGetPassAward && requester.Code == 0)
         {
-            // 回复不带奖励，按配置发放并展示
-            AwardData award = m_data.Award;
-            award.UnpackAward();
-            ShowAward.Show(award);
+            // 奖励已由 ChapterMapData.Recive 发放并展示
             Close();
         }
     }

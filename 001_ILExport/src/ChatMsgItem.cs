@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class ChatMsgItem : MonoBehaviour
+public class ChatMsgItem : MonoBehaviour, ILoopIItem
 {
     [SerializeField]
     protected RectTransform m_rcHead;

@@ -265,8 +265,8 @@ public class GuideCensusManager
     }
 
     /// <summary>
-    /// Reports a step without recording it. Callers must also call SaveStep, or the same step is
-    /// reported again. Steps up to 100 are tutorial steps compared with gensusStep; each step above
+    /// Reports a step; the request records it (SaveStep) once the server has it, and until then
+    /// the same step can be reported again. Steps up to 100 are tutorial steps compared with gensusStep; each step above
     /// 100 is a one-time milestone with its own flag.
     /// </summary>
     public void SendCensus(ushort step)

@@ -23,7 +23,7 @@ public class HeroMenu : BaseMenu
 
     public override void ChooseMenu(int page, params object[] args)
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroListWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.HeroListWindow, HeroListWindow.TYPE_DEFAULT);
     }
 
     public override void HandlerCmd(string cmd, params object[] args)

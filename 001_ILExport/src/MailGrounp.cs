@@ -89,7 +89,8 @@ public class MailGrounp
         }
         GroupUnreadCount = total;
         InitStatus = true;
-        CMDCenter.DispatchCmd(CMDDef.Mail_UnreadCountUpdate);
+        // 异步：请求者(如邮件窗口)先处理回复，再收到数量更新
+        CMDCenter.DispatchAsynCmd(CMDDef.Mail_UnreadCountUpdate, 0f);
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using Core;
 /// <summary>
 /// Reports one tutorial step to the server's statistics.<para />
 /// request: step(ushort)<para />
-/// response: code
+/// response: code; on success the step is recorded, so it is reported once
 /// </summary>
 public class NetGuideCensus : MyNetRequester
 {
@@ -19,5 +19,15 @@ public class NetGuideCensus : MyNetRequester
     protected override void Encode(ByteArray data)
     {
         data.WriteUInt16(step);
+    }
+
+    protected override INetResponse Decode(ByteArray data)
+    {
+        base.Decode(data);
+        if (_code == 0)
+        {
+            Player.Instance.GuideCensusManager.SaveStep(step);
+        }
+        return null;
     }
 }

@@ -91,6 +91,6 @@ public class PayItem : MonoBehaviour
     /// </summary>
     public void SureOnClick()
     {
-        Player.Instance.PayGroup.Pay(data.Sid);
+        Player.Instance.PayGroup.Pay(data.PayId);
     }
 }

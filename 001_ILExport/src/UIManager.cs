@@ -450,8 +450,8 @@ public sealed class UIManager
         else
         {
             // The walk goes from the top down. The top window is always shown. Every lower window
-            // is shown only if the window directly above it is full-screen. The stage is shown
-            // only if the bottom window is full-screen.
+            // is shown only if the window directly above it is a normal (not full-screen) one. The
+            // stage is shown only if the bottom window is a normal one.
             int topIndex = windows.Count - 1;
             bool visable = true;
             for (int i = topIndex; 0 <= i; --i)
@@ -462,7 +462,7 @@ public sealed class UIManager
                     /// 显示最顶层窗口和后续所有的全屏窗口
                     pair.Value.SetVisible(visable);
                     /// 如果全屏, 下面那个窗口不需要显示
-                    visable = (pair.Value.Key.type == WindowDefine.WIDNOW_TYPE_HIDE_FORWARD);
+                    visable = (pair.Value.Key.type == WindowDefine.WIDNOW_TYPE_NORMAL);
                 }
             }
             Stage.GetComponent<UIScene>().SetVisible(visable);

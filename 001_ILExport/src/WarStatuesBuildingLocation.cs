@@ -30,7 +30,7 @@ public class WarStatuesBuildingLocation : FunctionBuildingLocation
                 // does not add duplicates.
                 babble.GetComponentInChildren<Clickable>().OnClick.AddListener(() =>
                 {
-                    UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterWindow);
+                    UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
                 });
             }
             else
@@ -46,14 +46,14 @@ public class WarStatuesBuildingLocation : FunctionBuildingLocation
     }
     /// <summary>
     /// Advances any guide waiting on this building, records census step 14, opens the chapter
-    /// window and focuses the camera.
+    /// hall and focuses the camera on it.
     /// </summary>
     public override void OpenWindow()
     {
         base.OpenWindow();
         GuideTrigger.Get(gameObject)?.Continue();
         Player.Instance.GuideCensusManager.SendCensus(14);
-        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterWindow);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
         var argments = GetComponent<BuildingFocusArgments>();
         // The offset is negated before being passed to the focus mask.
         CMDCenter.DispatchCmd("MainScene_FoucsBuilding", new BuildingFoucsMask.FoucsArgment(transform, argments.Size, -argments.Offset, WINDOW_DEF.ChapterHallWindow));

@@ -1,7 +1,9 @@
 // Plain stand-in of the game's servers, written for this project: the account server. Each HTTP
 // request it gets is the client's server-list request (ServerInfoGetter_Default, a GET of
 // AppCfg.ServerInfoGetUrl with its query); it answers the JSON that UserInfoResponse.Decode reads:
-// the player's uid and one server, this machine's game server.
+// the player's uid and one server, this machine's game server. The one other request it knows is
+// the update check (UpdateChecker, a GET of AppCfg.UpdateCheckUrl, path /version): it answers no
+// update, the version the client sent being the newest.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -31,12 +33,7 @@ namespace GameServer
             json["uid"] = player.uid;
             json["serverList"] = list;
 
-            byte[] body = Encoding.UTF8.GetBytes(json.ToJson());
-            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
-                + body.Length + "\r\nConnection: close\r\n\r\n");
-            _reply = new byte[head.Length + body.Length];
-            Buffer.BlockCopy(head, 0, _reply, 0, head.Length);
-            Buffer.BlockCopy(body, 0, _reply, head.Length, body.Length);
+            _reply = Reply(json);
 
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
@@ -66,8 +63,8 @@ namespace GameServer
                 }
                 try
                 {
-                    ReadHead(socket);
-                    socket.Send(_reply);
+                    string path = ReadHead(socket);
+                    socket.Send(path.StartsWith("/version?") ? NoUpdate(path) : _reply);
                     socket.Shutdown(SocketShutdown.Both);
                 }
                 catch (Exception)
@@ -79,17 +76,61 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Reads the request line and headers, up to the blank line; a GET has no body.
+        /// The answer GameVersionResponse.Decode reads under "resInfo": no forced update, and the
+        /// query's version (the client's) as the newest.
         /// </summary>
-        static void ReadHead(Socket socket)
+        static byte[] NoUpdate(string path)
+        {
+            string version = "";
+            foreach (string pair in path.Substring(path.IndexOf('?') + 1).Split('&'))
+            {
+                if (pair.StartsWith("version="))
+                {
+                    version = Uri.UnescapeDataString(pair.Substring("version=".Length));
+                }
+            }
+            JsonData resInfo = new JsonData();
+            resInfo["forceUpdate"] = 0;
+            resInfo["newVersion"] = version;
+            JsonData json = new JsonData();
+            json["resInfo"] = resInfo;
+            return Reply(json);
+        }
+
+        static byte[] Reply(JsonData json)
+        {
+            byte[] body = Encoding.UTF8.GetBytes(json.ToJson());
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
+                + body.Length + "\r\nConnection: close\r\n\r\n");
+            byte[] reply = new byte[head.Length + body.Length];
+            Buffer.BlockCopy(head, 0, reply, 0, head.Length);
+            Buffer.BlockCopy(body, 0, reply, head.Length, body.Length);
+            return reply;
+        }
+
+        /// <summary>
+        /// Reads the request line and headers, up to the blank line (a GET has no body); gives the
+        /// request line's path.
+        /// </summary>
+        static string ReadHead(Socket socket)
         {
             byte[] one = new byte[1];
             int matched = 0;
+            StringBuilder line = new StringBuilder();
+            string path = "";
             while (matched < 4 && socket.Receive(one) == 1)
             {
+                if (line != null && one[0] == '\r')
+                {
+                    string[] parts = line.ToString().Split(' ');
+                    path = parts.Length > 1 ? parts[1] : "";
+                    line = null;
+                }
+                line?.Append((char)one[0]);
                 bool expected = one[0] == (matched % 2 == 0 ? (byte)'\r' : (byte)'\n');
                 matched = expected ? matched + 1 : (one[0] == '\r' ? 1 : 0);
             }
+            return path;
         }
     }
 }

@@ -2,7 +2,8 @@
 // client's frames with Core's Serializer (the framing of Core's TcpConnection) and answers each
 // request on channel 0 with the request's id: login and server time with their data, ping with an
 // empty body, and every other request with its type byte and a non-zero result code, unless the
-// caller (a test playing the server's part) has given the answer to that request.
+// caller (a test playing the server's part) has given the answer to that request. The caller may
+// also push a message to the clients on a channel, as the server does.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -58,6 +59,26 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// A push to every client: a frame of id 0 on that channel, with the body as given.
+        /// </summary>
+        public void Push(short channel, byte[] body)
+        {
+            ByteArray data = new ByteArray();
+            data.CopyBytesFrom(body, body.Length, 0);
+            byte[] frame = new Serializer(new Encryption()).Encode(new Packet(0, channel, data));
+            lock (_clients)
+            {
+                foreach (TcpClient client in _clients)
+                {
+                    lock (client)
+                    {
+                        client.GetStream().Write(frame, 0, frame.Length);
+                    }
+                }
+            }
+        }
+
         public void Stop()
         {
             _listener.Stop();
@@ -107,7 +128,10 @@ namespace GameServer
                         continue;
                     }
                     byte[] frame = serializer.Encode(new Packet(packet.Id, 0, Answer(packet)));
-                    stream.Write(frame, 0, frame.Length);
+                    lock (client)
+                    {
+                        stream.Write(frame, 0, frame.Length);
+                    }
                 }
             }
             catch (Exception)

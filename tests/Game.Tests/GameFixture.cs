@@ -66,11 +66,24 @@ namespace Game.Tests
         /// </summary>
         public void Answer(NetChannels channel, byte type, Action<ByteArray> write)
         {
+            game.Answer((short)channel, type, Bytes(write));
+        }
+
+        /// <summary>
+        /// The server pushes a message on that channel; write gets its body.
+        /// </summary>
+        public void Push(NetChannels channel, Action<ByteArray> write)
+        {
+            game.Push((short)channel, Bytes(write));
+        }
+
+        static byte[] Bytes(Action<ByteArray> write)
+        {
             ByteArray body = new ByteArray();
             write(body);
             byte[] bytes = new byte[body.Length];
             Buffer.BlockCopy(body.Bytes(), 0, bytes, 0, body.Length);
-            game.Answer((short)channel, type, bytes);
+            return bytes;
         }
 
         public void RunFrames(int count)

@@ -18,7 +18,10 @@ namespace UnityEngine.UI
         {
         }
 
+        // Serialized as in Unity: a loaded prefab's scroll view has its content and viewport.
+        [SerializeField]
         private RectTransform m_Content;
+        [SerializeField]
         private RectTransform m_Viewport;
         private bool m_Horizontal = true;
         private bool m_Vertical = true;

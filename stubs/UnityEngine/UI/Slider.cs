@@ -11,6 +11,8 @@ namespace UnityEngine.UI
         {
         }
 
+        // Serialized as in Unity: a loaded prefab's slider has its fill.
+        [SerializeField]
         private RectTransform m_FillRect;
         private float m_MinValue = 0f;
         private float m_MaxValue = 1f;

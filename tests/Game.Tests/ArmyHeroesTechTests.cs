@@ -1,0 +1,418 @@
+using System;
+using System.Linq;
+using Core;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Army, heroes, props and technology: research, recruiting, the hospital, the bag, heroes,
+    /// the lady, troops and gains, as the player starts them and the server answers. What a test
+    /// gives the player comes the way the login brings it (the managers' login readers); Dispose
+    /// puts the player back as the login left it.
+    /// </summary>
+    [Collection("Game")]
+    public class ArmyHeroesTechTests : IDisposable
+    {
+        readonly GameFixture game;
+        readonly int gold, wood, iron, silver, logs;
+
+        public ArmyHeroesTechTests(GameFixture game)
+        {
+            this.game = game;
+            Player p = Player.Instance;
+            gold = p.Gold; wood = p.Wood; iron = p.Iron; silver = p.Silver;
+            logs = game.Logs.Count;
+        }
+
+        public void Dispose()
+        {
+            Player p = Player.Instance;
+            UIManager.Instance.CloseAllWindows();
+            foreach (ushort prop in new ushort[] { 2001, 2101, 2231, 2236, 2301, 2401 })
+            {
+                p.PropMgr.SetProp(prop, 0);
+            }
+            ByteArray none = Bytes(d => d.WriteUInt8(0));
+            p.TecMgr.UpgradingMgr.BytesRead(none); none.Position = 0;
+            p.TecMgr.BytesRead(none); none.Position = 0;
+            p.HeroMgr.BytesRead(none); none.Position = 0;
+            p.BattalionMgr.TroopsBytesRead(none); none.Position = 0;
+            p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
+            p.LadyMgr.BytesRead(none);
+            p.HospitalMgr.Reset();
+            p.BattalionMgr.SetSoldier(101, 0);
+            p.BaseGainMgr.RemoveBySid(4);
+            p.SetGold(gold);
+            p.SetSource(wood, iron, silver);
+            p.UpdateStatusProperty(true);
+            game.RunFrames(2);
+        }
+
+        static ByteArray Bytes(Action<ByteArray> write)
+        {
+            ByteArray data = new ByteArray();
+            write(data);
+            data.Position = 0;
+            return data;
+        }
+
+        void NoExceptions()
+        {
+            string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
+            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
+        }
+
+        static void QueueResearch(ushort technology, int id, int end)
+        {
+            // id, end, technology, no help asked, main queue.
+            Player.Instance.TecMgr.UpgradingMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteInt32(id); d.WriteInt32(end); d.WriteUInt16(technology); d.WriteBoolean(false); d.WriteUInt8(0); }));
+        }
+
+        TechnologyInfoWindow OpenTechnology(ushort sid)
+        {
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.TechnologyInfoWindow, Player.Instance.TecMgr.GetTechnology(sid));
+            game.RunFrames(2);
+            return (TechnologyInfoWindow)window;
+        }
+
+        [Fact]
+        public void Research_StartsInTheInfoWindowPaysItsConditionAndLevelsTheTechnologyWhenItsTimeIsUp()
+        {
+            TechnologyUpgradingManager queue = Player.Instance.TecMgr.UpgradingMgr;
+            int end = ServerDateSync.Instance.ServerUTC + 600;
+            game.Answer(NetChannels.Technology, RqtUpgradeTechnology.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(7); d.WriteInt32(end); });
+            OpenTechnology(101).NormalButtonClick();
+            game.RunUntil(() => queue.GetInfo(101) != null);
+
+            Assert.Equal(7, queue.GetInfo(101).Id);
+            Assert.Equal(end, queue.GetInfo(101).CompleteTime);
+            Assert.Equal(wood - 1000, Player.Instance.Wood);
+
+            // The clock passes the end: the client levels it and tells the server.
+            game.Answer(NetChannels.Technology, RqtTechnologyCompleteNotify.TYPE, d => d.WriteUInt8(0));
+            queue.GetInfo(101).CompleteTime = ServerDateSync.Instance.ServerUTC - 1;
+            CMDCenter.DispatchCmd("ServerTime");
+            game.RunFrames(2);
+            Assert.Null(queue.GetInfo(101));
+            Assert.Equal(1, Player.Instance.TecMgr.GetTechnology(101).Level);
+            Assert.Equal(10m, Player.Instance.Property.GetValue(StatusPropertyType.WoodProduct));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Research_RefusedByTheServerQueuesNothingAndTakesNothing()
+        {
+            OpenTechnology(101).NormalButtonClick();
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("Code: 1 , At Class:RqtUpgradeTechnology")));
+
+            Assert.Equal(0, Player.Instance.TecMgr.UpgradingMgr.GetCount());
+            Assert.Equal(wood, Player.Instance.Wood);
+            Assert.Equal(gold, Player.Instance.Gold);
+        }
+
+        [Fact]
+        public void Research_WithTheQueueBusyOffersTheQueuePropInsteadOfStarting()
+        {
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 5000);
+            OpenTechnology(102).NormalButtonClick();
+            game.RunFrames(2);
+
+            // 3600 s of research with none of the 3600 s props held: buy one (40 gold) and use it.
+            Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.PropUsingWindow));
+            Assert.Equal("40", UIManager.Instance.GetTopWindow().transform.Find("m_useBtn").GetComponent<UIButton>().Text);
+            Assert.Equal(1, Player.Instance.TecMgr.UpgradingMgr.GetCount());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Research_CancelledThroughThePromptRefundsAndLeavesTheLevel()
+        {
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 5000);
+            OpenTechnology(101).CancelButtonClick();
+            game.Answer(NetChannels.Technology, RqtCancelTechnology.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(wood + 500); d.WriteInt32(iron); d.WriteInt32(silver); });
+            GameFixture.Click(game.Prompt(), "confirmBtn");
+            game.RunUntil(() => Player.Instance.TecMgr.UpgradingMgr.GetCount() == 0);
+
+            Assert.Equal(0, Player.Instance.TecMgr.GetTechnology(101).Level);
+            Assert.Equal(wood + 500, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SpeedUp_AResearchWithAPropFromTheSpeedUpWindow()
+        {
+            TechnologyUpgradingManager queue = Player.Instance.TecMgr.UpgradingMgr;
+            int end = ServerDateSync.Instance.ServerUTC + 5000;
+            QueueResearch(101, 8, end);
+            Player.Instance.PropMgr.UpdateProp(2231, 2);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, queue.GetInfo(101));
+            game.RunFrames(2);
+            PropQuickItem item = UIManager.Instance.WindowRoot.GetComponentInChildren<PropQuickItem>();
+            Assert.Equal(2231, item.Prop.Sid);
+            game.Answer(NetChannels.Technology, RqtAccelerateTechnologyByProp.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(end - 3600); d.WriteBoolean(false); });
+            GameFixture.Click(item, "m_button");
+            game.RunUntil(() => queue.GetInfo(101).CompleteTime == end - 3600);
+
+            Assert.Equal(1, Player.Instance.PropMgr.GetPropCount(2231));
+            Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.AcceleratePropWindow));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SpeedUp_ThatFinishesTheResearchLevelsItAndClosesTheWindow()
+        {
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 600);
+            Player.Instance.PropMgr.UpdateProp(2231, 1);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.AcceleratePropWindow, Player.Instance.TecMgr.UpgradingMgr.GetInfo(101));
+            game.RunFrames(2);
+            game.Answer(NetChannels.Technology, RqtAccelerateTechnologyByProp.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(0); d.WriteBoolean(true); });
+            GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentInChildren<PropQuickItem>(), "m_button");
+            game.RunUntil(() => Player.Instance.TecMgr.UpgradingMgr.GetCount() == 0);
+            game.RunFrames(2);
+
+            Assert.Equal(1, Player.Instance.TecMgr.GetTechnology(101).Level);
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.AcceleratePropWindow));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Recruit_PaysForTheSoldiersAndTheCollectIconBringsThemIntoTheBattalion()
+        {
+            RecruitInfoManager recruits = Player.Instance.BattalionMgr.RecruitMgr;
+            // As the training view builds it for the barracks, with the count its slider set.
+            Soldier soldier = BaseConfig<Soldier, SoldierFactory>.GetConfig(101);
+            RecruitInfo info = new RecruitInfo() { SoldierSid = 101, BuildingId = Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing).Id, TotalTime = soldier.time };
+            info.Count = 20;
+            int end = ServerDateSync.Instance.ServerUTC + 100;
+            game.Answer(NetChannels.Army, RqtRecruitSoldier.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(21); d.WriteInt32(end); });
+            new RqtRecruitSoldier(info).Exec();
+            game.RunUntil(() => recruits.GetRecruitInfo(21) != null);
+
+            Assert.Equal(wood - 200, Player.Instance.Wood);
+            Assert.Equal(end, recruits.GetRecruitInfo(21).CompleteTime);
+            Assert.Equal(100, recruits.GetRecruitInfo(21).TotalTime);
+
+            SoldierCollectIcon icon = ResourceManager.Instance.InstantiateSync<UnityEngine.GameObject>("SoldierCollectIcon").GetComponent<SoldierCollectIcon>();
+            icon.BuildingType = BuildingType.BuBingYing;
+            game.Answer(NetChannels.Army, RqtRecruitComplete.TYPE, d => d.WriteUInt8(0));
+            icon.OnClick();
+            game.RunUntil(() => recruits.GetRecruitInfo(21) == null);
+            UnityEngine.Object.Destroy(icon.gameObject);
+
+            Assert.Equal(20, Player.Instance.BattalionMgr.GetSoldierCount(101));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void RecruitCancel_RefundsAndCreditsNoSoldiers()
+        {
+            RecruitInfoManager recruits = Player.Instance.BattalionMgr.RecruitMgr;
+            // id, end, building, soldier, count, a spare byte.
+            recruits.BytesRead(Bytes(d => { d.WriteInt8(1); d.WriteInt32(22); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 100); d.WriteUInt16(0); d.WriteUInt16(101); d.WriteInt16(20); d.WriteUInt8(0); }));
+            game.Answer(NetChannels.Army, RqtCancelRecruitSoldier.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(wood + 100); d.WriteInt32(iron); d.WriteInt32(silver); });
+            new RqtCancelRecruitSoldier(recruits.GetRecruitInfo(22)).Exec();
+            game.RunUntil(() => recruits.GetRecruitInfo(22) == null);
+
+            Assert.Equal(0, Player.Instance.BattalionMgr.GetSoldierCount(101));
+            Assert.Equal(wood + 100, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Treatment_HealsTheWoundedAndTheirTimeUpReturnsThemToTheBattalion()
+        {
+            HospitalManager hospital = Player.Instance.HospitalMgr;
+            hospital.InitBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
+            // As the bed panel's treat button sends what its sliders chose.
+            game.Answer(NetChannels.City, RqtMedicalTroops.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(31); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
+            new RqtMedicalTroops(hospital.GetAllNeedTreat()).Exec();
+            game.RunUntil(() => hospital.HasTreat());
+
+            Assert.Equal(31, hospital.TreatInfo.Id);
+            Assert.Equal(30, hospital.TreatInfo.GetCount());
+            Assert.Empty(hospital.NeedMedical);
+            Assert.Equal(wood - 150, Player.Instance.Wood);
+
+            game.Answer(NetChannels.City, RqtMedicalCompleteNotify.TYPE, d => d.WriteUInt8(0));
+            hospital.TreatInfo.CompleteTime = ServerDateSync.Instance.ServerUTC - 1;
+            CMDCenter.DispatchCmd("ServerTime");
+            game.RunUntil(() => Player.Instance.BattalionMgr.GetSoldierCount(101) == 30);
+
+            Assert.False(hospital.HasTreat());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void UseProp_TheCountWindowUsesTheChosenNumberAndAppliesTheirEffect()
+        {
+            PropManager props = Player.Instance.PropMgr;
+            props.UpdateProp(2001, 3);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, PropUsingWindow.Use, props.GetProp(2001));
+            game.RunFrames(2);
+            GameFixture.Click(window, "m_addBtn");
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(window, "m_useBtn");
+            game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.PropUsingWindow));
+
+            Assert.Equal(1, props.GetPropCount(2001));
+            Assert.Equal(wood + 2000, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Bag_TheBagMenuListsTheHeldPropsAndTheTipsButtonUsesOne()
+        {
+            Player.Instance.PropMgr.UpdateProp(2001, 1);
+            UnityEngine.GameObject button = new UnityEngine.GameObject("BagMenu");
+            button.AddComponent<UnityEngine.RectTransform>();
+            button.AddComponent<BagMenu>().ChooseMenu(0);
+            game.RunFrames(4);
+            UnityEngine.Object.Destroy(button);
+            PropItem item = UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null);
+            Assert.Equal(2001, item.Prop.Sid);
+            item.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            game.RunFrames(2);
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentInChildren<PropTipItem>(), "m_useBtn");
+            game.RunUntil(() => Player.Instance.PropMgr.GetPropCount(2001) == 0);
+
+            Assert.Equal(wood + 1000, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void BaseGains_ABuffKindsPropStartsItsBuffFromTheGainsWindow()
+        {
+            BaseGainManager gains = Player.Instance.BaseGainMgr;
+            Player.Instance.PropMgr.UpdateProp(2101, 1);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.BaseGainWindow);
+            game.RunFrames(2);
+            GameFixture.Click(window.GetComponentInChildren<BaseGainShellItem>(), "itemBtn");
+            game.RunFrames(2);
+            GameFixture.Click(window.GetComponentInChildren<ShellPropItems>().GetComponentInChildren<PropQuickItem>(), "m_button");
+            game.RunFrames(2);
+            int end = ServerDateSync.Instance.ServerUTC + 3600;
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(end); });
+            GameFixture.Click(UIManager.Instance.GetTopWindow(), "m_useBtn");
+            game.RunUntil(() => gains.GetBaseGain(4) != null);
+
+            Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2101));
+            Assert.Equal(end, gains.GetBaseGain(4).CompleteTime);
+            Assert.Equal(end, gains.CheckBuffShellBySid(4).CompleteTime);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroUnlock_PaysThePiecesAndTheHeroJoins()
+        {
+            Player.Instance.PropMgr.UpdateProp(2401, 12);
+            game.Answer(NetChannels.Hero, RqtHeroUnlock.TYPE, d => d.WriteUInt8(0));
+            new RqtHeroUnlock(BaseConfig<Hero, HeroFactory>.CreateEntity(2)).Exec();
+            game.RunUntil(() => Player.Instance.HeroMgr.GetHero(2) != null);
+
+            Assert.Equal(2, Player.Instance.PropMgr.GetPropCount(2401));
+            Assert.Equal(1, Player.Instance.HeroMgr.GetHero(2).Level);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroList_TheHeroMenuOpensTheListWithACardPerHero()
+        {
+            Player.Instance.HeroMgr.AddHero(2);
+            UnityEngine.GameObject button = new UnityEngine.GameObject("HeroMenu");
+            button.AddComponent<UnityEngine.RectTransform>();
+            button.AddComponent<HeroMenu>().ChooseMenu(0);
+            game.RunFrames(2);
+            UnityEngine.Object.Destroy(button);
+
+            Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.HeroListWindow));
+            Assert.Same(Player.Instance.HeroMgr.GetHero(2), UIManager.Instance.WindowRoot.GetComponentInChildren<OfficerItem>().Hero);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroLevelUp_TheWindowFeedsTheOwnedExperiencePropsAndTheHeroRises()
+        {
+            Player.Instance.HeroMgr.AddHero(2);
+            Hero hero = Player.Instance.HeroMgr.GetHero(2);
+            Player.Instance.PropMgr.UpdateProp(2301, 3);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroLevelupWindow, hero);
+            game.RunFrames(2);
+            game.Answer(NetChannels.Hero, RqtHeroUpgrade.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(window, "useBtn");
+            game.RunUntil(() => hero.Level > 1);
+
+            // 300 experience: 200 to leave level 1, 100 into level 2.
+            Assert.Equal(2, hero.Level);
+            Assert.Equal(100, hero.Exp);
+            Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2301));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroExperience_StopsRaisingTheLevelAtTheMaximumAndKeepsTheRest()
+        {
+            Player.Instance.HeroMgr.AddHero(2);
+            Hero hero = Player.Instance.HeroMgr.GetHero(2);
+            Player.Instance.PropMgr.UpdateProp(2301, 16);
+            game.Answer(NetChannels.Hero, RqtHeroUpgrade.TYPE, d => d.WriteUInt8(0));
+            new RqtHeroUpgrade(hero, Player.Instance.PropMgr.GetProp(2301), 16).Exec();
+            game.RunUntil(() => hero.Level > 1);
+
+            // 1600 experience: 200 + 300 + 400 + 500 lead from level 1 to the maximum 5.
+            Assert.Equal(5, hero.Level);
+            Assert.Equal(200, hero.Exp);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroSkill_TheWindowPaysTheLevelsSilverAndRaisesTheSkill()
+        {
+            Player.Instance.HeroMgr.AddHero(2);
+            Hero hero = Player.Instance.HeroMgr.GetHero(2);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroSkillWindow, hero, hero.GetSkill(11));
+            game.RunFrames(2);
+            game.Answer(NetChannels.Hero, RqtHeroSkillUpgrad.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(window, "m_levelUpButton");
+            game.RunUntil(() => hero.GetSkill(11).Level == 2);
+
+            Assert.Equal(silver - 100, Player.Instance.Silver);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void TroopLeader_TheSettingWindowPicksAFreeHeroFromTheListAndTheServerSetsIt()
+        {
+            Player.Instance.HeroMgr.AddHero(2);
+            // Troop 1: no soldiers, not out, no leaders or presets.
+            BattalionManager battalion = Player.Instance.BattalionMgr;
+            battalion.TroopsBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt8(1); d.WriteUInt8(0); d.WriteInt32(0); for (int i = 0; i < 6; i++) d.WriteUInt16(0); }));
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT, battalion.GetNormalizeTroops(1));
+            game.RunFrames(2);
+            window.transform.Find("leaderSettingButtongGroup").GetComponent<Buttongroup>().SetSelectBtn(0);
+            game.RunFrames(2);
+            game.Answer(NetChannels.Troops, RqtTroopsLeaderSetting.Type, d => d.WriteUInt8(0));
+            UIManager.Instance.WindowRoot.GetComponentInChildren<OfficerItem>().HeroClickHandler();
+            game.RunUntil(() => battalion.GetNormalizeTroops(1).Leader != null);
+
+            Assert.Equal(2, battalion.GetNormalizeTroops(1).Leader.Sid);
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.HeroListWindow));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void LadyVisit_GivesTheBuffTheServerDrew()
+        {
+            // Lady 1 unlocked: intimacy 20, nothing else.
+            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            int end = ServerDateSync.Instance.ServerUTC + 3600;
+            game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(3600); });
+            new RqtVisitLady(1).Exec();
+            game.RunUntil(() => Player.Instance.BaseGainMgr.GetBaseGain(4) != null);
+
+            Assert.InRange(Player.Instance.BaseGainMgr.GetBaseGain(4).CompleteTime, end, end + 1);
+            NoExceptions();
+        }
+    }
+}

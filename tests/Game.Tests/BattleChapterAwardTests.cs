@@ -1,0 +1,213 @@
+using System.Linq;
+using Core;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What battles give and cost: sweeping, stamina, the chapter award, epic missions, and a
+    /// battle of a mail replayed.
+    /// </summary>
+    [Collection("Game")]
+    public class BattleChapterAwardTests : ChapterTestsBase
+    {
+        public BattleChapterAwardTests(GameFixture game) : base(game)
+        {
+        }
+
+        [Fact]
+        public void ThreeStarBattle_SweepsForTheAwardsAndSpendsTheStamina()
+        {
+            ChapterBattleData boss = Mgr.GetBattle(2);
+            boss.SetStarLevel(3);
+            UIWindow info = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, boss);
+            game.RunFrames(2);
+            Assert.True(info.transform.Find("m_SweepBtnObj").gameObject.activeSelf);
+            Assert.False(info.transform.Find("m_AtkBtnObj").gameObject.activeSelf);
+
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetSweepAward.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                d.WriteUInt8(1);
+                WriteGoldAward(d, 20);
+            });
+            // What the sweep button sends (the player's daily attempts come from a property the
+            // player here has none of, which greys the button).
+            new RqtChapterGetSweepAward(boss, 1).Exec();
+            game.RunUntil(() => Mgr.ActionCount != 30);
+            game.RunFrames(2);
+
+            Assert.Equal(24, Mgr.ActionCount);
+            Assert.Equal(gold + 20, Player.Instance.Gold);
+            Assert.Equal("24/60", TextOf(info, "m_SterengthCount"));
+            ChapterSweepInfoPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ChapterSweepInfoPrompt>();
+            Transform row = prompt.transform.Find("m_content").GetChild(0);
+            Assert.Equal("1", row.Find("Index").GetComponent<Text>().text);
+            Assert.Equal(1, row.Find("Awards").childCount);
+            prompt.OnPointerClick(null);
+        }
+
+        [Fact]
+        public void SweepFromFullStamina_TakesTheStaminaTheServerCounts()
+        {
+            // A full pool has no refill running, so the count comes from the server.
+            Mgr.AddAction(1, 30);
+            ChapterBattleData boss = Mgr.GetBattle(2);
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetSweepAward.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                d.WriteUInt8(0);
+            });
+            game.Answer(NetChannels.ChapterBattle, RqtChapterRefreshAction.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                d.WriteInt16(54);
+                d.WriteInt32(ServerDateSync.Instance.ServerUTC);
+            });
+            new RqtChapterGetSweepAward(boss, 1).Exec();
+            game.RunUntil(() => Mgr.ActionCount == 54);
+
+            Assert.InRange(Mgr.ActionNextRefreshTime - ServerDateSync.Instance.ServerUTC, 598, 600);
+        }
+
+        [Fact]
+        public void Stamina_GainsAPointForEachIntervalPassed()
+        {
+            // One point every 600 s: the last refill 1250 s ago earns two, the next is due in
+            // 550 s.
+            int now = ServerDateSync.Instance.ServerUTC;
+            game.Answer(NetChannels.ChapterBattle, RqtChapterRefreshAction.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                d.WriteInt16(30);
+                d.WriteInt32(now - 1250);
+            });
+            new RqtChapterRefreshAction().Exec();
+            game.RunUntil(() => Mgr.ActionCount == 32, 180);
+
+            Assert.Equal(now + 550, Mgr.ActionNextRefreshTime);
+            Assert.Equal(now + 550 + 27 * 600, Mgr.ActionFullTime);
+        }
+
+        [Fact]
+        public void StaminaRecovery_AtTheDailyUseLimitSaysSoAndUsesNoItem()
+        {
+            ChapterActionRecoveryWindow window = (ChapterActionRecoveryWindow)UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
+            game.RunFrames(2);
+            Assert.Equal("30/60", TextOf(window, "m_actionValue"));
+            Assert.True(window.transform.Find("m_notFullTip").gameObject.activeSelf);
+
+            // The player's daily uses come from a property the player here has none of.
+            window.OnClickRecovery();
+            game.RunFrames(2);
+
+            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
+                tip => tip.transform.Find("m_infoText").GetComponent<Text>().text == "今日体力恢复次数已用完");
+            Assert.Equal(30, Mgr.ActionCount);
+        }
+
+        [Fact]
+        public void PassedChapter_AwardIsClaimedOnceFromTheChapterBox()
+        {
+            ChapterMapData chapter = Mgr.GetChapterMapBySid(1);
+            chapter.FinishBattle(Mgr.GetBattle(2));
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
+            game.RunFrames(2);
+            Assert.True(battles.transform.Find("m_recivedTip").gameObject.activeSelf);
+            GameFixture.Click(battles, "m_BoxBtn");
+            game.RunFrames(2);
+            ChapterRewardDetailWindow box = Assert.IsType<ChapterRewardDetailWindow>(UIManager.Instance.GetTopWindow());
+            Assert.True(box.transform.Find("m_reciveBtn").GetComponent<Button>().interactable);
+
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetPassAward.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(box, "m_reciveBtn");
+            game.RunUntil(() => chapter.IsRecived);
+            game.RunFrames(2);
+
+            // The chapter's award: 100 gold, once.
+            Assert.Equal(gold + 100, Player.Instance.Gold);
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterRewardDetailWindow));
+            Assert.False(battles.transform.Find("m_recivedTip").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void EpicMission_DoneMissionsRewardThenTheChaptersAward()
+        {
+            EpicMissionManager epic = Player.Instance.EpicMissionMgr;
+            int silver = Player.Instance.Silver;
+            // Chapter 1 of the epic missions, its one mission done (1 of 1) and not yet claimed.
+            ByteArray data = new ByteArray();
+            data.WriteBoolean(false);
+            data.WriteUInt8(1);
+            data.WriteUInt8(1);
+            data.WriteUInt16(9001);
+            data.WriteInt32(1);
+            data.WriteBoolean(false);
+            data.Position = 0;
+            epic.ReadBytes(data);
+            try
+            {
+                UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.EpicMissionWindow);
+                game.RunFrames(2);
+                EpicMissionItem item = window.GetComponentInChildren<EpicMissionItem>();
+                Assert.True(item.transform.Find("m_reciveObj").gameObject.activeSelf);
+                Assert.False(window.transform.Find("m_reciveBtn").GetComponent<Button>().interactable);
+
+                game.Answer(NetChannels.Mission, RqtReciveEpicMissionReward.TYPE, d => d.WriteUInt8(0));
+                item.OnClickRecive();
+                game.RunUntil(() => epic.Chapter.CheckMission(9001));
+                game.RunFrames(2);
+                Assert.Equal(silver + 200, Player.Instance.Silver);
+                Assert.True(item.transform.Find("m_tipObj").gameObject.activeSelf);
+                Assert.True(window.transform.Find("m_reciveBtn").GetComponent<Button>().interactable);
+
+                // The chapter's award; the reply says every chapter is done.
+                game.Answer(NetChannels.Mission, RqtRecivedEpicReward.TYPE, d =>
+                {
+                    d.WriteUInt8(0);
+                    d.WriteBoolean(true);
+                });
+                ((EpicMissionWindow)window).OnClick();
+                game.RunUntil(() => epic.Chapter == null);
+                Assert.True(epic.Finish);
+                Assert.Equal(gold + 100, Player.Instance.Gold);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.EpicMissionWindow));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.EpicMissionWindow);
+                Player.Instance.SetSource(Player.Instance.Wood, Player.Instance.Iron, silver);
+                data = new ByteArray();
+                data.WriteBoolean(true);
+                data.Position = 0;
+                epic.ReadBytes(data);
+            }
+        }
+
+        [Fact]
+        public void MailBattle_ReplaysInTheBattleSceneAndGoesBackToTheCity()
+        {
+            game.Answer(NetChannels.Mail, RqtReplayBattle.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                WriteBattle(d, false);
+            });
+            new RqtReplayBattle(new BattlePVPMail()).Exec();
+            game.RunUntil(() => game.Scenes.Last() == "BattleScene", 900);
+            game.RunFrames(10);
+
+            BattleUI ui = UIManager.Instance.Stage.GetComponentInChildren<BattleUI>();
+            GameFixture.Click(ui, "skipBtn");
+            game.RunFrames(2);
+            BattleResultPanel result = ui.GetComponentInChildren<BattleResultPanel>();
+            Assert.NotNull(result);
+            // Not a chapter battle: the chapter keeps its state.
+            Assert.False(Mgr.AwardIsNoOpen);
+            Assert.Equal(30, Mgr.ActionCount);
+            result.SkipOnClick();
+            game.RunUntil(game.InMainScene, 900);
+        }
+    }
+}

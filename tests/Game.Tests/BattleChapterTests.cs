@@ -1,0 +1,292 @@
+using System;
+using System.Linq;
+using Core;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// What the battle and chapter tests share: each leaves the chapters as login gives them (30
+    /// stamina, nothing finished), the player's gold as it found it, its windows closed, and
+    /// fails on an exception the game logged meanwhile.
+    /// </summary>
+    public abstract class ChapterTestsBase : IDisposable
+    {
+        protected readonly GameFixture game;
+        protected readonly int gold;
+        readonly int logs;
+
+        static readonly WINDOW_DEF[] Windows =
+        {
+            WINDOW_DEF.TroopsWindow, WINDOW_DEF.ChapterActionRecoveryWindow, WINDOW_DEF.ChapterInfoWindow, WINDOW_DEF.ChapterRewardDetailWindow, WINDOW_DEF.ChapterBattleWindow, WINDOW_DEF.ChapterHallWindow,
+        };
+
+        protected ChapterTestsBase(GameFixture game)
+        {
+            this.game = game;
+            gold = Player.Instance.Gold;
+            logs = game.Logs.Count;
+        }
+
+        public void Dispose()
+        {
+            foreach (WINDOW_DEF window in Windows)
+            {
+                UIManager.Instance.CloseWindow(window);
+            }
+            Player.Instance.UpdateSource(gold - Player.Instance.Gold, 0, 0, 0);
+            Mgr.CurrentChapter = 1;
+            ResetChapters();
+            game.RunFrames(2);
+            string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
+            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
+        }
+
+        protected static ChapterBattleManager Mgr
+        {
+            get { return Player.Instance.ChapterBattleMgr; }
+        }
+
+        protected static string TextOf(Component owner, string field)
+        {
+            return owner.transform.Find(field).GetComponent<Text>().text;
+        }
+
+        /// <summary>
+        /// The chapters as login sends them, with these battles finished: 30 stamina, refilled
+        /// now.
+        /// </summary>
+        protected static void ResetChapters(params ushort[] finished)
+        {
+            ByteArray data = new ByteArray();
+            data.WriteInt16(30);
+            data.WriteInt32(ServerDateSync.Instance.ServerUTC);
+            data.WriteUInt16(0);
+            data.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600);
+            data.WriteUInt16((ushort)finished.Length);
+            foreach (ushort sid in finished)
+            {
+                data.WriteUInt16(sid);
+            }
+            data.WriteUInt16(0);
+            data.WriteUInt8(0);
+            data.WriteUInt16(0);
+            data.Position = 0;
+            Mgr.ReadBytes(data);
+        }
+
+        /// <summary>
+        /// A battle as BattleDataScene reads it: seed, winner, then each army (name, one hero, its
+        /// musketeers, horsemen and cannons).
+        /// </summary>
+        protected static void WriteBattle(ByteArray data, bool attackerWins)
+        {
+            data.WriteInt32(12345);
+            data.WriteUInt8((byte)(attackerWins ? 1 : 2));
+            foreach (string name in new[] { "Player10001", "##ChapterMap_1" })
+            {
+                data.WriteUTF8(name);
+                data.WriteInt8(1);
+                data.WriteUInt16(1);
+                data.WriteUInt8(0);
+                data.WriteUInt8(0);
+                foreach (ushort sid in new ushort[] { 101, 201, 301 })
+                {
+                    // sid, attack, defense, damage low and high, hp, soldiers, morale, crit, luck,
+                    // damage addition and reduction, then the attack speed.
+                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, 120, 100, 0, 0, 0, 0 })
+                    {
+                        data.WriteUInt16((ushort)value);
+                    }
+                    data.WriteUInt8(1);
+                }
+            }
+        }
+
+        protected static void WriteGoldAward(ByteArray data, int gold)
+        {
+            data.WriteInt32(0x0002);
+            data.WriteInt32(gold);
+        }
+    }
+
+    /// <summary>
+    /// The chapter campaign: the chapter hall, a chapter's battles, a battle fought in the battle
+    /// scene and its result.
+    /// </summary>
+    [Collection("Game")]
+    public class BattleChapterTests : ChapterTestsBase
+    {
+        public BattleChapterTests(GameFixture game) : base(game)
+        {
+        }
+
+        [Fact]
+        public void ChapterHall_ShowsTheOpenChaptersAndTheStamina()
+        {
+            UIWindow hall = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
+            game.RunFrames(2);
+
+            ChapterPointItem[] points = hall.GetComponentsInChildren<ChapterPointItem>(true);
+            Assert.Equal(new ushort[] { 1, 2 }, points.Select(p => p.Data.Sid));
+            Assert.True(points[0].gameObject.activeSelf);
+            // Chapter 2 opens when chapter 1 is passed.
+            Assert.False(points[1].gameObject.activeSelf);
+            Assert.Equal("30/60", TextOf(hall, "m_StrengthTxt"));
+        }
+
+        [Fact]
+        public void ChapterPoint_OpensTheChaptersBattlesWithTheHeroAtTheOpenOne()
+        {
+            UIWindow hall = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
+            game.RunFrames(2);
+            GameFixture.Click(hall.GetComponentsInChildren<ChapterPointItem>(true)[0], "m_PointBtn");
+            game.RunFrames(2);
+
+            ChapterBattleWindow window = Assert.IsType<ChapterBattleWindow>(UIManager.Instance.GetTopWindow());
+            BattleMapItem[] items = window.GetComponentsInChildren<BattleMapItem>(true);
+            Assert.Equal(new ushort[] { 1, 2 }, items.Select(i => i.Data.Sid));
+            Assert.Equal(ChapterBattleData.OpenState.Open, items[0].Data.State);
+            Assert.True(items[0].transform.Find("m_SmallNotPass").gameObject.activeSelf);
+            // The boss battle after it shows, not yet open.
+            Assert.True(items[1].transform.Find("m_BigNotPass").gameObject.activeSelf);
+            Assert.Equal(ChapterBattleData.OpenState.Show, items[1].Data.State);
+            CurrentBattleHero hero = window.GetComponentsInChildren<CurrentBattleHero>(true)[0];
+            Assert.True(hero.gameObject.activeSelf);
+            Assert.Equal(items[0].transform.position, hero.transform.position);
+        }
+
+        [Fact]
+        public void OpenBattle_PlaysItsDialogueThenShowsTheBattle()
+        {
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
+            game.RunFrames(2);
+            GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[0], "m_ItemButton");
+            game.RunFrames(2);
+
+            DialogueUI dialogue = UIManager.Instance.PromptRoot.GetComponentInChildren<DialogueUI>();
+            Assert.Equal("敌军先锋已到城下，准备迎战！", TextOf(dialogue, "m_contentTxt"));
+            Assert.Equal("参谋", TextOf(dialogue, "m_nameTxt"));
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterInfoWindow));
+            dialogue.OnPointerClick(null);
+            game.RunFrames(2);
+
+            ChapterInfoWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Equal(1, info.Data.Sid);
+            Assert.Equal("初出茅庐1~1", TextOf(info, "m_Title"));
+            Assert.Equal("30/60", TextOf(info, "m_SterengthCount"));
+            Assert.Equal("消耗6体力", info.transform.Find("m_AtkRichText").GetComponent<RichText>().text);
+            // Three troops of the enemy and the battle's award.
+            Assert.Equal(3, info.transform.Find("troop_panel").childCount);
+            Assert.True(info.transform.Find("m_AtkBtnObj").gameObject.activeSelf);
+            Assert.False(info.transform.Find("m_SweepBtnObj").gameObject.activeSelf);
+
+            // Attacking goes on to choose the troops that fight it.
+            GameFixture.Click(info, "m_AtkButton");
+            game.RunFrames(2);
+            TroopsWindow troops = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterInfoWindow));
+            Assert.Equal(Language.Trans("##8075"), troops.transform.Find("m_confirmBtn").GetComponent<UIButton>().Text);
+        }
+
+        [Fact]
+        public void WonBattle_PlaysInTheBattleSceneThenTheChapterShowsTheAwardAndOpensTheNextBattle()
+        {
+            ChapterBattleData first = Mgr.GetBattle(1);
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                WriteBattle(d, true);
+                d.WriteBoolean(true);
+                WriteGoldAward(d, 50);
+            });
+            new RqtChapterGetBattle(1, first).Exec();
+            game.RunUntil(() => game.Scenes.Last() == "BattleScene", 900);
+
+            Assert.Equal(ChapterBattleData.OpenState.Finish, first.State);
+            Assert.Equal(ChapterBattleData.OpenState.Open, Mgr.GetBattle(2).State);
+            Assert.Equal(24, Mgr.ActionCount);
+            Assert.Equal(gold + 50, Player.Instance.Gold);
+
+            // The player skips the battle to its result, and leaves it.
+            game.RunFrames(10);
+            BattleUI ui = UIManager.Instance.Stage.GetComponentInChildren<BattleUI>();
+            GameFixture.Click(ui, "skipBtn");
+            game.RunFrames(2);
+            ChapterResultPanel result = ui.GetComponentInChildren<ChapterResultPanel>();
+            Assert.True(result.IsVictory);
+            GameFixture.Click(result, "m_Skip");
+            game.RunUntil(() => game.InMainScene() && UIManager.Instance.IsOpen(WINDOW_DEF.ChapterBattleWindow), 900);
+            game.RunFrames(2);
+
+            // Back at the chapter: the award shows, then the hero walks on to the next battle.
+            Assert.NotNull(UIManager.Instance.CustomRoot.GetComponentInChildren<ShowAward>());
+            Assert.False(Mgr.AwardIsNoOpen);
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is ChapterInfoWindow, 600);
+            Assert.Equal(2, ((ChapterInfoWindow)UIManager.Instance.GetTopWindow()).Data.Sid);
+        }
+
+        [Fact]
+        public void LostBattle_SpendsOnlyTheStaminaAndTheChapterWaitsAtThatBattle()
+        {
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                WriteBattle(d, false);
+                d.WriteBoolean(false);
+            });
+            new RqtChapterGetBattle(1, Mgr.GetBattle(1)).Exec();
+            game.RunUntil(() => game.Scenes.Last() == "BattleScene", 900);
+
+            Assert.Equal(ChapterBattleData.OpenState.Open, Mgr.GetBattle(1).State);
+            Assert.Equal(ChapterBattleData.OpenState.Show, Mgr.GetBattle(2).State);
+            Assert.Equal(24, Mgr.ActionCount);
+            Assert.Equal(gold, Player.Instance.Gold);
+
+            game.RunFrames(10);
+            BattleUI ui = UIManager.Instance.Stage.GetComponentInChildren<BattleUI>();
+            GameFixture.Click(ui, "skipBtn");
+            game.RunFrames(2);
+            ChapterResultPanel result = ui.GetComponentInChildren<ChapterResultPanel>();
+            Assert.True(result.transform.Find("m_Defeat").gameObject.activeSelf);
+            GameFixture.Click(result, "m_Skip");
+            game.RunUntil(() => game.InMainScene() && UIManager.Instance.IsOpen(WINDOW_DEF.ChapterBattleWindow), 900);
+            game.RunFrames(120);
+
+            Assert.Null(UIManager.Instance.CustomRoot.GetComponentInChildren<ShowAward>());
+            Assert.False(Mgr.AwardIsNoOpen);
+            Assert.IsType<ChapterBattleWindow>(UIManager.Instance.GetTopWindow());
+        }
+
+        [Fact]
+        public void RefusedBattle_LeavesTheChapterAsItWas()
+        {
+            RqtChapterGetBattle request = new RqtChapterGetBattle(1, Mgr.GetBattle(1));
+            request.Exec();
+            game.RunUntil(() => request.Code != 0);
+            game.RunFrames(2);
+
+            Assert.Equal(ChapterBattleData.OpenState.Open, Mgr.GetBattle(1).State);
+            Assert.Equal(30, Mgr.ActionCount);
+            Assert.False(Mgr.AwardIsNoOpen);
+            Assert.True(game.InMainScene());
+        }
+
+        [Fact]
+        public void ChapterHall_ScrollsToTheChapterLastEntered()
+        {
+            // Chapter 2 is entered once chapter 1 is passed.
+            ResetChapters(1, 2);
+            Mgr.CurrentChapter = 2;
+            UIWindow hall = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
+            game.RunFrames(2);
+
+            ChapterPointItem second = hall.GetComponentsInChildren<ChapterPointItem>(true)[1];
+            ScrollRect view = hall.transform.Find("m_ScrollView").GetComponent<ScrollRect>();
+            Assert.True(second.gameObject.activeSelf);
+            Assert.Equal(-(second.transform.position.x - view.viewport.rect.width / 2), view.content.anchoredPosition.x, 3);
+        }
+    }
+}

@@ -1,0 +1,329 @@
+using System;
+using System.Linq;
+using Core;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The city: its buildings from the login, building and upgrading with the queue, speeding up,
+    /// cancelling, collecting resources, the city hall and the wall.
+    /// </summary>
+    [Collection("Game")]
+    public class CityTests : IDisposable
+    {
+        readonly GameFixture game;
+        readonly int gold, wood, iron, silver, wall, logs;
+
+        public CityTests(GameFixture game)
+        {
+            this.game = game;
+            Player p = Player.Instance;
+            gold = p.Gold; wood = p.Wood; iron = p.Iron; silver = p.Silver; wall = p.Wall.WallValue;
+            logs = game.Logs.Count;
+        }
+
+        /// <summary>
+        /// Closes the windows and gives the player back the city and resources of the login.
+        /// </summary>
+        public void Dispose()
+        {
+            UIManager.Instance.CloseAllWindows();
+            DecodeCity(1, null);
+            Player.Instance.SetGold(gold);
+            Player.Instance.SetSource(wood, iron, silver);
+            // A higher city hall raised the wall's maximum, and its value with it.
+            Player.Instance.Wall.SetWallStatus(wall, 0);
+            game.RunFrames(2);
+        }
+
+        /// <summary>
+        /// The city as the login sends it: the city hall at that level, and a lumber mill (id 500,
+        /// plot 3) holding 40 wood collected an hour ago, with its build in the queue, if given.
+        /// </summary>
+        static void DecodeCity(byte hallLevel, int? millCompletion)
+        {
+            ByteArray city = new ByteArray();
+            city.WriteUInt8((byte)(millCompletion == null ? 1 : 2));
+            city.WriteUInt16(1); city.WriteUInt16(1); city.WriteUInt8(hallLevel); city.WriteUInt8(0);
+            if (millCompletion != null)
+            {
+                city.WriteUInt16(14); city.WriteUInt16(500); city.WriteUInt8(1); city.WriteUInt8(3);
+                city.WriteInt32(40); city.WriteInt32(ServerDateSync.Instance.ServerUTC - 3600);
+                // The queue: build 9 of the mill in the main queue.
+                city.WriteUInt8(1);
+                city.WriteInt32(9); city.WriteInt32(millCompletion.Value); city.WriteInt32(500); city.WriteBoolean(false); city.WriteUInt8(0);
+            }
+            else
+            {
+                city.WriteUInt8(0);
+            }
+            city.Position = 0;
+            Player.Instance.City.Decode(city);
+            Player.Instance.UpdateStatusProperty(true);
+        }
+
+        void NoExceptions()
+        {
+            string[] errors = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception") || l.StartsWith("Error")).ToArray();
+            Assert.True(errors.Length == 0, string.Join("\n", errors));
+        }
+
+        static Building CityHall
+        {
+            get { return Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing); }
+        }
+
+        BuildingUpgradePanel OpenCityHall()
+        {
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.CenterbaseWindow, (int)CenterbaseWindow.PageIndex.Upgrade);
+            game.RunFrames(2);
+            return window.GetComponentInChildren<BuildingUpgradePanel>();
+        }
+
+        /// <summary>
+        /// Starts the city hall's upgrade from its window, the server answering with that completion.
+        /// </summary>
+        BuildingUpgradePanel StartUpgrade(int completion)
+        {
+            BuildingUpgradePanel panel = OpenCityHall();
+            game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(7); d.WriteInt32(completion); });
+            GameFixture.Click(panel, "upgradeButton");
+            game.RunUntil(() => Player.Instance.City.buildInfoMgr.Count == 1);
+            return panel;
+        }
+
+        static string Text(Component owner, string field)
+        {
+            return owner.transform.Find(field).GetComponent<Text>().text;
+        }
+
+        [Fact]
+        public void Upgrade_StartsInTheCityHallWindowTakesItsCostAndLevelsUpWhenTheTimeIsUp()
+        {
+            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 2);
+            Assert.Equal(wood - 1000, Player.Instance.Wood);
+            Assert.Equal(60, Player.Instance.City.buildInfoMgr.Infos[0].TotalTime);
+
+            game.RunUntil(() => CityHall.Level == 2, 300);
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            Assert.Equal("市政府 等级2", Text(UIManager.Instance.GetTopWindow(), "titleText"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void CoinUpgrade_LevelsUpAtOnceWithoutTheQueue()
+        {
+            BuildingUpgradePanel panel = OpenCityHall();
+            game.Answer(NetChannels.Building, RqtUpgradeBuildingImmediate.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 3); });
+            GameFixture.Click(panel, "coinUpgradeButton");
+            game.RunUntil(() => CityHall.Level == 2);
+
+            Assert.Equal(gold - 3, Player.Instance.Gold);
+            Assert.Equal(wood - 1000, Player.Instance.Wood);
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SpeedUp_ACoinFinishesTheRunningBuild()
+        {
+            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
+            game.Answer(NetChannels.Building, RqtAccelerateBuildByCoin.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 20); });
+            GameFixture.Click(panel, "coinUpgradeButton");
+            game.RunUntil(() => CityHall.Level == 2);
+
+            Assert.Equal(gold - 20, Player.Instance.Gold);
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Cancel_AfterTheConfirmPromptEmptiesTheQueueAndTakesTheRefund()
+        {
+            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
+            GameFixture.Click(panel, "cancelBtn");
+            Assert.Equal("确定取消建造？", game.Prompt().Info.text);
+            game.Answer(NetChannels.Building, RqtCancelBuild.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(wood - 500); d.WriteInt32(iron); d.WriteInt32(silver); });
+            GameFixture.Click(game.Prompt(), "confirmBtn");
+            game.RunUntil(() => Player.Instance.City.buildInfoMgr.Count == 0);
+
+            Assert.Equal(wood - 500, Player.Instance.Wood);
+            Assert.Equal(1, CityHall.Level);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void BuildResourceBuilding_OnAnEmptyPlotAddsItToTheCityAndQueuesItsBuild()
+        {
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)3);
+            game.RunFrames(2);
+            // The city has none of any kind: the first, the lumber mill, is chosen.
+            Assert.Equal("伐木场", Text(window, "_uiCurrentBuildingName"));
+            int completion = ServerDateSync.Instance.ServerUTC + 600;
+            game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteUInt16(501); d.WriteInt32(8); d.WriteInt32(completion); });
+            GameFixture.Click(window, "_uiBuildButton");
+            game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.SourceBuildingBuildWindow));
+
+            SourceBuilding mill = Player.Instance.City.GetSourceBuilding(3);
+            Assert.Equal(new object[] { (ushort)14, (ushort)501, (byte)0 }, new object[] { mill.Sid, mill.Id, mill.Level });
+            Assert.Equal(501, Player.Instance.City.buildInfoMgr.Get(8).BuildingId);
+            Assert.Equal(wood - 100, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Collect_TakesWhatTheLumberMillsHoldAndStartsThemAgain()
+        {
+            // The login's city with a lumber mill whose build is under way.
+            DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
+            SourceBuilding mill = Player.Instance.City.GetSourceBuilding(3);
+            // 40 held and an hour of 3600 an hour.
+            Assert.InRange(mill.SourceQuantity, 3640, 3642);
+            // Its upgrade from level 1 takes 60 seconds.
+            Assert.Equal(60, Player.Instance.City.buildInfoMgr.GetByBuildingId(500).TotalTime);
+
+            // As the mill's collect icon does.
+            game.Answer(NetChannels.Building, RqtCollectSource.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(3640); d.WriteInt32(0); d.WriteInt32(0); });
+            int sent = ServerDateSync.Instance.ServerUTC;
+            new RqtCollectSource(SourceBuildingType.FaMuChang).Exec();
+            game.RunUntil(() => Player.Instance.Wood == wood + 3640);
+
+            Assert.True(mill.LastCollectTime >= sent);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ResourceBuildingWindow_OpensOnUpgradeAndItsInfoTabShowsTheOutput()
+        {
+            DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
+            SourceBuilding mill = Player.Instance.City.GetSourceBuilding(3);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingWindow, (int)SourceBuildingWindow.PageIndex.Info, mill);
+            game.RunFrames(2);
+            Assert.True(window.GetComponentInChildren<BuildingUpgradePanel>() != null);
+
+            GameFixture.Click(window, "btngroup/Info");
+            game.RunFrames(2);
+            SourceInfoPanel info = window.GetComponentInChildren<SourceInfoPanel>();
+            Assert.Equal(new[] { "木材", "3,600/h", "10,000" }, new[] { Text(info, "sourceName"), Text(info, "productTxt"), Text(info, "capacityTxt") });
+            NoExceptions();
+        }
+
+        [Fact]
+        public void CityHallDetails_ListWhatEachLevelNeeds()
+        {
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.CenterbaseWindow, (int)CenterbaseWindow.PageIndex.Detail);
+            game.RunFrames(2);
+
+            CityHallDetailItem[] rows = window.GetComponentsInChildren<CityHallDetailItem>();
+            Assert.Equal(2, rows.Length);
+            // Level 3 needs a lumber mill at level 1.
+            Assert.Equal("伐木场 1级", Text(rows[1], "m_cityHallLevel"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Wall_RepairInTheBarracksDefenseTabRaisesTheWallValue()
+        {
+            CityWall wall = Player.Instance.Wall;
+            Assert.Equal(1000, wall.WallValue);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.BarracksWindow, (int)BarracksWindow.PageIndex.Defense);
+            game.RunFrames(2);
+            CityDefendSettingPanel panel = window.GetComponentInChildren<CityDefendSettingPanel>();
+            Assert.Equal("1,000/2,000", Text(panel, "m_defenceValueTxt"));
+
+            game.Answer(NetChannels.Building, RqtAddDefenceValue.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(1500); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
+            // The repair button's handler.
+            panel.DefenceAddButtonClick();
+            game.RunUntil(() => Text(panel, "m_defenceValueTxt") == "1,500/2,000");
+            Assert.Equal(1500, wall.WallValue);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void CityAward_GivesTheAwardAndShowsItsPop()
+        {
+            int date = ServerDateSync.Instance.ServerUTC;
+            game.Answer(NetChannels.Building, RqtBuildAward.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(date); d.WriteUInt8(1); d.WriteInt32(0x0004); d.WriteInt32(500); });
+            // As the main scene asks when the city hall is above the last award's level.
+            new RqtBuildAward().Exec();
+            game.RunUntil(() => Player.Instance.Wood == wood + 500);
+
+            Assert.Equal(date, Player.Instance.MainState.GetState(MainStateEnum.CITY_AWARD));
+            BuildingAwardPop pop = UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>();
+            Assert.True(pop != null);
+            game.RunFrames(10);
+            UnityEngine.Object.Destroy(pop.gameObject);
+            game.RunFrames(1);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void BuildingView_StopsFollowingDragsWhileAWindowIsOpen()
+        {
+            PinchZoom zoom = MainScene.Instance.transform.Find("uiBuildingContainer").GetComponent<PinchZoom>();
+            UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)1);
+            game.RunFrames(1);
+            Assert.False(zoom.enabled);
+
+            UIManager.Instance.CloseWindow(WINDOW_DEF.SourceBuildingBuildWindow);
+            game.RunFrames(2);
+            Assert.True(zoom.enabled);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Upgrade_RefusedByTheServerTakesNothingAndQueuesNothing()
+        {
+            BuildingUpgradePanel panel = OpenCityHall();
+            // No answer: the server refuses.
+            GameFixture.Click(panel, "upgradeButton");
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("Code: 1 , At Class:RqtUpgradeBuilding")));
+            game.RunFrames(1);
+
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            Assert.Equal(wood, Player.Instance.Wood);
+            Assert.Equal(1, CityHall.Level);
+        }
+
+        [Fact]
+        public void Build_EndingWithinASecondIsDoneAtOnceWithoutTheQueue()
+        {
+            BuildingUpgradePanel panel = OpenCityHall();
+            int now = ServerDateSync.Instance.ServerUTC;
+            game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(7); d.WriteInt32(now + 1); });
+            GameFixture.Click(panel, "upgradeButton");
+            game.RunUntil(() => CityHall.Level == 2 || Player.Instance.City.buildInfoMgr.Count > 0);
+
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            Assert.Equal(2, CityHall.Level);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Upgrade_NeedingABuildingTheCityLacksIsGreyedOut()
+        {
+            // Level 3 needs a lumber mill at level 1, which the city has not.
+            DecodeCity(2, null);
+            BuildingUpgradePanel panel = OpenCityHall();
+
+            Assert.True(panel.transform.Find("upgradeButton").GetComponent<UIButton>().IsGray);
+            Assert.True(panel.transform.Find("coinUpgradeButton").GetComponent<UIButton>().IsGray);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void BuildWindow_OffersTheKindOfResourceBuildingTheCityHasFewestOf()
+        {
+            // A lumber mill on plot 3: the iron mine comes first.
+            DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)4);
+            game.RunFrames(1);
+
+            Assert.Equal("铁矿厂", Text(window, "_uiCurrentBuildingName"));
+            NoExceptions();
+        }
+    }
+}

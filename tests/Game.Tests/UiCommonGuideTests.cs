@@ -1,0 +1,328 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Core;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// ui-common: the forced guide, its census, and hints (shortcuts, menus, buildings).
+    /// </summary>
+    [Collection("Game")]
+    public class UiCommonGuideTests
+    {
+        readonly GameFixture game;
+        readonly int logsBefore;
+
+        public UiCommonGuideTests(GameFixture game)
+        {
+            this.game = game;
+            logsBefore = game.Logs.Count;
+        }
+
+        /// <summary>
+        /// The exceptions logged since the test began.
+        /// </summary>
+        string[] Exceptions()
+        {
+            return game.Logs.Skip(logsBefore).Where(l => l.StartsWith("Exception")).ToArray();
+        }
+
+        [Fact]
+        public void ForceGuide_NewPlayerIsAtStep100ItsTriggerShowsTheArrowAndCompletingItSavesAndGoesOn()
+        {
+            Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_LAUNCH));
+            GameObject target = new GameObject("GuideTarget");
+            target.AddComponent<RectTransform>();
+            target.transform.SetParent(UIManager.Instance.Stage, false);
+            try
+            {
+                GuideTrigger trigger = GuideTrigger.Attach(target);
+                trigger.GuideID = GuideEnum.STEP_LAUNCH;
+                game.RunFrames(2);
+                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
+                Assert.NotNull(arrow);
+
+                game.Answer(NetChannels.PlayerInfo, RqtForceGuide.TYPE, d => d.WriteUInt8(0));
+                trigger.CompleteStep();
+                game.RunUntil(() => game.Logs.Any(l => l.Contains("Code: 0 , At Class:RqtForceGuide")));
+                Assert.Equal(100, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
+                Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_BUILD_WOOD));
+                Assert.True(arrow == null);
+            }
+            finally
+            {
+                Object.Destroy(target);
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+                GuideTriggerControl.Instance.Init();
+                game.RunFrames(1);
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void ForceGuide_TappingTheMaskSixTimesOffersToSkipAndConfirmEndsTheGuide()
+        {
+            GameObject target = new GameObject("GuideTarget");
+            target.AddComponent<RectTransform>();
+            target.transform.SetParent(UIManager.Instance.Stage, false);
+            try
+            {
+                GuideTrigger.Attach(target).GuideID = GuideEnum.STEP_LAUNCH;
+                game.RunFrames(2);
+                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
+                for (int i = 0; i < 5; i++)
+                {
+                    arrow.MaskClick();
+                }
+                game.RunFrames(1);
+                Assert.Null(game.Prompt());
+                arrow.MaskClick();
+                game.RunFrames(1);
+                Assert.Equal(Language.Trans("##1800"), game.Prompt().Info.text);
+                GameFixture.Click(game.Prompt(), "cancelBtn");
+                Assert.False(GuideTriggerControl.Instance.IsCompleteForceGuide());
+
+                arrow.MaskClick();
+                game.RunFrames(1);
+                game.Answer(NetChannels.PlayerInfo, RqtSkipGuide.TYPE, d => d.WriteUInt8(0));
+                GameFixture.Click(game.Prompt(), "confirmBtn");
+                game.RunUntil(() => game.Logs.Any(l => l.Contains("Code: 0 , At Class:RqtSkipGuide")));
+                Assert.True(GuideTriggerControl.Instance.IsCompleteForceGuide());
+                Assert.Equal(260, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
+                game.RunFrames(1);
+                Assert.True(arrow == null);
+            }
+            finally
+            {
+                Object.Destroy(target);
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+                GuideTriggerControl.Instance.Init();
+                game.RunFrames(1);
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void ForceGuide_ResumesAfterTheSavedStepAsTheCityStandsAndAFinishedGuideStaysOff()
+        {
+            try
+            {
+                // Saved 110 (wood camp): the barracks is not built yet, so the guide resumes at 120.
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 110);
+                GuideTriggerControl.Instance.Init();
+                Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_UNLOCK_C));
+                Assert.True(GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_BUILD_WOOD));
+                Assert.False(GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_UNLOCK_C));
+                // Only the step in progress can be completed.
+                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_RECRUIT_C);
+                Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_UNLOCK_C));
+
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 250);
+                GuideTriggerControl.Instance.Init();
+                Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_TERMINAL));
+
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+                GuideTriggerControl.Instance.Init();
+                Assert.True(GuideTriggerControl.Instance.IsCompleteForceGuide());
+                Assert.True(GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_LADY_GAME));
+            }
+            finally
+            {
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+                GuideTriggerControl.Instance.Init();
+            }
+        }
+
+        [Fact]
+        public void ForceGuide_TheArrowHidesWhileAWindowOfTheTriggersListIsOpen()
+        {
+            GameObject target = new GameObject("GuideTarget");
+            target.AddComponent<RectTransform>();
+            target.transform.SetParent(UIManager.Instance.Stage, false);
+            try
+            {
+                GuideTrigger trigger = GuideTrigger.Attach(target);
+                trigger.GuideID = GuideEnum.STEP_LAUNCH;
+                trigger.SetHideWindowKey(WINDOW_DEF.ShieldCheckWindow);
+                game.RunFrames(2);
+                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
+
+                UIManager.Instance.ShowWindow(WINDOW_DEF.ShieldCheckWindow);
+                Assert.False(arrow.gameObject.activeSelf);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.ShieldCheckWindow);
+                game.RunFrames(1);
+                Assert.True(arrow.gameObject.activeSelf);
+            }
+            finally
+            {
+                UIManager.Instance.CloseAllWindows();
+                Object.Destroy(target);
+                game.RunFrames(1);
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void Hint_AMenuHintClosesTheWindowsAndPointsTheHandAtItsElementForAWhile()
+        {
+            GameObject layer = new GameObject("HintsLayer");
+            layer.AddComponent<RectTransform>();
+            layer.transform.SetParent(UIManager.Instance.HintRoot, false);
+            Resources.FillSceneReferences(layer.AddComponent<HintsLayer>());
+            GameObject menu = new GameObject("HeroMenu");
+            menu.AddComponent<RectTransform>();
+            menu.transform.SetParent(UIManager.Instance.Stage, false);
+            UILocationHint element = menu.AddComponent<UILocationHint>();
+            // The scene sets the element's hint id: the hero menu of the grow guide's shortcuts.
+            typeof(HintEmlent).GetField("_hintID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element, (ushort)AssignGuideWindow.HEROMENU);
+            try
+            {
+                UIManager.Instance.ShowWindow(WINDOW_DEF.ShieldCheckWindow);
+                HintExtendManger.Instance.Hint((ushort)AssignGuideWindow.HEROMENU);
+                game.RunFrames(1);
+
+                Assert.Equal(0, UIManager.Instance.GetWindowCount());
+                Assert.True(element.IsHinting);
+                GameObject hand = layer.transform.Find("_uiHand").gameObject;
+                Assert.True(hand.activeSelf);
+                game.RunFrames(100);
+                Assert.False(hand.activeSelf);
+            }
+            finally
+            {
+                UIManager.Instance.CloseAllWindows();
+                Object.Destroy(layer);
+                Object.Destroy(menu);
+                game.RunFrames(1);
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void Hint_ToABuildingStartsAtOnceInTheCityAndAQueuedOneWhenTheCityShowsAgain()
+        {
+            Receiver hints = new Receiver("Hint_Start");
+            try
+            {
+                HintUtils.ToBuilding_CenterBase(CenterbaseWindow.PageIndex.Upgrade);
+                Assert.Equal(new object[] { (int)BuildingType.ShiZhengTing, CenterbaseWindow.PageIndex.Upgrade, false }, hints.Args.Single());
+
+                UIManager.Instance.ShowWindow(WINDOW_DEF.ShieldCheckWindow);
+                Player.Instance.ViewStates.Enqueue(new ViewStates.HintState((int)BuildingType.BuBingYing, InfantryBattalionWindow.PageIndex.ArmyRecruit, true));
+                game.RunFrames(2);
+                Assert.Single(hints.Args);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.ShieldCheckWindow);
+                game.RunUntil(() => hints.Args.Count == 2);
+                Assert.Equal(new object[] { (int)BuildingType.BuBingYing, InfantryBattalionWindow.PageIndex.ArmyRecruit, true }, hints.Args[1]);
+            }
+            finally
+            {
+                hints.UnRegistAllCmd();
+                UIManager.Instance.CloseAllWindows();
+            }
+        }
+
+        [Fact]
+        public void GrowGuide_ShowsThePlayersRanksAndAShortcutClosesTheWindowsAndStartsItsHint()
+        {
+            Receiver hints = new Receiver("Hint_Start");
+            int[] ranksBefore = Player.Instance.RankMgr._myRank.Keys.ToArray();
+            try
+            {
+                UIWindow more = UIManager.Instance.ShowWindow(WINDOW_DEF.MoreWindow);
+                foreach (int place in new[] { 12, 34, 56, 78 })
+                {
+                    game.Answer(NetChannels.Rank, RqtGetMyRank.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(place); });
+                }
+                GameFixture.Click(more, "AssignGuideBtn");
+                AssignGuideWindow window = (AssignGuideWindow)UIManager.Instance.GetTopWindow();
+                game.RunUntil(() => Player.Instance.RankMgr._myRank.ContainsKey(9) && Player.Instance.RankMgr._myRank[9] == 78);
+                game.RunFrames(1);
+                Assert.Equal(Player.Instance.RankMgr._myRank.Values.Take(4).Select(r => r.ToString()),
+                    Enumerable.Range(0, 4).Select(i => window.transform.Find("Rank" + i).GetComponent<Text>().text));
+
+                // The city hall shortcut.
+                window.transform.Find("GuideGroup/Guide0").GetComponent<Clickable>().OnClick.Invoke();
+                Assert.Equal(0, UIManager.Instance.GetWindowCount());
+                Assert.Equal(new object[] { (int)BuildingType.ShiZhengTing, (int)CenterbaseWindow.PageIndex.Upgrade }, hints.Args.Single());
+            }
+            finally
+            {
+                hints.UnRegistAllCmd();
+                UIManager.Instance.CloseAllWindows();
+                foreach (int type in new[] { 3, 5, 7, 9 }.Except(ranksBefore))
+                {
+                    Player.Instance.RankMgr._myRank.Remove(type);
+                }
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void Hint_UpgradeGoesToTheRecommendedBuildingAndAnUnknownSpecialIdIsDropped()
+        {
+            Receiver hints = new Receiver("Hint_Start");
+            try
+            {
+                // With no wood camp yet, the city recommends building one on a free resource slot.
+                HintExtendManger.Instance.Hint(HintConst.OP_UPGRADE);
+                byte loc;
+                Assert.Equal((ushort)BuildingType.FaMuChang, Player.Instance.City.GetRecommendUpgrade(out loc));
+                Assert.Equal(new object[] { HintExtendManger.HINT_SOURCE, loc, 1 }, hints.Args.Single());
+                Assert.False(HintExtendManger.Instance.HaveGuide);
+
+                HintExtendManger.Instance.Hint((ushort)1009);
+                Assert.Single(hints.Args);
+                Assert.False(HintExtendManger.Instance.HaveGuide);
+            }
+            finally
+            {
+                hints.UnRegistAllCmd();
+            }
+        }
+
+        [Fact]
+        public void GuideCensus_AStepIsReportedUntilTheServerHasItThenNoneAtOrBelowIt()
+        {
+            System.Func<int> sent = () => game.Logs.Count(l => l.Contains("class is : NetGuideCensus"));
+            int before = sent();
+            try
+            {
+                game.Answer(NetChannels.PlayerInfo, NetGuideCensus.TYPE, d => d.WriteUInt8(0));
+                Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.EnterCityTalk);
+                game.RunUntil(() => game.Logs.Any(l => l.Contains("Code: 0 , At Class:NetGuideCensus")));
+                Assert.Equal(before + 1, sent());
+
+                Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.EnterCityTalk);
+                Player.Instance.GuideCensusManager.SendCensus(GuideCensusManager.EnterCity);
+                Assert.Equal(before + 1, sent());
+            }
+            finally
+            {
+                Player.Instance.GuideCensusManager.SaveStep(0);
+            }
+        }
+
+        /// <summary>
+        /// Records the arguments of each dispatch of a command.
+        /// </summary>
+        class Receiver : ICmdReceiver
+        {
+            public readonly List<object[]> Args = new List<object[]>();
+
+            public Receiver(string cmd)
+            {
+                this.RegistCmd(cmd);
+            }
+
+            public void HandlerCmd(string cmd, params object[] args)
+            {
+                Args.Add(args);
+            }
+        }
+    }
+}

@@ -1,0 +1,382 @@
+using System.Linq;
+using Core;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The world map: entering and leaving it, the map data of the visible cells, the cell menu and
+    /// what it leads to (player info, scouting, moving the city, bookmarks), marches, the miracle
+    /// war, wanted; and the player's country.
+    /// </summary>
+    [Collection("Game")]
+    public class WorldMapTests
+    {
+        readonly GameFixture game;
+        int logStart;
+
+        public WorldMapTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        /// <summary>
+        /// As the city's map button (BattleWorldMenu): through the loading scene into the map, whose
+        /// first map data request gets another player's city at (103, 101) (id 20002) and the routes
+        /// given.
+        /// </summary>
+        void EnterMap(System.Action<ByteArray> routes = null)
+        {
+            logStart = game.Logs.Count;
+            game.Answer(NetChannels.Maps, NetGetMapData.TYPE, b =>
+            {
+                b.WriteUInt8(0);
+                b.WriteUInt16(1);
+                b.WriteUInt8((byte)MapDataBase.MapDataType.Player);
+                b.WriteInt16(103).WriteInt16(101).WriteInt32(20002).WriteInt8(5).WriteInt32(0).WriteInt32(0);
+                b.WriteUTF8("Neighbour").WriteInt32(0).WriteUTF8("").WriteUInt16(2);
+                if (routes == null)
+                {
+                    b.WriteUInt16(0);
+                }
+                else
+                {
+                    routes(b);
+                }
+            });
+            MapManager.Instance.EnterMap();
+            game.RunUntil(() => MapWorldScene.Instance != null && game.Scenes.Last() == "BattleMapScene", 900);
+            game.RunUntil(() => MapCellManager.Instance.GetCellByPosition(103, 101).MapData != null);
+        }
+
+        /// <summary>
+        /// As the map's city button (MapUiBottomView); no exception on the way.
+        /// </summary>
+        void LeaveMap()
+        {
+            MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>().OnSwitchButtonClick();
+            game.RunUntil(game.InMainScene, 900);
+            string[] exceptions = game.Logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
+            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
+        }
+
+        /// <summary>
+        /// Taps the cell as MapEventControl does once its ray hits the floor: the menu it shows.
+        /// </summary>
+        static MapCellMenuPanel TapCell(int x, int y)
+        {
+            MapEventControl.Instance.SelectCellByPosition(new Vector3(x * 5 + 2.5f, 0, y * 5 + 2.5f));
+            return MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuPanel>().First(m => m.IsShow);
+        }
+
+        /// <summary>
+        /// The shown menu's button of that function.
+        /// </summary>
+        static UIButton MenuButton(MapEnumManager.MapFunctionEnum function)
+        {
+            return MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuBtn>().First(b => b.FunctionEnum == function).GetComponent<UIButton>();
+        }
+
+        /// <summary>
+        /// A route as RouteDataBase.ReadByte reads it, from the city (100, 100) to (103, 101).
+        /// </summary>
+        static ByteArray WriteRoute(ByteArray b, int id, RouteDataBase.StatusEnum status)
+        {
+            b.WriteInt32(id).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
+            b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.Player).WriteUTF8("Neighbour").WriteInt32(0);
+            b.WriteInt16(100).WriteInt16(100).WriteInt16(103).WriteInt16(101).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)status);
+            return b;
+        }
+
+        [Fact]
+        public void EnterMap_CentresOnTheCityAndShowsTheCitiesOfTheVisibleTiles_LeaveReturnsToTheCity()
+        {
+            EnterMap();
+            try
+            {
+                Assert.Equal(100, MapWorldScene.Instance.CenterGP.X);
+                Assert.Equal(100, MapWorldScene.Instance.CenterGP.Y);
+                MapDataPlayer city = (MapDataPlayer)MapCellManager.Instance.GetCellByPosition(103, 101).MapData;
+                Assert.Equal("Neighbour", city.Name);
+                Assert.Equal(20002, city.Sid);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+            Assert.True(MapWorldScene.Instance == null);
+        }
+
+        [Fact]
+        public void CellMenu_PlayerInfoShowsTheOtherPlayerAsTheServerTellsIt()
+        {
+            EnterMap();
+            try
+            {
+                TapCell(103, 101);
+                UIButton info = MenuButton(MapEnumManager.MapFunctionEnum.PlayerInfo);
+                game.Answer(NetChannels.PlayerInfo, RqtGetOtherPlayerInfo.TYPE, b =>
+                {
+                    b.WriteUInt8(0);
+                    b.WriteUInt16(2).WriteUInt8(3).WriteUTF8("").WriteUTF8("Neighbour").WriteInt32(0).WriteInt32(12345).WriteBoolean(false);
+                });
+                info.onClick.Invoke();
+                Transform name = UIManager.Instance.GetTopWindow().transform.Find("Content_Bg/Top_Panel/Name_Txt");
+                game.RunUntil(() => name.GetComponent<UIText>().text == "Neighbour");
+                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.MapPlayerInfoWindow));
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapPlayerInfoWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Bookmarks_TheListComesWithTheMapAndTheMenusCollectSavesTheCell()
+        {
+            game.Answer(NetChannels.Maps, NetMapGetCollect.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteUInt16(50).WriteUInt16(60).WriteUInt8(2).WriteUTF8("Mine"));
+            EnterMap();
+            try
+            {
+                Assert.Equal("Mine", MapCollectManager.Instance.CollectDy["50,60"].Name);
+                TapCell(105, 106).LeftOnClick();
+                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
+                game.Answer(NetChannels.Maps, NetMapAddCollect.TYPE, b => b.WriteUInt8(0));
+                // As the window's confirm with the first type chosen.
+                MapCollectManager.Instance.ChangeCollect(105, 106, 1, "Camp");
+                game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
+                Assert.Equal("Camp", MapCollectManager.Instance.CollectDy["105,106"].Name);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Scout_TheWindowPaysItsSilverAndTheScoutsSetOut()
+        {
+            EnterMap();
+            int silver = Player.Instance.Silver;
+            PlayerRouteManager scouts = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.SCOUT);
+            try
+            {
+                // As the menu's scout button with a watchtower.
+                MapScoutWindow window = (MapScoutWindow)UIManager.Instance.ShowWindow(WINDOW_DEF.MapScoutWindow, new GamePosition(103, 101), 20002);
+                game.Answer(NetChannels.Maps, NetMapScout.TYPE, b => WriteRoute(b.WriteUInt8(0), 71, RouteDataBase.StatusEnum.GO));
+                window.SureOnClick();
+                game.RunUntil(() => scouts.GetMarchDataById(71) != null);
+                Assert.Equal(silver - 2, Player.Instance.Silver);
+                Assert.Equal(103, scouts.GetMarchDataById(71).TargetX);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapScoutWindow));
+            }
+            finally
+            {
+                scouts.RemoveMarch(71);
+                Player.Instance.UpdateSource(0, 0, 0, silver - Player.Instance.Silver);
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Scout_WithoutAWatchtowerTheMenuOnlyTellsSo()
+        {
+            EnterMap();
+            try
+            {
+                TapCell(103, 101);
+                MenuButton(MapEnumManager.MapFunctionEnum.Scout).onClick.Invoke();
+                game.RunFrames(2);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapScoutWindow));
+                Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
+                    tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Language.Trans("##14370"));
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void March_ItsLineIsOnTheMapAndItsMenuSpeedsItUp()
+        {
+            // A march of mine on its way to the neighbour: in the map data's routes and in the
+            // player's marches, as the server tells them.
+            EnterMap(b => WriteRoute(b.WriteUInt16(1).WriteUInt8((byte)RouteDataBase.RouteTypeEnum.MARCH), 81, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(0).WriteInt32(500));
+            PlayerRouteManager marches = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            ByteArray march = new ByteArray();
+            WriteRoute(march, 81, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(0).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+            Player.Instance.RouteGroup.AddRoute(new ByteArray(march.Bytes()), RouteDataBase.RouteTypeEnum.MARCH);
+            int gold = Player.Instance.Gold;
+            try
+            {
+                MapRoutePrefabScript line = MapRouteManager.Instance.GetComponentsInChildren<MapRoutePrefabScript>().Single(l => l.IsActive);
+                Assert.Equal(103, line.Model.TargetX);
+                // The tap on the line, as MapEventControl shows the menu of one's own march.
+                MapMenuControl.Instance.ShowMenu(line.Model.TargetX, line.Model.TargetY, Vector2.zero, MapEnumManager.MapCellStateEnum.ForwardMarch, line.Model);
+                MenuButton(MapEnumManager.MapFunctionEnum.SpeedUp).onClick.Invoke();
+                game.RunFrames(2);
+                PropQuickItem item = UIManager.Instance.GetTopWindow().GetComponentsInChildren<PropQuickItem>().First();
+                game.Answer(NetChannels.Maps, NetMapSpeedUp.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 20).WriteUInt16(200).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 30));
+                item.ButtonClick();
+                game.RunUntil(() => Player.Instance.Gold == gold - 20);
+                Assert.Equal(0.2f, marches.GetMarchDataById(81).Speed);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapSpeedPropUseWindow);
+            }
+            finally
+            {
+                marches.RemoveMarch(81);
+                Player.Instance.SetGold(gold);
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Wanted_AnItemSearchesItsTargetAndTheMapGoesThere()
+        {
+            EnterMap();
+            int count = Player.Instance.DailyState.GetState(DailyStateType.WantedCount);
+            try
+            {
+                MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>().WantedOnClick();
+                game.RunFrames(2);
+                MapWantedItem item = UIManager.Instance.GetTopWindow().GetComponentsInChildren<MapWantedItem>().Single();
+                game.Answer(NetChannels.Maps, NetMapWanted.TYPE, b => b.WriteUInt8(0).WriteBoolean(true).WriteInt16(110).WriteInt16(120));
+                item.GetComponent<UIButton>().onClick.Invoke();
+                game.RunUntil(() => MapWorldScene.Instance.CenterGP.X == 110 && MapWorldScene.Instance.CenterGP.Y == 120);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapWantedWindow));
+                Assert.Equal(count + 1, Player.Instance.DailyState.GetState(DailyStateType.WantedCount));
+            }
+            finally
+            {
+                Player.Instance.DailyState.SetState(DailyStateType.WantedCount, count);
+                LeaveMap();
+            }
+        }
+
+        /// <summary>
+        /// The country prompt of the player info (PlayerInfoView), with the country of that sid
+        /// chosen, as its item's click.
+        /// </summary>
+        ModifyCountryPrompt ShowCountryPrompt(ushort sid)
+        {
+            ModifyCountryPrompt.Show();
+            game.RunFrames(2);
+            ModifyCountryPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ModifyCountryPrompt>();
+            prompt.GetComponentsInChildren<ModifyCountryItem>().Single(i => i.Data != null && i.Data.Sid == sid).OnClick();
+            return prompt;
+        }
+
+        [Fact]
+        public void Country_ThePromptSavesTheChosenCountry()
+        {
+            ushort area = Player.Instance.AreaCode;
+            ModifyCountryPrompt prompt = ShowCountryPrompt(3);
+            Assert.Equal(3, prompt.GetComponentsInChildren<ModifyCountryItem>().Count(i => i.Data != null));
+            game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(0));
+            prompt.OnClickSaveButton();
+            game.RunUntil(() => prompt == null);
+            Assert.Equal(3, Player.Instance.AreaCode);
+            Player.Instance.SetAreaCode(area);
+        }
+
+        [Fact]
+        public void Country_ARefusalKeepsThePromptAndTheCountry()
+        {
+            ushort area = Player.Instance.AreaCode;
+            ModifyCountryPrompt prompt = ShowCountryPrompt(2);
+            UIButton save = prompt.transform.Find("_uiSaveButton").GetComponent<UIButton>();
+            game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(3).WriteBoolean(false));
+            prompt.OnClickSaveButton();
+            Assert.True(save.IsGray);
+            game.RunUntil(() => !save.IsGray);
+            Assert.True(prompt != null && save.enabled);
+            Assert.Equal(area, Player.Instance.AreaCode);
+            prompt.Close();
+        }
+
+        [Fact]
+        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituation()
+        {
+            // The open miracles, as the city asks for them on entering: the small miracle 1.
+            int now = (int)ServerDateSync.Instance.ServerUTC;
+            game.Answer(NetChannels.Miracle, NetMapGetMiracleState.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteInt16(1).WriteUInt8(1).WriteInt32(now).WriteInt32(now + 3600).WriteInt32(0));
+            new NetMapGetMiracleState().Exec();
+            game.RunUntil(() => MapMiracleManager.Instance.GetMiracleInfo().Count == 1);
+            EnterMap();
+            try
+            {
+                MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
+                // A tap on the site, as MapEventControl shows its menu.
+                MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
+                game.Answer(NetChannels.Miracle, NetMapGetMiracleWarInfo.TYPE, b => b.WriteUInt8(0).WriteInt16(0));
+                MenuButton(MapEnumManager.MapFunctionEnum.WarSituation).onClick.Invoke();
+                UIWindow window = UIManager.Instance.GetTopWindow();
+                Assert.IsType<MapMiracleWarWindow>(window);
+                game.RunUntil(() => window.transform.Find("warTip").gameObject.activeSelf && !window.transform.Find("tip").gameObject.activeSelf);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleWarWindow);
+            }
+            finally
+            {
+                MapMiracleManager.Instance.ClearList();
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void MoveCity_TheMenuOffersTheMoveItemAndTheCityMovesWithTheMap()
+        {
+            EnterMap();
+            int gold = Player.Instance.Gold;
+            int wall = Player.Instance.Wall.WallValue, fire = Player.Instance.Wall.OutFireDate;
+            try
+            {
+                TapCell(105, 106);
+                MenuButton(MapEnumManager.MapFunctionEnum.MoveBase).onClick.Invoke();
+                PropBuyOrUseWindow window = (PropBuyOrUseWindow)UIManager.Instance.GetTopWindow();
+                Assert.Equal(2103, window.PropSid);
+                game.Answer(NetChannels.Maps, NetMapMoveBase.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 500));
+                // As the window's buy button with the item on sale.
+                window.UseAction();
+                game.RunUntil(() => Player.Instance.WorldX == 105 && Player.Instance.WorldY == 106);
+                Assert.Equal(gold - 500, Player.Instance.Gold);
+                Assert.Equal(105, MapWorldScene.Instance.CenterGP.X);
+                Assert.Equal(106, MapWorldScene.Instance.CenterGP.Y);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+            }
+            finally
+            {
+                Player.Instance.UpdatePositon(100, 100);
+                Player.Instance.Wall.SetWallStatus(wall, fire);
+                Player.Instance.SetGold(gold);
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void MoveCity_WhileTroopsAreOutTheMenuOnlyTellsSo()
+        {
+            EnterMap();
+            PlayerRouteManager scouts = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.SCOUT);
+            ByteArray scout = new ByteArray();
+            WriteRoute(scout, 72, RouteDataBase.StatusEnum.GO);
+            Player.Instance.RouteGroup.AddRoute(new ByteArray(scout.Bytes()), RouteDataBase.RouteTypeEnum.SCOUT);
+            try
+            {
+                TapCell(105, 106);
+                MenuButton(MapEnumManager.MapFunctionEnum.MoveBase).onClick.Invoke();
+                game.RunFrames(2);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
+                Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
+                    tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Language.Trans("##3190"));
+            }
+            finally
+            {
+                scouts.RemoveMarch(72);
+                LeaveMap();
+            }
+        }
+    }
+}
