@@ -51,7 +51,7 @@ namespace Host
         /// Builds the first scene, then Main with the launcher's parameters; both start on the
         /// next frame. Later scenes are built as they load.
         /// </summary>
-        public static Main Start()
+        public static void Start()
         {
             SceneManager.sceneLoaded += (scene, mode) => BuildScene(scene.name, false);
             BuildScene(SCENE_DEF.LaunchScene.ToString(), true);
@@ -60,10 +60,9 @@ namespace Host
             // and Main.
             GameObject go = new GameObject("Main");
             go.AddComponent<AudioManager>();
-            Main main = go.AddComponent<Main>();
+            go.AddComponent<Main>();
             // The launcher reaches it by name; false: a first start, not a reload.
             go.SendMessage("SetInitParamFromLauncher", new object[] { false });
-            return main;
         }
 
         /// <summary>

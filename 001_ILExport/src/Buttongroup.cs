@@ -24,7 +24,7 @@ public class Buttongroup : MonoBehaviour
         get { return selectButton; }
     }
 
-    protected virtual void Awake()
+    private void Awake()
     {
         for (int i = 0; i < buttons.Count; i++)
         {

@@ -143,7 +143,6 @@ public class DialogueUI : MonoBehaviour, IPointerClickHandler
         m_content = null;
         transform.SetParent(null);
         Destroy(gameObject);
-        CMDCenter.DispatchCmd(CMDDef.CloseDialogueRole);
         m_callback?.Invoke();
     }
 }

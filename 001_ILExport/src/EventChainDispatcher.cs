@@ -9,16 +9,16 @@ using UnityEngine.EventSystems;
 /// </summary>
 public static class EventChainDispatcher
 {
-    public static readonly Func<IMyPointerDownHandler, BaseEventData, bool> MyPointerDownHandler = (h, d) => h.OnMyPointerDown(d as PointerEventData);
-    public static readonly Func<IMyUpPointerDownHandler, BaseEventData, bool> MyUpPointerDownHandler = (h, d) => h.OnMyUpPointerDown(d as PointerEventData);
-    public static readonly Func<IMyPointerUpHandler, BaseEventData, bool> MyPointerUpHandler = (h, d) => h.OnMyPointerUp(d as PointerEventData);
-    public static readonly Func<IMyUpPointerUpHandler, BaseEventData, bool> MyUpPointerUpHandler = (h, d) => h.OnMyUpPointerUp(d as PointerEventData);
-    public static readonly Func<IMyBeginDragHandler, BaseEventData, bool> MyBeginDragHandler = (h, d) => h.OnMyBeginDrag(d as PointerEventData);
-    public static readonly Func<IMyUpBeginDragHandler, BaseEventData, bool> MyUpBeginDragHandler = (h, d) => h.OnMyUpBeginDrag(d as PointerEventData);
-    public static readonly Func<IMyEndDragHandler, BaseEventData, bool> MyEndDragHandler = (h, d) => h.OnMyEndDrag(d as PointerEventData);
-    public static readonly Func<IMyUpEndDragHandler, BaseEventData, bool> MyUpEndDragHandler = (h, d) => h.OnMyUpEndDrag(d as PointerEventData);
+    public static readonly Func<IMyPointerDownHandler, PointerEventData, bool> MyPointerDownHandler = (h, d) => h.OnMyPointerDown(d);
+    public static readonly Func<IMyUpPointerDownHandler, PointerEventData, bool> MyUpPointerDownHandler = (h, d) => h.OnMyUpPointerDown(d);
+    public static readonly Func<IMyPointerUpHandler, PointerEventData, bool> MyPointerUpHandler = (h, d) => h.OnMyPointerUp(d);
+    public static readonly Func<IMyUpPointerUpHandler, PointerEventData, bool> MyUpPointerUpHandler = (h, d) => h.OnMyUpPointerUp(d);
+    public static readonly Func<IMyBeginDragHandler, PointerEventData, bool> MyBeginDragHandler = (h, d) => h.OnMyBeginDrag(d);
+    public static readonly Func<IMyUpBeginDragHandler, PointerEventData, bool> MyUpBeginDragHandler = (h, d) => h.OnMyUpBeginDrag(d);
+    public static readonly Func<IMyEndDragHandler, PointerEventData, bool> MyEndDragHandler = (h, d) => h.OnMyEndDrag(d);
+    public static readonly Func<IMyUpEndDragHandler, PointerEventData, bool> MyUpEndDragHandler = (h, d) => h.OnMyUpEndDrag(d);
 
-    public static void Dispatch<TUp, T>(Transform start, PointerEventData eventData, Func<TUp, BaseEventData, bool> upHandler, Func<T, BaseEventData, bool> handler)
+    public static void Dispatch<TUp, T>(Transform start, PointerEventData eventData, Func<TUp, PointerEventData, bool> upHandler, Func<T, PointerEventData, bool> handler)
     {
         for (Transform t = start; t != null; t = t.parent)
         {

@@ -11,7 +11,7 @@ public class NetGetTimeLimitData : MyNetRequester
 
     private int type;
 
-    public NetGetTimeLimitData(int type = 0) : base(NetChannels.TimeLimitActivity, NetConnectName.Default)
+    public NetGetTimeLimitData(int type) : base(NetChannels.TimeLimitActivity, NetConnectName.Default)
     {
         this.type = type;
     }

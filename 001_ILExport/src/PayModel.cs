@@ -6,24 +6,18 @@ using Core;
 /// </summary>
 public class PayModel : BaseConfig<PayModel, PayModelFactory>
 {
+    /// <summary>
+    /// 充值类型（HotIL 的 FixerEx 以此类型传值）
+    /// </summary>
     public enum PayType : byte
     {
-        Gold = 1,       //元宝
-        Gift = 2,       //礼包
-        Activity = 3,   //活动（月卡、成长基金、帝国任务等）
     }
 
-    private readonly byte type;//type 充值类型
     private readonly string sku = string.Empty;//sku 商店商品id
     private readonly double money;//money 价格（美元）
 
     private string price;//商店标价（带货币符号）
     private decimal priceAmount;//商店标价数值
-
-    public PayType Type
-    {
-        get { return (PayType)type; }
-    }
 
     public string Sku
     {

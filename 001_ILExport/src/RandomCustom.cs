@@ -5,10 +5,6 @@ public class RandomCustom
 {
     private int seed;
 
-    public RandomCustom() : this(System.Environment.TickCount)
-    {
-    }
-
     public RandomCustom(int seed)
     {
         this.seed = seed;

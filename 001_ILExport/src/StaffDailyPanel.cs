@@ -20,8 +20,6 @@ public class StaffDailyPanel : CmdComponent
     [SerializeField]
     protected Transform boxContent = null;
 
-    private Building buildingData;
-
     private readonly List<BoxItem> boxes = new List<BoxItem>();
 
     void Start()
@@ -44,7 +42,7 @@ public class StaffDailyPanel : CmdComponent
 
     public void SetBuildingData(Building data)
     {
-        buildingData = data;
+        // The daily page shows nothing of the building.
     }
 
     protected void UpdateInfo()

@@ -21,7 +21,7 @@ namespace DG.Tweening
 
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Add(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, (a, b, p) => Mix(a, b, p, false)), null);
+            return To(getter, setter, endValue, duration, null);
         }
 
         public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
@@ -36,7 +36,7 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return To(getter, setter, endValue, duration, true, true, true, false, null);
+            return To(getter, setter, endValue, duration, true, true, true, null);
         }
 
         /// <summary>Kills the tweens whose target or id is targetOrId; returns how many.</summary>
@@ -68,24 +68,24 @@ namespace DG.Tweening
             }), target);
         }
 
-        internal static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, bool x, bool y, bool z, bool snapping, object target)
+        internal static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, bool x, bool y, bool z, object target)
         {
             return Add(new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, (a, b, p) =>
             {
                 Vector3 v = getter();
                 if (x)
-                    v.x = Mix(a.x, b.x, p, snapping);
+                    v.x = Mix(a.x, b.x, p, false);
                 if (y)
-                    v.y = Mix(a.y, b.y, p, snapping);
+                    v.y = Mix(a.y, b.y, p, false);
                 if (z)
-                    v.z = Mix(a.z, b.z, p, snapping);
+                    v.z = Mix(a.z, b.z, p, false);
                 return v;
             }), target);
         }
 
-        internal static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration, bool snapping, object target)
+        internal static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration, object target)
         {
-            return Add(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, (a, b, p) => Mix(a, b, p, snapping)), target);
+            return Add(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, (a, b, p) => Mix(a, b, p, false)), target);
         }
 
         // Colour tween; alphaOnly leaves r, g and b as the property holds them.

@@ -15,34 +15,34 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() => target.position, x => target.position = x, endValue, duration, true, true, true, snapping, target);
+            return DOTween.To(() => target.position, x => target.position = x, endValue, duration, true, true, true, target);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveZ(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.position, x => target.position = x, new Vector3(0, 0, endValue), duration, false, false, true, snapping, target);
+            return DOTween.To(() => target.position, x => target.position = x, new Vector3(0, 0, endValue), duration, false, false, true, target);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition, x => target.localPosition = x, endValue, duration, true, true, true, snapping, target);
+            return DOTween.To(() => target.localPosition, x => target.localPosition = x, endValue, duration, true, true, true, target);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3(endValue, 0, 0), duration, true, false, false, snapping, target);
+            return DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3(endValue, 0, 0), duration, true, false, false, target);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3(0, endValue, 0), duration, false, true, false, snapping, target);
+            return DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3(0, endValue, 0), duration, false, true, false, target);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration, true, true, true, false, target);
+            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration, true, true, true, target);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration)
@@ -52,7 +52,7 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localScale, x => target.localScale = x, new Vector3(0, endValue, 0), duration, false, true, false, false, target);
+            return DOTween.To(() => target.localScale, x => target.localScale = x, new Vector3(0, endValue, 0), duration, false, true, false, target);
         }
 
         /// <summary>
@@ -70,17 +70,17 @@ namespace DG.Tweening
                 if (swing < 0)
                     swing *= elasticity;
                 target.localEulerAngles = start + punch * swing;
-            }, 1, duration, false, target);
+            }, 1, duration, target);
         }
 
         public static TweenerCore<float, float, FloatOptions> DOFade(this AudioSource target, float endValue, float duration)
         {
-            return DOTween.To(() => target.volume, x => target.volume = x, endValue, duration, false, target);
+            return DOTween.To(() => target.volume, x => target.volume = x, endValue, duration, target);
         }
 
         public static TweenerCore<float, float, FloatOptions> DOFieldOfView(this Camera target, float endValue, float duration)
         {
-            return DOTween.To(() => target.fieldOfView, x => target.fieldOfView = x, endValue, duration, false, target);
+            return DOTween.To(() => target.fieldOfView, x => target.fieldOfView = x, endValue, duration, target);
         }
     }
 
@@ -88,7 +88,7 @@ namespace DG.Tweening
     {
         public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration, false, target);
+            return DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration, target);
         }
 
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Image target, Color endValue, float duration)
@@ -126,9 +126,9 @@ namespace DG.Tweening
             return DOTween.To(() => target.sizeDelta, x => target.sizeDelta = x, endValue, duration, true, true, snapping, target);
         }
 
-        public static TweenerCore<float, float, FloatOptions> DOValue(this Slider target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<float, float, FloatOptions> DOValue(this Slider target, float endValue, float duration)
         {
-            return DOTween.To(() => target.value, x => target.value = x, endValue, duration, snapping, target);
+            return DOTween.To(() => target.value, x => target.value = x, endValue, duration, target);
         }
     }
 

@@ -1,5 +1,5 @@
 // Small working replacement of the DOTween library, written for this project: the tween types.
-// A tween moves its value over the engine's frames (linear easing; the Ease set is kept), with
+// A tween moves its value over the engine's frames (linear easing; the Ease set is ignored), with
 // loops (Restart/Yoyo, -1 infinite), sequences of tweens, intervals and callbacks.
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,6 @@ namespace DG.Tweening
 
         internal object id;
         internal object target;
-        internal Ease easeType = Ease.Linear;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal bool autoKill = true;

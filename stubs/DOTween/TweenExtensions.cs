@@ -38,7 +38,6 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.easeType = ease;
             return t;
         }
 
@@ -101,8 +100,8 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Plays the tween again from its start (the stand-in has no delays).</summary>
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
+        /// <summary>Plays the tween again from its start.</summary>
+        public static void Restart(this Tween t)
         {
             if (t == null || !t.active || t.sequenceParent != null)
                 return;

@@ -148,8 +148,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// VIPManager has no BytesRead in the client yet; this writes level (UInt8), points
-        /// (Int32) and end date (Int32, 0: not active), the types its callers use.
+        /// As VIPManager.BytesRead reads it: level (UInt8), points (Int32) and end date (Int32,
+        /// 0: not active).
         /// </summary>
         static void WriteVip(ByteArray data, PlayerData player)
         {

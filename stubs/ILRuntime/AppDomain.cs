@@ -1,7 +1,7 @@
 // Stand-in of the ILRuntime interpreter, written for this project: instead of interpreting the
 // patch, the domain reads it with Mono.Cecil (types, methods, custom attributes) and loads the same
 // bytes with System.Reflection, so its methods are called by reflection. Delegate, adaptor and
-// value-type registrations are only recorded.
+// value-type registrations are accepted and need nothing more.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,8 +16,6 @@ namespace ILRuntime.Runtime.Enviorment
     public class AppDomain
     {
         private readonly Dictionary<string, IType> mapType = new Dictionary<string, IType>();
-        private readonly List<CrossBindingAdaptor> crossAdaptors = new List<CrossBindingAdaptor>();
-        private readonly Dictionary<Type, ValueTypeBinder> valueTypeBinders = new Dictionary<Type, ValueTypeBinder>();
         private readonly DelegateManager delegateManager = new DelegateManager();
 
         public DelegateManager DelegateManager
@@ -62,64 +60,50 @@ namespace ILRuntime.Runtime.Enviorment
 
         public void RegisterCrossBindingAdaptor(CrossBindingAdaptor adaptor)
         {
-            crossAdaptors.Add(adaptor);
         }
 
         public void RegisterValueTypeBinder(Type t, ValueTypeBinder binder)
         {
-            valueTypeBinders[t] = binder;
         }
     }
 
-    /// <summary>Records the delegate shapes the patch may hand to game code.</summary>
+    /// <summary>Takes the delegate shapes the patch may hand to game code; reflection needs none of them.</summary>
     public class DelegateManager
     {
-        private readonly HashSet<Type> delegates = new HashSet<Type>();
-        private readonly Dictionary<Type, Func<Delegate, Delegate>> convertors = new Dictionary<Type, Func<Delegate, Delegate>>();
-
         public void RegisterMethodDelegate<T1>()
         {
-            delegates.Add(typeof(Action<T1>));
         }
 
         public void RegisterMethodDelegate<T1, T2>()
         {
-            delegates.Add(typeof(Action<T1, T2>));
         }
 
         public void RegisterMethodDelegate<T1, T2, T3>()
         {
-            delegates.Add(typeof(Action<T1, T2, T3>));
         }
 
         public void RegisterFunctionDelegate<TResult>()
         {
-            delegates.Add(typeof(Func<TResult>));
         }
 
         public void RegisterFunctionDelegate<T1, TResult>()
         {
-            delegates.Add(typeof(Func<T1, TResult>));
         }
 
         public void RegisterFunctionDelegate<T1, T2, TResult>()
         {
-            delegates.Add(typeof(Func<T1, T2, TResult>));
         }
 
         public void RegisterFunctionDelegate<T1, T2, T3, TResult>()
         {
-            delegates.Add(typeof(Func<T1, T2, T3, TResult>));
         }
 
         public void RegisterFunctionDelegate<T1, T2, T3, T4, TResult>()
         {
-            delegates.Add(typeof(Func<T1, T2, T3, T4, TResult>));
         }
 
         public void RegisterDelegateConvertor<T>(Func<Delegate, Delegate> action)
         {
-            convertors[typeof(T)] = action;
         }
     }
 

@@ -10,7 +10,6 @@ namespace ILRuntime.CLR.TypeSystem
 {
     public interface IType
     {
-        string FullName { get; }
     }
 
     public class ILType : IType
@@ -28,11 +27,6 @@ namespace ILRuntime.CLR.TypeSystem
         public TypeDefinition TypeDefinition
         {
             get { return definition; }
-        }
-
-        public string FullName
-        {
-            get { return definition.FullName; }
         }
 
         /// <summary>The type's own methods, constructors left out.</summary>

@@ -127,11 +127,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
     }
 
     public sealed class AudioClip : Object

@@ -4,14 +4,6 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction.normalized;
-        }
     }
 
     public sealed class Camera : Behaviour
@@ -36,7 +28,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 pos)
         {
-            return new Ray(pos, transform.forward);
+            return new Ray();
         }
     }
 

@@ -22,7 +22,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Transform transform { get; internal set; }
+        public Transform transform { get; }
     }
 
     public static class Physics

@@ -14,7 +14,6 @@ namespace UnityEngine
         public enum Edge
         {
             Left = 0,
-            Right = 1,
             Top = 2,
             Bottom = 3
         }
@@ -155,7 +154,7 @@ namespace UnityEngine
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
             int i = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
+            bool end = edge == Edge.Top;
             m_AnchorMin[i] = end ? 1f : 0f;
             m_AnchorMax[i] = end ? 1f : 0f;
             m_SizeDelta[i] = size;

@@ -82,7 +82,6 @@ namespace UnityEngine
         public AnimationEvent[] events
         {
             get { return m_Events.ToArray(); }
-            set { m_Events.Clear(); m_Events.AddRange(value); }
         }
 
         public void AddEvent(AnimationEvent evt)
@@ -203,7 +202,6 @@ namespace UnityEngine
             public float duration
             {
                 get { return m_System.m_Duration; }
-                set { m_System.m_Duration = value; }
             }
         }
 

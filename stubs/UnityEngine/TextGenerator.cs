@@ -7,7 +7,6 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Color32 color;
         public Vector4 uv0;
     }
 
@@ -27,14 +26,7 @@ namespace UnityEngine
 
     public struct TextGenerationSettings
     {
-        public Font font;
-        public Color color;
         public int fontSize;
-        public float lineSpacing;
-        public bool richText;
-        public float scaleFactor;
-        public FontStyle fontStyle;
-        public TextAnchor textAnchor;
         public Vector2 generationExtents;
         public Vector2 pivot;
     }
@@ -59,19 +51,18 @@ namespace UnityEngine
             for (int i = 0; i <= count; i++)
             {
                 float x = left + i * size;
-                AddVertex(new Vector3(x, top), settings.color);
-                AddVertex(new Vector3(x + size, top), settings.color);
-                AddVertex(new Vector3(x + size, top - size), settings.color);
-                AddVertex(new Vector3(x, top - size), settings.color);
+                AddVertex(new Vector3(x, top));
+                AddVertex(new Vector3(x + size, top));
+                AddVertex(new Vector3(x + size, top - size));
+                AddVertex(new Vector3(x, top - size));
             }
             return true;
         }
 
-        void AddVertex(Vector3 position, Color color)
+        void AddVertex(Vector3 position)
         {
             UIVertex v = new UIVertex();
             v.position = position;
-            v.color = color;
             m_Verts.Add(v);
         }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 
@@ -83,7 +82,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Transform parent
@@ -271,20 +269,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
         }
 
         public void Translate(Vector3 translation)
@@ -294,8 +279,7 @@ namespace UnityEngine
 
         public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
         {
-            Vector3 translation = new Vector3(x, y, z);
-            position = relativeTo == Space.Self ? position + rotation * translation : position + translation;
+            Translate(new Vector3(x, y, z));
         }
     }
 }

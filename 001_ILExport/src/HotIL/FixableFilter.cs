@@ -15,8 +15,7 @@ namespace HotIL
             var list = new List<Type>();
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                bool wholeAssembly = fixableAssemblyWhiteList != null
-                    && Array.IndexOf(fixableAssemblyWhiteList, assembly.GetName().Name) >= 0;
+                bool wholeAssembly = Array.IndexOf(fixableAssemblyWhiteList, assembly.GetName().Name) >= 0;
                 Type[] types;
                 try
                 {

@@ -12,11 +12,11 @@ namespace Core
     {
         public const int HeaderSize = 4 + 4 + 2;
 
-        protected Encryption _encryption;
-
+        /// <summary>
+        /// The encryption changes no bytes (see Encryption), so frames are packed as they are.
+        /// </summary>
         public Serializer(Encryption encryption)
         {
-            _encryption = encryption;
         }
 
         /// <summary>

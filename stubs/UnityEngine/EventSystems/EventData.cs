@@ -1,33 +1,16 @@
 // Part of the Unity engine stand-in written for this project: UnityEngine.EventSystems
-// event data as plain values, and the EventSystem component they belong to.
+// event data as plain values.
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : UIBehaviour
-    {
-    }
-
     public class BaseEventData
     {
-        protected readonly EventSystem m_EventSystem;
-
-        public BaseEventData(EventSystem eventSystem)
-        {
-            m_EventSystem = eventSystem;
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
-        public PointerEventData(EventSystem eventSystem)
-            : base(eventSystem)
-        {
+            Left = 0
         }
 
         public GameObject pointerEnter { get; set; }

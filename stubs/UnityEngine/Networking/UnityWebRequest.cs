@@ -36,7 +36,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
@@ -131,7 +130,6 @@ namespace UnityEngine.Networking
                 throw new InvalidOperationException("UnityWebRequest has already been sent; its method cannot be changed");
             }
             m_Operation = new UnityWebRequestAsyncOperation();
-            m_Operation.webRequest = this;
             Task.Run(() => Run());
             return m_Operation;
         }

@@ -74,7 +74,7 @@ namespace UnityEngine.UI
             return point;
         }
 
-        // The default mesh: one quad over the rect in the graphic's colour.
+        // The default mesh: one quad over the rect.
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             Rect r = rectTransform.rect;
@@ -87,7 +87,6 @@ namespace UnityEngine.UI
             for (int i = 0; i < 4; i++)
             {
                 quad[i].position = corners[i];
-                quad[i].color = color;
             }
             vh.Clear();
             vh.AddUIVertexQuad(quad);

@@ -6,10 +6,7 @@ namespace UnityEngine.UI
     {
         public enum Type
         {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
+            Simple
         }
 
         private Sprite m_Sprite;

@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in written for this project: UnityEngine.UI.InputField; text set in
-// code passes onValidateInput character by character and raises onValueChanged; leaving the field
-// raises onEndEdit.
+// code passes onValidateInput character by character and raises onValueChanged; nothing leaves the
+// field, so onEndEdit is not raised.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -17,7 +17,7 @@ namespace UnityEngine.UI
         {
         }
 
-        protected Text m_TextComponent;
+        [SerializeField] protected Text m_TextComponent;
         protected string m_Text = string.Empty;
 
         private SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -28,7 +28,6 @@ namespace UnityEngine.UI
         public Text textComponent
         {
             get { return m_TextComponent; }
-            set { m_TextComponent = value; }
         }
 
         public string text
@@ -40,13 +39,11 @@ namespace UnityEngine.UI
         public OnChangeEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         public SubmitEvent onEndEdit
         {
             get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
         }
 
         public OnValidateInput onValidateInput
@@ -67,16 +64,6 @@ namespace UnityEngine.UI
                 return;
             }
             m_AllowInput = true;
-        }
-
-        public void DeactivateInputField()
-        {
-            if (!m_AllowInput)
-            {
-                return;
-            }
-            m_AllowInput = false;
-            m_OnEndEdit.Invoke(m_Text);
         }
 
         private void SetText(string value)

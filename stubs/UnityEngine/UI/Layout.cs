@@ -13,7 +13,6 @@ namespace UnityEngine.UI
         public RectOffset padding
         {
             get { return m_Padding; }
-            set { m_Padding = value; }
         }
 
         public virtual float minHeight
@@ -63,7 +62,6 @@ namespace UnityEngine.UI
         public float spacing
         {
             get { return m_Spacing; }
-            set { m_Spacing = value; }
         }
 
         public override void SetLayoutHorizontal()
@@ -125,31 +123,26 @@ namespace UnityEngine.UI
         public Axis startAxis
         {
             get { return m_StartAxis; }
-            set { m_StartAxis = value; }
         }
 
         public Vector2 cellSize
         {
             get { return m_CellSize; }
-            set { m_CellSize = value; }
         }
 
         public Vector2 spacing
         {
             get { return m_Spacing; }
-            set { m_Spacing = value; }
         }
 
         public Constraint constraint
         {
             get { return m_Constraint; }
-            set { m_Constraint = value; }
         }
 
         public int constraintCount
         {
             get { return m_ConstraintCount; }
-            set { m_ConstraintCount = Mathf.Max(1, value); }
         }
 
         // Rows of cells: fixed, or as many as the children need at the columns that fit the width.
@@ -184,10 +177,6 @@ namespace UnityEngine.UI
 
     public class ContentSizeFitter : UIBehaviour
     {
-        public virtual void SetLayoutHorizontal()
-        {
-        }
-
         public virtual void SetLayoutVertical()
         {
         }
@@ -212,7 +201,6 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution
         {
             get { return m_ReferenceResolution; }
-            set { m_ReferenceResolution = value; }
         }
 
         public float matchWidthOrHeight

@@ -9,9 +9,8 @@ namespace UnityEngine.UI
     {
         public enum MovementType
         {
-            Unrestricted,
-            Elastic,
-            Clamped
+            Elastic = 1,
+            Clamped = 2
         }
 
         public class ScrollRectEvent : UnityEvent<Vector2>
@@ -33,13 +32,11 @@ namespace UnityEngine.UI
         public RectTransform content
         {
             get { return m_Content; }
-            set { m_Content = value; }
         }
 
         public RectTransform viewport
         {
             get { return m_Viewport; }
-            set { m_Viewport = value; }
         }
 
         public bool horizontal
@@ -63,7 +60,6 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         public Vector2 normalizedPosition

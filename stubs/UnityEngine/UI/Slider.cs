@@ -22,7 +22,6 @@ namespace UnityEngine.UI
         public RectTransform fillRect
         {
             get { return m_FillRect; }
-            set { m_FillRect = value; }
         }
 
         public float minValue
@@ -54,7 +53,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         protected virtual void Set(float input)

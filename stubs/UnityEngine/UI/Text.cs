@@ -7,7 +7,7 @@ namespace UnityEngine.UI
         protected string m_Text = string.Empty;
         protected bool m_DisableFontTextureRebuiltCallback = false;
 
-        private Font m_Font;
+        [SerializeField] private Font m_Font;
         private int m_FontSize = 14;
         private FontStyle m_FontStyle = FontStyle.Normal;
         private TextAnchor m_Alignment = TextAnchor.UpperLeft;
@@ -39,7 +39,6 @@ namespace UnityEngine.UI
         public Font font
         {
             get { return m_Font; }
-            set { m_Font = value; }
         }
 
         public int fontSize
@@ -51,7 +50,6 @@ namespace UnityEngine.UI
         public FontStyle fontStyle
         {
             get { return m_FontStyle; }
-            set { m_FontStyle = value; }
         }
 
         public TextAnchor alignment
@@ -82,14 +80,7 @@ namespace UnityEngine.UI
         {
             TextGenerationSettings settings = new TextGenerationSettings();
             settings.generationExtents = extents;
-            settings.font = m_Font;
             settings.fontSize = m_FontSize;
-            settings.fontStyle = m_FontStyle;
-            settings.textAnchor = m_Alignment;
-            settings.color = color;
-            settings.scaleFactor = pixelsPerUnit;
-            settings.richText = true;
-            settings.lineSpacing = 1f;
             settings.pivot = rectTransform.pivot;
             return settings;
         }
