@@ -1,7 +1,9 @@
 // Part of the Unity engine stand-in written for this project: UnityEngine.Events
-// (UnityAction delegates and UnityEvent with run-time listeners).
+// (UnityAction delegates and UnityEvent with run-time listeners and the persistent listeners that a
+// prefab's inspector set: a target object and the name of its method without arguments).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -9,9 +11,37 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
+    [Serializable]
+    internal class PersistentCall
+    {
+        [SerializeField] internal Object m_Target;
+        [SerializeField] internal string m_MethodName;
+    }
+
+    [Serializable]
     public abstract class UnityEventBase
     {
         private readonly List<Delegate> m_Calls = new List<Delegate>();
+
+        // Copied with the object that holds the event, its targets pointing into the copy; kept by
+        // RemoveAllListeners and run before the run-time listeners, as in the engine.
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        internal void AddPersistentCall(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
+        }
+
+        internal void InvokePersistentCalls()
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                if (call.m_Target)
+                {
+                    call.m_Target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, null, null);
+                }
+            }
+        }
 
         internal void AddCall(Delegate call)
         {
@@ -35,6 +65,7 @@ namespace UnityEngine.Events
         }
     }
 
+    [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call)
@@ -49,6 +80,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistentCalls();
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction)call)();
