@@ -10,6 +10,11 @@ public class GetRechargeDiscountGoods : MyNetRequester
     {
         this.sid = sid;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
+    }
     protected override Core.INetResponse Decode(Core.ByteArray data)
     {
         // The status byte is read directly here rather than through base.Decode. Zero means

@@ -16,6 +16,11 @@ public class RqtTowerCompleteNotify : MyNetRequester
         this._msg = msg;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(_msg.Id);
+    }
+
     /// <summary>
     /// base.Decode must run first because it fills _code. Local state changes only when the server
     /// reports 0 (NetCode.SUCC). This returns null, so no response object reaches listeners.
@@ -77,6 +82,14 @@ public class RqtTroopsMaxPoweSetting : MyNetRequester
         this.a_sid = a_sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(troopsID);
+        data.WriteUInt16(m_sid);
+        data.WriteUInt16(c_sid);
+        data.WriteUInt16(a_sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -111,6 +124,12 @@ public class RqtTroopsSoldierSetting : MyNetRequester
         this.soldierSid = soldierSid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(troopsID);
+        data.WriteUInt16(soldierSid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -140,6 +159,13 @@ public class RqtTroopsLeaderSetting : MyNetRequester
         this.troopsID = troopsID;
         this.heroSid = heroSid;
         this.index = index;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(troopsID);
+        data.WriteUInt16(heroSid);
+        data.WriteInt32(index);
     }
 
     protected override INetResponse Decode(ByteArray data)

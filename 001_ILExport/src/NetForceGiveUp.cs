@@ -17,6 +17,13 @@ public class NetForceGiveUp : MyNetRequester
         this.routeType = routeType;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(routeId);
+        data.WriteBoolean(useGold);
+        data.WriteInt8((sbyte)routeType);
+    }
+
     /// <summary>
     /// On success the payload holds the new gold balance, then a route record. The route record is
     /// parsed by AddRoute, so the order of these reads must match the server's layout.

@@ -13,6 +13,11 @@ public class NetGetFixedActivity : MyNetRequester
         _sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(_sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         // The base decode sets _code, which must happen before the payload is read.

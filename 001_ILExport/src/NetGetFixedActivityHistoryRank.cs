@@ -15,6 +15,12 @@ public class NetGetFixedActivityHistoryRank : MyNetRequester
         _page = page;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(_type);
+        data.WriteInt32(_page);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         // The base decode fills _code before the result check.

@@ -13,6 +13,11 @@ public class NetGetMapMiracleDeBuffData : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
+
     /// <summary>
     /// On success, ByteAttackListData parses the whole payload. A nonzero code is dropped without a
     /// log or a message.

@@ -13,6 +13,11 @@ public class NetMapGetMiracleIntegral : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
+
     /// <summary>
     /// On success, the payload is one Int32 point total, forwarded with the Mao_MiracleIntegral
     /// command. Listeners must expect an int argument.

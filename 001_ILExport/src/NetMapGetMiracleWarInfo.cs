@@ -13,6 +13,11 @@ public class NetMapGetMiracleWarInfo : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
+
     /// <summary>
     /// On success, MapMiracleManager.Decode parses the event's war info. A failure code is only
     /// written to the log.

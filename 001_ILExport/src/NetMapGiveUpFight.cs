@@ -13,6 +13,11 @@ public class NetMapGiveUpFight : MyNetRequester
         this.lineId = lineId;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(lineId);
+    }
+
     /// <summary>
     /// On success the server returns the updated march record. It replaces the local march line so
     /// it stays the same object the map push keeps.

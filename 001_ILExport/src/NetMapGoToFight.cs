@@ -16,6 +16,14 @@ public class NetMapGoToFight : MyNetRequester
         this.troopsId = troopsId;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(mapdata.X);
+        data.WriteInt32(mapdata.Y);
+        data.WriteInt32(mapdata.TargetId);
+        data.WriteUInt8(troopsId);
+    }
+
     /// <summary>
     /// These reads must run in this order, matching the server's layout: troop reset data, troop
     /// update, march record, the ride flag, and two ride Int32s only when that flag is set.

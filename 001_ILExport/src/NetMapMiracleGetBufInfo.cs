@@ -13,6 +13,11 @@ public class NetMapMiracleGetBufInfo : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
+
     /// <summary>
     /// On success, ByteBuffData parses the buff list. NetMapMiracleSetBuf sends this request again
     /// to refresh after a change.

@@ -18,6 +18,12 @@ public class NetMapMiracleGetRank : MyNetRequester
         this.start= start;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+        data.WriteUInt8(start);
+    }
+
     /// <summary>
     /// The payload reads in a fixed order: the player's own entry (DecodeData), the last listed
     /// entry (Decode), a byte count of rows, then a boolean.

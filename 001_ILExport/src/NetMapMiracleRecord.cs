@@ -13,6 +13,11 @@ public class NetMapMiracleRecord : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
+
     /// <summary>
     /// The occupation records are parsed by a new MapMiracleManager, not the shared Instance, so
     /// the singleton's state is left untouched.

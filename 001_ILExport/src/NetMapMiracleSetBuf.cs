@@ -19,6 +19,13 @@ public class NetMapMiracleSetBuf : MyNetRequester
         this.playerID = playerID;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+        data.WriteInt16(bufId);
+        data.WriteInt32(playerID);
+    }
+
     /// <summary>
     /// On success the buff list is fetched again, and the UI refresh is dispatched right away,
     /// before that new response arrives.

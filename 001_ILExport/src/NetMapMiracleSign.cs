@@ -15,4 +15,9 @@ public class NetMapMiracleSign : MyNetRequester
     {
         this.sid = sid;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8(sid);
+    }
 }

@@ -13,6 +13,12 @@ public class NetMapRemoveCollect : MyNetRequester
 		this.info = info;
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteUInt16(info.X);
+		data.WriteUInt16(info.Y);
+	}
+
 	protected override INetResponse Decode(ByteArray data)
 	{
 		base.Decode(data);

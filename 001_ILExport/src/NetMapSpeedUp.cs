@@ -26,6 +26,14 @@ public class NetMapSpeedUp : MyNetRequester
         this.routeType = routeType;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(routeId);
+        data.WriteUInt16(propSid);
+        data.WriteBoolean(isUseGold);
+        data.WriteInt8((sbyte)routeType);
+    }
+
     /// <summary>
     /// The reads run in a fixed order: gold (Int32), new march speed (UInt16), then the gold needed
     /// for the next speed-up (Int32).

@@ -13,6 +13,12 @@ public class NetMapWanted : MyNetRequester
         this.silver = silver;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(npcSid);
+        data.WriteInt32(silver);
+    }
+
     /// <summary>
     /// The reply is a success flag, then Int16 x and y coordinates when it is true. The silver is
     /// taken locally from the amount given to the constructor, not from the reply.

@@ -10,6 +10,11 @@ public class RqtAchievementReward : MyNetRequester
     {
         this._achievement = achievement;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(_achievement.Sid);
+    }
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

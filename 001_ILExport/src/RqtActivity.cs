@@ -13,6 +13,11 @@ public class RqtGetTotalRecharge : MyNetRequester
         activitySid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         // The base decode sets _code and must run before any payload read, since every requester
@@ -39,6 +44,11 @@ public class RqtGetTotalRechargeAward : MyNetRequester
         : base(NetChannels.CommonActivity, NetConnectName.Default)
     {
         this.target = target;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
     }
 
     protected override INetResponse Decode(ByteArray data)
@@ -70,6 +80,12 @@ public class RqtManageSaveCoin : MyNetRequester
         this.gold = gold;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
+        data.WriteInt32(gold);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -92,6 +108,11 @@ public class RqtGetGrowup : MyNetRequester
     public RqtGetGrowup(ushort sid) : base(NetChannels.CommonActivity, NetConnectName.Default)
     {
         Sid = sid;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(Sid);
     }
 
     protected override INetResponse Decode(ByteArray data)
@@ -118,6 +139,11 @@ public class RqtGetMonthCard : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -140,6 +166,11 @@ public class RqtRefreshContinuousLogin : MyNetRequester
     {
         activitySid = sid;
     } 
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
 
     protected override INetResponse Decode(ByteArray data)
     {
@@ -179,6 +210,11 @@ public class RqtRefreshTotalLogin : MyNetRequester
         : base(NetChannels.CommonActivity, NetConnectName.Default)
     {
         this.sid = sid;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
     }
 
     protected override INetResponse Decode(ByteArray data)

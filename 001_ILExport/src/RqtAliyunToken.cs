@@ -42,6 +42,11 @@ public class RqtAliyunToken : MyNetRequester
 		this._userData = userData;		
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		// The request is the type byte alone (上行数据说明 above); the user data stays for the reply.
+	}
+
 
 
 	/// <summary>

@@ -11,6 +11,11 @@ public class RqtBuyGrowup : MyNetRequester
         GrowupSid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(GrowupSid);
+    }
+
     public override void Exec()
     {
         // An activity that is already bought shows a tip and sends nothing. GetActivity must find

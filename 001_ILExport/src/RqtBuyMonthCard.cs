@@ -11,6 +11,11 @@ public class RqtBuyMonthCard : MyNetRequester
         this.sid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -13,6 +13,12 @@ public class RqtBuyRechargeDiscountGood : MyNetRequester
         this.count = count;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(goods.Sid);
+        data.WriteInt32(count);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -18,6 +18,11 @@ public class RqtChangePlayerHeadPhoto : MyNetRequester
 		this._newHeadPhoto = newHeadPhoto;
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteUTF8(_newHeadPhoto);
+	}
+
 	/// <summary>
 	/// The header comes from base.Decode; the local head photo changes only on code 0.
 	/// </summary>

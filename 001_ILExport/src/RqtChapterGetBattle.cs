@@ -26,6 +26,12 @@ public class RqtChapterGetBattle : MyNetRequester
         this.battleSid = battleData.Sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(formation);
+        data.WriteUInt16(battleSid);
+    }
+
 	/// <summary>
 	/// 第一个参数格式:
 	/// ========NAME==DESC====SIZE

@@ -20,6 +20,11 @@ public class RqtChapterGetPassAward : MyNetRequester
     {
         chapterSid = chapter.Sid;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(chapterSid);
+    }
     
 
 	/// <summary>

@@ -25,6 +25,12 @@ public class RqtChapterGetSweepAward : MyNetRequester
         this.times = times;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(battleSid);
+        data.WriteUInt8(times);
+    }
+
 
     /// <summary>
     /// 第一个参数格式:

@@ -51,4 +51,9 @@ public class RqtSendLegionNormalMessage : MyNetRequester
     /// </summary>
     public RqtSendLegionNormalMessage(ChatMessage chatMsg) : base(NetChannels.Chat, NetConnectName.Default) { _chatMsg = chatMsg; }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUTF8(_chatMsg.Message);
+    }
+
 }

@@ -16,6 +16,13 @@ public class RqtCreateLegion : MyNetRequester
         _flag = flag;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUTF8(_name);
+        data.WriteUTF8(_shortName);
+        data.WriteInt32(_flag);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -9,6 +9,11 @@ public class RqtFreeMedicalCompleteNotify : MyNetRequester
 	{
 		this.treatmentInfo = treatmentInfo;
 	}
+
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteInt32(treatmentInfo.Id);
+	}
 	/// <summary>
 	/// The base call sets _code; it must run before the check below reads it.
 	/// </summary>

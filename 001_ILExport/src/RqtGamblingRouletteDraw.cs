@@ -16,6 +16,12 @@ public class RqtGamblingRouletteDraw : MyNetRequester
         this.isTen = isTen;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteBoolean(isFirst);
+        data.WriteBoolean(isTen);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -27,6 +27,11 @@ public class RqtGetBranchHistoryRank : MyNetRequester
         this.ActivitySid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(_activitySid);
+    }
+
 
     protected override INetResponse Decode(ByteArray data)
     {

@@ -10,6 +10,11 @@ public class RqtGetContinuousLoginReward : MyNetRequester
     {
         this.sid = sid;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(sid);
+    }
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

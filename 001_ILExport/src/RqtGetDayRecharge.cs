@@ -10,6 +10,11 @@ public class RqtGetDayRecharge : MyNetRequester
         activitySid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -9,6 +9,11 @@ public class RqtGetDayRechargeTotalAward : MyNetRequester
     {
         this.target = target;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
+    }
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

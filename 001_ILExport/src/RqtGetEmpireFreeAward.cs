@@ -8,6 +8,11 @@ public class RqtGetEmpireFreeAward : MyNetRequester
     {
         this.target = target;
     }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
+    }
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

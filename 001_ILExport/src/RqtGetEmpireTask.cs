@@ -26,6 +26,11 @@ public class RqtGetEmpireTask : MyNetRequester
         this.activitySid = activitySid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
+
 	/// <summary>
 	/// 第一个参数格式:
 	/// ========NAME==DESC====SIZE

@@ -15,6 +15,11 @@ public class RqtGetEmpireTaskAward : MyNetRequester
         //普通通道
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

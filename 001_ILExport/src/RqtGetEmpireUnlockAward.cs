@@ -14,6 +14,11 @@ public class RqtGetEmpireUnlockAward : MyNetRequester
         this.target = target;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

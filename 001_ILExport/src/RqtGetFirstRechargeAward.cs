@@ -10,6 +10,11 @@ public class RqtGetFirstRechargeAward : MyNetRequester
         this.target = target;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(target.Sid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

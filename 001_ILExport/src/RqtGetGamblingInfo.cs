@@ -13,6 +13,11 @@ public class RqtGetGamblingInfo : MyNetRequester
         this.isFirst = isFirst;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteBoolean(isFirst);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -22,6 +22,11 @@ public class RqtGetLegion : MyNetRequester
         _legionId = id;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(_legionId);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -11,6 +11,11 @@ public class RqtGetLimitUpgrade : MyNetRequester
         this.activitySid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -17,6 +17,11 @@ public class RqtGetPowerUp : MyNetRequester
         activitySid = sid;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16(activitySid);
+    }
+
     /// <summary>
     /// 获取通用的活动数据
     /// </summary>

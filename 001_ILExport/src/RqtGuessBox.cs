@@ -19,6 +19,13 @@ public class RqtGuessBox : MyNetRequester
         this.isFree = isFree;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        // The item is the card the reply updates; the index names it.
+        data.WriteUInt8(index);
+        data.WriteBoolean(isFree);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -21,6 +21,13 @@ public class RqtLegionMoveHall : MyNetRequester
         this.isUseGold = isUseGold;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(x);
+        data.WriteInt32(y);
+        data.WriteBoolean(isUseGold);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);

@@ -40,6 +40,17 @@ public class RqtDeleteMails : MyNetRequester
         m_mails.Add(mail);
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8((byte)type);
+        data.WriteUInt16((ushort)m_mails.Count);
+        data.WriteUInt16(0); // 奖励字典长度: empty
+        for (int i = 0; i < m_mails.Count; i++)
+        {
+            data.WriteInt32(m_mails[i].ID);
+        }
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -75,6 +86,15 @@ public class RqtDeleteMailUnits : MyNetRequester
     {
         m_units = new List<MailUnit>();
         m_units.Add(units);
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8((byte)m_units.Count);
+        for (int i = 0; i < m_units.Count; i++)
+        {
+            data.WriteInt32(m_units[i].ID);
+        }
     }
 
     protected override INetResponse Decode(ByteArray data)
@@ -137,6 +157,16 @@ public class RqtGetMailsAward : MyNetRequester
         m_mails.Add(mail);
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt16((ushort)m_mails.Count);
+        data.WriteUInt16(0); // 筛选字符串: empty
+        for (int i = 0; i < m_mails.Count; i++)
+        {
+            data.WriteInt32(m_mails[i].ID);
+        }
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -189,6 +219,16 @@ public class RqtGetNewMailUnits : MyNetRequester
         m_ids = datas;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8((byte)m_mlType);
+        data.WriteInt16((short)m_ids.Count);
+        for (int i = 0; i < m_ids.Count; i++)
+        {
+            data.WriteInt32(m_ids[i]);
+        }
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
@@ -220,6 +260,11 @@ public class RqtMailActive : MyNetRequester
         this.status = status;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(status);
+    }
+
     protected override INetResponse Decode(ByteArray data)
     {
         // Only the result code is read; nothing in local state changes.
@@ -243,6 +288,11 @@ public class RqtMailGroup : MyNetRequester
         : base(NetChannels.Mail, NetConnectName.Default)
     {
         mailtype = tp;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteUInt8((byte)mailtype);
     }
 
     protected override INetResponse Decode(ByteArray data)
@@ -278,6 +328,11 @@ public class RqtMailInfo : MyNetRequester
         : base(NetChannels.Mail, NetConnectName.Default)
     {
         m_mail = mail;
+    }
+
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(m_mail.ID);
     }
 
     protected override INetResponse Decode(ByteArray data)

@@ -17,6 +17,16 @@ public class RqtMedicalTroops : MyNetRequester
 		_soldiers = soldiers;
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteUInt8((byte)_soldiers.Count);
+		foreach (Soldier s in _soldiers)
+		{
+			data.WriteUInt16(s.Sid);
+			data.WriteInt32(s.Count);
+		}
+	}
+
 	/// <summary>
 	/// Costs are charged and soldiers leave the injured list only after the server accepts.
 	/// </summary>

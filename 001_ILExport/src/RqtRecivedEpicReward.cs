@@ -12,6 +12,11 @@ public class RqtRecivedEpicReward : MyNetRequester
 		this.chapter = chapter;
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteUInt16(chapter.Sid);
+	}
+
 	/// <summary>
 	/// The base call must run first so _code is set before the reward payload is read.
 	/// </summary>

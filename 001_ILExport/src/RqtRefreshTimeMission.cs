@@ -24,6 +24,13 @@ public class RqtRefreshTimeMission : MyNetRequester
         _useProp = useProp;
 	}
 
+	protected override void Encode(ByteArray data)
+	{
+		data.WriteUInt8(_type);
+		data.WriteBoolean(_useProp);
+		data.WriteUInt16(_propSid);
+	}
+
     protected override INetResponse Decode(Core.ByteArray data)
     {
         base.Decode(data);

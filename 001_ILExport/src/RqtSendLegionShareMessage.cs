@@ -22,6 +22,13 @@ public class RqtSendLegionShareMessage : MyNetRequester
         this._sharetargetY = y;
     }
 
+    protected override void Encode(ByteArray data)
+    {
+        data.WriteInt32(_sharetargetX);
+        data.WriteInt32(_sharetargetY);
+        data.WriteUTF8(_chatMsg.Message);
+    }
+
     protected override Core.INetResponse Decode(Core.ByteArray data)
     {
         base.Decode(data);
