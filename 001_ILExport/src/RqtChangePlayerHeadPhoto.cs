@@ -35,7 +35,7 @@ public class RqtChangePlayerHeadPhoto : MyNetRequester
 			Player.Instance.UpdateHeadPhoto (_newHeadPhoto);
 		}
 
-		// Always returns null, so no response object reaches handlers.
-		return null;
+		// A refused change reaches handlers as an error response; success returns null.
+		return _code == 0 ? null : new MyErrResponse(this, _code);
 	}
 }
