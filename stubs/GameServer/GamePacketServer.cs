@@ -2,8 +2,9 @@
 // client's frames with Core's Serializer (the framing of Core's TcpConnection) and answers each
 // request on channel 0 with the request's id: login and server time with their data, ping with an
 // empty body, and every other request with its type byte and a non-zero result code, unless the
-// caller (a test playing the server's part) has given the answer to that request. The caller may
-// also push a message to the clients on a channel, as the server does.
+// caller (a test playing the server's part) has given the answer to that request; the caller may
+// then read what that request carried. The caller may also push a message to the clients on a
+// channel, as the server does.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -28,6 +29,7 @@ namespace GameServer
         readonly PlayerData _player;
         readonly int _openTime;
         readonly Dictionary<int, Queue<byte[]>> _answers = new Dictionary<int, Queue<byte[]>>();
+        readonly Dictionary<int, ByteArray> _requests = new Dictionary<int, ByteArray>();
         readonly List<TcpClient> _clients = new List<TcpClient>();
 
         public int Port { get; private set; }
@@ -56,6 +58,19 @@ namespace GameServer
                     _answers[channel << 8 | type] = queue = new Queue<byte[]>();
                 }
                 queue.Enqueue(body);
+            }
+        }
+
+        /// <summary>
+        /// The body of the last request of that channel and type answered as given, from after its
+        /// type byte; null before one was.
+        /// </summary>
+        public ByteArray Request(short channel, byte type)
+        {
+            lock (_answers)
+            {
+                ByteArray body;
+                return _requests.TryGetValue(channel << 8 | type, out body) ? body : null;
             }
         }
 
@@ -170,6 +185,7 @@ namespace GameServer
                 if (_answers.TryGetValue(packet.Channel << 8 | type, out queue) && queue.Count > 0)
                 {
                     answer = queue.Dequeue();
+                    _requests[packet.Channel << 8 | type] = request;
                 }
             }
             if (answer != null)

@@ -70,6 +70,15 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// What the last request of that channel and type that a test answered carried after its
+        /// type byte, to read in the order its Encode wrote it.
+        /// </summary>
+        public ByteArray Request(NetChannels channel, byte type)
+        {
+            return game.Request((short)channel, type);
+        }
+
+        /// <summary>
         /// The server pushes a message on that channel; write gets its body.
         /// </summary>
         public void Push(NetChannels channel, Action<ByteArray> write)
