@@ -39,6 +39,9 @@ namespace Game.Tests
             Player.Instance.UpdateSource(gold - Player.Instance.Gold, 0, 0, 0);
             Mgr.CurrentChapter = 1;
             ResetChapters();
+            ByteArray none = new ByteArray(new byte[] { 0 });
+            Player.Instance.HeroMgr.BytesRead(none); none.Position = 0;
+            Player.Instance.BattalionMgr.TroopsBytesRead(none);
             game.RunFrames(2);
             string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
             Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
@@ -159,8 +162,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OpenBattle_PlaysItsDialogueThenShowsTheBattle()
+        public void OpenBattle_PlaysItsDialogueThenShowsTheBattleAndAsksForItWithTheTroopChosen()
         {
+            // Troop 2 is ready: hero 2 leads, musketeers 101 preset; no soldiers, not out.
+            Player.Instance.HeroMgr.AddHero(2);
+            ByteArray data = new ByteArray();
+            data.WriteUInt8(1); data.WriteUInt8(2); data.WriteUInt8(0); data.WriteInt32(0);
+            foreach (ushort sid in new ushort[] { 2, 0, 0, 101, 0, 0 })
+            {
+                data.WriteUInt16(sid);
+            }
+            data.Position = 0;
+            Player.Instance.BattalionMgr.TroopsBytesRead(data);
             UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
             game.RunFrames(2);
             GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[0], "m_ItemButton");
@@ -189,6 +202,15 @@ namespace Game.Tests
             TroopsWindow troops = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterInfoWindow));
             Assert.Equal(Language.Trans("##8075"), troops.transform.Find("m_confirmBtn").GetComponent<UIButton>().Text);
+
+            // The ready troop is chosen; the request names it and the battle (refused here).
+            ByteArray before = game.Request(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE);
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d => d.WriteUInt8(1));
+            GameFixture.Click(troops, "m_confirmBtn");
+            game.RunUntil(() => game.Request(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE) != before);
+            ByteArray sent = game.Request(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE);
+            Assert.Equal(2, sent.ReadInt32());
+            Assert.Equal(1, sent.ReadUInt16());
         }
 
         [Fact]

@@ -69,23 +69,38 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Legion_CreateSpendsTheGoldAndMakesThePlayerMarshal()
+        public void Legion_CreateSendsWhatWasTypedSpendsTheGoldAndItsChatSendsTheLineTyped()
         {
             int gold = Player.Instance.Gold;
             LegionCreateWindow create = Open<LegionCreateWindow>(WINDOW_DEF.LegionCreateWindow);
             create.transform.Find("_uiNameInput").GetComponent<UnityEngine.UI.InputField>().text = "NightOwls";
             create.transform.Find("_uiShortNameInput").GetComponent<UnityEngine.UI.InputField>().text = "NOW";
+            int flag = create.transform.Find("_uiLegionFlag").GetComponent<LegionFlagView>().Data;
 
             game.Answer(NetChannels.Legion, RqtCreateLegion.TYPE, b => { b.WriteUInt8(0); b.WriteInt32(gold - LegionCfg.LegionGoldCostForCreate); WriteLegionSelf(b, 502, "NightOwls", "NOW"); });
             game.Answer(NetChannels.Legion, RqtGetLegion.TYPE, b => { b.WriteUInt8(0); WriteLegionSample(b, 502, "NightOwls", "NOW"); });
-            create.OnClickCreateButton();
+            GameFixture.Click(create, "_uiCreateButton");
             game.RunUntil(() => replies.OfType<RqtGetLegion>().Any());
             game.RunFrames(2);
+            ByteArray sent = game.Request(NetChannels.Legion, RqtCreateLegion.TYPE);
+            Assert.Equal(new object[] { "NightOwls", "NOW", flag }, new object[] { sent.ReadUTF8(), sent.ReadUTF8(), sent.ReadInt32() });
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.LegionCreateWindow));
             Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.LegionWindow));
             Assert.Equal("NightOwls", Player.Instance.LegionMgr.Self.Name);
             Assert.Equal(LegionPost.Value.Marshal, Player.Instance.LegionMgr.Self.SelfMemberInfo.PostValue);
             Assert.Equal(gold - LegionCfg.LegionGoldCostForCreate, Player.Instance.Gold);
+
+            // The legion's chat tab: the line typed goes out as typed.
+            game.Answer(NetChannels.Chat, RqtGetAllLegionChatMessage.TYPE, b => { b.WriteUInt8(0); b.WriteUInt8(0); });
+            game.Answer(NetChannels.Chat, RqtGetLastLegionChatMessage.TYPE, b => { b.WriteUInt8(0); b.WriteBoolean(false); });
+            ChatPanel panel = Open<ChatWindow>(WINDOW_DEF.ChatWindow, ChatWindow.PageIndex.LegionChat).GetComponentInChildren<ChatPanel>();
+            game.Answer(NetChannels.Chat, RqtSendLegionNormalMessage.TYPE, b => b.WriteUInt8(0));
+            panel.transform.Find("_uiInput").GetComponent<UnityEngine.UI.InputField>().text = "Rally at dawn";
+            GameFixture.Click(panel, "_uiSendButton");
+            game.RunUntil(() => replies.OfType<RqtSendLegionNormalMessage>().Any());
+            Assert.Equal("Rally at dawn", game.Request(NetChannels.Chat, RqtSendLegionNormalMessage.TYPE).ReadUTF8());
+            UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
+            ChatPanel.Index = 0;
 
             LeaveLegion();
             Player.Instance.SetGold(gold);
