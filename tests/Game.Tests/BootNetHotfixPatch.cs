@@ -1,7 +1,7 @@
 namespace Game.Tests
 {
     /// <summary>
-    /// The hotfix patch's part of this library: a fix for TechnologyTreePos.GetRelationKey.
+    /// The hotfix patch's part of this library: fixes for TechnologyTreePos.GetRelationKey and IsRelation.
     /// </summary>
     [HotIL.FixClass(typeof(TechnologyTreePos))]
     public static class TechnologyTreePosPatch
@@ -10,6 +10,18 @@ namespace Game.Tests
         public static string GetRelationKey(TechnologyTreePos self, TechnologyTreePos target)
         {
             return "patched";
+        }
+    }
+
+    /// <summary>
+    /// A fix that names its host and hook field itself: TechnologyTreePos.IsRelation.
+    /// </summary>
+    public static class RelationPatch
+    {
+        [HotIL.FixFunction(typeof(TechnologyTreePos), "__fix_IsRelation__")]
+        public static bool AnyRelation(TechnologyTreePos self, ushort treeSid)
+        {
+            return true;
         }
     }
 }

@@ -224,10 +224,20 @@ namespace HotIL
                 var valueList  = customAttribute.ConstructorArguments;
                 switch (valueList.Count)
                 {
+                    // FixFunction(Type) or FixFunction(string): a string naming a fixable type is
+                    // the host, any other string the field name.
                     case 1:
-                        break;
+                        var arg0 = valueList[0].Value;
+                        type = GetFixableType(arg0 is TypeReference ? (arg0 as TypeReference).FullName : (string)arg0);
+                        fieldName = arg0 is TypeReference || type != null ? null : (string)arg0;
+                        return true;
+                    // FixFunction(Type, string) or FixFunction(string, string): the host, then the
+                    // field name.
                     case 2:
-                        break;
+                        var host = valueList[0].Value;
+                        type = GetFixableType(host is TypeReference ? (host as TypeReference).FullName : (string)host);
+                        fieldName = (string)valueList[1].Value;
+                        return true;
                     default:
                         type = null;
                         fieldName = null;
