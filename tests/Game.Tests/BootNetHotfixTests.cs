@@ -74,6 +74,7 @@ namespace Game.Tests
             string stored = Path.Combine(ResourceManager.Instance.UpdatePath, HotfixDllUpdater.HotfixDllLocalUrl);
             ResourceManager.Instance.ResourceSave(HotfixDllUpdater.HotfixDllLocalUrl, File.ReadAllBytes(GetType().Assembly.Location));
             FieldInfo hook = typeof(TechnologyTreePos).GetField("__fix_GetRelationKey__", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo named = typeof(TechnologyTreePos).GetField("__fix_IsRelation__", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
                 bool? applied = null;
@@ -82,13 +83,17 @@ namespace Game.Tests
 
                 Assert.True(applied);
                 Assert.Equal("patched", new TechnologyTreePos().GetRelationKey(new TechnologyTreePos()));
+                // RelationPatch.AnyRelation, marked FixFunction(typeof(TechnologyTreePos), "__fix_IsRelation__").
+                Assert.True(new TechnologyTreePos().IsRelation(9));
             }
             finally
             {
                 hook.SetValue(null, null);
+                named.SetValue(null, null);
                 File.Delete(stored);
             }
             Assert.Equal("0-0", new TechnologyTreePos().GetRelationKey(new TechnologyTreePos()));
+            Assert.False(new TechnologyTreePos().IsRelation(9));
         }
 
         [Fact]
@@ -210,7 +215,7 @@ namespace Game.Tests
             Assert.True(prompt.transform.Find("_uiConfirmButton").GetComponent<UIButton>().enabled);
 
             game.Answer(NetChannels.PlayerInfo, RqtChangePlayerName.TYPE, b => b.WriteUInt8(0));
-            prompt.OnClickConfirmButton();
+            GameFixture.Click(prompt, "_uiConfirmButton");
             game.RunUntil(() => prompt == null);
             Assert.Equal("Renamed", Player.Instance.Name);
             Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(AppCfg.ModifyNamePropSid));
@@ -223,19 +228,19 @@ namespace Game.Tests
             string name = Player.Instance.Name;
             ModifyNamePrompt noCard = ShowRenamePrompt(game, "Renamed");
             Assert.False(noCard.transform.Find("_uiConfirmButton").GetComponent<UIButton>().enabled);
-            noCard.OnClickCancelButton();
+            GameFixture.Click(noCard, "_uiCancelButton");
 
             Player.Instance.PropMgr.UpdateProp(AppCfg.ModifyNamePropSid, 1);
             ModifyNamePrompt prompt = ShowRenamePrompt(game, "R");
             Assert.False(prompt.transform.Find("_uiConfirmButton").GetComponent<UIButton>().enabled);
 
             prompt.transform.Find("_uiNameInput").GetComponent<UnityEngine.UI.InputField>().text = "Refused";
-            prompt.OnClickConfirmButton();
+            GameFixture.Click(prompt, "_uiConfirmButton");
             // Confirm stays off until the answer, then comes back.
             game.RunUntil(() => prompt.transform.Find("_uiConfirmButton").GetComponent<UIButton>().enabled);
             Assert.Equal(name, Player.Instance.Name);
             Assert.Equal(1, Player.Instance.PropMgr.GetPropCount(AppCfg.ModifyNamePropSid));
-            prompt.OnClickCancelButton();
+            GameFixture.Click(prompt, "_uiCancelButton");
             Player.Instance.PropMgr.UpdateProp(AppCfg.ModifyNamePropSid, -1);
         }
 
@@ -283,6 +288,24 @@ namespace Game.Tests
                 UIManager.Instance.CloseWindow(WINDOW_DEF.SoundControlWindow);
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MoreWindow);
             }
+        }
+
+        [Fact]
+        public void Binding_TheMoreWindowOpensTheAccountBindingsAndABindButtonAsksTheDeviceToBind()
+        {
+            UIWindow more = UIManager.Instance.ShowWindow(WINDOW_DEF.MoreWindow);
+            GameFixture.Click(more, "IDManagerBtn");
+            game.RunFrames(2);
+            BindingItem[] items = UIManager.Instance.WindowRoot.GetComponentsInChildren<BindingItem>();
+            // One row per IDBinding row, none bound yet.
+            Assert.Equal(2, items.Length);
+            Assert.Equal(Language.Trans("##10175"), items[0].transform.Find("bingdingBtn").GetComponent<UIButton>().Text);
+
+            this.RegistCmd(CMDDef.PlatForm_Bind);
+            GameFixture.Click(items[0], "bingdingBtn");
+            Assert.Contains(CMDDef.PlatForm_Bind, cmds);
+            UIManager.Instance.CloseWindow(WINDOW_DEF.BindPlatformWindow);
+            UIManager.Instance.CloseWindow(WINDOW_DEF.MoreWindow);
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace Game.Tests
         public void Dispose()
         {
             UIManager.Instance.CloseAllWindows();
+            Player.Instance.PropMgr.UpdateProp(2237, -Player.Instance.PropMgr.GetPropCount(2237));
             DecodeCity(1, null);
             Player.Instance.SetGold(gold);
             Player.Instance.SetSource(wood, iron, silver);
@@ -141,6 +142,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SpeedUp_APropFromTheSpeedUpWindowFinishesTheBuild()
+        {
+            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
+            Player.Instance.PropMgr.UpdateProp(2237, 1);
+            // Without a legion to ask for help, the running build's button opens the speed-up window.
+            GameFixture.Click(panel, "upgradeButton");
+            game.RunFrames(2);
+            PropQuickItem item = UIManager.Instance.WindowRoot.GetComponentInChildren<AcceleratePropWindow>().GetComponentInChildren<PropQuickItem>();
+            Assert.Equal(2237, item.Prop.Sid);
+            game.Answer(NetChannels.Building, RqtAccelerateBuildByProp.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(0); d.WriteBoolean(true); });
+            GameFixture.Click(item, "m_button");
+            game.RunUntil(() => CityHall.Level == 2);
+
+            Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2237));
+            Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SecondBuild_WhileTheQueueIsBusyOffersSpeedUpPropsInsteadOfBuilding()
+        {
+            StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)3);
+            game.RunFrames(2);
+            GameFixture.Click(window, "_uiBuildButton");
+            game.RunFrames(2);
+
+            // The lumber mill's 30 s build: one 60 s speed-up prop, to be bought with coins.
+            UIWindow offer = UIManager.Instance.GetTopWindow();
+            Assert.IsType<PropUsingWindow>(offer);
+            Assert.Equal(BaseConfig<Prop, PropFactory>.GetConfig(2237).Name, Text(offer, "m_nameTxt"));
+            Assert.Equal(1, Player.Instance.City.buildInfoMgr.Count);
+            Assert.Null(Player.Instance.City.GetSourceBuilding(3));
+            NoExceptions();
+        }
+
+        [Fact]
         public void Cancel_AfterTheConfirmPromptEmptiesTheQueueAndTakesTheRefund()
         {
             BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
@@ -235,10 +273,27 @@ namespace Game.Tests
             Assert.Equal("1,000/2,000", Text(panel, "m_defenceValueTxt"));
 
             game.Answer(NetChannels.Building, RqtAddDefenceValue.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(1500); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
-            // The repair button's handler.
-            panel.DefenceAddButtonClick();
+            GameFixture.Click(panel, "m_defenceButton");
             game.RunUntil(() => Text(panel, "m_defenceValueTxt") == "1,500/2,000");
             Assert.Equal(1500, wall.WallValue);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void StaffWindow_OpensByItsIdAndALockedDailyBoxShowsItsAward()
+        {
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.StaffWindow);
+            game.RunFrames(2);
+            Assert.Equal("参谋部 等级0", Text(window, "titleText"));
+
+            // The boxes of CommonConfig 300 and 301: award 2 needs 50 points.
+            BoxItem box = window.GetComponentInChildren<StaffDailyPanel>().transform.Find("boxContent").GetComponentsInChildren<BoxItem>()[1];
+            GameFixture.Click(box, "BoxBtn");
+            game.RunFrames(2);
+            UIWindow detail = UIManager.Instance.GetTopWindow();
+            Assert.IsType<DailyRewardDetailWindow>(detail);
+            Assert.Equal("50", Text(detail, "titleText"));
+            Assert.Single(detail.GetComponentsInChildren<ActivityAwardIcon>());
             NoExceptions();
         }
 
