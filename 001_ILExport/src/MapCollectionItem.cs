@@ -50,7 +50,7 @@ public class MapCollectionItem : MonoBehaviour
 
     public void DeleteOnClick()
     {
-        MapCollectManager.Instance.RemoveCollect(data);
+        new NetMapRemoveCollect(data).Exec();
     }
 
     public void GoToPosition()
