@@ -147,7 +147,9 @@ namespace Host
                 Camera mapCamera = new GameObject("MapCamera").AddComponent<Camera>();
                 GameObject map = new GameObject("MapWorldScene");
                 map.SetActive(false);
-                MapUIScript ui = NewUI("MapUIScript", stage).AddComponent<MapUIScript>();
+                // The map UI as its description gives it (data/Scenes/BattleMapScene/MapUIScript.prefab):
+                // its bars and the handlers of its buttons.
+                MapUIScript ui = UnityEngine.Object.Instantiate(Resources.Load<MapUIScript>("Scenes/BattleMapScene/MapUIScript"), stage.transform, false);
                 MapEventControl control = map.AddComponent<MapEventControl>();
                 MapWorldScene world = map.AddComponent<MapWorldScene>();
                 SetField(control, "uiCamera", uiCamera);
@@ -163,10 +165,9 @@ namespace Host
                 {
                     Resources.FillSceneReferences(c);
                 }
-                // What the map's code finds on their own objects: the world border draws with its
-                // SpriteRenderer, the miracle shortcut of the bottom bar shows its UIImage.
+                // What the map's code finds on its own object: the world border draws with its
+                // SpriteRenderer.
                 map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();
-                ui.transform.Find("bottomView/mapMiracleQuickSign").gameObject.AddComponent<UIImage>();
                 map.SetActive(true);
             }
             else if (sceneName == SCENE_DEF.BattleScene.ToString())
