@@ -7,8 +7,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The world map: entering and leaving it, the map data of the visible cells, the cell menu and
-    /// what it leads to (player info, scouting, moving the city, bookmarks), marches, the miracle
-    /// war, wanted; and the player's country.
+    /// what it leads to (player info, scouting, moving the city, bookmarks, gathering), an NPC's
+    /// details, marches, the miracle war, wanted; and the player's country.
     /// </summary>
     [Collection("Game")]
     public class WorldMapTests
@@ -23,19 +23,21 @@ namespace Game.Tests
 
         /// <summary>
         /// As the city's map button (BattleWorldMenu): through the loading scene into the map, whose
-        /// first map data request gets another player's city at (103, 101) (id 20002) and the routes
-        /// given.
+        /// first map data request gets the cells given, then another player's city at (103, 101)
+        /// (id 20002), then the routes given.
         /// </summary>
-        void EnterMap(System.Action<ByteArray> routes = null)
+        void EnterMap(System.Action<ByteArray> routes = null, params System.Action<ByteArray>[] cells)
         {
             logStart = game.Logs.Count;
             game.Answer(NetChannels.Maps, NetGetMapData.TYPE, b =>
             {
                 b.WriteUInt8(0);
-                b.WriteUInt16(1);
-                b.WriteUInt8((byte)MapDataBase.MapDataType.Player);
-                b.WriteInt16(103).WriteInt16(101).WriteInt32(20002).WriteInt8(5).WriteInt32(0).WriteInt32(0);
-                b.WriteUTF8("Neighbour").WriteInt32(0).WriteUTF8("").WriteUInt16(2);
+                b.WriteUInt16((ushort)(cells.Length + 1));
+                foreach (System.Action<ByteArray> cell in cells)
+                {
+                    cell(b);
+                }
+                City(103, 101, 20002, "Neighbour", 0)(b);
                 if (routes == null)
                 {
                     b.WriteUInt16(0);
@@ -51,23 +53,57 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A player's city as the map data carries it, shielded until the time given (0: not).
+        /// </summary>
+        static System.Action<ByteArray> City(int x, int y, int id, string name, int shieldTime)
+        {
+            return b => b.WriteUInt8((byte)MapDataBase.MapDataType.Player).WriteInt16((short)x).WriteInt16((short)y).WriteInt32(id).WriteInt8(5)
+                .WriteInt32(shieldTime).WriteInt32(0).WriteUTF8(name).WriteInt32(0).WriteUTF8("").WriteUInt16(2);
+        }
+
+        /// <summary>
+        /// The NPC 105 (three troops) as the map data carries it, a world boss with half its hp.
+        /// </summary>
+        static System.Action<ByteArray> Npc(int x, int y, byte npcType)
+        {
+            return b =>
+            {
+                b.WriteUInt8((byte)MapDataBase.MapDataType.NPC).WriteInt16((short)x).WriteInt16((short)y).WriteUInt8(npcType).WriteInt32(31).WriteUInt16(105);
+                if (npcType == MapDataNpc.NPCTYPE_WORLDBOSS)
+                {
+                    b.WriteInt32(500).WriteInt32(1000);
+                }
+            };
+        }
+
+        /// <summary>
         /// As the map's city button (MapUiBottomView); no exception on the way.
         /// </summary>
         void LeaveMap()
         {
-            MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>().OnSwitchButtonClick();
+            GameFixture.Click(MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>(), "Switch_Btn");
             game.RunUntil(game.InMainScene, 900);
             string[] exceptions = game.Logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
             Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
         }
 
         /// <summary>
-        /// Taps the cell as MapEventControl does once its ray hits the floor: the menu it shows.
+        /// Taps the cell as MapEventControl does once its ray hits the floor: the menu it shows (none
+        /// for an NPC, whose details open instead).
         /// </summary>
         static MapCellMenuPanel TapCell(int x, int y)
         {
             MapEventControl.Instance.SelectCellByPosition(new Vector3(x * 5 + 2.5f, 0, y * 5 + 2.5f));
-            return MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuPanel>().First(m => m.IsShow);
+            return MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuPanel>().FirstOrDefault(m => m.IsShow);
+        }
+
+        /// <summary>
+        /// The tip of that text is shown.
+        /// </summary>
+        static void AssertTip(string key)
+        {
+            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
+                tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Language.Trans(key));
         }
 
         /// <summary>
@@ -156,6 +192,93 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ResourceCell_ShowsTheResourceAndItsMenuGathersThere()
+        {
+            EnterMap(null, b => b.WriteUInt8((byte)MapDataBase.MapDataType.Resources).WriteInt16(102).WriteInt16(103).WriteUInt8(1).WriteInt32(0));
+            try
+            {
+                MapDataResources resources = (MapDataResources)MapCellManager.Instance.GetCellByPosition(102, 103).MapData;
+                Assert.Equal(MapResourcesModel.GetConfig(1).Name, resources.Name);
+                TapCell(102, 103);
+                MenuButton(MapEnumManager.MapFunctionEnum.Mining).onClick.Invoke();
+                Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+                UIManager.Instance.CloseWindow(WINDOW_DEF.TroopsWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Batch_AWorldBossAndAShieldedCityShowAndSoDoTheCellsAndMarchesAfterThem()
+        {
+            int now = (int)ServerDateSync.Instance.ServerUTC;
+            EnterMap(b => WriteRoute(b.WriteUInt16(1).WriteUInt8((byte)RouteDataBase.RouteTypeEnum.MARCH), 82, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(0).WriteInt32(500),
+                Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS), City(106, 103, 20003, "Shielded", now + 3600));
+            try
+            {
+                Assert.IsType<MapWorldBossCell>(MapCellManager.Instance.GetCellByPosition(104, 102));
+                Assert.Contains(MapCellManager.Instance.GetCellByPosition(106, 103).GetComponentsInChildren<FrameAnimation>(), a => a.name.StartsWith("MapProtectSp"));
+                Assert.Equal("Neighbour", MapCellManager.Instance.GetCellByPosition(103, 101).MapData.Name);
+                Assert.Equal(82, MapRouteManager.Instance.GetComponentsInChildren<MapRoutePrefabScript>().Single(l => l.IsActive).Model.Id);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Npc_ATapShowsItsDetailsAndTheirAttackAsksToJoinALegion()
+        {
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal));
+            try
+            {
+                Assert.Null(TapCell(104, 102));
+                MapNpcDetailedWindow window = (MapNpcDetailedWindow)UIManager.Instance.GetTopWindow();
+                MapNpcModel npc = MapNpcModel.GetConfig(105);
+                Assert.Equal(Language.Trans("##10637", npc.Name, npc.Level), window.transform.Find("title_Txt").GetComponent<UIText>().text);
+                Assert.Equal(3, window.GetComponentsInChildren<MapNpcArmsItem>().Length);
+                GameFixture.Click(window, "sure_Btn");
+                game.RunFrames(2);
+                AssertTip("##14322");
+                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.MapNpcDetailedWindow));
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapNpcDetailedWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Bookmarks_DeletedInTheFolderOnceTheServerAgrees()
+        {
+            EnterMap();
+            // A bookmark as the add request's reply leaves it.
+            MapCollectManager.Instance.UpdateCollect(new MapCollectInfo(107, 108, 2, "Camp"));
+            try
+            {
+                UIWindow folder = UIManager.Instance.ShowWindow(WINDOW_DEF.MapCollectionFolderWindow);
+                game.RunFrames(2);
+                MapCollectionItem item = folder.GetComponentsInChildren<MapCollectionItem>().Single(i => i.Data.Key == "107,108");
+                game.Answer(NetChannels.Maps, NetMapRemoveCollect.TYPE, b => b.WriteUInt8(0));
+                GameFixture.Click(item, "Delete_Btn");
+                Assert.True(MapCollectManager.Instance.CollectDy.ContainsKey("107,108"));
+                game.RunUntil(() => !MapCollectManager.Instance.CollectDy.ContainsKey("107,108"));
+                game.RunFrames(1);
+                Assert.DoesNotContain(folder.GetComponentsInChildren<MapCollectionItem>(), i => i.Data.Key == "107,108");
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapCollectionFolderWindow);
+            }
+            finally
+            {
+                MapCollectManager.Instance.CollectDy.Remove("107,108");
+                LeaveMap();
+            }
+        }
+
+        [Fact]
         public void Scout_TheWindowPaysItsSilverAndTheScoutsSetOut()
         {
             EnterMap();
@@ -190,8 +313,7 @@ namespace Game.Tests
                 MenuButton(MapEnumManager.MapFunctionEnum.Scout).onClick.Invoke();
                 game.RunFrames(2);
                 Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapScoutWindow));
-                Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
-                    tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Language.Trans("##14370"));
+                AssertTip("##14370");
             }
             finally
             {
@@ -240,7 +362,7 @@ namespace Game.Tests
             int count = Player.Instance.DailyState.GetState(DailyStateType.WantedCount);
             try
             {
-                MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>().WantedOnClick();
+                GameFixture.Click(MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>(), "Wanted_Btn");
                 game.RunFrames(2);
                 MapWantedItem item = UIManager.Instance.GetTopWindow().GetComponentsInChildren<MapWantedItem>().Single();
                 game.Answer(NetChannels.Maps, NetMapWanted.TYPE, b => b.WriteUInt8(0).WriteBoolean(true).WriteInt16(110).WriteInt16(120));
@@ -369,8 +491,7 @@ namespace Game.Tests
                 MenuButton(MapEnumManager.MapFunctionEnum.MoveBase).onClick.Invoke();
                 game.RunFrames(2);
                 Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
-                Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
-                    tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Language.Trans("##3190"));
+                AssertTip("##3190");
             }
             finally
             {
