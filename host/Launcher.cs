@@ -141,6 +141,9 @@ namespace Host
                 GameObject buildings = stage.transform.Find("uiBuildingContainer").gameObject;
                 Resources.FillSceneReferences(buildings.AddComponent<PinchZoom>());
                 Resources.FillSceneReferences(buildings.AddComponent<PinchZoomHelpler>());
+                // The miracles' shortcut, which shows once the city hears of open miracles, as its
+                // description gives it (data/Scenes/MainScene/MiracleQuickMenu.prefab).
+                UnityEngine.Object.Instantiate(Resources.Load<MiracleQuickMenu>("Scenes/MainScene/MiracleQuickMenu"), stage.transform, false);
             }
             else if (sceneName == SCENE_DEF.BattleMapScene.ToString())
             {
