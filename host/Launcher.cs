@@ -141,13 +141,18 @@ namespace Host
                 GameObject buildings = stage.transform.Find("uiBuildingContainer").gameObject;
                 Resources.FillSceneReferences(buildings.AddComponent<PinchZoom>());
                 Resources.FillSceneReferences(buildings.AddComponent<PinchZoomHelpler>());
+                // The miracles' shortcut, which shows once the city hears of open miracles, as its
+                // description gives it (data/Scenes/MainScene/MiracleQuickMenu.prefab).
+                UnityEngine.Object.Instantiate(Resources.Load<MiracleQuickMenu>("Scenes/MainScene/MiracleQuickMenu"), stage.transform, false);
             }
             else if (sceneName == SCENE_DEF.BattleMapScene.ToString())
             {
                 Camera mapCamera = new GameObject("MapCamera").AddComponent<Camera>();
                 GameObject map = new GameObject("MapWorldScene");
                 map.SetActive(false);
-                MapUIScript ui = NewUI("MapUIScript", stage).AddComponent<MapUIScript>();
+                // The map UI as its description gives it (data/Scenes/BattleMapScene/MapUIScript.prefab):
+                // its bars and the handlers of its buttons.
+                MapUIScript ui = UnityEngine.Object.Instantiate(Resources.Load<MapUIScript>("Scenes/BattleMapScene/MapUIScript"), stage.transform, false);
                 MapEventControl control = map.AddComponent<MapEventControl>();
                 MapWorldScene world = map.AddComponent<MapWorldScene>();
                 SetField(control, "uiCamera", uiCamera);
@@ -163,10 +168,9 @@ namespace Host
                 {
                     Resources.FillSceneReferences(c);
                 }
-                // What the map's code finds on their own objects: the world border draws with its
-                // SpriteRenderer, the miracle shortcut of the bottom bar shows its UIImage.
+                // What the map's code finds on its own object: the world border draws with its
+                // SpriteRenderer.
                 map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();
-                ui.transform.Find("bottomView/mapMiracleQuickSign").gameObject.AddComponent<UIImage>();
                 map.SetActive(true);
             }
             else if (sceneName == SCENE_DEF.BattleScene.ToString())
