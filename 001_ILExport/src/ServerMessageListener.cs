@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Listens on the default connection for messages the server pushes on the Server2Client
-/// channel; each push is a batch of world chat messages for the chat manager.
+/// channel; each push is a batch of world chat messages for the chat manager. The legion's pushes
+/// (channel LegionJBack) go to the legion manager.
 /// </summary>
 public class ServerMessageListener
 {
@@ -18,6 +19,8 @@ public class ServerMessageListener
         // A channel holds one listener, so an earlier one is replaced.
         conn.RemoveListener((short)NetChannels.Server2Client);
         conn.AddListener((short)NetChannels.Server2Client, OnMessage);
+        conn.RemoveListener((short)NetChannels.LegionJBack);
+        conn.AddListener((short)NetChannels.LegionJBack, data => Player.Instance.LegionMgr.ReadLegionChange(data));
     }
 
     private static void OnMessage(ByteArray data)
