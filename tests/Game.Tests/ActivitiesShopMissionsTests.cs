@@ -88,6 +88,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MissionWindow_TheRecommendedMissionsClaimButtonGrantsItsAwardAndShowsTheNextsAward()
+        {
+            int gold = Player.Instance.Gold;
+            int logStart = game.Logs.Count;
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow);
+            try
+            {
+                CompleteStartMission();
+                game.RunFrames(2);
+                RecoMissionItem reco = window.GetComponentInChildren<MissionPanel>().transform.Find("m_recoMission").GetComponent<RecoMissionItem>();
+                game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
+                GameFixture.Click(reco, "m_reciveBtn");
+                game.RunUntil(() => reco.RecoMission.Sid == 1001);
+                game.RunFrames(2);
+                Assert.Equal(gold + 100, Player.Instance.Gold);
+                Assert.Equal(1, reco.transform.Find("m_awardScroll").GetComponent<UnityEngine.UI.ScrollRect>().content.childCount);
+
+                // Mission 1001 done: its claim grants its award too.
+                game.Answer(NetChannels.Mission, RqtGetNewMission.TYPE, d => { Code(d); d.WriteUInt16(1001); d.WriteInt32(1); });
+                new RqtGetNewMission(1001).Exec();
+                game.RunUntil(() => reco.RecoMission.IsCompleted);
+                game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
+                GameFixture.Click(reco, "m_reciveBtn");
+                game.RunUntil(() => Player.Instance.Gold == gold + 200);
+                game.RunFrames(2);
+                Assert.DoesNotContain(Player.Instance.MissionMgr.GetMissions(), m => m.Sid == 1001);
+                Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MissionWindow);
+                Player.Instance.SetGold(gold);
+                ResetMissions();
+            }
+        }
+
+        [Fact]
         public void MainMission_RefusedClaim_KeepsTheMissionAndGrantsNothing()
         {
             int gold = Player.Instance.Gold;
@@ -262,6 +299,35 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void MarketWindow_TheDiscountPagesBuyButtonBuysTheGoodAndShowsItSoldOut()
+        {
+            Player p = Player.Instance;
+            int gold = p.Gold, wood = p.Wood, iron = p.Iron, silver = p.Silver;
+            int logStart = game.Logs.Count;
+            // The market opens on its discount page, which asks for the discount goods.
+            game.Answer(NetChannels.DiscountMarket, RqtDiscountMarket.TYPE, d => WriteDiscountMarket(d, 0));
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow);
+            try
+            {
+                game.RunUntil(() => window.GetComponentsInChildren<GoodsDiscountItem>().Length == 1);
+                GoodsDiscountItem item = window.GetComponentInChildren<GoodsDiscountItem>();
+                game.Answer(NetChannels.DiscountMarket, RqtBuyDiscountGoods.TYPE, d => Code(d));
+                GameFixture.Click(item, "m_buyButton");
+                game.RunUntil(() => p.Wood == wood + 500);
+                game.RunFrames(2);
+
+                Assert.Equal(gold - 15, p.Gold);
+                Assert.Equal(Language.Trans("##1215"), item.transform.Find("m_buyButton").GetComponent<Core.UIButton>().Text);
+                Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MarketWindow);
+                p.SetSource(gold, wood, iron, silver);
+            }
+        }
+
         static void WriteRankEntry(ByteArray d, string name)
         {
             // A personal board's entry: id, value, rank, name, head.
@@ -405,6 +471,39 @@ namespace Game.Tests
             }
             finally
             {
+                ReadVip(0, 0, 0);
+                Player.Instance.UpdateStatusProperty(true);
+            }
+        }
+
+        [Fact]
+        public void VipWindow_TheActivateButtonUsesTheTimePropAndTheWindowShowsTheActivation()
+        {
+            int logStart = game.Logs.Count;
+            Player.Instance.PropMgr.UpdateProp(1102, 1);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.VIPWindow);
+            try
+            {
+                game.RunFrames(2);
+                Assert.Equal("", window.transform.Find("m_activeRemaining").GetComponent<UnityEngine.UI.Text>().text);
+
+                // The activate button lists the VIP time props; the held one is used.
+                GameFixture.Click(window, "ActiveButton");
+                game.RunFrames(2);
+                PropQuickItem item = UIManager.Instance.GetTopWindow().transform.Find("m_loopScroll").GetComponent<LoopListController>().GetItemComponent<PropQuickItem>().Single();
+                game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => Code(d));
+                GameFixture.Click(item, "m_button");
+                game.RunUntil(() => Player.Instance.VIPMgr.IsActiving());
+                game.RunFrames(2);
+
+                Assert.False(Player.Instance.PropMgr.HadProp(1102));
+                Assert.NotEqual("", window.transform.Find("m_activeRemaining").GetComponent<UnityEngine.UI.Text>().text);
+                Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropQuickUseWindow);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.VIPWindow);
                 ReadVip(0, 0, 0);
                 Player.Instance.UpdateStatusProperty(true);
             }

@@ -209,5 +209,34 @@ namespace Game.Tests
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.LegionStoreWindow));
             NoExceptionsLogged();
         }
+
+        [Fact]
+        public void Legion_APushedApplicationReachesTheRecruitList()
+        {
+            JoinLegion(506);
+            game.Answer(NetChannels.Legion, RqtGetLegion.TYPE, b => { b.WriteUInt8(0); WriteLegionSample(b, 506, "Herons", "HR"); });
+            LegionWindow window = Open<LegionWindow>(WINDOW_DEF.LegionWindow);
+
+            // The server pushes that the player is the new marshal, then that someone applies.
+            game.Push(NetChannels.LegionJBack, b => { b.WriteUInt8(4); b.WriteInt32(Player.Instance.UserID); b.WriteInt32(30001); });
+            game.RunUntil(() => Player.Instance.LegionMgr.Self.SelfMemberInfo.PostValue == LegionPost.Value.Marshal);
+            System.Action<ByteArray> applicants = b => { b.WriteUInt8(0); b.WriteUInt8(1); b.WriteInt32(30009); b.WriteUTF8("Newcomer"); b.WriteUTF8(""); b.WriteInt32(1700000000); b.WriteInt32(300); };
+            game.Answer(NetChannels.Legion, RqtGetLegionApplyList.TYPE, applicants);
+            game.Push(NetChannels.LegionJBack, b => b.WriteUInt8(1));
+            game.RunUntil(() => replies.OfType<RqtGetLegionApplyList>().Any());
+            Assert.Equal("Newcomer", Player.Instance.LegionMgr.Self.ApplyList.Single().PlayerName);
+
+            // The recruit button opens the applications, asked for again.
+            game.Answer(NetChannels.Legion, RqtGetLegionApplyList.TYPE, applicants);
+            GameFixture.Click(window, "zhaoMuBtn");
+            game.RunUntil(() => replies.OfType<RqtGetLegionApplyList>().Count() == 2);
+            game.RunFrames(2);
+            LegionRecruitManagementWindow recruit = (LegionRecruitManagementWindow)UIManager.Instance.GetTopWindow();
+            Assert.Equal("Newcomer", recruit.GetComponentsInChildren<LegionApplyItem>().Single(i => i.name.EndsWith("(Clone)")).transform.Find("_uiPlayerName").GetComponent<UnityEngine.UI.Text>().text);
+
+            UIManager.Instance.CloseWindow(WINDOW_DEF.LegionRecruitManagementWindow);
+            LeaveLegion();
+            NoExceptionsLogged();
+        }
     }
 }
