@@ -152,16 +152,28 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(RectTransform))
-            {
-                return ToRectTransform();
-            }
+            AddRequiredComponents(componentType);
+            return AddComponentAlone(componentType);
+        }
+
+        // The components that componentType's RequireComponent attributes name and the object lacks.
+        internal void AddRequiredComponents(Type componentType)
+        {
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 if (!require.m_Type0.IsAbstract && GetComponent(require.m_Type0) == null)
                 {
                     AddComponent(require.m_Type0);
                 }
+            }
+        }
+
+        // The component without those it requires, as a scene or prefab file lists it beside them.
+        internal Component AddComponentAlone(Type componentType)
+        {
+            if (componentType == typeof(RectTransform))
+            {
+                return ToRectTransform();
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
