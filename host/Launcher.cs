@@ -116,6 +116,8 @@ namespace Host
                 sceneType = typeof(UIScene).Assembly.GetType(sceneName);
             }
             Resources.FillSceneReferences(stage.AddComponent(sceneType));
+            // What the scene's file holds on the stage, where data/Scenes/<scene>.prefab describes it.
+            Resources.AddSceneObjects(stage, "Scenes/" + sceneName);
             BuildSceneObjects(sceneName, camera.GetComponent<Camera>(), stage);
             stage.SetActive(true);
         }
@@ -133,14 +135,6 @@ namespace Host
             if (sceneName == SCENE_DEF.CloudLoadScene.ToString())
             {
                 Resources.FillSceneReferences(NewUI("CloudLoadingUI", stage).AddComponent<CloudLoadingUI>());
-            }
-            else if (sceneName == SCENE_DEF.MainScene.ToString())
-            {
-                // The city's building view: dragged and pinched (PinchZoom) within the part of the
-                // screen that open windows leave free (PinchZoomHelpler).
-                GameObject buildings = stage.transform.Find("uiBuildingContainer").gameObject;
-                Resources.FillSceneReferences(buildings.AddComponent<PinchZoom>());
-                Resources.FillSceneReferences(buildings.AddComponent<PinchZoomHelpler>());
             }
             else if (sceneName == SCENE_DEF.BattleMapScene.ToString())
             {
