@@ -71,11 +71,14 @@ namespace Game.Tests
             try
             {
                 CompleteStartMission();
-                // The task bar's claim button.
+                // The main screen's task bar shows the main mission done (icon2); tapped, it claims it.
+                MainSceneTaskBar bar = MainScene.Instance.GetComponentInChildren<MainSceneTaskBar>();
+                Assert.True(bar.transform.Find("icon2").gameObject.activeSelf);
                 game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
-                new RqtReciveMissionAward(Player.Instance.MissionMgr.GetMissions().Single()).Exec();
+                bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 game.RunUntil(() => Player.Instance.MissionMgr.GetMissions().Single().Sid == 1001);
-                game.RunFrames(2);
+                // Then the next one, not done (icon1).
+                game.RunUntil(() => bar.transform.Find("icon1").gameObject.activeSelf);
 
                 Assert.Equal(gold + 100, Player.Instance.Gold);
                 Assert.False(Player.Instance.MissionMgr.GetMissions().Single().IsCompleted);

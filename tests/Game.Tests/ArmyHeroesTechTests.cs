@@ -264,11 +264,8 @@ namespace Game.Tests
         public void Bag_TheBagMenuListsTheHeldPropsAndTheTipsButtonUsesOne()
         {
             Player.Instance.PropMgr.UpdateProp(2001, 1);
-            UnityEngine.GameObject button = new UnityEngine.GameObject("BagMenu");
-            button.AddComponent<UnityEngine.RectTransform>();
-            button.AddComponent<BagMenu>().ChooseMenu(0);
+            GameFixture.TapMenu<BagMenu>();
             game.RunFrames(4);
-            UnityEngine.Object.Destroy(button);
             PropItem item = UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null);
             Assert.Equal(2001, item.Prop.Sid);
             item.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -320,11 +317,8 @@ namespace Game.Tests
         public void HeroList_TheHeroMenuOpensTheListWithACardPerHero()
         {
             Player.Instance.HeroMgr.AddHero(2);
-            UnityEngine.GameObject button = new UnityEngine.GameObject("HeroMenu");
-            button.AddComponent<UnityEngine.RectTransform>();
-            button.AddComponent<HeroMenu>().ChooseMenu(0);
+            GameFixture.TapMenu<HeroMenu>();
             game.RunFrames(2);
-            UnityEngine.Object.Destroy(button);
 
             Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.HeroListWindow));
             Assert.Same(Player.Instance.HeroMgr.GetHero(2), UIManager.Instance.WindowRoot.GetComponentInChildren<OfficerItem>().Hero);

@@ -76,11 +76,23 @@ namespace Game.Tests
             get { return Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing); }
         }
 
+        /// <summary>
+        /// Taps the city's building of that name in the main scene (its look's button, as the
+        /// engine does): the window it opens.
+        /// </summary>
+        UIWindow Tap(string building)
+        {
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/" + building).GetComponentInChildren<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            return UIManager.Instance.GetTopWindow();
+        }
+
+        /// <summary>
+        /// The city hall, tapped, opens its window on the upgrade page.
+        /// </summary>
         BuildingUpgradePanel OpenCityHall()
         {
-            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.CenterbaseWindow, (int)CenterbaseWindow.PageIndex.Upgrade);
-            game.RunFrames(2);
-            return window.GetComponentInChildren<BuildingUpgradePanel>();
+            return Tap("ShiZhengTing").GetComponentInChildren<BuildingUpgradePanel>();
         }
 
         /// <summary>
@@ -158,8 +170,8 @@ namespace Game.Tests
         [Fact]
         public void BuildResourceBuilding_OnAnEmptyPlotAddsItToTheCityAndQueuesItsBuild()
         {
-            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)3);
-            game.RunFrames(2);
+            // The empty plot 3, tapped, offers the build window.
+            UIWindow window = Tap("Source3");
             // The city has none of any kind: the first, the lumber mill, is chosen.
             Assert.Equal("伐木场", Text(window, "_uiCurrentBuildingName"));
             int completion = ServerDateSync.Instance.ServerUTC + 600;
@@ -319,8 +331,7 @@ namespace Game.Tests
         {
             // A lumber mill on plot 3: the iron mine comes first.
             DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
-            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.SourceBuildingBuildWindow, (byte)4);
-            game.RunFrames(1);
+            UIWindow window = Tap("Source4");
 
             Assert.Equal("铁矿厂", Text(window, "_uiCurrentBuildingName"));
             NoExceptions();

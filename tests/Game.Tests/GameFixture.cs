@@ -124,6 +124,14 @@ namespace Game.Tests
             owner.transform.Find(buttonField).GetComponent<Button>().onClick.Invoke();
         }
 
+        /// <summary>
+        /// Taps the main screen's menu of that kind on its menu button, as a player would.
+        /// </summary>
+        public static void TapMenu<T>() where T : BaseMenu
+        {
+            MainScene.Instance.GetComponentInChildren<T>().transform.Find("m_menuBtn").GetComponent<Clickable>().OnPointerClick(null);
+        }
+
         public void Dispose()
         {
             account.Stop();

@@ -282,6 +282,10 @@ namespace Game.Tests
             finally
             {
                 hints.UnRegistAllCmd();
+                // The plot's hint has opened its build window, which reports its guide step as it
+                // starts: closed, and the report answered, before the next test.
+                UIManager.Instance.CloseAllWindows();
+                game.RunFrames(10);
             }
         }
 

@@ -45,7 +45,7 @@ namespace Game.Tests
                     routes(b);
                 }
             });
-            MapManager.Instance.EnterMap();
+            GameFixture.TapMenu<BattleWorldMenu>();
             game.RunUntil(() => MapWorldScene.Instance != null && game.Scenes.Last() == "BattleMapScene", 900);
             game.RunUntil(() => MapCellManager.Instance.GetCellByPosition(103, 101).MapData != null);
         }
