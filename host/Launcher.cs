@@ -92,7 +92,12 @@ namespace Host
             camera.AddComponent<Camera>();
 
             GameObject floatRoot = NewCanvas("Float");
-            NewUI("WindowRoot", floatRoot);
+            // The window root covers the screen (the city's building view frames a building in
+            // what the windows leave of it).
+            RectTransform windowRoot = (RectTransform)NewUI("WindowRoot", floatRoot).transform;
+            windowRoot.anchorMin = Vector2.zero;
+            windowRoot.anchorMax = Vector2.one;
+            windowRoot.sizeDelta = Vector2.zero;
             NewUI("CoustomRoot", floatRoot);
             NewUI("PromptRoot", floatRoot);
             GameObject hintRoot = NewUI("HintRoot", floatRoot);
@@ -116,9 +121,10 @@ namespace Host
                 sceneType = typeof(UIScene).Assembly.GetType(sceneName);
             }
             Resources.FillSceneReferences(stage.AddComponent(sceneType));
-            // What the scene's file holds on the stage, where data/Scenes/<scene>.prefab describes it.
-            Resources.AddSceneObjects(stage, "Scenes/" + sceneName);
             BuildSceneObjects(sceneName, camera.GetComponent<Camera>(), stage);
+            // What else the scene's file holds on the stage, where data/Scenes/<scene>.prefab
+            // describes it.
+            Resources.AddSceneObjects(stage, "Scenes/" + sceneName);
             stage.SetActive(true);
         }
 
@@ -135,6 +141,14 @@ namespace Host
             if (sceneName == SCENE_DEF.CloudLoadScene.ToString())
             {
                 Resources.FillSceneReferences(NewUI("CloudLoadingUI", stage).AddComponent<CloudLoadingUI>());
+            }
+            else if (sceneName == SCENE_DEF.MainScene.ToString())
+            {
+                // The city's building view: dragged and pinched (PinchZoom) within the part of the
+                // screen that open windows leave free (PinchZoomHelpler).
+                GameObject buildings = stage.transform.Find("uiBuildingContainer").gameObject;
+                Resources.FillSceneReferences(buildings.AddComponent<PinchZoom>());
+                Resources.FillSceneReferences(buildings.AddComponent<PinchZoomHelpler>());
             }
             else if (sceneName == SCENE_DEF.BattleMapScene.ToString())
             {
