@@ -92,7 +92,12 @@ namespace Host
             camera.AddComponent<Camera>();
 
             GameObject floatRoot = NewCanvas("Float");
-            NewUI("WindowRoot", floatRoot);
+            // The window root covers the screen (the city's building view frames a building in
+            // what the windows leave of it).
+            RectTransform windowRoot = (RectTransform)NewUI("WindowRoot", floatRoot).transform;
+            windowRoot.anchorMin = Vector2.zero;
+            windowRoot.anchorMax = Vector2.one;
+            windowRoot.sizeDelta = Vector2.zero;
             NewUI("CoustomRoot", floatRoot);
             NewUI("PromptRoot", floatRoot);
             GameObject hintRoot = NewUI("HintRoot", floatRoot);
@@ -117,6 +122,9 @@ namespace Host
             }
             Resources.FillSceneReferences(stage.AddComponent(sceneType));
             BuildSceneObjects(sceneName, camera.GetComponent<Camera>(), stage);
+            // What else the scene's file holds on the stage, where data/Scenes/<scene>.prefab
+            // describes it.
+            Resources.AddSceneObjects(stage, "Scenes/" + sceneName);
             stage.SetActive(true);
         }
 
