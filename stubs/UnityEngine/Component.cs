@@ -101,6 +101,23 @@ namespace UnityEngine
         {
             get { return m_Enabled && gameObject.activeInHierarchy; }
         }
+
+        bool m_Going;
+
+        // An engine component set going (an animator, a nav agent) acts each frame from then on,
+        // while active and enabled.
+        internal void Go()
+        {
+            if (!m_Going)
+            {
+                m_Going = true;
+                PlayerLoop.AddEngine(this);
+            }
+        }
+
+        internal virtual void EngineUpdate(float deltaTime)
+        {
+        }
     }
 
     public class MonoBehaviour : Behaviour

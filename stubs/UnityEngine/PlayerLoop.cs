@@ -19,6 +19,8 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly ConcurrentQueue<AsyncOperation> s_Completed = new ConcurrentQueue<AsyncOperation>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        // The engine's components set going (an animator given a parameter, a nav agent a destination).
+        static readonly List<Behaviour> s_Engine = new List<Behaviour>();
 
         // The thread that runs the frames (until the first frame, any thread counts as it).
         static int s_MainThread;
@@ -36,8 +38,8 @@ namespace UnityEngine
         }
 
         // Runs one frame: Time advances, finished async operations complete, a scene load asked for
-        // last frame happens, then Start for new behaviours, Update, coroutines, Invoke timers,
-        // LateUpdate and the destroys that are due.
+        // last frame happens, then Start for new behaviours, Update, coroutines, Invoke timers, the
+        // engine's animators and nav agents, LateUpdate and the destroys that are due.
         public static void RunFrame(float deltaTime)
         {
             s_MainThread = Thread.CurrentThread.ManagedThreadId;
@@ -91,6 +93,15 @@ namespace UnityEngine
                     {
                         CallByName(timer.target, timer.methodName);
                     }
+                }
+            }
+
+            s_Engine.RemoveAll(b => b.m_Destroyed);
+            foreach (Behaviour b in s_Engine.ToArray())
+            {
+                if (b.isActiveAndEnabled)
+                {
+                    b.EngineUpdate(deltaTime);
                 }
             }
 
@@ -240,6 +251,11 @@ namespace UnityEngine
             timer.methodName = methodName;
             timer.time = Time.time + time;
             s_Invokes.Add(timer);
+        }
+
+        internal static void AddEngine(Behaviour b)
+        {
+            s_Engine.Add(b);
         }
 
         internal static void Complete(AsyncOperation operation)
