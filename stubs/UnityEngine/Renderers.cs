@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine written for this project: renderers, animation, particles, audio and
 // the other scene components, as holders of their values (nothing is drawn, animated or played).
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -70,12 +71,41 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get; } = new AnimationClip[0];
+        public AnimationClip[] animationClips { get; private set; } = new AnimationClip[0];
+
+        // A controller as its file in data/ describes it, a state a line: "<clip>: <the bool
+        // parameter that plays it>, <seconds>, loop or once, <event time> <function>, ...".
+        internal static RuntimeAnimatorController Read(string name, string[] lines)
+        {
+            List<AnimationClip> clips = new List<AnimationClip>();
+            foreach (string line in lines)
+            {
+                int colon = line.IndexOf(':');
+                if (colon < 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] values = line.Substring(colon + 1).Split(',');
+                AnimationClip clip = new AnimationClip() { name = line.Substring(0, colon).Trim(), length = float.Parse(values[1], CultureInfo.InvariantCulture) };
+                clip.m_Parameter = Animator.StringToHash(values[0].Trim());
+                clip.m_Loop = values[2].Trim() == "loop";
+                for (int i = 3; i < values.Length; i++)
+                {
+                    string[] call = values[i].Trim().Split(' ');
+                    clip.AddEvent(new AnimationEvent() { time = float.Parse(call[0], CultureInfo.InvariantCulture), functionName = call[1] });
+                }
+                clips.Add(clip);
+            }
+            return new RuntimeAnimatorController() { name = name, animationClips = clips.ToArray() };
+        }
     }
 
     public sealed class AnimationClip : Object
     {
         readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+        // The controller's state of this clip: the bool parameter that plays it, looping or not.
+        internal int m_Parameter;
+        internal bool m_Loop;
 
         public float length { get; set; }
 
@@ -103,14 +133,25 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
     }
 
-    // Keeps the parameters it is given and the state it is told to play.
+    // Keeps the parameters it is given and the state it is told to play. Once a bool is set, each
+    // frame it plays the clip of its controller's first state whose bool is set (none: idle), from
+    // the start when that state changes, looping or holding at the end, at its speed; a clip event
+    // whose time is passed calls that method on the object's scripts.
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, float> m_Parameters = new Dictionary<int, float>();
         AnimatorStateInfo m_State;
+        RuntimeAnimatorController m_Controller;
+        AnimationClip m_Clip;
+        float m_Time;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; }
+        }
 
         public static int StringToHash(string name)
         {
@@ -129,6 +170,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             m_Parameters[StringToHash(name)] = value ? 1f : 0f;
+            Go();
         }
 
         public void SetInteger(string name, int value)
@@ -171,6 +213,48 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return m_State;
+        }
+
+        internal override void EngineUpdate(float deltaTime)
+        {
+            AnimationClip clip = null;
+            foreach (AnimationClip c in m_Controller == null ? new AnimationClip[0] : m_Controller.animationClips)
+            {
+                if (GetFloat(c.m_Parameter) != 0f)
+                {
+                    clip = c;
+                    break;
+                }
+            }
+            float from = m_Time;
+            if (clip != m_Clip)
+            {
+                m_Clip = clip;
+                m_Time = 0f;
+                from = -1f;
+            }
+            if (clip == null)
+            {
+                return;
+            }
+            m_Time += deltaTime * speed;
+            while (true)
+            {
+                foreach (AnimationEvent e in clip.events)
+                {
+                    if (e.time > from && e.time <= m_Time)
+                    {
+                        gameObject.SendMessage(e.functionName, e.stringParameter);
+                    }
+                }
+                if (!clip.m_Loop || m_Time < clip.length)
+                {
+                    break;
+                }
+                m_Time -= clip.length;
+                from = -1f;
+            }
+            m_Time = Mathf.Min(m_Time, clip.length);
         }
     }
 
