@@ -79,9 +79,9 @@ namespace Game.Tests
 
         /// <summary>
         /// A battle as BattleDataScene reads it: seed, winner, then each army (name, one hero, its
-        /// musketeers, horsemen and cannons).
+        /// musketeers, horsemen and cannons, of 120 soldiers each, the defender's of that many).
         /// </summary>
-        protected static void WriteBattle(ByteArray data, bool attackerWins)
+        protected static void WriteBattle(ByteArray data, bool attackerWins, int defenders = 120)
         {
             data.WriteInt32(12345);
             data.WriteUInt8((byte)(attackerWins ? 1 : 2));
@@ -96,7 +96,7 @@ namespace Game.Tests
                 {
                     // sid, attack, defense, damage low and high, hp, soldiers, morale, crit, luck,
                     // damage addition and reduction, then the attack speed.
-                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, 120, 100, 0, 0, 0, 0 })
+                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, name == "Player10001" ? 120 : defenders, 100, 0, 0, 0, 0 })
                     {
                         data.WriteUInt16((ushort)value);
                     }
@@ -192,13 +192,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WonBattle_PlaysInTheBattleSceneThenTheChapterShowsTheAwardAndOpensTheNextBattle()
+        public void WonBattle_PlaysInTheBattleSceneByItselfThenTheChapterShowsTheAwardAndOpensTheNextBattle()
         {
             ChapterBattleData first = Mgr.GetBattle(1);
             game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d =>
             {
                 d.WriteUInt8(0);
-                WriteBattle(d, true);
+                WriteBattle(d, true, 6);
                 d.WriteBoolean(true);
                 WriteGoldAward(d, 50);
             });
@@ -210,11 +210,12 @@ namespace Game.Tests
             Assert.Equal(24, Mgr.ActionCount);
             Assert.Equal(gold + 50, Player.Instance.Gold);
 
-            // The player skips the battle to its result, and leaves it.
-            game.RunFrames(10);
+            // The battle plays to its result: the defender's 6 soldiers of each kind fall in two
+            // rounds. The player leaves it.
             BattleUI ui = UIManager.Instance.Stage.GetComponentInChildren<BattleUI>();
-            GameFixture.Click(ui, "skipBtn");
+            game.RunUntil(() => ui.GetComponentInChildren<ChapterResultPanel>() != null, 1800);
             game.RunFrames(2);
+            Assert.All(BattleWorldScene.Instance.GetComponentsInChildren<BattleBaseFormation>().Where(f => f.Camp == BattleEnumManager.CampEnum.Defender), f => Assert.Equal(0, f.Count));
             ChapterResultPanel result = ui.GetComponentInChildren<ChapterResultPanel>();
             Assert.True(result.IsVictory);
             GameFixture.Click(result, "m_Skip");
