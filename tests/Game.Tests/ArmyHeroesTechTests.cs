@@ -334,8 +334,8 @@ namespace Game.Tests
         [Fact]
         public void HeroLevelUp_TheWindowFeedsTheOwnedExperiencePropsAndTheHeroRises()
         {
-            Player.Instance.HeroMgr.AddHero(2);
-            Hero hero = Player.Instance.HeroMgr.GetHero(2);
+            Player.Instance.HeroMgr.AddHero(1);
+            Hero hero = Player.Instance.HeroMgr.GetHero(1);
             Player.Instance.PropMgr.UpdateProp(2301, 3);
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroLevelupWindow, hero);
             game.RunFrames(2);
