@@ -224,9 +224,11 @@ namespace Game.Tests
         {
             HospitalManager hospital = Player.Instance.HospitalMgr;
             hospital.InitBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
-            // As the bed panel's treat button sends what its sliders chose.
+            // The hospital opens on its beds, whose sliders choose all 30; the treat button sends them.
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
+            game.RunFrames(2);
             game.Answer(NetChannels.City, RqtMedicalTroops.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(31); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
-            new RqtMedicalTroops(hospital.GetAllNeedTreat()).Exec();
+            GameFixture.Click(window.GetComponentInChildren<HospitalBedPanel>(), "treatmentBtn");
             game.RunUntil(() => hospital.HasTreat());
 
             Assert.Equal(31, hospital.TreatInfo.Id);
