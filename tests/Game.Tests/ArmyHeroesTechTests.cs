@@ -39,7 +39,9 @@ namespace Game.Tests
             p.HeroMgr.BytesRead(none); none.Position = 0;
             p.BattalionMgr.TroopsBytesRead(none); none.Position = 0;
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
-            p.LadyMgr.BytesRead(none);
+            p.LadyMgr.BytesRead(none); none.Position = 0;
+            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(0); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
             p.BaseGainMgr.RemoveBySid(4);
@@ -180,13 +182,16 @@ namespace Game.Tests
         public void Recruit_PaysForTheSoldiersAndTheCollectIconBringsThemIntoTheBattalion()
         {
             RecruitInfoManager recruits = Player.Instance.BattalionMgr.RecruitMgr;
-            // As the training view builds it for the barracks, with the count its slider set.
-            Soldier soldier = BaseConfig<Soldier, SoldierFactory>.GetConfig(101);
-            RecruitInfo info = new RecruitInfo() { SoldierSid = 101, BuildingId = Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing).Id, TotalTime = soldier.time };
-            info.Count = 20;
+            // The infantry barracks built, as login brings it: its first soldier is open.
+            Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            Player.Instance.BattalionMgr.UnlockBytesRead(Bytes(d => d.WriteUInt8(0)));
+            Player.Instance.UpdateStatusProperty(true);
+            // Its recruit panel offers the 20 that level 1 recruits at once.
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.InfantryBattalionWindow, (int)InfantryBattalionWindow.PageIndex.ArmyRecruit);
+            game.RunFrames(2);
             int end = ServerDateSync.Instance.ServerUTC + 100;
             game.Answer(NetChannels.Army, RqtRecruitSoldier.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(21); d.WriteInt32(end); });
-            new RqtRecruitSoldier(info).Exec();
+            GameFixture.Click(window.GetComponentInChildren<SoldierTrainingView>(), "m_Button");
             game.RunUntil(() => recruits.GetRecruitInfo(21) != null);
 
             Assert.Equal(wood - 200, Player.Instance.Wood);
