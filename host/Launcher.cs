@@ -117,6 +117,9 @@ namespace Host
             }
             Resources.FillSceneReferences(stage.AddComponent(sceneType));
             BuildSceneObjects(sceneName, camera.GetComponent<Camera>(), stage);
+            // What else the scene's file holds on the stage, where data/Scenes/<scene>.prefab
+            // describes it.
+            Resources.AddSceneObjects(stage, "Scenes/" + sceneName);
             stage.SetActive(true);
         }
 
