@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Core;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -273,6 +275,47 @@ namespace Game.Tests
             Assert.Equal(30, Mgr.ActionCount);
             Assert.False(Mgr.AwardIsNoOpen);
             Assert.True(game.InMainScene());
+        }
+
+        [Fact]
+        public void ChapterMap_TheHeroGoesRoundTheHillToTheTappedTileWhereTheScoutTalks()
+        {
+            // The mission to meet the scout on map 1, as the server sends it; its row's go button.
+            ByteArray data = new ByteArray();
+            data.WriteUInt16(0);
+            data.WriteUInt16(1);
+            data.WriteUInt8(0);
+            data.Position = 0;
+            Player.Instance.ChapterMission.BytesRead(data);
+            UIWindow missions = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterMissionListWindow);
+            game.RunFrames(2);
+            GameFixture.Click(missions.GetComponentInChildren<ChapterMissionItem>(), "GoButton");
+            game.RunUntil(() => game.Scenes.Last() == "ChapterScene", 900);
+            game.RunFrames(2);
+
+            // Map 1: 3 x 3 tiles of 256, a hill in the middle, the scout at the top right. The hero
+            // starts at the entrance (left middle); a tap on the right middle sends it round the hill.
+            ChapterMapContainer map = UIManager.Instance.Stage.GetComponentInChildren<ChapterMapContainer>();
+            RectTransform content = (RectTransform)map.transform.Find("m_content");
+            RectTransform hero = (RectTransform)content.Find("m_hero");
+            Assert.Equal(new Vector2(160, 416), hero.anchoredPosition);
+            map.OnPointerClick(new PointerEventData() { position = content.TransformPoint(new Vector3(672, 416)) });
+            List<Vector2> way = new List<Vector2>();
+            game.RunUntil(() => { way.Add(hero.anchoredPosition); return UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow); });
+            Assert.Equal(new Vector2(672, 416), hero.anchoredPosition);
+            Assert.DoesNotContain(way, p => p.x > 256 && p.x < 512 && p.y > 256 && p.y < 512);
+
+            // Beside the scout, its talk; a tap shows it whole, the answer ends it.
+            game.RunFrames(2);
+            UIWindow talk = UIManager.Instance.GetTopWindow();
+            GameFixture.Click(talk, "m_touchMask");
+            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", TextOf(talk, "m_contentTxt"));
+            talk.transform.Find("m_vgroup").GetComponentInChildren<SessionAnswerItem>().GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow));
+            GameFixture.Click(UIManager.Instance.Stage, "TopBarUI/BackButton");
+            game.RunUntil(game.InMainScene, 900);
+            ChapterMapManager.Instance.SaveHeroLocation(1, new Vector2Int(2, 6));
         }
 
         [Fact]
