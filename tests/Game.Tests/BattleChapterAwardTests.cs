@@ -100,7 +100,7 @@ namespace Game.Tests
             Assert.True(window.transform.Find("m_notFullTip").gameObject.activeSelf);
 
             // The player's daily uses come from a property the player here has none of.
-            window.OnClickRecovery();
+            GameFixture.Click(window, "RecoveryButton");
             game.RunFrames(2);
 
             Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
@@ -206,7 +206,7 @@ namespace Game.Tests
             // Not a chapter battle: the chapter keeps its state.
             Assert.False(Mgr.AwardIsNoOpen);
             Assert.Equal(30, Mgr.ActionCount);
-            result.SkipOnClick();
+            GameFixture.Click(result, "SkipButton");
             game.RunUntil(game.InMainScene, 900);
         }
     }
