@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Core;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -82,9 +84,9 @@ namespace Game.Tests
 
         /// <summary>
         /// A battle as BattleDataScene reads it: seed, winner, then each army (name, one hero, its
-        /// musketeers, horsemen and cannons).
+        /// musketeers, horsemen and cannons, of 120 soldiers each, the defender's of that many).
         /// </summary>
-        protected static void WriteBattle(ByteArray data, bool attackerWins)
+        protected static void WriteBattle(ByteArray data, bool attackerWins, int defenders = 120)
         {
             data.WriteInt32(12345);
             data.WriteUInt8((byte)(attackerWins ? 1 : 2));
@@ -99,7 +101,7 @@ namespace Game.Tests
                 {
                     // sid, attack, defense, damage low and high, hp, soldiers, morale, crit, luck,
                     // damage addition and reduction, then the attack speed.
-                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, 120, 100, 0, 0, 0, 0 })
+                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, name == "Player10001" ? 120 : defenders, 100, 0, 0, 0, 0 })
                     {
                         data.WriteUInt16((ushort)value);
                     }
@@ -214,13 +216,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WonBattle_PlaysInTheBattleSceneThenTheChapterShowsTheAwardAndOpensTheNextBattle()
+        public void WonBattle_PlaysInTheBattleSceneByItselfThenTheChapterShowsTheAwardAndOpensTheNextBattle()
         {
             ChapterBattleData first = Mgr.GetBattle(1);
             game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d =>
             {
                 d.WriteUInt8(0);
-                WriteBattle(d, true);
+                WriteBattle(d, true, 6);
                 d.WriteBoolean(true);
                 WriteGoldAward(d, 50);
             });
@@ -232,11 +234,12 @@ namespace Game.Tests
             Assert.Equal(24, Mgr.ActionCount);
             Assert.Equal(gold + 50, Player.Instance.Gold);
 
-            // The player skips the battle to its result, and leaves it.
-            game.RunFrames(10);
+            // The battle plays to its result: the defender's 6 soldiers of each kind fall in two
+            // rounds. The player leaves it.
             BattleUI ui = UIManager.Instance.Stage.GetComponentInChildren<BattleUI>();
-            GameFixture.Click(ui, "skipBtn");
+            game.RunUntil(() => ui.GetComponentInChildren<ChapterResultPanel>() != null, 1800);
             game.RunFrames(2);
+            Assert.All(BattleWorldScene.Instance.GetComponentsInChildren<BattleBaseFormation>().Where(f => f.Camp == BattleEnumManager.CampEnum.Defender), f => Assert.Equal(0, f.Count));
             ChapterResultPanel result = ui.GetComponentInChildren<ChapterResultPanel>();
             Assert.True(result.IsVictory);
             GameFixture.Click(result, "m_Skip");
@@ -294,6 +297,47 @@ namespace Game.Tests
             Assert.Equal(30, Mgr.ActionCount);
             Assert.False(Mgr.AwardIsNoOpen);
             Assert.True(game.InMainScene());
+        }
+
+        [Fact]
+        public void ChapterMap_TheHeroGoesRoundTheHillToTheTappedTileWhereTheScoutTalks()
+        {
+            // The mission to meet the scout on map 1, as the server sends it; its row's go button.
+            ByteArray data = new ByteArray();
+            data.WriteUInt16(0);
+            data.WriteUInt16(1);
+            data.WriteUInt8(0);
+            data.Position = 0;
+            Player.Instance.ChapterMission.BytesRead(data);
+            UIWindow missions = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterMissionListWindow);
+            game.RunFrames(2);
+            GameFixture.Click(missions.GetComponentInChildren<ChapterMissionItem>(), "GoButton");
+            game.RunUntil(() => game.Scenes.Last() == "ChapterScene", 900);
+            game.RunFrames(2);
+
+            // Map 1: 3 x 3 tiles of 256, a hill in the middle, the scout at the top right. The hero
+            // starts at the entrance (left middle); a tap on the right middle sends it round the hill.
+            ChapterMapContainer map = UIManager.Instance.Stage.GetComponentInChildren<ChapterMapContainer>();
+            RectTransform content = (RectTransform)map.transform.Find("m_content");
+            RectTransform hero = (RectTransform)content.Find("m_hero");
+            Assert.Equal(new Vector2(160, 416), hero.anchoredPosition);
+            map.OnPointerClick(new PointerEventData() { position = content.TransformPoint(new Vector3(672, 416)) });
+            List<Vector2> way = new List<Vector2>();
+            game.RunUntil(() => { way.Add(hero.anchoredPosition); return UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow); });
+            Assert.Equal(new Vector2(672, 416), hero.anchoredPosition);
+            Assert.DoesNotContain(way, p => p.x > 256 && p.x < 512 && p.y > 256 && p.y < 512);
+
+            // Beside the scout, its talk; a tap shows it whole, the answer ends it.
+            game.RunFrames(2);
+            UIWindow talk = UIManager.Instance.GetTopWindow();
+            GameFixture.Click(talk, "m_touchMask");
+            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", TextOf(talk, "m_contentTxt"));
+            talk.transform.Find("m_vgroup").GetComponentInChildren<SessionAnswerItem>().GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow));
+            GameFixture.Click(UIManager.Instance.Stage, "TopBarUI/BackButton");
+            game.RunUntil(game.InMainScene, 900);
+            ChapterMapManager.Instance.SaveHeroLocation(1, new Vector2Int(2, 6));
         }
 
         [Fact]
