@@ -74,11 +74,13 @@ namespace Game.Tests
                 // The main screen's task bar shows the main mission done (icon2); tapped, it claims it.
                 MainSceneTaskBar bar = MainScene.Instance.GetComponentInChildren<MainSceneTaskBar>();
                 Assert.True(bar.transform.Find("icon2").gameObject.activeSelf);
+                Assert.Equal("领取开启征程的奖励", bar.transform.Find("uiTaskMessage").GetComponent<UnityEngine.UI.Text>().text);
                 game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
                 bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 game.RunUntil(() => Player.Instance.MissionMgr.GetMissions().Single().Sid == 1001);
                 // Then the next one, not done (icon1).
                 game.RunUntil(() => bar.transform.Find("icon1").gameObject.activeSelf);
+                Assert.Equal("完成城池建设的目标", bar.transform.Find("uiTaskMessage").GetComponent<UnityEngine.UI.Text>().text);
 
                 Assert.Equal(gold + 100, Player.Instance.Gold);
                 Assert.False(Player.Instance.MissionMgr.GetMissions().Single().IsCompleted);
