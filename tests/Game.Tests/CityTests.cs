@@ -41,14 +41,19 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The city as the login sends it: the city hall at that level, and a lumber mill (id 500,
-        /// plot 3) holding 40 wood collected an hour ago, with its build in the queue, if given.
+        /// The city as the login sends it: the city hall at that level, the watchtower at its level
+        /// if given, and a lumber mill (id 500, plot 3) holding 40 wood collected an hour ago, with
+        /// its build in the queue, if given.
         /// </summary>
-        static void DecodeCity(byte hallLevel, int? millCompletion)
+        static void DecodeCity(byte hallLevel, int? millCompletion, byte towerLevel = 0)
         {
             ByteArray city = new ByteArray();
-            city.WriteUInt8((byte)(millCompletion == null ? 1 : 2));
+            city.WriteUInt8((byte)((millCompletion == null ? 1 : 2) + (towerLevel == 0 ? 0 : 1)));
             city.WriteUInt16(1); city.WriteUInt16(1); city.WriteUInt8(hallLevel); city.WriteUInt8(0);
+            if (towerLevel != 0)
+            {
+                city.WriteUInt16(7); city.WriteUInt16(7); city.WriteUInt8(towerLevel); city.WriteUInt8(0);
+            }
             if (millCompletion != null)
             {
                 city.WriteUInt16(14); city.WriteUInt16(500); city.WriteUInt8(1); city.WriteUInt8(3);
@@ -389,6 +394,22 @@ namespace Game.Tests
             UIWindow window = Tap("Source4");
 
             Assert.Equal("铁矿厂", Text(window, "_uiCurrentBuildingName"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Tower_ItsWindowsUpgradeTabShowsWhatTheNextLevelAdds()
+        {
+            DecodeCity(1, null, 1);
+            Tap("LiaoWangTa");
+            // The window opens on its upgrade tab once the view has focused on the tower.
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is TowerWindow);
+            UIWindow window = UIManager.Instance.GetTopWindow();
+            game.RunFrames(2);
+
+            // Its prosperity goes from 10 to 20.
+            StatusPropertyItem row = window.GetComponentInChildren<BuildingUpgradePanel>().GetComponentInChildren<StatusPropertyItem>();
+            Assert.Equal("+10", Text(row, "resultText"));
             NoExceptions();
         }
     }
