@@ -503,6 +503,8 @@ namespace Game.Tests
 
                 Assert.False(Player.Instance.PropMgr.HadProp(1102));
                 Assert.NotEqual("", window.transform.Find("m_activeRemaining").GetComponent<UnityEngine.UI.Text>().text);
+                // The last level's dot shows what the top level gives.
+                window.transform.Find("m_pointGroup").GetChild(2).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
             }
             finally

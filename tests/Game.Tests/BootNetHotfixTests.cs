@@ -181,6 +181,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Attributes_ThePlayerInfoWindowsAttributesTabListsTheCitysProtectedResources()
+        {
+            GameFixture.TapMenu<HeadMenu>();
+            game.RunFrames(2);
+            GameFixture.Click(UIManager.Instance.GetTopWindow(), "btngroup/Tab1");
+            game.RunFrames(2);
+            Transform rows = UIManager.Instance.WindowRoot.GetComponentInChildren<PlayerAttributesPanel>().transform.Find("scrollView/content");
+
+            Assert.Equal(new[] { "木材保护量", "铁矿保护量", "白银保护量" }, rows.Cast<Transform>().Select(r => r.Find("infoText").GetComponent<UnityEngine.UI.Text>().text));
+            UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
+        }
+
+        [Fact]
         public void Statistics_ANewAnswerReplacesTheOldAndWithoutVictoriesTheWinRateIsNought()
         {
             game.Answer(NetChannels.PlayerInfo, RqtPlayerStatistica.TYPE, b => WriteStatistics(b,
