@@ -118,15 +118,21 @@ namespace GameServer
             data.WriteUInt8(0);                         // transport routes
             data.WriteUInt8(0);                         // scout routes
 
-            // Each activity: its sid, then its class's ReadByte. The ones sent here are closed,
-            // which TotalLogin and SevenDays read as a single false flag.
-            foreach (int sid in player.activitySids)
+            // Each activity: its sid, then its class's ReadByte. The first is open with no day
+            // claimed (TotalLogin reads the flag and that byte); the others are closed, which
+            // TotalLogin and SevenDays read as a single false flag.
+            for (int i = 0; i < player.activitySids.Length; i++)
             {
-                data.WriteUInt8((byte)sid);
-                data.WriteBoolean(false);
+                data.WriteUInt8((byte)player.activitySids[i]);
+                data.WriteBoolean(i == 0);
+                if (i == 0)
+                {
+                    data.WriteUInt8(0);
+                }
             }
 
-            data.WriteInt32(0);                         // time gift: empty award (resource mask 0)
+            data.WriteInt32(0x0004);                    // time gift: an award of 1000 wood (resource mask: wood)
+            data.WriteInt32(1000);
             data.WriteInt32(now);                       // time gift: wait start
             data.WriteInt32(nextDay);                   // time gift: claim time
 

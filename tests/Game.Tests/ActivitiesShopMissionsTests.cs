@@ -388,16 +388,16 @@ namespace Game.Tests
         }
 
         // The login's common activities: six entries of sid 1 (the login-days activity), the
-        // first open with no day claimed when open is set.
-        static void ReadLoginActivities(bool open)
+        // first open with no day claimed.
+        static void ReadLoginActivities()
         {
             Player.Instance.CommonActivityMgr.ReadByte(Bytes(d =>
             {
                 for (int i = 0; i < CommonActivityManager.LOGIN_COUNT; i++)
                 {
                     d.WriteUInt8(1);
-                    d.WriteBoolean(open && i == 0);
-                    if (open && i == 0)
+                    d.WriteBoolean(i == 0);
+                    if (i == 0)
                     {
                         d.WriteUInt8(0);
                     }
@@ -408,9 +408,9 @@ namespace Game.Tests
         [Fact]
         public void CommonActivities_TheLoginsClosedActivitiesAreNotKept()
         {
-            // As the server's login sent them: six closed ones.
-            Assert.Null(Player.Instance.CommonActivityMgr.Activities);
-            Assert.Null(Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>());
+            // As the server's login sent them: the login-days one open, five closed.
+            Assert.Single(Player.Instance.CommonActivityMgr.Activities);
+            Assert.NotNull(Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>());
         }
 
         [Fact]
@@ -419,7 +419,7 @@ namespace Game.Tests
             Player p = Player.Instance;
             int gold = p.Gold;
             p.MainState.SetState(MainStateEnum.SIGN_COUNT, 1);
-            ReadLoginActivities(true);
+            ReadLoginActivities();
             try
             {
                 TotalLogin login = p.CommonActivityMgr.GetActivity<TotalLogin>();
@@ -436,7 +436,7 @@ namespace Game.Tests
             finally
             {
                 p.MainState.SetState(MainStateEnum.SIGN_COUNT, 0);
-                ReadLoginActivities(false);
+                ReadLoginActivities();
                 p.SetGold(gold);
             }
         }

@@ -412,5 +412,31 @@ namespace Game.Tests
             Assert.Equal("+10", Text(row, "resultText"));
             NoExceptions();
         }
+
+        [Fact]
+        public void MainScreen_TheActivityEntranceGoldBuildQueueAndShipOpenTheirWindows()
+        {
+            (string button, Type window)[] taps =
+            {
+                ("ActivityGroup/btnWorldEvent", typeof(TimeLimitWindow)),
+                ("ActivityGroup/btnEvent", typeof(ActivityCommonWindow)),
+                ("ActivityGroup/btnGift", typeof(PayGiftWindow)),
+                ("ActivityGroup/btnFirstRecharge", typeof(ActivityCommonWindow)),
+                ("Gold", typeof(PayWindow)),
+                // The extra build queue, locked, offers the props that unlock it.
+                ("JianZao1/btn", typeof(PropQuickUseWindow)),
+            };
+            foreach (var tap in taps)
+            {
+                MainScene.Instance.transform.Find("uiUiContainer/" + tap.button).GetComponent<Button>().onClick.Invoke();
+                game.RunFrames(2);
+                Assert.IsType(tap.window, UIManager.Instance.GetTopWindow());
+                UIManager.Instance.CloseAllWindows();
+            }
+
+            // The ship offers the time gift of the login: 1000 wood.
+            Assert.EndsWith("×1000", Text(Tap("Chuan"), "m_desc"));
+            NoExceptions();
+        }
     }
 }
