@@ -74,11 +74,13 @@ namespace Game.Tests
                 // The main screen's task bar shows the main mission done (icon2); tapped, it claims it.
                 MainSceneTaskBar bar = MainScene.Instance.GetComponentInChildren<MainSceneTaskBar>();
                 Assert.True(bar.transform.Find("icon2").gameObject.activeSelf);
+                Assert.Equal("领取开启征程的奖励", bar.transform.Find("uiTaskMessage").GetComponent<UnityEngine.UI.Text>().text);
                 game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
                 bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 game.RunUntil(() => Player.Instance.MissionMgr.GetMissions().Single().Sid == 1001);
                 // Then the next one, not done (icon1).
                 game.RunUntil(() => bar.transform.Find("icon1").gameObject.activeSelf);
+                Assert.Equal("完成城池建设的目标", bar.transform.Find("uiTaskMessage").GetComponent<UnityEngine.UI.Text>().text);
 
                 Assert.Equal(gold + 100, Player.Instance.Gold);
                 Assert.False(Player.Instance.MissionMgr.GetMissions().Single().IsCompleted);
@@ -386,16 +388,16 @@ namespace Game.Tests
         }
 
         // The login's common activities: six entries of sid 1 (the login-days activity), the
-        // first open with no day claimed when open is set.
-        static void ReadLoginActivities(bool open)
+        // first open with no day claimed.
+        static void ReadLoginActivities()
         {
             Player.Instance.CommonActivityMgr.ReadByte(Bytes(d =>
             {
                 for (int i = 0; i < CommonActivityManager.LOGIN_COUNT; i++)
                 {
                     d.WriteUInt8(1);
-                    d.WriteBoolean(open && i == 0);
-                    if (open && i == 0)
+                    d.WriteBoolean(i == 0);
+                    if (i == 0)
                     {
                         d.WriteUInt8(0);
                     }
@@ -406,9 +408,9 @@ namespace Game.Tests
         [Fact]
         public void CommonActivities_TheLoginsClosedActivitiesAreNotKept()
         {
-            // As the server's login sent them: six closed ones.
-            Assert.Null(Player.Instance.CommonActivityMgr.Activities);
-            Assert.Null(Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>());
+            // As the server's login sent them: the login-days one open, five closed.
+            Assert.Single(Player.Instance.CommonActivityMgr.Activities);
+            Assert.NotNull(Player.Instance.CommonActivityMgr.GetActivity<TotalLogin>());
         }
 
         [Fact]
@@ -417,7 +419,7 @@ namespace Game.Tests
             Player p = Player.Instance;
             int gold = p.Gold;
             p.MainState.SetState(MainStateEnum.SIGN_COUNT, 1);
-            ReadLoginActivities(true);
+            ReadLoginActivities();
             try
             {
                 TotalLogin login = p.CommonActivityMgr.GetActivity<TotalLogin>();
@@ -434,7 +436,7 @@ namespace Game.Tests
             finally
             {
                 p.MainState.SetState(MainStateEnum.SIGN_COUNT, 0);
-                ReadLoginActivities(false);
+                ReadLoginActivities();
                 p.SetGold(gold);
             }
         }
@@ -501,6 +503,8 @@ namespace Game.Tests
 
                 Assert.False(Player.Instance.PropMgr.HadProp(1102));
                 Assert.NotEqual("", window.transform.Find("m_activeRemaining").GetComponent<UnityEngine.UI.Text>().text);
+                // The last level's dot shows what the top level gives.
+                window.transform.Find("m_pointGroup").GetChild(2).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
                 Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
             }
             finally
