@@ -267,6 +267,8 @@ namespace Game.Tests
                 GameFixture.Click(item, "Delete_Btn");
                 Assert.True(MapCollectManager.Instance.CollectDy.ContainsKey("107,108"));
                 game.RunUntil(() => !MapCollectManager.Instance.CollectDy.ContainsKey("107,108"));
+                ByteArray sent = game.Request(NetChannels.Maps, NetMapRemoveCollect.TYPE);
+                Assert.Equal(new[] { 107, 108 }, new int[] { sent.ReadUInt16(), sent.ReadUInt16() });
                 game.RunFrames(1);
                 Assert.DoesNotContain(folder.GetComponentsInChildren<MapCollectionItem>(), i => i.Data.Key == "107,108");
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapCollectionFolderWindow);
