@@ -72,7 +72,7 @@ namespace Game.Tests
             game.RunUntil(() => window.GetComponentsInChildren<MailUnitItem>().Length > 0);
 
             MailUnitItem[] items = window.GetComponentsInChildren<MailUnitItem>();
-            Assert.Equal(4, items.Length);
+            Assert.Equal(6, items.Length);
             MailUnitItem system = items.Single(i => i.Unit.ID == 2);
             Assert.Equal("4", system.transform.Find("m_countTxt").GetComponent<UIText>().text);
             Assert.Equal("3", items.Single(i => i.Unit.Type == MailType.Social).transform.Find("m_countTxt").GetComponent<UIText>().text);
