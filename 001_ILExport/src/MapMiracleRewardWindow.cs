@@ -192,7 +192,7 @@ public class MapMiracleRewardWindow : UIWindow
     /// </summary>
     public void OnClickCue()
     {
-        UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRankWindow, data.TargetId);
+        UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRankWindow, null, data.TargetId);
     }
     /// <summary>
     /// 荣耀奖励叹号

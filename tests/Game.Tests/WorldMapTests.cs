@@ -422,7 +422,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituation()
+        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituationAndItsRewardsLinkToItsRanking()
         {
             // The open miracles, as the city asks for them on entering: the small miracle 1.
             int now = (int)ServerDateSync.Instance.ServerUTC;
@@ -441,6 +441,12 @@ namespace Game.Tests
                 Assert.IsType<MapMiracleWarWindow>(window);
                 game.RunUntil(() => window.transform.Find("warTip").gameObject.activeSelf && !window.transform.Find("tip").gameObject.activeSelf);
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleWarWindow);
+
+                // Its rewards' window links to its ranking.
+                UIManager.Instance.ShowWindow(WINDOW_DEF.MapMiracleRewardWindow, miracle.Data).transform.Find("CueInfo/Underline").GetComponent<Clickable>().OnPointerClick(null);
+                Assert.IsType<MapMiracleRankWindow>(UIManager.Instance.GetTopWindow());
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRankWindow);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRewardWindow);
             }
             finally
             {
