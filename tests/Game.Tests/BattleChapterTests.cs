@@ -136,6 +136,8 @@ namespace Game.Tests
 
             ChapterPointItem[] points = hall.GetComponentsInChildren<ChapterPointItem>(true);
             Assert.Equal(new ushort[] { 1, 2 }, points.Select(p => p.Data.Sid));
+            // Each point's number is drawn in its digit sprites.
+            Assert.NotNull(points[1].transform.Find("m_num/bmpfont_s_2"));
             Assert.True(points[0].gameObject.activeSelf);
             // Chapter 2 opens when chapter 1 is passed.
             Assert.False(points[1].gameObject.activeSelf);
