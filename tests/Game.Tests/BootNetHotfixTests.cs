@@ -49,6 +49,8 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "UpdateScene", "LoadingScene", "MainScene" }, game.Scenes.Skip(scenes));
             Assert.Equal(Main.CoreVersion, Main.HotfixVersion);
+            // The new login's tutorial, skipped as the fixture left it.
+            game.SkipTutorial();
         }
 
         [Fact]
@@ -339,6 +341,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "LoginScene", "MainScene" }, game.Scenes.Skip(scenes));
             Assert.Equal("cn", LocalUserData.Instance.GetString("Change_Language"));
             LocalUserData.Instance.SaveData("Change_Language", "", true);
+            // The new login's tutorial, skipped as the fixture left it.
+            game.SkipTutorial();
         }
 
         [Fact]
@@ -421,6 +425,8 @@ namespace Game.Tests
             // With the account forgotten the server list is asked for a new sign-up.
             Assert.Contains(game.Logs.Skip(logs), l => l.Contains("/verify?") && l.Contains("needsign=true"));
             Assert.Equal("10001", Cookie.GetUserInfo().UID);
+            // The new login's tutorial, skipped as the fixture left it.
+            game.SkipTutorial();
         }
     }
 }

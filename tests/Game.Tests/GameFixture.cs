@@ -43,6 +43,34 @@ namespace Game.Tests
             Launcher.Start();
             RunUntil(InMainScene, 1200);
             RunFrames(30);
+            SkipTutorial();
+        }
+
+        /// <summary>
+        /// Skips the forced tutorial that a new player's login starts, as a player does: taps away
+        /// the welcome (its step saved) and the next step's words, taps the screen the arrow
+        /// dims six times and confirms the offer to skip.
+        /// </summary>
+        public void SkipTutorial()
+        {
+            Answer(NetChannels.PlayerInfo, RqtForceGuide.TYPE, d => d.WriteUInt8(0));
+            for (int i = 0; i < 2; i++)
+            {
+                RunUntil(() => UIManager.Instance.PromptRoot.GetComponentInChildren<ForceGuideDialogue>() != null);
+                RunFrames(1);
+                UIManager.Instance.PromptRoot.GetComponentInChildren<ForceGuideDialogue>().GetComponent<Button>().onClick.Invoke();
+            }
+            ForceGuideArrow arrow = null;
+            RunUntil(() => (arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>()) != null);
+            RunFrames(1);
+            for (int i = 0; i < 6; i++)
+            {
+                arrow.transform.Find("mask_top").GetComponent<Button>().onClick.Invoke();
+            }
+            RunFrames(1);
+            Answer(NetChannels.PlayerInfo, RqtSkipGuide.TYPE, d => d.WriteUInt8(0));
+            Click(Prompt(), "confirmBtn");
+            RunUntil(() => arrow == null);
         }
 
         public bool InMainScene()

@@ -64,6 +64,8 @@ namespace Game.Tests
             game.StartGameServer();
             GameFixture.Click(game.Prompt(), "confirmBtn");
             game.RunUntil(game.InMainScene);
+            // The new login's tutorial, skipped as the fixture left it.
+            game.SkipTutorial();
         }
     }
 }

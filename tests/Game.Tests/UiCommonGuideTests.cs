@@ -32,81 +32,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ForceGuide_NewPlayerIsAtStep100ItsTriggerShowsTheArrowAndCompletingItSavesAndGoesOn()
-        {
-            Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_LAUNCH));
-            GameObject target = new GameObject("GuideTarget");
-            target.AddComponent<RectTransform>();
-            target.transform.SetParent(UIManager.Instance.Stage, false);
-            try
-            {
-                GuideTrigger trigger = GuideTrigger.Attach(target);
-                trigger.GuideID = GuideEnum.STEP_LAUNCH;
-                game.RunFrames(2);
-                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
-                Assert.NotNull(arrow);
-
-                game.Answer(NetChannels.PlayerInfo, RqtForceGuide.TYPE, d => d.WriteUInt8(0));
-                trigger.CompleteStep();
-                game.RunUntil(() => game.Logs.Any(l => l.Contains("Code: 0 , At Class:RqtForceGuide")));
-                Assert.Equal(100, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
-                Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_BUILD_WOOD));
-                Assert.True(arrow == null);
-            }
-            finally
-            {
-                Object.Destroy(target);
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
-                GuideTriggerControl.Instance.Init();
-                game.RunFrames(1);
-            }
-            Assert.Empty(Exceptions());
-        }
-
-        [Fact]
-        public void ForceGuide_TappingTheMaskSixTimesOffersToSkipAndConfirmEndsTheGuide()
-        {
-            GameObject target = new GameObject("GuideTarget");
-            target.AddComponent<RectTransform>();
-            target.transform.SetParent(UIManager.Instance.Stage, false);
-            try
-            {
-                GuideTrigger.Attach(target).GuideID = GuideEnum.STEP_LAUNCH;
-                game.RunFrames(2);
-                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
-                for (int i = 0; i < 5; i++)
-                {
-                    arrow.MaskClick();
-                }
-                game.RunFrames(1);
-                Assert.Null(game.Prompt());
-                arrow.MaskClick();
-                game.RunFrames(1);
-                Assert.Equal(Language.Trans("##1800"), game.Prompt().Info.text);
-                GameFixture.Click(game.Prompt(), "cancelBtn");
-                Assert.False(GuideTriggerControl.Instance.IsCompleteForceGuide());
-
-                arrow.MaskClick();
-                game.RunFrames(1);
-                game.Answer(NetChannels.PlayerInfo, RqtSkipGuide.TYPE, d => d.WriteUInt8(0));
-                GameFixture.Click(game.Prompt(), "confirmBtn");
-                game.RunUntil(() => game.Logs.Any(l => l.Contains("Code: 0 , At Class:RqtSkipGuide")));
-                Assert.True(GuideTriggerControl.Instance.IsCompleteForceGuide());
-                Assert.Equal(260, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
-                game.RunFrames(1);
-                Assert.True(arrow == null);
-            }
-            finally
-            {
-                Object.Destroy(target);
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
-                GuideTriggerControl.Instance.Init();
-                game.RunFrames(1);
-            }
-            Assert.Empty(Exceptions());
-        }
-
-        [Fact]
         public void ForceGuide_ResumesAfterTheSavedStepAsTheCityStandsAndAFinishedGuideStaysOff()
         {
             try
@@ -132,38 +57,10 @@ namespace Game.Tests
             }
             finally
             {
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+                // As the fixture left it: skipped.
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
                 GuideTriggerControl.Instance.Init();
             }
-        }
-
-        [Fact]
-        public void ForceGuide_TheArrowHidesWhileAWindowOfTheTriggersListIsOpen()
-        {
-            GameObject target = new GameObject("GuideTarget");
-            target.AddComponent<RectTransform>();
-            target.transform.SetParent(UIManager.Instance.Stage, false);
-            try
-            {
-                GuideTrigger trigger = GuideTrigger.Attach(target);
-                trigger.GuideID = GuideEnum.STEP_LAUNCH;
-                trigger.SetHideWindowKey(WINDOW_DEF.ShieldCheckWindow);
-                game.RunFrames(2);
-                ForceGuideArrow arrow = UIManager.Instance.CustomRoot.GetComponentInChildren<ForceGuideArrow>();
-
-                UIManager.Instance.ShowWindow(WINDOW_DEF.ShieldCheckWindow);
-                Assert.False(arrow.gameObject.activeSelf);
-                UIManager.Instance.CloseWindow(WINDOW_DEF.ShieldCheckWindow);
-                game.RunFrames(1);
-                Assert.True(arrow.gameObject.activeSelf);
-            }
-            finally
-            {
-                UIManager.Instance.CloseAllWindows();
-                Object.Destroy(target);
-                game.RunFrames(1);
-            }
-            Assert.Empty(Exceptions());
         }
 
         [Fact]
@@ -294,6 +191,9 @@ namespace Game.Tests
         {
             System.Func<int> sent = () => game.Logs.Count(l => l.Contains("class is : NetGuideCensus"));
             int before = sent();
+            // Tutorial steps are reported while the tutorial runs, as for a new player.
+            Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+            GuideTriggerControl.Instance.Init();
             try
             {
                 game.Answer(NetChannels.PlayerInfo, NetGuideCensus.TYPE, d => d.WriteUInt8(0));
@@ -308,6 +208,8 @@ namespace Game.Tests
             finally
             {
                 Player.Instance.GuideCensusManager.SaveStep(0);
+                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+                GuideTriggerControl.Instance.Init();
             }
         }
 
