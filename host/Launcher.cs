@@ -158,9 +158,9 @@ namespace Host
                 Camera mapCamera = new GameObject("MapCamera").AddComponent<Camera>();
                 GameObject map = new GameObject("MapWorldScene");
                 map.SetActive(false);
-                // The map UI as its description gives it (data/Scenes/BattleMapScene/MapUIScript.prefab):
-                // its bars and the handlers of its buttons.
-                MapUIScript ui = UnityEngine.Object.Instantiate(Resources.Load<MapUIScript>("Scenes/BattleMapScene/MapUIScript"), stage.transform, false);
+                // The map UI on the stage, its bars and the handlers of its buttons as its description
+                // gives them (data/Scenes/BattleMapScene/MapUIScript.prefab) once it refers to the map.
+                MapUIScript ui = NewUI("MapUIScript", stage).AddComponent<MapUIScript>();
                 MapEventControl control = map.AddComponent<MapEventControl>();
                 MapWorldScene world = map.AddComponent<MapWorldScene>();
                 SetField(control, "uiCamera", uiCamera);
@@ -176,6 +176,7 @@ namespace Host
                 {
                     Resources.FillSceneReferences(c);
                 }
+                Resources.AddSceneObjects(ui.gameObject, "Scenes/BattleMapScene/MapUIScript");
                 // What the map's code finds on its own object: the world border draws with its
                 // SpriteRenderer.
                 map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();

@@ -62,13 +62,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The NPC 105 (three troops) as the map data carries it, a world boss with half its hp.
+        /// The NPC 105 (three troops), or the one given, as the map data carries it, a world boss
+        /// with half its hp.
         /// </summary>
-        static System.Action<ByteArray> Npc(int x, int y, byte npcType)
+        static System.Action<ByteArray> Npc(int x, int y, byte npcType, ushort sid = 105)
         {
             return b =>
             {
-                b.WriteUInt8((byte)MapDataBase.MapDataType.NPC).WriteInt16((short)x).WriteInt16((short)y).WriteUInt8(npcType).WriteInt32(31).WriteUInt16(105);
+                b.WriteUInt8((byte)MapDataBase.MapDataType.NPC).WriteInt16((short)x).WriteInt16((short)y).WriteUInt8(npcType).WriteInt32(31).WriteUInt16(sid);
                 if (npcType == MapDataNpc.NPCTYPE_WORLDBOSS)
                 {
                     b.WriteInt32(500).WriteInt32(1000);
@@ -506,6 +507,59 @@ namespace Game.Tests
                 scouts.RemoveMarch(72);
                 LeaveMap();
             }
+        }
+
+        [Fact]
+        public void WorldBoss_ATapOpensItsMenuToExplainAndAttack()
+        {
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS));
+            try
+            {
+                Assert.NotNull(TapCell(104, 102));
+                Assert.Equal(new[] { MapEnumManager.MapFunctionEnum.Explain, MapEnumManager.MapFunctionEnum.Attack },
+                    MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuBtn>().Select(b => b.FunctionEnum));
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Npc101_ItsWindowListsItsTroops()
+        {
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
+            try
+            {
+                TapCell(104, 102);
+                MapNpcDetailedWindow window = (MapNpcDetailedWindow)UIManager.Instance.GetTopWindow();
+                Assert.Equal(3, window.GetComponentsInChildren<MapNpcArmsItem>().Length);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapNpcDetailedWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void CellMenu_ClosedByASecondTapClearsTheMapsTapMarker()
+        {
+            EnterMap();
+            try
+            {
+                TapCell(105, 106);
+                MapCellClickAction marker = MapWorldScene.Instance.GetComponentInChildren<MapCellClickAction>();
+                Assert.True(marker.gameObject.activeSelf);
+                // The second tap on the plain cell closes its menu.
+                Assert.Null(TapCell(105, 106));
+                Assert.False(marker.gameObject.activeSelf);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+            Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Assert"));
         }
     }
 }
