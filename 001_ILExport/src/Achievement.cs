@@ -197,7 +197,7 @@ public class Achievement : BaseConfig<Achievement, AchievementFactory>
         }
         else if (arg == "3")
         {
-            return QualityLang[data.Level - 1];
+            return Language.Trans(QualityLang[data.Level - 1]);
         }
         else
         {

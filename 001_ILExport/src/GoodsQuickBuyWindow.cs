@@ -162,7 +162,7 @@ public class PropBuyUsingWindow : UIWindow
             }
             else
             {
-                TipsCoontrol.Show("##8433", TipType.TWO);
+                TipsCoontrol.Show(Language.Trans("##8433"), TipType.TWO);
             }
             // The window closes whether or not the prop can be used.
             Close();
