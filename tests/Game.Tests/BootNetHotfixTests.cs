@@ -347,6 +347,7 @@ namespace Game.Tests
             this.RegistCmd("Chat_ReceiveMessages");
             game.Push(NetChannels.Server2Client, b =>
             {
+                b.WriteUInt8((byte)ServerMessageListener.PushType.WorldChat);
                 b.WriteUInt8(1);
                 b.WriteInt32(900001);
                 b.WriteInt32(20002);

@@ -213,8 +213,8 @@ namespace Game.Tests
             game.RunUntil(() => replies.OfType<RqtSendMessage>().Any());
             Assert.Equal(0, replies.OfType<RqtSendMessage>().Single().Code);
 
-            // The server broadcasts the messages: a batch on the Server2Client channel.
-            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8(1); WriteChatMessage(b, 2, Player.Instance.Name, "hi all"); });
+            // The server broadcasts the messages: a batch of world chat on the Server2Client channel.
+            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8((byte)ServerMessageListener.PushType.WorldChat); b.WriteUInt8(1); WriteChatMessage(b, 2, Player.Instance.Name, "hi all"); });
             game.RunUntil(() => list.Length == 2);
             Assert.Equal("hi all", Player.Instance.ChatMgr.MessageList.Last().Message);
 
