@@ -171,8 +171,11 @@ namespace Host
                 SetField(ui, "uiCamera", uiCamera);
                 SetField(ui, "mapCamera", mapCamera);
                 SetField(ui, "mapObject", control);
+                // Among the map's managers, PushMapServer (internal to the game) reads the map's pushes
+                // on channel 2002.
                 foreach (Component c in new Component[] { control, world, ui, map.AddComponent<MapCellManager>(), map.AddComponent<MapDataManager>(),
-                    map.AddComponent<MapRouteManager>(), map.AddComponent<MapSpecialManager>(), map.AddComponent<MapBorderManager>(), NewUI("MapMenuControl", stage).AddComponent<MapMenuControl>() })
+                    map.AddComponent<MapRouteManager>(), map.AddComponent<MapSpecialManager>(), map.AddComponent<MapBorderManager>(), NewUI("MapMenuControl", stage).AddComponent<MapMenuControl>(),
+                    map.AddComponent(typeof(MapWorldScene).Assembly.GetType("PushMapServer")) })
                 {
                     Resources.FillSceneReferences(c);
                 }
