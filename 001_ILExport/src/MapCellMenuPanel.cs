@@ -174,7 +174,7 @@ public class MapCellMenuPanel : MonoBehaviour
                 PlayerRouteDataBase march = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH)
                     .GetMarchByPosition(gamePosition.X, gamePosition.Y);
                 if (march != null)  new NetMapGiveUpFight(march.Id).Exec();
-                else TipsCoontrol.Show("##3074");
+                else TipsCoontrol.Show(Language.Trans("##3074"));
                 break;
             case MapEnumManager.MapFunctionEnum.TroopInfo: //兵种详情
                 PlayerRouteMarchData playeRouteData = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH)
