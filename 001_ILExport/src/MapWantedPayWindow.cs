@@ -74,7 +74,7 @@ public class MapWantedPayWindow : UIWindow
             }
             else
             {//银币不足
-                TipsCoontrol.Show(Language.Trans("##10630"), TipType.TWO);
+                TipsCoontrol.Show(Language.Trans("##10666"), TipType.TWO);
             }
         }
         else
