@@ -176,6 +176,9 @@ namespace Host
                 {
                     Resources.FillSceneReferences(c);
                 }
+                // The map's own objects as data/Scenes/BattleMapScene/MapWorldScene.prefab describes
+                // them: the base distance panel's button.
+                Resources.AddSceneObjects(map, "Scenes/BattleMapScene/MapWorldScene");
                 // What the map's code finds on its own object: the world border draws with its
                 // SpriteRenderer.
                 map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();
