@@ -201,7 +201,7 @@ namespace Game.Tests
             SoldierCollectIcon icon = ResourceManager.Instance.InstantiateSync<UnityEngine.GameObject>("SoldierCollectIcon").GetComponent<SoldierCollectIcon>();
             icon.BuildingType = BuildingType.BuBingYing;
             game.Answer(NetChannels.Army, RqtRecruitComplete.TYPE, d => d.WriteUInt8(0));
-            icon.OnClick();
+            icon.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             game.RunUntil(() => recruits.GetRecruitInfo(21) == null);
             UnityEngine.Object.Destroy(icon.gameObject);
 

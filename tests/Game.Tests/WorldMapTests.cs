@@ -170,20 +170,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Bookmarks_TheListComesWithTheMapAndTheMenusCollectSavesTheCell()
+        public void Bookmarks_TheListComesWithTheMap()
         {
             game.Answer(NetChannels.Maps, NetMapGetCollect.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteUInt16(50).WriteUInt16(60).WriteUInt8(2).WriteUTF8("Mine"));
             EnterMap();
             try
             {
                 Assert.Equal("Mine", MapCollectManager.Instance.CollectDy["50,60"].Name);
-                TapCell(105, 106).LeftOnClick();
-                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
-                game.Answer(NetChannels.Maps, NetMapAddCollect.TYPE, b => b.WriteUInt8(0));
-                // As the window's confirm with the first type chosen.
-                MapCollectManager.Instance.ChangeCollect(105, 106, 1, "Camp");
-                game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
-                Assert.Equal("Camp", MapCollectManager.Instance.CollectDy["105,106"].Name);
             }
             finally
             {
@@ -382,14 +375,14 @@ namespace Game.Tests
 
         /// <summary>
         /// The country prompt of the player info (PlayerInfoView), with the country of that sid
-        /// chosen, as its item's click.
+        /// chosen by a tap on its item.
         /// </summary>
         ModifyCountryPrompt ShowCountryPrompt(ushort sid)
         {
             ModifyCountryPrompt.Show();
             game.RunFrames(2);
             ModifyCountryPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ModifyCountryPrompt>();
-            prompt.GetComponentsInChildren<ModifyCountryItem>().Single(i => i.Data != null && i.Data.Sid == sid).OnClick();
+            prompt.GetComponentsInChildren<ModifyCountryItem>().Single(i => i.Data != null && i.Data.Sid == sid).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             return prompt;
         }
 
@@ -400,7 +393,7 @@ namespace Game.Tests
             ModifyCountryPrompt prompt = ShowCountryPrompt(3);
             Assert.Equal(3, prompt.GetComponentsInChildren<ModifyCountryItem>().Count(i => i.Data != null));
             game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(0));
-            prompt.OnClickSaveButton();
+            GameFixture.Click(prompt, "_uiSaveButton");
             game.RunUntil(() => prompt == null);
             Assert.Equal(3, Player.Instance.AreaCode);
             Player.Instance.SetAreaCode(area);
@@ -413,7 +406,7 @@ namespace Game.Tests
             ModifyCountryPrompt prompt = ShowCountryPrompt(2);
             UIButton save = prompt.transform.Find("_uiSaveButton").GetComponent<UIButton>();
             game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(3).WriteBoolean(false));
-            prompt.OnClickSaveButton();
+            save.onClick.Invoke();
             Assert.True(save.IsGray);
             game.RunUntil(() => !save.IsGray);
             Assert.True(prompt != null && save.enabled);

@@ -1,0 +1,82 @@
+using System.Linq;
+using Core;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Buttons that only the views' descriptions wire: the time missions' refresh and the
+    /// bookmark window's confirm.
+    /// </summary>
+    [Collection("Game")]
+    public class ViewButtonsTests
+    {
+        readonly GameFixture game;
+
+        public ViewButtonsTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        [Fact]
+        public void TimeMissions_TheRefreshBeforeItsTimeOffersTheRefreshProp()
+        {
+            // The daily page, its refresh an hour away.
+            Player.Instance.MissionMgr.TimeRead(Bytes(d => d.WriteInt8(TimeMission.DAILY).WriteInt32(ServerDateSync.Instance.ServerUTC + 3600).WriteBoolean(false).WriteInt8(0)));
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow);
+            try
+            {
+                game.RunFrames(2);
+                GameFixture.Click(window, "btngroup/1");
+                GameFixture.Click(window.GetComponentInChildren<TimeMissionPanel>(), "RefreshButton");
+                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MissionWindow);
+            }
+        }
+
+        [Fact]
+        public void Bookmark_TheCollectionWindowSavesTheNameAndTypeChosen()
+        {
+            int logStart = game.Logs.Count;
+            // Into the map (no cells, no routes) by the city's map button.
+            game.Answer(NetChannels.Maps, NetGetMapData.TYPE, b => b.WriteUInt8(0).WriteUInt16(0).WriteUInt16(0));
+            GameFixture.TapMenu<BattleWorldMenu>();
+            game.RunUntil(() => MapWorldScene.Instance != null && game.Scenes.Last() == "BattleMapScene", 900);
+            try
+            {
+                game.RunFrames(2);
+                // The cell's menu, its collect button.
+                MapEventControl.Instance.SelectCellByPosition(new Vector3(104 * 5 + 2.5f, 0, 107 * 5 + 2.5f));
+                GameFixture.Click(MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuPanel>().First(m => m.IsShow), "Top_Panel/Left_Btn");
+                UIWindow window = UIManager.Instance.GetTopWindow();
+                window.transform.Find("name_Input").GetComponent<UIInputField>().text = "Camp";
+                GameFixture.Click(window, "buttonGroup/3");
+                game.Answer(NetChannels.Maps, NetMapAddCollect.TYPE, b => b.WriteUInt8(0));
+                GameFixture.Click(window, "SureButton");
+                game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
+                ByteArray sent = game.Request(NetChannels.Maps, NetMapAddCollect.TYPE);
+                Assert.Equal(new object[] { 104, 107, 3, "Camp" }, new object[] { (int)sent.ReadUInt16(), (int)sent.ReadUInt16(), (int)sent.ReadUInt8(), sent.ReadUTF8() });
+            }
+            finally
+            {
+                MapCollectManager.Instance.CollectDy.Remove("104,107");
+                GameFixture.Click(MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>(), "Switch_Btn");
+                game.RunUntil(game.InMainScene, 900);
+            }
+            Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
+        }
+
+        static ByteArray Bytes(System.Action<ByteArray> write)
+        {
+            ByteArray data = new ByteArray();
+            write(data);
+            data.Position = 0;
+            return data;
+        }
+    }
+}
