@@ -74,7 +74,8 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get; private set; } = new AnimationClip[0];
 
         // A controller as its file in data/ describes it, a state a line: "<clip>: <the bool
-        // parameter that plays it>, <seconds>, loop or once, <event time> <function>, ...".
+        // parameter that plays it, or an integer one and its value>, <seconds>, loop or once,
+        // <event time> <function>, ...".
         internal static RuntimeAnimatorController Read(string name, string[] lines)
         {
             List<AnimationClip> clips = new List<AnimationClip>();
@@ -87,7 +88,12 @@ namespace UnityEngine
                 }
                 string[] values = line.Substring(colon + 1).Split(',');
                 AnimationClip clip = new AnimationClip() { name = line.Substring(0, colon).Trim(), length = float.Parse(values[1], CultureInfo.InvariantCulture) };
-                clip.m_Parameter = Animator.StringToHash(values[0].Trim());
+                string[] condition = values[0].Trim().Split(' ');
+                clip.m_Parameter = Animator.StringToHash(condition[0]);
+                if (condition.Length > 1)
+                {
+                    clip.m_Value = float.Parse(condition[1], CultureInfo.InvariantCulture);
+                }
                 clip.m_Loop = values[2].Trim() == "loop";
                 for (int i = 3; i < values.Length; i++)
                 {
@@ -103,8 +109,10 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
-        // The controller's state of this clip: the bool parameter that plays it, looping or not.
+        // The controller's state of this clip: the bool parameter that plays it (or the integer
+        // one, at that value), looping or not.
         internal int m_Parameter;
+        internal float? m_Value;
         internal bool m_Loop;
 
         public float length { get; set; }
@@ -133,10 +141,11 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
     }
 
-    // Keeps the parameters it is given and the state it is told to play. Once a bool is set, each
-    // frame it plays the clip of its controller's first state whose bool is set (none: idle), from
-    // the start when that state changes, looping or holding at the end, at its speed; a clip event
-    // whose time is passed calls that method on the object's scripts.
+    // Keeps the parameters it is given and the state it is told to play. Once a bool or an integer
+    // is set, each frame it plays the clip of its controller's first state whose bool is set or
+    // whose integer has its value (none: idle), from the start when that state changes, looping or
+    // holding at the end, at its speed; a clip event whose time is passed calls that method on the
+    // object's scripts.
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, float> m_Parameters = new Dictionary<int, float>();
@@ -176,6 +185,7 @@ namespace UnityEngine
         public void SetInteger(string name, int value)
         {
             m_Parameters[StringToHash(name)] = value;
+            Go();
         }
 
         public void SetFloat(string name, float value)
@@ -220,7 +230,7 @@ namespace UnityEngine
             AnimationClip clip = null;
             foreach (AnimationClip c in m_Controller == null ? new AnimationClip[0] : m_Controller.animationClips)
             {
-                if (GetFloat(c.m_Parameter) != 0f)
+                if (c.m_Value.HasValue ? GetFloat(c.m_Parameter) == c.m_Value.Value : GetFloat(c.m_Parameter) != 0f)
                 {
                     clip = c;
                     break;
