@@ -40,7 +40,7 @@ namespace Game.Tests
             p.BattalionMgr.TroopsBytesRead(none); none.Position = 0;
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
-            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(0); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);

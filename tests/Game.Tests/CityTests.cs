@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using Core;
+using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,18 +43,19 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The city as the login sends it: the city hall at that level, the watchtower at its level
-        /// if given, and a lumber mill (id 500, plot 3) holding 40 wood collected an hour ago, with
-        /// its build in the queue, if given.
+        /// The city as the login sends it (its function buildings, each with its own id): the city
+        /// hall at that level, the watchtower at its level, and a lumber mill (id 500, plot 3)
+        /// holding 40 wood collected an hour ago, with its build in the queue, if given.
         /// </summary>
-        static void DecodeCity(byte hallLevel, int? millCompletion, byte towerLevel = 0)
+        internal static void DecodeCity(byte hallLevel, int? millCompletion, byte towerLevel = 0)
         {
+            BuildingData[] buildings = PlayerData.Load(Path.Combine(Application.dataPath, "GameServer", "player.json")).buildings;
             ByteArray city = new ByteArray();
-            city.WriteUInt8((byte)((millCompletion == null ? 1 : 2) + (towerLevel == 0 ? 0 : 1)));
-            city.WriteUInt16(1); city.WriteUInt16(1); city.WriteUInt8(hallLevel); city.WriteUInt8(0);
-            if (towerLevel != 0)
+            city.WriteUInt8((byte)(buildings.Length + (millCompletion == null ? 0 : 1)));
+            foreach (BuildingData b in buildings)
             {
-                city.WriteUInt16(7); city.WriteUInt16(7); city.WriteUInt8(towerLevel); city.WriteUInt8(0);
+                byte level = b.sid == 1 ? hallLevel : b.sid == 7 ? towerLevel : (byte)b.level;
+                city.WriteUInt16((ushort)b.sid); city.WriteUInt16((ushort)b.sid); city.WriteUInt8(level); city.WriteUInt8((byte)b.loc);
             }
             if (millCompletion != null)
             {
