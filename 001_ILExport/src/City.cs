@@ -372,6 +372,10 @@ public class City : ICmdReceiver
         // Keyed by location, so adding a second building at an occupied location throws.
         sourceBuildingQTable.Add(info.LocNumber, info);
     }
+
+    public void RemoveSourceBuilding(SourceBuilding info) {
+        sourceBuildingQTable.Remove(info.LocNumber);
+    }
     
     // Hotfix: GetAllStatusProperty
     public StatusPropertyCollect GetAllStatusProperty() {

@@ -38,6 +38,7 @@ public abstract class UpgradableBuildingLocation : BuildingLocation
         this.RegistCmd("Building_BuildStart");
         this.RegistCmd("Building_BuildComplete");
         this.RegistCmd("Building_BuildCompleteByCoin");
+        this.RegistCmd("Building_BuildCancel");
     }
 
     protected override void Start()
@@ -166,6 +167,10 @@ public abstract class UpgradableBuildingLocation : BuildingLocation
         {
             // Completion paid with coins is handled exactly like a normal completion.
             HandleBuildComplate(args[0] as BuildingBuildInfo);
+        }
+        else if (cmd == "Building_BuildCancel")
+        {
+            UpdateState();
         }
     }
 }
