@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly ConcurrentQueue<AsyncOperation> s_Completed = new ConcurrentQueue<AsyncOperation>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
-        // The engine's components set going (an animator given a parameter, a nav agent a destination).
+        // The engine's components set going (an animator, a nav agent given a destination).
         static readonly List<Behaviour> s_Engine = new List<Behaviour>();
 
         // The thread that runs the frames (until the first frame, any thread counts as it).

@@ -74,7 +74,8 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get; private set; } = new AnimationClip[0];
 
         // A controller as its file in data/ describes it, a state a line: "<clip>: <the bool
-        // parameter that plays it>, <seconds>, loop or once, <event time> <function>, ...".
+        // parameter that plays it, none for its default state>, <seconds>, loop or once, <event
+        // time> <function>, ...".
         internal static RuntimeAnimatorController Read(string name, string[] lines)
         {
             List<AnimationClip> clips = new List<AnimationClip>();
@@ -88,6 +89,7 @@ namespace UnityEngine
                 string[] values = line.Substring(colon + 1).Split(',');
                 AnimationClip clip = new AnimationClip() { name = line.Substring(0, colon).Trim(), length = float.Parse(values[1], CultureInfo.InvariantCulture) };
                 clip.m_Parameter = Animator.StringToHash(values[0].Trim());
+                clip.m_Default = values[0].Trim() == "";
                 clip.m_Loop = values[2].Trim() == "loop";
                 for (int i = 3; i < values.Length; i++)
                 {
@@ -103,8 +105,10 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
-        // The controller's state of this clip: the bool parameter that plays it, looping or not.
+        // The controller's state of this clip: the bool parameter that plays it (or the default
+        // state), looping or not.
         internal int m_Parameter;
+        internal bool m_Default;
         internal bool m_Loop;
 
         public float length { get; set; }
@@ -133,10 +137,10 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
     }
 
-    // Keeps the parameters it is given and the state it is told to play. Once a bool is set, each
-    // frame it plays the clip of its controller's first state whose bool is set (none: idle), from
-    // the start when that state changes, looping or holding at the end, at its speed; a clip event
-    // whose time is passed calls that method on the object's scripts.
+    // Keeps the parameters it is given and the state it is told to play. Each frame it plays the
+    // clip of its controller's first state whose bool is set, else of its default state (none:
+    // idle), from the start when that state changes, looping or holding at the end, at its speed; a
+    // clip event whose time is passed calls that method on the object's scripts.
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, float> m_Parameters = new Dictionary<int, float>();
@@ -146,6 +150,11 @@ namespace UnityEngine
         float m_Time;
 
         public float speed { get; set; } = 1f;
+
+        public Animator()
+        {
+            Go();
+        }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -170,7 +179,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             m_Parameters[StringToHash(name)] = value ? 1f : 0f;
-            Go();
         }
 
         public void SetInteger(string name, int value)
@@ -224,6 +232,10 @@ namespace UnityEngine
                 {
                     clip = c;
                     break;
+                }
+                if (clip == null && c.m_Default)
+                {
+                    clip = c;
                 }
             }
             float from = m_Time;
