@@ -389,7 +389,7 @@ namespace Game.Tests
 
         // The login's common activities: six entries of sid 1 (the login-days activity), the
         // first open with no day claimed.
-        static void ReadLoginActivities()
+        internal static void ReadLoginActivities()
         {
             Player.Instance.CommonActivityMgr.ReadByte(Bytes(d =>
             {
