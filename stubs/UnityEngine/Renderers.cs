@@ -74,8 +74,8 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get; private set; } = new AnimationClip[0];
 
         // A controller as its file in data/ describes it, a state a line: "<clip>: <the bool
-        // parameter that plays it, or an integer one and its value>, <seconds>, loop or once,
-        // <event time> <function>, ...".
+        // parameter that plays it, or an integer one and its value, none for its default state>,
+        // <seconds>, loop or once, <event time> <function>, ...".
         internal static RuntimeAnimatorController Read(string name, string[] lines)
         {
             List<AnimationClip> clips = new List<AnimationClip>();
@@ -94,6 +94,7 @@ namespace UnityEngine
                 {
                     clip.m_Value = float.Parse(condition[1], CultureInfo.InvariantCulture);
                 }
+                clip.m_Default = values[0].Trim() == "";
                 clip.m_Loop = values[2].Trim() == "loop";
                 for (int i = 3; i < values.Length; i++)
                 {
@@ -110,9 +111,10 @@ namespace UnityEngine
     {
         readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
         // The controller's state of this clip: the bool parameter that plays it (or the integer
-        // one, at that value), looping or not.
+        // one, at that value, or the default state), looping or not.
         internal int m_Parameter;
         internal float? m_Value;
+        internal bool m_Default;
         internal bool m_Loop;
 
         public float length { get; set; }
@@ -141,11 +143,11 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
     }
 
-    // Keeps the parameters it is given and the state it is told to play. Once a bool or an integer
-    // is set, each frame it plays the clip of its controller's first state whose bool is set or
-    // whose integer has its value (none: idle), from the start when that state changes, looping or
-    // holding at the end, at its speed; a clip event whose time is passed calls that method on the
-    // object's scripts.
+    // Keeps the parameters it is given and the state it is told to play. Each frame it plays the
+    // clip of its controller's first state whose bool is set or whose integer has its value, else of
+    // its default state (none: idle), from the start when that state changes, looping or holding at
+    // the end, at its speed; a clip event whose time is passed calls that method on the object's
+    // scripts.
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, float> m_Parameters = new Dictionary<int, float>();
@@ -155,6 +157,11 @@ namespace UnityEngine
         float m_Time;
 
         public float speed { get; set; } = 1f;
+
+        public Animator()
+        {
+            Go();
+        }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -179,13 +186,11 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             m_Parameters[StringToHash(name)] = value ? 1f : 0f;
-            Go();
         }
 
         public void SetInteger(string name, int value)
         {
             m_Parameters[StringToHash(name)] = value;
-            Go();
         }
 
         public void SetFloat(string name, float value)
@@ -234,6 +239,10 @@ namespace UnityEngine
                 {
                     clip = c;
                     break;
+                }
+                if (clip == null && c.m_Default)
+                {
+                    clip = c;
                 }
             }
             float from = m_Time;
