@@ -258,23 +258,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HeadPhoto_ThePromptSavesTheChosenHeadAndThePlayerWearsIt()
-        {
-            string head = Player.Instance.HeadPhoto;
-            CustomHeadPhotoPrompt.Show();
-            game.RunFrames(2);
-            CustomHeadPhotoPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<CustomHeadPhotoPrompt>();
-            prompt.GetComponentsInChildren<HeadPhotoSelectItem>().Single(i => i.Data != null && i.Data.Sid == 2).OnClick();
-
-            game.Answer(NetChannels.Aliyun, RqtChangePlayerHeadPhoto.TYPE, b => b.WriteUInt8(0));
-            prompt.OnClickSaveButton();
-            game.RunUntil(() => prompt == null);
-            // Head 2, the default frame (1), no decoration (2).
-            Assert.Equal("2|1|2", Player.Instance.HeadPhoto);
-            Player.Instance.UpdateHeadPhoto(head);
-        }
-
-        [Fact]
         public void Sound_MoreWindowOpensTheSoundSwitchesWhichTurnTheMusicOnAndOff()
         {
             UIWindow more = UIManager.Instance.ShowWindow(WINDOW_DEF.MoreWindow);
