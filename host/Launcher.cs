@@ -158,9 +158,9 @@ namespace Host
                 Camera mapCamera = new GameObject("MapCamera").AddComponent<Camera>();
                 GameObject map = new GameObject("MapWorldScene");
                 map.SetActive(false);
-                // The map UI as its description gives it (data/Scenes/BattleMapScene/MapUIScript.prefab):
-                // its bars and the handlers of its buttons.
-                MapUIScript ui = UnityEngine.Object.Instantiate(Resources.Load<MapUIScript>("Scenes/BattleMapScene/MapUIScript"), stage.transform, false);
+                // The map UI on the stage, its bars and the handlers of its buttons as its description
+                // gives them (data/Scenes/BattleMapScene/MapUIScript.prefab) once it refers to the map.
+                MapUIScript ui = NewUI("MapUIScript", stage).AddComponent<MapUIScript>();
                 MapEventControl control = map.AddComponent<MapEventControl>();
                 MapWorldScene world = map.AddComponent<MapWorldScene>();
                 SetField(control, "uiCamera", uiCamera);
@@ -171,11 +171,18 @@ namespace Host
                 SetField(ui, "uiCamera", uiCamera);
                 SetField(ui, "mapCamera", mapCamera);
                 SetField(ui, "mapObject", control);
+                // Among the map's managers, PushMapServer (internal to the game) reads the map's pushes
+                // on channel 2002.
                 foreach (Component c in new Component[] { control, world, ui, map.AddComponent<MapCellManager>(), map.AddComponent<MapDataManager>(),
-                    map.AddComponent<MapRouteManager>(), map.AddComponent<MapSpecialManager>(), map.AddComponent<MapBorderManager>(), NewUI("MapMenuControl", stage).AddComponent<MapMenuControl>() })
+                    map.AddComponent<MapRouteManager>(), map.AddComponent<MapSpecialManager>(), map.AddComponent<MapBorderManager>(), NewUI("MapMenuControl", stage).AddComponent<MapMenuControl>(),
+                    map.AddComponent(typeof(MapWorldScene).Assembly.GetType("PushMapServer")) })
                 {
                     Resources.FillSceneReferences(c);
                 }
+                Resources.AddSceneObjects(ui.gameObject, "Scenes/BattleMapScene/MapUIScript");
+                // The map's own objects as data/Scenes/BattleMapScene/MapWorldScene.prefab describes
+                // them: the base distance panel's button.
+                Resources.AddSceneObjects(map, "Scenes/BattleMapScene/MapWorldScene");
                 // What the map's code finds on its own object: the world border draws with its
                 // SpriteRenderer.
                 map.transform.Find("worldBorder").gameObject.AddComponent<SpriteRenderer>();

@@ -40,7 +40,7 @@ namespace Game.Tests
             p.BattalionMgr.TroopsBytesRead(none); none.Position = 0;
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
-            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(0); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
@@ -201,7 +201,7 @@ namespace Game.Tests
             SoldierCollectIcon icon = ResourceManager.Instance.InstantiateSync<UnityEngine.GameObject>("SoldierCollectIcon").GetComponent<SoldierCollectIcon>();
             icon.BuildingType = BuildingType.BuBingYing;
             game.Answer(NetChannels.Army, RqtRecruitComplete.TYPE, d => d.WriteUInt8(0));
-            icon.OnClick();
+            icon.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             game.RunUntil(() => recruits.GetRecruitInfo(21) == null);
             UnityEngine.Object.Destroy(icon.gameObject);
 

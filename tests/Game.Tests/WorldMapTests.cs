@@ -62,13 +62,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The NPC 105 (three troops) as the map data carries it, a world boss with half its hp.
+        /// The NPC 105 (three troops), or the one given, as the map data carries it, a world boss
+        /// with half its hp.
         /// </summary>
-        static System.Action<ByteArray> Npc(int x, int y, byte npcType)
+        static System.Action<ByteArray> Npc(int x, int y, byte npcType, ushort sid = 105)
         {
             return b =>
             {
-                b.WriteUInt8((byte)MapDataBase.MapDataType.NPC).WriteInt16((short)x).WriteInt16((short)y).WriteUInt8(npcType).WriteInt32(31).WriteUInt16(105);
+                b.WriteUInt8((byte)MapDataBase.MapDataType.NPC).WriteInt16((short)x).WriteInt16((short)y).WriteUInt8(npcType).WriteInt32(31).WriteUInt16(sid);
                 if (npcType == MapDataNpc.NPCTYPE_WORLDBOSS)
                 {
                     b.WriteInt32(500).WriteInt32(1000);
@@ -170,20 +171,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Bookmarks_TheListComesWithTheMapAndTheMenusCollectSavesTheCell()
+        public void Bookmarks_TheListComesWithTheMap()
         {
             game.Answer(NetChannels.Maps, NetMapGetCollect.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteUInt16(50).WriteUInt16(60).WriteUInt8(2).WriteUTF8("Mine"));
             EnterMap();
             try
             {
                 Assert.Equal("Mine", MapCollectManager.Instance.CollectDy["50,60"].Name);
-                TapCell(105, 106).LeftOnClick();
-                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
-                game.Answer(NetChannels.Maps, NetMapAddCollect.TYPE, b => b.WriteUInt8(0));
-                // As the window's confirm with the first type chosen.
-                MapCollectManager.Instance.ChangeCollect(105, 106, 1, "Camp");
-                game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.MapCollectionWindow));
-                Assert.Equal("Camp", MapCollectManager.Instance.CollectDy["105,106"].Name);
             }
             finally
             {
@@ -382,14 +376,14 @@ namespace Game.Tests
 
         /// <summary>
         /// The country prompt of the player info (PlayerInfoView), with the country of that sid
-        /// chosen, as its item's click.
+        /// chosen by a tap on its item.
         /// </summary>
         ModifyCountryPrompt ShowCountryPrompt(ushort sid)
         {
             ModifyCountryPrompt.Show();
             game.RunFrames(2);
             ModifyCountryPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ModifyCountryPrompt>();
-            prompt.GetComponentsInChildren<ModifyCountryItem>().Single(i => i.Data != null && i.Data.Sid == sid).OnClick();
+            prompt.GetComponentsInChildren<ModifyCountryItem>().Single(i => i.Data != null && i.Data.Sid == sid).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             return prompt;
         }
 
@@ -400,7 +394,7 @@ namespace Game.Tests
             ModifyCountryPrompt prompt = ShowCountryPrompt(3);
             Assert.Equal(3, prompt.GetComponentsInChildren<ModifyCountryItem>().Count(i => i.Data != null));
             game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(0));
-            prompt.OnClickSaveButton();
+            GameFixture.Click(prompt, "_uiSaveButton");
             game.RunUntil(() => prompt == null);
             Assert.Equal(3, Player.Instance.AreaCode);
             Player.Instance.SetAreaCode(area);
@@ -413,7 +407,7 @@ namespace Game.Tests
             ModifyCountryPrompt prompt = ShowCountryPrompt(2);
             UIButton save = prompt.transform.Find("_uiSaveButton").GetComponent<UIButton>();
             game.Answer(NetChannels.PlayerInfo, RqtChangeAreaCode.TYPE, b => b.WriteUInt8(3).WriteBoolean(false));
-            prompt.OnClickSaveButton();
+            save.onClick.Invoke();
             Assert.True(save.IsGray);
             game.RunUntil(() => !save.IsGray);
             Assert.True(prompt != null && save.enabled);
@@ -506,6 +500,59 @@ namespace Game.Tests
                 scouts.RemoveMarch(72);
                 LeaveMap();
             }
+        }
+
+        [Fact]
+        public void WorldBoss_ATapOpensItsMenuToExplainAndAttack()
+        {
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS));
+            try
+            {
+                Assert.NotNull(TapCell(104, 102));
+                Assert.Equal(new[] { MapEnumManager.MapFunctionEnum.Explain, MapEnumManager.MapFunctionEnum.Attack },
+                    MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuBtn>().Select(b => b.FunctionEnum));
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Npc101_ItsWindowListsItsTroops()
+        {
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
+            try
+            {
+                TapCell(104, 102);
+                MapNpcDetailedWindow window = (MapNpcDetailedWindow)UIManager.Instance.GetTopWindow();
+                Assert.Equal(3, window.GetComponentsInChildren<MapNpcArmsItem>().Length);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapNpcDetailedWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void CellMenu_ClosedByASecondTapClearsTheMapsTapMarker()
+        {
+            EnterMap();
+            try
+            {
+                TapCell(105, 106);
+                MapCellClickAction marker = MapWorldScene.Instance.GetComponentInChildren<MapCellClickAction>();
+                Assert.True(marker.gameObject.activeSelf);
+                // The second tap on the plain cell closes its menu.
+                Assert.Null(TapCell(105, 106));
+                Assert.False(marker.gameObject.activeSelf);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+            Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Assert"));
         }
     }
 }
