@@ -61,7 +61,7 @@ namespace GameServer
             data.WriteInt16((short)player.worldY);
             data.WriteInt32(0);                         // combat effectiveness (the client recomputes it)
             data.WriteInt32(0);                         // sub gold
-            data.WriteInt32(0);                         // rose
+            data.WriteInt32(player.rose);
             data.WriteUInt8(0);                         // wall: defense troop id
             data.WriteInt32(player.wallValue);
             data.WriteInt32(0);                         // wall: out-fire date

@@ -27,6 +27,7 @@ namespace GameServer
         public int iron;
         public int silver;
         public int chapterAction;
+        public int rose;
 
         /// <summary>
         /// Functional buildings sent at login; the city keeps the rest at their default state.
