@@ -35,7 +35,7 @@ namespace Game.Tests
             UIManager.Instance.CloseAllWindows();
             CityTests.DecodeCity(1, null);
             p.LadyMgr.BytesRead(Bytes(d => d.WriteUInt8(0)));
-            p.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+            p.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
             p.BaseGainMgr.RemoveBySid(4);
             ActivitiesShopMissionsTests.ReadLoginActivities();

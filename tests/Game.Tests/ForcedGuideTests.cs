@@ -59,14 +59,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guide's dialogue, read and tapped away; its text.
+        /// The guide's dialogue, once its box shows (after its delay, if any), read and tapped away;
+        /// its text.
         /// </summary>
         string TapDialogue()
         {
-            game.RunUntil(() => UIManager.Instance.PromptRoot.GetComponentInChildren<ForceGuideDialogue>() != null);
-            game.RunFrames(2);
-            ForceGuideDialogue dialogue = UIManager.Instance.PromptRoot.GetComponentInChildren<ForceGuideDialogue>();
-            string text = dialogue.transform.Find("content").GetComponent<Text>().text;
+            ForceGuideDialogue dialogue = null;
+            string text = null;
+            game.RunUntil(() => (dialogue = UIManager.Instance.PromptRoot.GetComponentInChildren<ForceGuideDialogue>()) != null && !string.IsNullOrEmpty(text = dialogue.transform.Find("content").GetComponent<Text>().text));
             dialogue.GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             return text;
@@ -82,11 +82,20 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guide's arrow comes to point at that object.
+        /// The screen's mask, which takes the taps while it shows.
+        /// </summary>
+        static GameObject Mask()
+        {
+            return UIManager.Instance.HintRoot.Find("Mask").gameObject;
+        }
+
+        /// <summary>
+        /// The guide's arrow comes to point at that object, and the screen's mask is gone, so that a
+        /// player can tap it.
         /// </summary>
         void Pointed(Transform target)
         {
-            game.RunUntil(() => PointsAt(target), 120);
+            game.RunUntil(() => PointsAt(target) && !Mask().activeSelf, 600);
         }
 
         /// <summary>
@@ -293,7 +302,9 @@ namespace Game.Tests
                 GameFixture.Click(hall, "backButton");
                 Saved(GuideEnum.STEP_AWARD_BATTLE);
 
-                // 220: the city hall upgraded from its window.
+                // 220: the city hall upgraded from its window; the server ends the upgrade at once,
+                // and with the city hall at level 2 it unlocks lady 1 (no intimacy, no game, her
+                // first outfit).
                 Assert.Equal(Language.Trans("##Guide_220"), TapDialogue());
                 Pointed(City("ShiZhengTing"));
                 Tap("ShiZhengTing");
@@ -304,11 +315,24 @@ namespace Game.Tests
                 Assert.False(PointsAt(City("ShiZhengTing")));
                 Pointed(upgrade.transform.Find("upgradeButton"));
                 AnswerSave();
-                game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(Player.Instance.Gold); d.WriteInt32(7); d.WriteInt32(now + 600); });
+                game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(Player.Instance.Gold); d.WriteInt32(7); d.WriteInt32(ServerDateSync.Instance.ServerUTC); });
+                game.Answer(NetChannels.Lady, RqtUnlockLady.TYPE, d =>
+                {
+                    d.WriteUInt8(0);
+                    d.WriteInt32(0);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        d.WriteUInt8(0);
+                    }
+                    d.WriteInt32(0);
+                });
                 GameFixture.Click(upgrade, "upgradeButton");
                 Saved(GuideEnum.STEP_LEVELUP_BASE);
+                game.RunUntil(() => Player.Instance.LadyMgr.GetLady(1).Unlock);
 
-                // 230: back to the city, the opera house, the lady's game button.
+                // 230: back to the city, the opera house, the lady's game: its button, the play
+                // button; the diamond is shown under the middle cup, the cups shuffled, and the cup
+                // it is under (the server's cup 3) picked.
                 Assert.Equal(Language.Trans("##Guide_230_0"), TapDialogue());
                 Pointed(cityHall.transform.Find("backButton"));
                 Pointed(City("GeJuYuan"));
@@ -319,22 +343,42 @@ namespace Game.Tests
                 Assert.Equal(Language.Trans("##Guide_230_1"), TapDialogue());
                 UIWindow lady = UIManager.Instance.GetTopWindow();
                 Pointed(lady.transform.Find("buttongroup/Game"));
-
-                // The lady's game, then her change of clothes and the curtain after it, run on
-                // animations the stand-in does not play: those steps end as the code ends them when
-                // the animations end (LadyGameDesktop, LadyDesktop, the dialogue of LadyDesktop's
-                // trigger). Between them, the clothes button is pointed at.
+                GameFixture.Click(lady, "buttongroup/Game");
+                Transform cups = lady.transform.Find("gamePanel/desktop");
+                Pointed(lady.transform.Find("gamePanel/playButton"));
+                game.Answer(NetChannels.Lady, RqtStartGameWithLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt8(3); d.WriteUInt8(0); });
+                GameFixture.Click(lady, "gamePanel/playButton");
+                Assert.Equal(Language.Trans("##Guide_230_3"), TapDialogue());
+                Pointed(cups.Find("Cup3"));
                 AnswerSave();
-                GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_LADY_GAME);
+                game.Answer(NetChannels.Lady, RqtPlayerGameWithLady.TYPE, d => { d.WriteUInt8(0); d.WriteBoolean(true); d.WriteUInt8(1); d.WriteInt32(10); d.WriteInt32(10); });
+                GameFixture.Click(cups, "Cup3");
                 Saved(GuideEnum.STEP_LADY_GAME);
+                game.RunUntil(() => !cups.gameObject.activeSelf);
+
+                // 240: her clothes changed to her second outfit, which the game's intimacy
+                // unlocked: the clothes button, the outfit, the confirm button.
                 Assert.Equal(Language.Trans("##Guide_240"), TapDialogue());
                 Pointed(lady.transform.Find("buttongroup/Clothes"));
-                foreach (GuideEnum step in new[] { GuideEnum.STEP_LADY_CLOTHES, GuideEnum.STEP_QUITE_LADY })
-                {
-                    AnswerSave();
-                    GuideTriggerControl.Instance.CompleteGuide(step);
-                    Saved(step);
-                }
+                GameFixture.Click(lady, "buttongroup/Clothes");
+                LadyExchangeClothesPanel clothes = lady.GetComponentInChildren<LadyExchangeClothesPanel>();
+                RadioButton outfit = clothes.GetComponentsInChildren<RadioButton>().Single(b => b.Index == 1);
+                Pointed(outfit.transform);
+                outfit.GetComponent<Button>().onClick.Invoke();
+                Pointed(clothes.transform.Find("confirmButton"));
+                AnswerSave();
+                game.Answer(NetChannels.Lady, RqtChangeLadyClothes.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600); });
+                GameFixture.Click(clothes, "confirmButton");
+                Saved(GuideEnum.STEP_LADY_CLOTHES);
+
+                // 250: the curtain closes over her while she changes and opens again, the screen's
+                // mask goes, and her words, once tapped away, end the step.
+                Assert.True(Mask().activeSelf);
+                game.RunUntil(() => !Mask().activeSelf, 120);
+                Assert.Equal(2, lady.GetComponentInChildren<LadyDesktop>().LadyAvator.Mode.Sid);
+                AnswerSave();
+                Assert.Equal(Language.Trans("##Guide_250"), TapDialogue());
+                Saved(GuideEnum.STEP_QUITE_LADY);
 
                 // 260: the last words end the tutorial; back in the city, the city award is asked
                 // for.

@@ -43,6 +43,8 @@ namespace Game.Tests
             // A build running: the city hall's upgrade, started in its window.
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/ShiZhengTing").GetComponentInChildren<Button>().onClick.Invoke();
             game.RunFrames(2);
+            // The city first moves to it under the screen's mask, which takes the taps till then.
+            game.RunUntil(() => !UIManager.Instance.HintRoot.Find("Mask").gameObject.activeSelf);
             BuildingUpgradePanel panel = UIManager.Instance.GetTopWindow().GetComponentInChildren<BuildingUpgradePanel>();
             game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(7); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 600); });
             GameFixture.Click(panel, "upgradeButton");
