@@ -86,7 +86,7 @@ namespace Game.Tests
         /// A battle as BattleDataScene reads it: seed, winner, then each army (name, one hero, its
         /// musketeers, horsemen and cannons, of 120 soldiers each, the defender's of that many).
         /// </summary>
-        protected static void WriteBattle(ByteArray data, bool attackerWins, int defenders = 120)
+        internal static void WriteBattle(ByteArray data, bool attackerWins, int defenders = 120)
         {
             data.WriteInt32(12345);
             data.WriteUInt8((byte)(attackerWins ? 1 : 2));

@@ -271,7 +271,7 @@ namespace Game.Tests
                 game.Answer(NetChannels.ChapterBattle, RqtChapterGetBattle.TYPE, d =>
                 {
                     d.WriteUInt8(0);
-                    WriteWonBattle(d);
+                    ChapterTestsBase.WriteBattle(d, true, 6);
                     d.WriteBoolean(true);
                     d.WriteInt32(0x0002);
                     d.WriteInt32(50);
@@ -439,35 +439,6 @@ namespace Game.Tests
                 {
                     NewGame();
                     game.SkipTutorial();
-                }
-            }
-        }
-
-        /// <summary>
-        /// A battle the attacker wins as BattleDataScene reads it: seed, winner, then each army
-        /// (name, one hero, its musketeers, horsemen and cannons of 120 soldiers, the defender's
-        /// of 6).
-        /// </summary>
-        static void WriteWonBattle(ByteArray data)
-        {
-            data.WriteInt32(12345);
-            data.WriteUInt8(1);
-            foreach (string name in new[] { "Player10001", "##ChapterMap_1" })
-            {
-                data.WriteUTF8(name);
-                data.WriteInt8(1);
-                data.WriteUInt16(1);
-                data.WriteUInt8(0);
-                data.WriteUInt8(0);
-                foreach (ushort sid in new ushort[] { 101, 201, 301 })
-                {
-                    // sid, attack, defense, damage low and high, hp, soldiers, morale, crit, luck,
-                    // damage addition and reduction, then the attack speed.
-                    foreach (int value in new[] { sid, 50, 30, 8, 10, 100, name == "Player10001" ? 120 : 6, 100, 0, 0, 0, 0 })
-                    {
-                        data.WriteUInt16((ushort)value);
-                    }
-                    data.WriteUInt8(1);
                 }
             }
         }
