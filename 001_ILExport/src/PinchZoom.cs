@@ -80,19 +80,19 @@ public class PinchZoom : MonoBehaviour, IBeginDragHandler, IDragHandler
     }
 
     /// <summary>
-    /// 停止移动与缩放（不调用完成回调）
+    /// 停止移动与缩放：直接到达终点并调用完成回调
     /// </summary>
     public void StopMove()
     {
-        if (_moveTweener != null)
-        {
-            _moveTweener.Kill();
-            _moveTweener = null;
-        }
         if (_scaleTweener != null)
         {
-            _scaleTweener.Kill();
+            _scaleTweener.Kill(true);
             _scaleTweener = null;
+        }
+        if (_moveTweener != null)
+        {
+            // Its completion clears both tweeners before the callback, which may start a new move.
+            _moveTweener.Kill(true);
         }
     }
 

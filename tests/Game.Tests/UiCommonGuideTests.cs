@@ -66,10 +66,6 @@ namespace Game.Tests
         [Fact]
         public void Hint_AMenuHintClosesTheWindowsAndPointsTheHandAtItsElementForAWhile()
         {
-            GameObject layer = new GameObject("HintsLayer");
-            layer.AddComponent<RectTransform>();
-            layer.transform.SetParent(UIManager.Instance.HintRoot, false);
-            Resources.FillSceneReferences(layer.AddComponent<HintsLayer>());
             GameObject menu = new GameObject("HeroMenu");
             menu.AddComponent<RectTransform>();
             menu.transform.SetParent(UIManager.Instance.Stage, false);
@@ -84,7 +80,7 @@ namespace Game.Tests
 
                 Assert.Equal(0, UIManager.Instance.GetWindowCount());
                 Assert.True(element.IsHinting);
-                GameObject hand = layer.transform.Find("_uiHand").gameObject;
+                GameObject hand = MainScene.Instance.transform.Find("HintsLayer/_uiHand").gameObject;
                 Assert.True(hand.activeSelf);
                 game.RunFrames(100);
                 Assert.False(hand.activeSelf);
@@ -92,7 +88,6 @@ namespace Game.Tests
             finally
             {
                 UIManager.Instance.CloseAllWindows();
-                Object.Destroy(layer);
                 Object.Destroy(menu);
                 game.RunFrames(1);
             }
@@ -124,7 +119,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GrowGuide_ShowsThePlayersRanksAndAShortcutClosesTheWindowsAndStartsItsHint()
+        public void GrowGuide_ShowsThePlayersRanksAndAShortcutClosesTheWindowsAndLeadsToItsBuildingWithTheMaskGone()
         {
             Receiver hints = new Receiver("Hint_Start");
             int[] ranksBefore = Player.Instance.RankMgr._myRank.Keys.ToArray();
@@ -142,10 +137,13 @@ namespace Game.Tests
                 Assert.Equal(Player.Instance.RankMgr._myRank.Values.Take(4).Select(r => r.ToString()),
                     Enumerable.Range(0, 4).Select(i => window.transform.Find("Rank" + i).GetComponent<Text>().text));
 
-                // The city hall shortcut.
+                // The city hall shortcut: the city shows again, which ends the hint's move, so the
+                // mask is gone and the city hall opens on its upgrade page.
                 window.transform.Find("GuideGroup/Guide0").GetComponent<Clickable>().OnClick.Invoke();
-                Assert.Equal(0, UIManager.Instance.GetWindowCount());
                 Assert.Equal(new object[] { (int)BuildingType.ShiZhengTing, (int)CenterbaseWindow.PageIndex.Upgrade }, hints.Args.Single());
+                Assert.False(UIManager.Instance.HintRoot.Find("Mask").gameObject.activeSelf);
+                Assert.IsType<CenterbaseWindow>(UIManager.Instance.GetTopWindow());
+                Assert.Equal(1, UIManager.Instance.GetWindowCount());
             }
             finally
             {
@@ -155,6 +153,27 @@ namespace Game.Tests
                 {
                     Player.Instance.RankMgr._myRank.Remove(type);
                 }
+            }
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
+        public void Hint_TheTaskBarLeadsToTheCityHallWithTheHandOverIt()
+        {
+            Transform hall = MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/ShiZhengTing");
+            Transform hand = MainScene.Instance.transform.Find("HintsLayer/_uiHand");
+            try
+            {
+                // The start mission, not done: its guide goes to the city hall.
+                MainScene.Instance.transform.Find("uiUiContainer/TaskBar").GetComponent<Button>().onClick.Invoke();
+                game.RunFrames(1);
+                Assert.True(hand.gameObject.activeSelf);
+                Assert.Equal((Vector2)hall.position, (Vector2)hand.position);
+            }
+            finally
+            {
+                game.RunUntil(() => UIManager.Instance.GetTopWindow() is CenterbaseWindow);
+                UIManager.Instance.CloseAllWindows();
             }
             Assert.Empty(Exceptions());
         }
