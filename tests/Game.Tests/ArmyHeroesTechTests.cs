@@ -41,6 +41,7 @@ namespace Game.Tests
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
             p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
@@ -229,9 +230,12 @@ namespace Game.Tests
         {
             HospitalManager hospital = Player.Instance.HospitalMgr;
             hospital.InitBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
-            // The hospital opens on its beds, whose sliders choose all 30; the treat button sends them.
+            Player.Instance.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            // The hospital (level 1, 100 beds) opens on its beds, whose sliders choose all 30; the
+            // treat button sends them.
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
             game.RunFrames(2);
+            Assert.Equal("30/100", window.GetComponentInChildren<HospitalBedPanel>().transform.Find("bedProgressTxt").GetComponent<UnityEngine.UI.Text>().text);
             game.Answer(NetChannels.City, RqtMedicalTroops.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(31); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
             GameFixture.Click(window.GetComponentInChildren<HospitalBedPanel>(), "treatmentBtn");
             game.RunUntil(() => hospital.HasTreat());

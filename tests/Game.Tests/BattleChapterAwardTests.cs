@@ -20,10 +20,14 @@ namespace Game.Tests
         [Fact]
         public void ThreeStarBattle_SweepsForTheAwardsAndSpendsTheStamina()
         {
-            ChapterBattleData boss = Mgr.GetBattle(2);
-            boss.SetStarLevel(3);
-            UIWindow info = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterInfoWindow, boss);
+            // Chapter 1 passed, its boss at three stars: its point on the chapter opens its info.
+            ResetChapters(1, 2);
+            Mgr.GetBattle(2).SetStarLevel(3);
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
             game.RunFrames(2);
+            GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[1], "m_ItemButton");
+            game.RunFrames(2);
+            UIWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
             Assert.True(info.transform.Find("m_SweepBtnObj").gameObject.activeSelf);
             Assert.False(info.transform.Find("m_AtkBtnObj").gameObject.activeSelf);
 
@@ -33,9 +37,9 @@ namespace Game.Tests
                 d.WriteUInt8(1);
                 WriteGoldAward(d, 20);
             });
-            // What the sweep button sends (the player's daily attempts come from a property the
-            // player here has none of, which greys the button).
-            new RqtChapterGetSweepAward(boss, 1).Exec();
+            // The sweep button (a day allows the city hall's 5) sweeps it once.
+            Assert.True(info.transform.Find("m_SweepButton").GetComponent<Button>().interactable);
+            GameFixture.Click(info, "m_SweepButton");
             game.RunUntil(() => Mgr.ActionCount != 30);
             game.RunFrames(2);
 
@@ -99,7 +103,9 @@ namespace Game.Tests
             Assert.Equal("30/60", TextOf(window, "m_actionValue"));
             Assert.True(window.transform.Find("m_notFullTip").gameObject.activeSelf);
 
-            // The player's daily uses come from a property the player here has none of.
+            // The city hall's 3 uses a day, all used.
+            Mgr.AddAction(3, 0);
+            game.RunFrames(2);
             GameFixture.Click(window, "RecoveryButton");
             game.RunFrames(2);
 

@@ -70,5 +70,21 @@ namespace Game.Tests
             string[] errors = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception") || l.StartsWith("Error")).ToArray();
             Assert.True(errors.Length == 0, string.Join("\n", errors));
         }
+
+        [Fact]
+        public void Game_ShowsTheRosesAndTheCityHallsLimit()
+        {
+            // Lady 1 unlocked; the opera house opens her window, her game its button.
+            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<Button>().onClick.Invoke();
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is LadyWindow);
+            game.RunFrames(2);
+            UIWindow window = UIManager.Instance.GetTopWindow();
+            GameFixture.Click(window, "buttongroup/Game");
+            game.RunFrames(2);
+
+            // The city hall at level 1 holds 10 roses.
+            Assert.Equal(Player.Instance.Rose + "/10", window.transform.Find("gamePanel/roseTxt").GetComponent<Text>().text);
+        }
     }
 }
