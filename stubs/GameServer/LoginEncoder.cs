@@ -13,7 +13,9 @@
 //   TimeGiftManager.ReadByte (AwardData.BytesRead), ChapterBattleManager.ReadBytes, CityState,
 //   BattalionManager.UnlockBytesRead, DailyState, IDBindingManager.ReadByte, LegionManager.Decode,
 //   MailManager.StatusBytesRead.
-// Every list is sent empty except the buildings and the activities of the data file.
+// Every list is sent empty except the troops, the buildings, the heroes and the activities of the
+// data file.
+using System;
 using Core;
 
 namespace GameServer
@@ -70,7 +72,7 @@ namespace GameServer
             data.WriteInt32(player.iron);
             data.WriteInt32(player.silver);
 
-            data.WriteUInt8(0);                         // troops
+            WriteTroops(data, player);
             data.WriteUInt8(0);                         // soldiers
             data.WriteUInt8(0);                         // wounded soldiers
             data.WriteInt8(0);                          // tents
@@ -91,7 +93,7 @@ namespace GameServer
             data.WriteInt16(0);                         // props
             data.WriteUInt8(0);                         // technologies
             data.WriteUInt8(0);                         // technologies upgrading
-            data.WriteUInt8(0);                         // heroes
+            WriteHeroes(data, player);
             data.WriteUInt8(0);                         // ladies
             data.WriteUInt8(0);                         // march routes
             data.WriteBoolean(false);                   // tower attack warning
@@ -151,6 +153,54 @@ namespace GameServer
             data.WriteUInt8(0);                         // bound platforms
             data.WriteUInt8(0);                         // legion: info type 0, no legion
             data.WriteUInt8(0);                         // mail unread counts
+        }
+
+        /// <summary>
+        /// The troops as BattalionManager.TroopsBytesRead reads them: each its id, then as
+        /// NormalizeTroops.BytesRead reads it, empty and not out.
+        /// </summary>
+        public static void WriteTroops(ByteArray data, PlayerData player)
+        {
+            WriteList(data, player.troops, id =>
+            {
+                data.WriteUInt8((byte)id);
+                data.WriteUInt8(0);                     // soldiers
+                data.WriteInt32(0);                     // queue
+                for (int i = 0; i < 6; i++)             // heroes, presets
+                {
+                    data.WriteUInt16(0);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The heroes as HeroManager.BytesRead reads them: each its sid, then as Hero.BytesRead
+        /// reads it, new.
+        /// </summary>
+        public static void WriteHeroes(ByteArray data, PlayerData player)
+        {
+            WriteList(data, player.heroes, sid =>
+            {
+                data.WriteUInt16((ushort)sid);
+                data.WriteUInt8(1);                     // level
+                data.WriteInt32(0);                     // experience
+                for (int i = 0; i < 3; i++)             // quality, skills, equipment
+                {
+                    data.WriteUInt8(0);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A list as the login's readers take it: its count (UInt8), then each item.
+        /// </summary>
+        static void WriteList(ByteArray data, int[] items, Action<int> write)
+        {
+            data.WriteUInt8((byte)items.Length);
+            foreach (int item in items)
+            {
+                write(item);
+            }
         }
 
         /// <summary>

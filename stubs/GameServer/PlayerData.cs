@@ -30,9 +30,19 @@ namespace GameServer
         public int rose;
 
         /// <summary>
+        /// The ids of the troops sent at login, each empty.
+        /// </summary>
+        public int[] troops = new int[0];
+
+        /// <summary>
         /// Functional buildings sent at login; the city keeps the rest at their default state.
         /// </summary>
         public BuildingData[] buildings = new BuildingData[0];
+
+        /// <summary>
+        /// The sids of the heroes sent at login, each new (level 1).
+        /// </summary>
+        public int[] heroes = new int[0];
 
         /// <summary>
         /// The common activities of the login packet (CommonActivityManager.LOGIN_COUNT of them),

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Core;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -36,15 +37,15 @@ namespace Game.Tests
             ByteArray none = Bytes(d => d.WriteUInt8(0));
             p.TecMgr.UpgradingMgr.BytesRead(none); none.Position = 0;
             p.TecMgr.BytesRead(none); none.Position = 0;
-            p.HeroMgr.BytesRead(none); none.Position = 0;
-            p.BattalionMgr.TroopsBytesRead(none); none.Position = 0;
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
             p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
+            game.LoginArmy();
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
             p.BaseGainMgr.RemoveBySid(4);
+            p.BaseGainMgr.RemoveBySid(30);
             p.SetGold(gold);
             p.SetSource(wood, iron, silver);
             p.UpdateStatusProperty(true);
@@ -335,7 +336,6 @@ namespace Game.Tests
         [Fact]
         public void HeroLevelUp_TheWindowFeedsTheOwnedExperiencePropsAndTheHeroRises()
         {
-            Player.Instance.HeroMgr.AddHero(1);
             Hero hero = Player.Instance.HeroMgr.GetHero(1);
             Player.Instance.PropMgr.UpdateProp(2301, 3);
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroLevelupWindow, hero);
@@ -385,10 +385,8 @@ namespace Game.Tests
         [Fact]
         public void TroopLeader_TheSettingWindowPicksAFreeHeroFromTheListAndTheServerSetsIt()
         {
-            Player.Instance.HeroMgr.AddHero(2);
-            // Troop 1: no soldiers, not out, no leaders or presets.
+            // The login's troop 1 (no soldiers, not out, no leaders or presets) and hero 1.
             BattalionManager battalion = Player.Instance.BattalionMgr;
-            battalion.TroopsBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt8(1); d.WriteUInt8(0); d.WriteInt32(0); for (int i = 0; i < 6; i++) d.WriteUInt16(0); }));
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT, battalion.GetNormalizeTroops(1));
             game.RunFrames(2);
             window.transform.Find("leaderSettingButtongGroup").GetComponent<Buttongroup>().SetSelectBtn(0);
@@ -397,22 +395,28 @@ namespace Game.Tests
             UIManager.Instance.WindowRoot.GetComponentInChildren<OfficerItem>().HeroClickHandler();
             game.RunUntil(() => battalion.GetNormalizeTroops(1).Leader != null);
 
-            Assert.Equal(2, battalion.GetNormalizeTroops(1).Leader.Sid);
+            Assert.Equal(1, battalion.GetNormalizeTroops(1).Leader.Sid);
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.HeroListWindow));
             NoExceptions();
         }
 
         [Fact]
-        public void LadyVisit_GivesTheBuffTheServerDrew()
+        public void LadyVisit_GivesTheBuffTheServerDrewWhichHerWindowShowsAndLists()
         {
-            // Lady 1 unlocked: intimacy 20, nothing else.
+            // Lady 1 unlocked: intimacy 20, nothing else. Her window, from the opera house, visits
+            // her; the server draws her buff 30 for an hour.
             Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             int end = ServerDateSync.Instance.ServerUTC + 3600;
-            game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(3600); });
-            new RqtVisitLady(1).Exec();
-            game.RunUntil(() => Player.Instance.BaseGainMgr.GetBaseGain(4) != null);
+            game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(30); d.WriteInt32(3600); });
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<Button>().onClick.Invoke();
+            game.RunUntil(() => Player.Instance.BaseGainMgr.GetBaseGain(30) != null);
+            game.RunFrames(2);
 
-            Assert.InRange(Player.Instance.BaseGainMgr.GetBaseGain(4).CompleteTime, end, end + 1);
+            Assert.InRange(Player.Instance.BaseGainMgr.GetBaseGain(30).CompleteTime, end, end + 1);
+            UIWindow window = UIManager.Instance.GetTopWindow();
+            Assert.Equal("女公爵的祝福", window.transform.Find("visitPanel/buffName").GetComponent<Text>().text);
+            Assert.Equal("士兵防御力提高+5", window.transform.Find("visitPanel/buffDesc").GetComponent<Text>().text);
+            Assert.Single(window.GetComponentsInChildren<LadyBuffItem>());
             NoExceptions();
         }
     }

@@ -41,9 +41,7 @@ namespace Game.Tests
             Player.Instance.UpdateSource(gold - Player.Instance.Gold, 0, 0, 0);
             Mgr.CurrentChapter = 1;
             ResetChapters();
-            ByteArray none = new ByteArray(new byte[] { 0 });
-            Player.Instance.HeroMgr.BytesRead(none); none.Position = 0;
-            Player.Instance.BattalionMgr.TroopsBytesRead(none);
+            game.LoginArmy();
             game.RunFrames(2);
             string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
             Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));

@@ -129,18 +129,6 @@ namespace Game.Tests
             NewGame();
             try
             {
-                // What the server gives a new player and the stand-in's login does not: a hero and
-                // the first, empty troop.
-                Player.Instance.HeroMgr.AddHero(1);
-                ByteArray troop = new ByteArray();
-                troop.WriteUInt8(1);
-                troop.WriteUInt8(0); troop.WriteUInt8(0); troop.WriteInt32(0);
-                for (int i = 0; i < 6; i++)
-                {
-                    troop.WriteUInt16(0);
-                }
-                troop.Position = 0;
-                Player.Instance.BattalionMgr.TroopsBytesRead(troop);
                 int now = ServerDateSync.Instance.ServerUTC;
 
                 // 100: the welcome.

@@ -73,6 +73,19 @@ namespace Game.Tests
             RunUntil(() => arrow == null);
         }
 
+        /// <summary>
+        /// Gives the player back the troops and heroes of the login.
+        /// </summary>
+        public void LoginArmy()
+        {
+            ByteArray data = new ByteArray();
+            LoginEncoder.WriteTroops(data, player);
+            LoginEncoder.WriteHeroes(data, player);
+            data.Position = 0;
+            Player.Instance.BattalionMgr.TroopsBytesRead(data);
+            Player.Instance.HeroMgr.BytesRead(data);
+        }
+
         public bool InMainScene()
         {
             return UIManager.Instance.IsScene(SCENE_DEF.MainScene) && Scenes.Count > 0 && Scenes[Scenes.Count - 1] == "MainScene";
