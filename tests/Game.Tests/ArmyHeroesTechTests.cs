@@ -41,6 +41,7 @@ namespace Game.Tests
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
             p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
@@ -138,6 +139,23 @@ namespace Game.Tests
 
             Assert.Equal(0, Player.Instance.TecMgr.GetTechnology(101).Level);
             Assert.Equal(wood + 500, Player.Instance.Wood);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Arsenal_TappedWithResearchRunningShowsItsTimeAndPrice()
+        {
+            // The arsenal built, as login brings it, with a research of 10 min 30 s running.
+            Player.Instance.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 630);
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/BingGongChang").GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.ArsenalWindow));
+            game.RunFrames(2);
+
+            // Its bar shows the time left and the gold that speeds it up.
+            TechnologyPanel panel = UIManager.Instance.GetTopWindow().GetComponentInChildren<TechnologyPanel>();
+            Assert.StartsWith("00:10:", panel.transform.Find("m_progressTxt").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("23", panel.transform.Find("m_coinBtn").GetComponent<UIButton>().Text);
             NoExceptions();
         }
 

@@ -362,6 +362,7 @@ namespace Game.Tests
                 Pointed(lady.transform.Find("buttongroup/Clothes"));
                 GameFixture.Click(lady, "buttongroup/Clothes");
                 LadyExchangeClothesPanel clothes = lady.GetComponentInChildren<LadyExchangeClothesPanel>();
+                Assert.Equal(2, clothes.GetComponentsInChildren<RadioButton>().Length);
                 RadioButton outfit = clothes.GetComponentsInChildren<RadioButton>().Single(b => b.Index == 1);
                 Pointed(outfit.transform);
                 outfit.GetComponent<Button>().onClick.Invoke();

@@ -50,7 +50,8 @@ namespace Game.Tests
             // no gain.
             Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(0); });
-            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<Button>().onClick.Invoke();
+            // The rose bubble over the opera house (the player holds roses), tapped, opens her window.
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<RoseBubble>().GetComponent<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.LadyWindow));
             game.RunFrames(2);
             UIWindow window = UIManager.Instance.GetTopWindow();

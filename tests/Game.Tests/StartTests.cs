@@ -56,6 +56,8 @@ namespace Game.Tests
             game.StopGameServer();
             game.RunUntil(() => game.Prompt() != null);
             Assert.Equal(Core.Language.Trans("##Network_Disconnect"), game.Prompt().Info.text);
+            // Its cancel button, which the prompt does not name, shows the plain caption.
+            Assert.Equal(Core.Language.Trans("##Public_CancelButton"), game.Prompt().transform.Find("cancelBtn/Text").GetComponent<UnityEngine.UI.Text>().text);
             GameFixture.Click(game.Prompt(), "confirmBtn");
             game.RunUntil(() => game.Scenes.Last() == "LoginScene" && game.Prompt() != null, 900);
 
