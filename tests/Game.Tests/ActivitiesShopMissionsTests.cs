@@ -109,6 +109,7 @@ namespace Game.Tests
                 game.RunFrames(2);
                 Assert.Equal(gold + 100, Player.Instance.Gold);
                 Assert.Equal(1, reco.transform.Find("m_awardScroll").GetComponent<UnityEngine.UI.ScrollRect>().content.childCount);
+                Assert.Equal("Mission_Icon_1001", reco.transform.Find("m_icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
                 // Mission 1001 done: its claim grants its award too.
                 game.Answer(NetChannels.Mission, RqtGetNewMission.TYPE, d => { Code(d); d.WriteUInt16(1001); d.WriteInt32(1); });

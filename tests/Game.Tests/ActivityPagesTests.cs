@@ -102,7 +102,8 @@ namespace Game.Tests
             game.RunFrames(2);
             RankAwardWindow awards = Assert.IsType<RankAwardWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "第1名", "第2-10名" }, Texts(awards, "title"));
-            Assert.Equal(new[] { "300", "200" }, Texts(awards, "propCount"));
+            // The first place's award: 300 coins, 100 musketeers and hero 2.
+            Assert.Equal(new[] { "300", "100", "1", "200" }, Texts(awards, "propCount"));
             NoExceptions();
         }
 
@@ -114,7 +115,7 @@ namespace Game.Tests
             game.RunFrames(2);
             EmpireTaskActivityAllAwardWindow all = Assert.IsType<EmpireTaskActivityAllAwardWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "×200" }, Texts(all.transform.Find("normalAward_Panel"), "m_count"));
-            Assert.Equal(new[] { "×300" }, Texts(all.transform.Find("lockAward_Panel"), "m_count"));
+            Assert.Equal(new[] { "×300", "×100", "×1" }, Texts(all.transform.Find("lockAward_Panel"), "m_count"));
             NoExceptions();
         }
 

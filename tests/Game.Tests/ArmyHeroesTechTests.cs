@@ -43,6 +43,7 @@ namespace Game.Tests
             p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             p.HospitalMgr.Reset();
+            p.TentMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
             p.BaseGainMgr.RemoveBySid(4);
             p.SetGold(gold);
@@ -189,6 +190,12 @@ namespace Game.Tests
             // Its recruit panel offers the 20 that level 1 recruits at once.
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.InfantryBattalionWindow, (int)InfantryBattalionWindow.PageIndex.ArmyRecruit);
             game.RunFrames(2);
+            // The soldier's attack on its page; its info button shows its description and load.
+            Assert.Equal("攻击：20", window.GetComponentInChildren<SoldierTrainingView>().transform.Find("Attack").GetComponent<UnityEngine.UI.Text>().text);
+            GameFixture.Click(window.GetComponentInChildren<SoldierPicItem>(), "m_infoBtn");
+            UIWindow info = UIManager.Instance.GetTopWindow();
+            Assert.Equal(new[] { "手持火枪的步兵，攻守均衡，负重较高。", "负重：100" }, new[] { "solder_descrption", "capacity_txt" }.Select(f => info.transform.Find(f).GetComponent<UnityEngine.UI.Text>().text));
+            UIManager.Instance.CloseWindow(WINDOW_DEF.SoldierInfoWindow);
             int end = ServerDateSync.Instance.ServerUTC + 100;
             game.Answer(NetChannels.Army, RqtRecruitSoldier.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(21); d.WriteInt32(end); });
             GameFixture.Click(window.GetComponentInChildren<SoldierTrainingView>(), "m_Button");
@@ -247,6 +254,21 @@ namespace Game.Tests
             game.RunUntil(() => Player.Instance.BattalionMgr.GetSoldierCount(101) == 30);
 
             Assert.False(hospital.HasTreat());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HospitalTents_TheTentTabShowsTheCoinsThatHealItsSoldiersAtOnce()
+        {
+            // A tent of 10 musketeers (id 5), as login brings it.
+            Player.Instance.TentMgr.BytesRead(Bytes(d => { d.WriteInt8(1); d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(10); d.WriteInt32(5); d.WriteInt32(ServerDateSync.Instance.ServerUTC); }));
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
+            game.RunFrames(2);
+            window.transform.Find("btngroup/Tent").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            game.RunFrames(2);
+
+            // A coin a soldier.
+            Assert.Equal("10", window.GetComponentInChildren<HospitalTentPanel>().transform.Find("goldTxt").GetComponent<UnityEngine.UI.Text>().text);
             NoExceptions();
         }
 

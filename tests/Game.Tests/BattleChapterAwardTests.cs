@@ -132,26 +132,36 @@ namespace Game.Tests
             Assert.False(battles.transform.Find("m_recivedTip").gameObject.activeSelf);
         }
 
+        // The epic missions as the server sends them: every chapter done, or chapter 1 with its one
+        // mission at that progress (of 1) and not yet claimed.
+        static void ReadEpic(bool finished, int progress = 0)
+        {
+            ByteArray data = new ByteArray();
+            data.WriteBoolean(finished);
+            if (!finished)
+            {
+                data.WriteUInt8(1);
+                data.WriteUInt8(1);
+                data.WriteUInt16(9001);
+                data.WriteInt32(progress);
+                data.WriteBoolean(false);
+            }
+            data.Position = 0;
+            Player.Instance.EpicMissionMgr.ReadBytes(data);
+        }
+
         [Fact]
         public void EpicMission_DoneMissionsRewardThenTheChaptersAward()
         {
             EpicMissionManager epic = Player.Instance.EpicMissionMgr;
             int silver = Player.Instance.Silver;
-            // Chapter 1 of the epic missions, its one mission done (1 of 1) and not yet claimed.
-            ByteArray data = new ByteArray();
-            data.WriteBoolean(false);
-            data.WriteUInt8(1);
-            data.WriteUInt8(1);
-            data.WriteUInt16(9001);
-            data.WriteInt32(1);
-            data.WriteBoolean(false);
-            data.Position = 0;
-            epic.ReadBytes(data);
+            ReadEpic(false, 1);
             try
             {
                 UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.EpicMissionWindow);
                 game.RunFrames(2);
                 EpicMissionItem item = window.GetComponentInChildren<EpicMissionItem>();
+                Assert.Equal("开疆拓土 1/1", item.transform.Find("m_desc").GetComponent<Text>().text);
                 Assert.True(item.transform.Find("m_reciveObj").gameObject.activeSelf);
                 Assert.False(window.transform.Find("m_reciveBtn").GetComponent<Button>().interactable);
 
@@ -179,10 +189,28 @@ namespace Game.Tests
             {
                 UIManager.Instance.CloseWindow(WINDOW_DEF.EpicMissionWindow);
                 Player.Instance.SetSource(Player.Instance.Wood, Player.Instance.Iron, silver);
-                data = new ByteArray();
-                data.WriteBoolean(true);
-                data.Position = 0;
-                epic.ReadBytes(data);
+                ReadEpic(true);
+            }
+        }
+
+        [Fact]
+        public void EpicMission_AnUndoneMissionsGoClosesTheWindowsForItsGuide()
+        {
+            int logs = game.Logs.Count;
+            ReadEpic(false);
+            try
+            {
+                GameFixture.TapMenu<EpicMissionHint>();
+                game.RunFrames(2);
+                GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentInChildren<EpicMissionItem>(), "m_goObj");
+                game.RunFrames(2);
+                Assert.Equal(0, UIManager.Instance.GetWindowCount());
+                // Its guide is the city hall's hint, found in the hints' table.
+                Assert.DoesNotContain(game.Logs.Skip(logs), l => l.StartsWith("Error") || l.StartsWith("Exception"));
+            }
+            finally
+            {
+                ReadEpic(true);
             }
         }
 

@@ -171,6 +171,7 @@ namespace Game.Tests
             game.RunFrames(2);
             PropQuickItem item = UIManager.Instance.WindowRoot.GetComponentInChildren<AcceleratePropWindow>().GetComponentInChildren<PropQuickItem>();
             Assert.Equal(2237, item.Prop.Sid);
+            Assert.Equal("使正在进行的建造时间减少60s。", Text(item, "m_descTxt"));
             game.Answer(NetChannels.Building, RqtAccelerateBuildByProp.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(0); d.WriteBoolean(true); });
             GameFixture.Click(item, "m_button");
             game.RunUntil(() => CityHall.Level == 2);

@@ -30,7 +30,13 @@ namespace Game.Tests
             GameFixture.Click(UIManager.Instance.CustomRoot.GetComponentInChildren<PhotoSourceSelectPrompt>(), "_uiSystemPhotoButton");
             game.RunFrames(2);
             CustomHeadPhotoPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<CustomHeadPhotoPrompt>();
-            prompt.GetComponentsInChildren<HeadPhotoSelectItem>().Single(i => i.Data != null && i.Data.Sid == 2).GetComponent<Button>().onClick.Invoke();
+            Button general = prompt.GetComponentsInChildren<HeadPhotoSelectItem>().Single(i => i.Data != null && i.Data.Sid == 2).GetComponent<Button>();
+            // The general's head is refused until the player has the general (hero 2).
+            general.onClick.Invoke();
+            Assert.Equal("默认头像", prompt.transform.Find("_uiHeadName").GetComponent<Text>().text);
+            Player.Instance.HeroMgr.AddHero(2);
+            general.onClick.Invoke();
+            Assert.Equal("将军头像", prompt.transform.Find("_uiHeadName").GetComponent<Text>().text);
 
             game.Answer(NetChannels.Aliyun, RqtChangePlayerHeadPhoto.TYPE, b => b.WriteUInt8(0));
             GameFixture.Click(prompt, "_uiSaveButton");
@@ -38,6 +44,10 @@ namespace Game.Tests
             // Head 2, the default frame (1), no decoration (2).
             Assert.Equal("2|1|2", game.Request(NetChannels.Aliyun, RqtChangePlayerHeadPhoto.TYPE).ReadUTF8());
             Player.Instance.UpdateHeadPhoto(head);
+            ByteArray none = new ByteArray();
+            none.WriteUInt8(0);
+            none.Position = 0;
+            Player.Instance.HeroMgr.BytesRead(none);
             UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
         }
 
