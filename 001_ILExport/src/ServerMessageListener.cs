@@ -32,6 +32,7 @@ public class ServerMessageListener
         DailyActive = 17,       // DailyActiveManager.ReceiveMessage
         DailyActiveReset = 18,  // DailyActiveManager.ResetByte
         CommonActivity = 19,    // CommonActivityManager.UpdateByte
+        RouteUpdate = 20,       // a RouteTypeEnum byte, then that PlayerRouteManager's UpdateBytesRead
     }
 
     public static void Startup()
@@ -73,6 +74,7 @@ public class ServerMessageListener
             case PushType.DailyActive: player.DailyManager.ReceiveMessage(data); break;
             case PushType.DailyActiveReset: player.DailyManager.ResetByte(data); break;
             case PushType.CommonActivity: player.CommonActivityMgr.UpdateByte(data); break;
+            case PushType.RouteUpdate: player.RouteGroup.GetRouteManagerByType((RouteDataBase.RouteTypeEnum)(sbyte)data.ReadUInt8()).UpdateBytesRead(data); break;
         }
     }
 }

@@ -145,7 +145,7 @@ namespace Game.Tests
         }
 
         // Joins a legion whose recruiting is open, as a legion's apply button does.
-        void JoinLegion(int id)
+        internal static void JoinLegion(GameFixture game, int id)
         {
             game.Answer(NetChannels.Legion, RqtApplyJionLegion.TYPE, b => { b.WriteUInt8(0); b.WriteBoolean(true); WriteLegionSelf(b, id, "Herons", "HR"); });
             new RqtApplyJionLegion(id).Exec();
@@ -155,7 +155,7 @@ namespace Game.Tests
         [Fact]
         public void Legion_MembersAreListedByTheirPosts()
         {
-            JoinLegion(504);
+            JoinLegion(game, 504);
 
             game.Answer(NetChannels.Legion, RqtGetLegionMemberList.TYPE, b =>
             {
@@ -193,7 +193,7 @@ namespace Game.Tests
         [Fact]
         public void LegionStore_BuysWithWoodButNotBeyondTheHonorHeld()
         {
-            JoinLegion(505);
+            JoinLegion(game, 505);
             game.Answer(NetChannels.Legion, RqtGetLegionStoreInfo.TYPE, b =>
             {
                 b.WriteUInt8(0);
@@ -228,7 +228,7 @@ namespace Game.Tests
         [Fact]
         public void Legion_APushedApplicationReachesTheRecruitList()
         {
-            JoinLegion(506);
+            JoinLegion(game, 506);
             game.Answer(NetChannels.Legion, RqtGetLegion.TYPE, b => { b.WriteUInt8(0); WriteLegionSample(b, 506, "Herons", "HR"); });
             LegionWindow window = Open<LegionWindow>(WINDOW_DEF.LegionWindow);
 

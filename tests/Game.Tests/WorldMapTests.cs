@@ -78,6 +78,25 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A legion's city of radius 3 as the map data carries it.
+        /// </summary>
+        static System.Action<ByteArray> LegionCity(int x, int y, int id, string shortName)
+        {
+            return b => b.WriteUInt8((byte)MapDataBase.MapDataType.League).WriteInt16((short)x).WriteInt16((short)y).WriteInt32(id).WriteInt32(1)
+                .WriteUTF8("Legion " + id).WriteUTF8(shortName).WriteUInt8(3);
+        }
+
+        /// <summary>
+        /// Leaves the legion as the legion's leave prompt does.
+        /// </summary>
+        void LeaveLegion()
+        {
+            game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
+            new RqtOutLegion().Exec();
+            game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
+        }
+
+        /// <summary>
         /// As the map's city button (MapUiBottomView); no exception on the way.
         /// </summary>
         void LeaveMap()
@@ -505,12 +524,20 @@ namespace Game.Tests
         [Fact]
         public void WorldBoss_ATapOpensItsMenuToExplainAndAttack()
         {
-            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS));
+            // The time-limited activities the map asks for on entering: the world boss's (2), open.
+            game.Answer(NetChannels.TimeLimitActivity, NetGetTimeLimitData.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteUInt16(2).WriteBoolean(true).WriteInt32(ServerDateSync.Instance.ServerUTC + 600));
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS, 1));
+            game.RunUntil(() => Player.Instance.FixedActivityMgr.GetWorldBossData(1) != null);
             try
             {
                 Assert.NotNull(TapCell(104, 102));
                 Assert.Equal(new[] { MapEnumManager.MapFunctionEnum.Explain, MapEnumManager.MapFunctionEnum.Attack },
                     MapMenuControl.Instance.GetComponentsInChildren<MapCellMenuBtn>().Select(b => b.FunctionEnum));
+                game.Answer(NetChannels.TimeLimitActivity, NetGetWorldBossData.TYPE, b => b.WriteUInt8(0).WriteBoolean(true).WriteInt32(ServerDateSync.Instance.ServerUTC + 600)
+                    .WriteInt32(500).WriteInt32(1000).WriteInt32(0).WriteInt32(0).WriteUInt16(104).WriteUInt16(102));
+                MenuButton(MapEnumManager.MapFunctionEnum.Explain).onClick.Invoke();
+                game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.WorldBossWindow));
+                UIManager.Instance.CloseWindow(WINDOW_DEF.WorldBossWindow);
             }
             finally
             {
@@ -553,6 +580,78 @@ namespace Game.Tests
                 LeaveMap();
             }
             Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Assert"));
+        }
+
+        [Fact]
+        public void Batch_TwoLegionCitiesShowWithTheirBordersAndSoDoTheCellsAfterThem()
+        {
+            LegionMailChatTests.JoinLegion(game, 509);
+            // The neighbour's city after them in the batch shows too (EnterMap waits for it).
+            EnterMap(null, LegionCity(108, 104, 509, "HR"), LegionCity(96, 105, 510, "IW"));
+            try
+            {
+                Assert.Equal("(HR)Legion 509 lv.1", MapCellManager.Instance.GetCellByPosition(108, 104).MapData.Name);
+                Assert.Equal("(IW)Legion 510 lv.1", MapCellManager.Instance.GetCellByPosition(96, 105).MapData.Name);
+                Assert.Equal(509, MapBorderManager.Instance.GetComponentInChildren<MapBorderActionItem>().LegionId);
+                Assert.Contains(MapBorderManager.Instance.GetComponentsInChildren<MapBorderItem>(), i => i.LegionId == 510 && i.ItemRole == MapBorderItem.Role.Enemy);
+            }
+            finally
+            {
+                LeaveMap();
+                LeaveLegion();
+            }
+        }
+
+        [Fact]
+        public void March_ToNpc101EndedByTheServersPushShowsItsReturnAndLetsTheCityMove()
+        {
+            // Troop 2 is ready (hero 2 leads, musketeers 101 preset; no soldiers, not out), as the
+            // server tells it.
+            static ByteArray Troop2(ByteArray b) => b.WriteUInt8(2).WriteUInt8(0).WriteInt32(0).WriteUInt16(2).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
+            Player.Instance.HeroMgr.AddHero(2);
+            Player.Instance.BattalionMgr.TroopsBytesRead(new ByteArray(Troop2(new ByteArray().WriteUInt8(1)).Bytes()));
+            LegionMailChatTests.JoinLegion(game, 509);
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
+            PlayerRouteManager marches = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            try
+            {
+                TapCell(104, 102);
+                GameFixture.Click(UIManager.Instance.GetTopWindow(), "sure_Btn");
+                game.RunFrames(2);
+                TroopsWindow troops = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+                // The reply: the soldiers and the troop as they are, the march to the NPC (id 31), no ride.
+                game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
+                {
+                    b.WriteUInt8(0).WriteUInt8((byte)Player.Instance.BattalionMgr.GetAllSoldiers().Count);
+                    Player.Instance.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
+                    Troop2(b).WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
+                    b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.NPC).WriteUTF8("31").WriteInt32(0);
+                    b.WriteInt16(100).WriteInt16(100).WriteInt16(104).WriteInt16(102).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)RouteDataBase.StatusEnum.GO);
+                    b.WriteUInt8(2).WriteUInt16(2).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0).WriteBoolean(false);
+                });
+                GameFixture.Click(troops, "m_confirmBtn");
+                game.RunUntil(() => marches.GetMarchDataById(84) != null);
+
+                // The server's route push (kind 20) for a march (route type 0): march 84 is over.
+                game.Push(NetChannels.Server2Client, b => b.WriteUInt8((byte)ServerMessageListener.PushType.RouteUpdate)
+                    .WriteUInt8((byte)RouteDataBase.RouteTypeEnum.MARCH).WriteInt32(84).WriteBoolean(true));
+                game.RunUntil(() => marches.GetCount() == 0);
+                Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<UIText>(), t => t.text == Language.Trans("##3178"));
+                TapCell(105, 106);
+                MenuButton(MapEnumManager.MapFunctionEnum.MoveBase).onClick.Invoke();
+                Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+            }
+            finally
+            {
+                marches.RemoveMarch(84);
+                Player.Instance.AddActionPoint(5);
+                ByteArray none = new ByteArray(new byte[] { 0 });
+                Player.Instance.HeroMgr.BytesRead(none); none.Position = 0;
+                Player.Instance.BattalionMgr.TroopsBytesRead(none);
+                LeaveMap();
+                LeaveLegion();
+            }
         }
     }
 }
