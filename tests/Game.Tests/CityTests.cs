@@ -284,6 +284,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Help_TheUpgradePagesHelpButtonListsTheBuildingsPropertiesByLevel()
+        {
+            GameFixture.Click(OpenCityHall(), "helpBtn");
+            game.RunFrames(2);
+            HelpWindow window = Assert.IsType<HelpWindow>(UIManager.Instance.GetTopWindow());
+
+            string[] titles = window.GetComponentsInChildren<Text>().Where(t => t.name == "titleObj(Clone)").Select(t => t.text).ToArray();
+            Assert.Equal(new[] { "等级", "城防值", "狂暴状态持续时间", "资源田数量" }, titles.Take(4));
+            HelpItem[] rows = window.GetComponentsInChildren<HelpItem>().Where(r => r.name == "itemObj(Clone)").ToArray();
+            Assert.Equal(3, rows.Length);
+            // Level 3: 4000 wall, 3600 s of rage, 15 resource plots.
+            Assert.Equal(new[] { "4,000", "3,600", "15" }, rows[2].GetComponentsInChildren<Text>().Where(t => t.name == "txtObj(Clone)").Select(t => t.text).Take(3));
+            NoExceptions();
+        }
+
+        [Fact]
         public void Wall_RepairInTheBarracksDefenseTabRaisesTheWallValue()
         {
             CityWall wall = Player.Instance.Wall;
