@@ -34,14 +34,14 @@ namespace Game.Tests
             {
                 p.PropMgr.SetProp(prop, 0);
             }
-            ByteArray none = Bytes(d => d.WriteUInt8(0));
+            ByteArray none = GameFixture.Bytes(d => d.WriteUInt8(0));
             p.TecMgr.UpgradingMgr.BytesRead(none); none.Position = 0;
             p.TecMgr.BytesRead(none); none.Position = 0;
             p.BattalionMgr.RecruitMgr.BytesRead(none); none.Position = 0;
             p.LadyMgr.BytesRead(none); none.Position = 0;
-            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
-            p.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(0); d.WriteUInt8(0); }));
-            p.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(0); d.WriteUInt8(0); }));
+            p.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(0); d.WriteUInt8(0); }));
             p.BattalionMgr.UnlockBytesRead(none);
             game.LoginArmy();
             p.HospitalMgr.Reset();
@@ -55,14 +55,6 @@ namespace Game.Tests
             game.RunFrames(2);
         }
 
-        static ByteArray Bytes(Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
-        }
-
         void NoExceptions()
         {
             string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
@@ -72,7 +64,7 @@ namespace Game.Tests
         static void QueueResearch(ushort technology, int id, int end)
         {
             // id, end, technology, no help asked, main queue.
-            Player.Instance.TecMgr.UpgradingMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteInt32(id); d.WriteInt32(end); d.WriteUInt16(technology); d.WriteBoolean(false); d.WriteUInt8(0); }));
+            Player.Instance.TecMgr.UpgradingMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteInt32(id); d.WriteInt32(end); d.WriteUInt16(technology); d.WriteBoolean(false); d.WriteUInt8(0); }));
         }
 
         TechnologyInfoWindow OpenTechnology(ushort sid)
@@ -149,7 +141,7 @@ namespace Game.Tests
         public void Arsenal_TappedWithResearchRunningShowsItsTimeAndPrice()
         {
             // The arsenal built, as login brings it, with a research of 10 min 30 s running.
-            Player.Instance.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            Player.Instance.City.GetFuncBuilding(BuildingType.BingGongChang).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(6); d.WriteUInt8(1); d.WriteUInt8(0); }));
             QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 630);
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/BingGongChang").GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.ArsenalWindow));
@@ -204,8 +196,8 @@ namespace Game.Tests
         {
             RecruitInfoManager recruits = Player.Instance.BattalionMgr.RecruitMgr;
             // The infantry barracks built, as login brings it: its first soldier is open.
-            Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(1); d.WriteUInt8(0); }));
-            Player.Instance.BattalionMgr.UnlockBytesRead(Bytes(d => d.WriteUInt8(0)));
+            Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(3); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            Player.Instance.BattalionMgr.UnlockBytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
             Player.Instance.UpdateStatusProperty(true);
             // Its recruit panel offers the 20 that level 1 recruits at once.
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.InfantryBattalionWindow, (int)InfantryBattalionWindow.PageIndex.ArmyRecruit);
@@ -241,7 +233,7 @@ namespace Game.Tests
         {
             RecruitInfoManager recruits = Player.Instance.BattalionMgr.RecruitMgr;
             // id, end, building, soldier, count, a spare byte.
-            recruits.BytesRead(Bytes(d => { d.WriteInt8(1); d.WriteInt32(22); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 100); d.WriteUInt16(0); d.WriteUInt16(101); d.WriteInt16(20); d.WriteUInt8(0); }));
+            recruits.BytesRead(GameFixture.Bytes(d => { d.WriteInt8(1); d.WriteInt32(22); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 100); d.WriteUInt16(0); d.WriteUInt16(101); d.WriteInt16(20); d.WriteUInt8(0); }));
             game.Answer(NetChannels.Army, RqtCancelRecruitSoldier.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(wood + 100); d.WriteInt32(iron); d.WriteInt32(silver); });
             new RqtCancelRecruitSoldier(recruits.GetRecruitInfo(22)).Exec();
             game.RunUntil(() => recruits.GetRecruitInfo(22) == null);
@@ -255,8 +247,8 @@ namespace Game.Tests
         public void Treatment_HealsTheWoundedAndTheirTimeUpReturnsThemToTheBattalion()
         {
             HospitalManager hospital = Player.Instance.HospitalMgr;
-            hospital.InitBytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
-            Player.Instance.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            hospital.InitBytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
+            Player.Instance.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(1); d.WriteUInt8(0); }));
             // The hospital (level 1, 100 beds) opens on its beds, whose sliders choose all 30; the
             // treat button sends them.
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
@@ -284,7 +276,7 @@ namespace Game.Tests
         public void HospitalTents_TheTentTabShowsTheCoinsThatHealItsSoldiersAtOnce()
         {
             // A tent of 10 musketeers (id 5), as login brings it.
-            Player.Instance.TentMgr.BytesRead(Bytes(d => { d.WriteInt8(1); d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(10); d.WriteInt32(5); d.WriteInt32(ServerDateSync.Instance.ServerUTC); }));
+            Player.Instance.TentMgr.BytesRead(GameFixture.Bytes(d => { d.WriteInt8(1); d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(10); d.WriteInt32(5); d.WriteInt32(ServerDateSync.Instance.ServerUTC); }));
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
             game.RunFrames(2);
             window.transform.Find("btngroup/Tent").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -449,7 +441,7 @@ namespace Game.Tests
         {
             // Lady 1 unlocked: intimacy 20, nothing else. Her window, from the opera house, visits
             // her; the server draws her buff 30 for an hour.
-            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             int end = ServerDateSync.Instance.ServerUTC + 3600;
             game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(30); d.WriteInt32(3600); });
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<Button>().onClick.Invoke();

@@ -34,7 +34,7 @@ namespace Game.Tests
             Player p = Player.Instance;
             UIManager.Instance.CloseAllWindows();
             CityTests.DecodeCity(1, null);
-            p.LadyMgr.BytesRead(Bytes(d => d.WriteUInt8(0)));
+            p.LadyMgr.BytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
             p.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
             p.BaseGainMgr.RemoveBySid(4);
@@ -42,14 +42,6 @@ namespace Game.Tests
             p.SetGold(gold);
             p.SetSource(wood, iron, silver);
             game.RunFrames(2);
-        }
-
-        static ByteArray Bytes(Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
         }
 
         void NoExceptions()
@@ -128,7 +120,7 @@ namespace Game.Tests
             // intimacy 20, nothing else.
             Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
-            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             // The opera house's window visits her; the server draws gain 4 for an hour.
             game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(3600); });
             UIWindow window = Tap(Location("GeJuYuan"));

@@ -78,10 +78,7 @@ namespace Game.Tests
         /// </summary>
         public void LoginArmy()
         {
-            ByteArray data = new ByteArray();
-            LoginEncoder.WriteTroops(data, player);
-            LoginEncoder.WriteHeroes(data, player);
-            data.Position = 0;
+            ByteArray data = Bytes(d => { LoginEncoder.WriteTroops(d, player); LoginEncoder.WriteHeroes(d, player); });
             Player.Instance.BattalionMgr.TroopsBytesRead(data);
             Player.Instance.HeroMgr.BytesRead(data);
         }
@@ -107,7 +104,7 @@ namespace Game.Tests
         /// </summary>
         public void Answer(NetChannels channel, byte type, Action<ByteArray> write)
         {
-            game.Answer((short)channel, type, Bytes(write));
+            game.Answer((short)channel, type, Body(write));
         }
 
         /// <summary>
@@ -124,13 +121,23 @@ namespace Game.Tests
         /// </summary>
         public void Push(NetChannels channel, Action<ByteArray> write)
         {
-            game.Push((short)channel, Bytes(write));
+            game.Push((short)channel, Body(write));
         }
 
-        static byte[] Bytes(Action<ByteArray> write)
+        /// <summary>
+        /// What write writes, to read from its start.
+        /// </summary>
+        public static ByteArray Bytes(Action<ByteArray> write)
         {
-            ByteArray body = new ByteArray();
-            write(body);
+            ByteArray data = new ByteArray();
+            write(data);
+            data.Position = 0;
+            return data;
+        }
+
+        static byte[] Body(Action<ByteArray> write)
+        {
+            ByteArray body = Bytes(write);
             byte[] bytes = new byte[body.Length];
             Buffer.BlockCopy(body.Bytes(), 0, bytes, 0, body.Length);
             return bytes;

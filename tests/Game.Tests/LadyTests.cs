@@ -29,18 +29,10 @@ namespace Game.Tests
         public void Dispose()
         {
             UIManager.Instance.CloseAllWindows();
-            Player.Instance.LadyMgr.BytesRead(Bytes(d => d.WriteUInt8(0)));
+            Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
             Player.Instance.DailyState.SetState(10, 0);
             Player.Instance.SetGold(gold);
             game.RunFrames(2);
-        }
-
-        static ByteArray Bytes(Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
         }
 
         [Fact]
@@ -48,7 +40,7 @@ namespace Game.Tests
         {
             // Lady 1 as the server lists her: unlocked, intimacy 20, nothing else; her visit gives
             // no gain.
-            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             game.Answer(NetChannels.Lady, RqtVisitLady.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(0); });
             // The rose bubble over the opera house (the player holds roses), tapped, opens her window.
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<RoseBubble>().GetComponent<Button>().onClick.Invoke();
@@ -76,7 +68,7 @@ namespace Game.Tests
         public void Game_ShowsTheRosesAndTheCityHallsLimit()
         {
             // Lady 1 unlocked; the opera house opens her window, her game its button.
-            Player.Instance.LadyMgr.BytesRead(Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
+            Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/GeJuYuan").GetComponentInChildren<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.GetTopWindow() is LadyWindow);
             game.RunFrames(2);
