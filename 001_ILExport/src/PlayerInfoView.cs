@@ -41,6 +41,7 @@ public class PlayerInfoView: NetWorkCmdComponent
         base.Awake();
         this.RegistCmd("HeadPhoto_MyCustomSucc",false);
         this.RegistCmd("HeadPhoto_MyCustomFail",false);
+        this.RegistCmd("HeadPhoto_RequestTokenFail",false);
         this.RegistCmd("HeadPhoto_CustomCancel",false);
         this.RegistCmd("Player_NameChanged",false);
         this.RegistCmd("Add_ActionPoint",false);
@@ -188,7 +189,7 @@ public class PlayerInfoView: NetWorkCmdComponent
             new RqtChangePlayerHeadPhoto(localHeadName).Exec();
             HeadPhotoUtils.DownloadMyCustomHeadPhoto();
         }
-        else if (cmd == "HeadPhoto_MyCustomFail")
+        else if (cmd == "HeadPhoto_MyCustomFail" || cmd == "HeadPhoto_RequestTokenFail")
         {
             UIManager.Instance.HideMask();
             TipsCoontrol.Show(Core.Language.Trans("##HeadPhoto_CustomError"), 24);

@@ -40,6 +40,7 @@ namespace Game.Tests
             }
             Player.Instance.UpdateSource(gold - Player.Instance.Gold, 0, 0, 0);
             Mgr.CurrentChapter = 1;
+            Mgr.Difficulty = 1;
             ResetChapters();
             game.LoginArmy();
             game.RunFrames(2);
@@ -161,6 +162,36 @@ namespace Game.Tests
             CurrentBattleHero hero = window.GetComponentsInChildren<CurrentBattleHero>(true)[0];
             Assert.True(hero.gameObject.activeSelf);
             Assert.Equal(items[0].transform.position, hero.transform.position);
+        }
+
+        [Fact]
+        public void EliteToggle_OnceTheChapterIsPassedListsTheEliteBattles()
+        {
+            // Chapter 1 passed (its last battle won) opens its elite battle 3. The war statue opens the hall.
+            Mgr.GetChapterMapBySid(1).FinishBattle(Mgr.GetBattle(2));
+            MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/ZhanZhengDiaoXiang").GetComponentInChildren<Button>().onClick.Invoke();
+            game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.ChapterHallWindow));
+            game.RunFrames(2);
+            UIWindow hall = UIManager.Instance.GetTopWindow();
+            Tap(hall, "m_eliteSelectd");
+            game.RunFrames(2);
+            GameFixture.Click(hall.GetComponentsInChildren<ChapterPointItem>(true)[0], "m_PointBtn");
+            game.RunFrames(2);
+
+            ChapterBattleWindow window = Assert.IsType<ChapterBattleWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Equal(new ushort[] { 3 }, window.GetComponentsInChildren<BattleMapItem>(true).Select(i => i.Data.Sid));
+            // Back to the ordinary battles, and to elite again.
+            Tap(window, "m_ordinarySelectd");
+            game.RunFrames(2);
+            Assert.Equal(new ushort[] { 1, 2 }, window.GetComponentsInChildren<BattleMapItem>(true).Select(i => i.Data.Sid));
+            Tap(window, "m_eliteSelectd");
+            game.RunFrames(2);
+            Assert.Equal(new ushort[] { 3 }, window.GetComponentsInChildren<BattleMapItem>(true).Select(i => i.Data.Sid));
+        }
+
+        static void Tap(Component owner, string toggle)
+        {
+            owner.transform.Find(toggle).GetComponent<Toggle>().OnPointerClick(new PointerEventData());
         }
 
         [Fact]

@@ -52,6 +52,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HeadPhoto_ARefusedAlbumTokenLiftsTheMaskAndTellsTheCustomPhotoFailed()
+        {
+            GameFixture.TapMenu<HeadMenu>();
+            game.RunFrames(2);
+            GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentInChildren<PlayerInfoView>(), "headButton");
+            game.RunFrames(2);
+            // The server refuses the album's upload token.
+            game.Answer(NetChannels.Aliyun, RqtAliyunToken.TYPE, b => { b.WriteUInt8(0); b.WriteUTF8("{\"StatusCode\":\"403\"}"); });
+            GameFixture.Click(UIManager.Instance.CustomRoot.GetComponentInChildren<PhotoSourceSelectPrompt>(), "_uiAlbumButton");
+            GameObject mask = UIManager.Instance.HintRoot.Find("Mask").gameObject;
+            Assert.True(mask.activeSelf);
+
+            game.RunUntil(() => !mask.activeSelf);
+            game.RunFrames(2);
+            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
+                tip => tip.transform.Find("m_infoText").GetComponent<Text>().text == "自定义头像失败");
+            UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
+        }
+
+        [Fact]
         public void Mail_ARowOfTheMailboxsUnitOpensThatMail()
         {
             // No unread counts; then the system unit's one mail and its content.
