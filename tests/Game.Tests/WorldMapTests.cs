@@ -603,6 +603,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Batch_AMiracleHeldByALegionShowsItsHolderAndSoDoTheCellsAfterIt()
+        {
+            // The small miracle 1 (130, 130), not open, held by legion 501; the neighbour's city
+            // after it in the batch shows too (EnterMap waits for it).
+            EnterMap(null, b => b.WriteUInt8((byte)MapDataBase.MapDataType.Special).WriteInt16(130).WriteInt16(130).WriteUInt8((byte)MapDataSpecial.MapSpecialType.Miracle).WriteUInt16(1)
+                .WriteUTF8("HR").WriteInt32(501).WriteInt32(0).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 600).WriteUTF8("Holder").WriteInt16(100).WriteInt32(0).WriteInt32(0));
+            try
+            {
+                MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
+                Assert.Equal(Language.Trans("##10592", "HR", "Holder"), miracle.GetComponentInChildren<MapSpecialCellHeadTag>().transform.Find("name_Txt").GetComponent<TextMesh>().text);
+                // A tap on the site, as MapEventControl shows its menu; its target reward button.
+                MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
+                MenuButton(MapEnumManager.MapFunctionEnum.TargetReward).onClick.Invoke();
+                Assert.IsType<MapMiracleRewardWindow>(UIManager.Instance.GetTopWindow());
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRewardWindow);
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
         public void March_ToNpc101EndedByTheServersPushShowsItsReturnAndLetsTheCityMove()
         {
             // Troop 2 is ready (hero 2 leads, musketeers 101 preset; no soldiers, not out), as the
