@@ -653,5 +653,46 @@ namespace Game.Tests
                 LeaveLegion();
             }
         }
+
+        [Fact]
+        public void ActionPoints_TooFewForAnAttackOpenTheirWindowWhoseRecoverButtonBuysTheItem()
+        {
+            // The market's goods as the main screen's action points ask for them: the action points
+            // item (5111) for 20 gold.
+            game.Answer(NetChannels.Market, RqtMarket.TYPE, b => b.WriteUInt8(0).WriteInt16(1).WriteUInt16(11).WriteUInt8(1).WriteInt8((sbyte)GoodsType.PROP).WriteInt32(1)
+                .WriteUInt16(5111).WriteInt8((sbyte)GoodsPriceType.COIN).WriteInt32(20).WriteInt8(100));
+            new RqtMarket().Exec();
+            int gold = Player.Instance.Gold, points = Player.Instance.ActionPoints;
+            Player.Instance.AddActionPoint(3 - points);
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal));
+            try
+            {
+                TapCell(104, 102);
+                GameFixture.Click(UIManager.Instance.GetTopWindow(), "sure_Btn");
+                game.RunFrames(2);
+                AssertTip("##3107");
+                ActionRecoveryWindow window = Assert.IsType<ActionRecoveryWindow>(UIManager.Instance.GetTopWindow());
+                Prop item = Player.Instance.PropMgr.GetProp(5111);
+                Assert.Equal(item.Name, window.transform.Find("m_propName").GetComponent<UnityEngine.UI.Text>().text);
+                Assert.Equal("20", window.transform.Find("m_recoveryBtn/Txt").GetComponent<UnityEngine.UI.Text>().text);
+                Assert.Equal(Language.Trans("##10055", 3, 100), window.transform.Find("m_actionPoint").GetComponent<UnityEngine.UI.Text>().text);
+
+                game.Answer(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 20));
+                GameFixture.Click(window, "m_recoveryBtn");
+                game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.ActionRecoveryWindow));
+                Assert.Equal(3 + item.value, Player.Instance.ActionPoints);
+                Assert.Equal(gold - 20, Player.Instance.Gold);
+                ByteArray sent = game.Request(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE);
+                Assert.Equal(5111, sent.ReadUInt16());
+                Assert.Equal(1, sent.ReadInt32());
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapNpcDetailedWindow);
+            }
+            finally
+            {
+                Player.Instance.AddActionPoint(points - Player.Instance.ActionPoints);
+                Player.Instance.SetGold(gold);
+                LeaveMap();
+            }
+        }
     }
 }
