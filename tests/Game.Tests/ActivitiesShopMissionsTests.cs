@@ -610,6 +610,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TimeMission_TheRefreshBeforeItIsDue_OffersTheRefreshItemNotTheMoveItem()
+        {
+            // The daily page, its refresh an hour away; the tasks menu, the daily tab, the refresh.
+            ReadDailyPage(0);
+            GameFixture.TapMenu<TaskMenu>();
+            UIWindow window = UIManager.Instance.GetTopWindow();
+            try
+            {
+                game.RunFrames(2);
+                GameFixture.Click(window, "btngroup/1");
+                GameFixture.Click(window.GetComponentInChildren<TimeMissionPanel>(), "RefreshButton");
+                UIWindow prompt = UIManager.Instance.GetTopWindow();
+                Assert.Equal(new[] { "任务刷新令", "可立即刷新日常、军团与VIP任务的任务列表。" }, new[] { prompt.transform.Find("prop_name").GetComponent<UnityEngine.UI.Text>().text, prompt.transform.Find("prop_detailed").GetComponent<UnityEngine.UI.Text>().text });
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MissionWindow);
+            }
+        }
+
+        [Fact]
         public void TimeLimitActivities_TheListAsked_KeepsWhichAreOpen()
         {
             Listener got = new Listener("Activity_TimeLimit_Get");
