@@ -23,6 +23,7 @@ public class HelpItem : MonoBehaviour
     {
         GameObject go = Instantiate(txtObj);
         go.transform.SetParent(transform, false);
+        go.SetActive(true);
         go.GetComponentInChildren<Text>().rectTransform.sizeDelta =
             new Vector2(width, go.GetComponent<RectTransform>().rect.height);
         if (type != StatusPropertyType.EffectDes)
@@ -35,7 +36,6 @@ public class HelpItem : MonoBehaviour
         {
             go.GetComponent<Text>().text = Language.Trans("##" + txtString);
         }
-        go.SetActive(true);
 
     }
 }

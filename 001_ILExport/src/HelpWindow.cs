@@ -93,6 +93,7 @@ public class HelpWindow : UIWindow
 					{
 						GameObject _num = Instantiate(itemObj);
 						_num.transform.SetParent(itemObj.transform.parent, false);
+						_num.SetActive(true);
 						if (k % 2 != 0)
 						{
 							_num.GetComponentInChildren<Image>().enabled = false;
@@ -101,7 +102,6 @@ public class HelpWindow : UIWindow
 						_num.GetComponentInChildren<Text>().rectTransform.sizeDelta =
 							new Vector2(100, _num.GetComponent<RectTransform>().rect.height);
 						helpItems.Add(_num.GetComponent<HelpItem>());
-						_num.SetActive(true);
 
 					}
 					// helpItems only holds as many rows as the first property had, so a later

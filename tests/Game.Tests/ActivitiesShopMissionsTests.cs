@@ -377,7 +377,7 @@ namespace Game.Tests
             try
             {
                 Transform rows = window.transform.Find("content");
-                game.RunUntil(() => rows.childCount == 2);
+                game.RunUntil(() => rows.childCount == 3);
 
                 Assert.Equal(5, Player.Instance.RankMgr.GetMyRank(1));
                 Assert.Equal(new[] { "A", "B" }, rows.GetComponentsInChildren<RankItem>().Select(r => r.RankData.Name));
@@ -385,6 +385,49 @@ namespace Game.Tests
             finally
             {
                 UIManager.Instance.CloseWindow(WINDOW_DEF.RankListWindow);
+            }
+        }
+
+        [Fact]
+        public void RankList_ABoardOpenedAgainFromTheCache_ShowsEachRowOnce()
+        {
+            // Rankings from the prosperity menu, board 3 from its tile; back twice, and again: the
+            // overview's new refresh time draws the board from the cache, then from its fresh page.
+            string[][] pages = { new[] { "Octavia", "Titus", "Severus" }, new[] { "Titus", "Severus", "Octavia" } };
+            try
+            {
+                for (int open = 0; open < 2; open++)
+                {
+                    string[] names = pages[open];
+                    game.Answer(NetChannels.Rank, RqtTotalRank.TYPE, d =>
+                    {
+                        Code(d); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 600 + open); d.WriteUInt8(1);
+                        d.WriteUInt8(3); d.WriteBoolean(true); WriteRankEntry(d, names[0]);
+                    });
+                    MainScene.Instance.GetComponentInChildren<ProsperityMenu>().GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    UIWindow ranks = UIManager.Instance.GetTopWindow();
+                    RankTypeItem tile = null;
+                    game.RunUntil(() => (tile = ranks.GetComponentsInChildren<RankTypeItem>().FirstOrDefault(t => t.transform.Find("firstName").GetComponent<UIText>().text == names[0])) != null);
+                    game.Answer(NetChannels.Rank, RqtRankByType.TYPE, d =>
+                    {
+                        Code(d); d.WriteUInt8(3); d.WriteInt32(1); d.WriteInt32(9000); d.WriteUInt8(3);
+                        foreach (string name in names) WriteRankEntry(d, name);
+                    });
+                    tile.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    UIWindow list = UIManager.Instance.GetTopWindow();
+                    RankDataPage cached = Player.Instance.RankMgr.GetPage(3);
+                    game.RunUntil(() => Player.Instance.RankMgr.GetPage(3) != cached);
+                    game.RunFrames(2);
+
+                    Assert.Equal(names, list.transform.Find("content").GetComponentsInChildren<RankItem>().Select(r => r.transform.Find("nameTxt").GetComponent<UIText>().text));
+                    GameFixture.Click(list, "backButton");
+                    GameFixture.Click(ranks, "backButton");
+                    game.RunFrames(1);
+                }
+            }
+            finally
+            {
+                UIManager.Instance.CloseAllWindows();
             }
         }
 

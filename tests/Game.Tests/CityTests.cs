@@ -290,12 +290,14 @@ namespace Game.Tests
             game.RunFrames(2);
             HelpWindow window = Assert.IsType<HelpWindow>(UIManager.Instance.GetTopWindow());
 
-            string[] titles = window.GetComponentsInChildren<Text>().Where(t => t.name == "titleObj(Clone)").Select(t => t.text).ToArray();
+            // What shows: the headers and the rows, each row a cell per header (no hidden template).
+            string[] titles = window.GetComponentsInChildren<Text>().Where(t => t.name.StartsWith("titleObj")).Select(t => t.text).ToArray();
             Assert.Equal(new[] { "等级", "城防值", "狂暴状态持续时间", "资源田数量" }, titles.Take(4));
-            HelpItem[] rows = window.GetComponentsInChildren<HelpItem>().Where(r => r.name == "itemObj(Clone)").ToArray();
+            HelpItem[] rows = window.GetComponentsInChildren<HelpItem>();
             Assert.Equal(3, rows.Length);
+            Assert.All(rows, r => Assert.Equal(titles.Length, r.GetComponentsInChildren<Text>().Length));
             // Level 3: 4000 wall, 3600 s of rage, 15 resource plots.
-            Assert.Equal(new[] { "4,000", "3,600", "15" }, rows[2].GetComponentsInChildren<Text>().Where(t => t.name == "txtObj(Clone)").Select(t => t.text).Take(3));
+            Assert.Equal(new[] { "3", "4,000", "3,600", "15" }, rows[2].GetComponentsInChildren<Text>().Select(t => t.text).Take(4));
             NoExceptions();
         }
 
