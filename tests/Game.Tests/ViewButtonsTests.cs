@@ -6,8 +6,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Buttons that only the views' descriptions wire: the time missions' refresh and the
-    /// bookmark window's confirm.
+    /// Buttons that only the views' descriptions wire: the time missions' refresh, the
+    /// bookmark window's confirm and the windows' back buttons.
     /// </summary>
     [Collection("Game")]
     public class ViewButtonsTests
@@ -68,6 +68,41 @@ namespace Game.Tests
                 GameFixture.Click(MapUIScript.Instance.GetComponentInChildren<MapUiBottomView>(), "Switch_Btn");
                 game.RunUntil(game.InMainScene, 900);
             }
+            Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
+        }
+
+        [Fact]
+        public void BackButtons_TheMailboxVipAndHeroSkillWindowsCloseByTheirBackButtons()
+        {
+            int logStart = game.Logs.Count;
+            // The mailbox by its menu, its units once the server's unread counts (none) are in.
+            game.Answer(NetChannels.Mail, RqtGetAllUnreadCount.TYPE, b => { b.WriteUInt8(0); b.WriteInt32(0); b.WriteUInt16(0); });
+            GameFixture.TapMenu<MailMenu>();
+            game.RunUntil(() => UIManager.Instance.WindowRoot.GetComponentsInChildren<MailUnitItem>().Length > 0);
+            GameFixture.Click(UIManager.Instance.GetTopWindow(), "backButton");
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MailWindow));
+            Player.Instance.MailMgr.Reset();
+
+            GameFixture.TapMenu<VIPMenu>();
+            game.RunFrames(2);
+            GameFixture.Click(UIManager.Instance.GetTopWindow(), "backButton");
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.VIPWindow));
+
+            // The hero's card in the heroes' list, its skills tab, a skill's upgrade button.
+            Player.Instance.HeroMgr.AddHero(2);
+            GameFixture.TapMenu<HeroMenu>();
+            game.RunFrames(2);
+            GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentsInChildren<OfficerItem>().Single(i => i.Hero.Sid == 2), "m_heroIcon");
+            game.RunFrames(2);
+            UIWindow info = UIManager.Instance.GetTopWindow();
+            GameFixture.Click(info, "btngroup/Skills");
+            game.RunFrames(2);
+            GameFixture.Click(info.GetComponentInChildren<SkillItem>(), "m_levelupBtn");
+            game.RunFrames(2);
+            GameFixture.Click(Assert.IsType<HeroSkillWindow>(UIManager.Instance.GetTopWindow()), "backButton");
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.HeroSkillWindow));
+            Assert.Same(info, UIManager.Instance.GetTopWindow());
+            UIManager.Instance.CloseWindow(WINDOW_DEF.HeroInfoWindow);
             Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
         }
 
