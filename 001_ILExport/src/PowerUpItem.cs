@@ -41,10 +41,12 @@ public class PowerUpItem : TimerComponent
             else
                 flyDelay = 0f;
 
+            // This popup's own: an older popup's destroy clears instance before the delay is up.
+            PowerUpItem item = instance;
             instance.DelayTime(flyDelay, (delta) => 
             {
-                instance.m_powerTxt1.Text = "+" + Number2StringUtils.NumberFormatByChar(addPower, ',');
-                instance.m_flyObj.SetActive(true);
+                item.m_powerTxt1.Text = "+" + Number2StringUtils.NumberFormatByChar(addPower, ',');
+                item.m_flyObj.SetActive(true);
             }, true);
             // The fly delay adds to the lifetime: 1.5 s delay plus 3 s gives 4.5 s.
             instance.destroyTime = delay ? 4.5f : 3f;

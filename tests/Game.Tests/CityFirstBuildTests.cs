@@ -70,8 +70,9 @@ namespace Game.Tests
         {
             Building battalion = Player.Instance.City.GetFuncBuilding(BuildingType.BuBingYing);
             Transform location = Location("BuBingYing");
-            // Unbuilt, the infantry battalion's tap asks to build it.
-            game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(8); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 2); });
+            // Unbuilt, the infantry battalion's tap asks to build it (3 s, which a tick of the clock
+            // before the answer leaves queued).
+            game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(8); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3); });
             Tap(location);
             game.RunUntil(() => battalion.Level == 1, 300);
 
@@ -85,6 +86,27 @@ namespace Game.Tests
             game.RunUntil(() => UIManager.Instance.GetTopWindow() is InfantryBattalionWindow);
             game.RunFrames(2);
             Assert.True(UIManager.Instance.GetTopWindow().GetComponentInChildren<ArmyRecruitPanel>() != null);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void PowerPops_OfTwoBuildsASecondApartBothShow()
+        {
+            // The city hall's build, done at once in its window, pops its gain for 2 s.
+            BuildingUpgradePanel panel = Tap(Location("ShiZhengTing")).GetComponentInChildren<BuildingUpgradePanel>();
+            game.Answer(NetChannels.Building, RqtUpgradeBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(7); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 1); });
+            GameFixture.Click(panel, "upgradeButton");
+            game.RunUntil(() => Player.Instance.City.GetFuncBuilding(BuildingType.ShiZhengTing).Level == 2);
+            UIManager.Instance.CloseAllWindows();
+            game.RunFrames(60);
+
+            // A second later the battalion's, with no window open, flies its gain in after 1.5 s,
+            // when the first pop has gone.
+            game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteInt32(8); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 1); });
+            Tap(Location("BuBingYing"));
+            game.RunFrames(120);
+            PowerUpItem pop = UIManager.Instance.HintRoot.GetComponentsInChildren<PowerUpItem>().Last();
+            Assert.StartsWith("+", pop.transform.Find("m_powerTxt1").GetComponent<BMPFont_S>().Text);
             NoExceptions();
         }
 

@@ -124,7 +124,8 @@ namespace Game.Tests
         [Fact]
         public void Upgrade_StartsInTheCityHallWindowTakesItsCostAndLevelsUpWhenTheTimeIsUp()
         {
-            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 2);
+            // 3 s: a tick of the clock before the answer still leaves 2 s, which are queued.
+            BuildingUpgradePanel panel = StartUpgrade(ServerDateSync.Instance.ServerUTC + 3);
             Assert.Equal(wood - 1000, Player.Instance.Wood);
             Assert.Equal(60, Player.Instance.City.buildInfoMgr.Infos[0].TotalTime);
 
