@@ -41,18 +41,10 @@ namespace Game.Tests
             data.WriteUInt8(code);
         }
 
-        static ByteArray Bytes(System.Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
-        }
-
         // The login's mission block again (no records, no missions): the start mission comes back.
         static void ResetMissions()
         {
-            Player.Instance.MissionMgr.ReadMission(Bytes(d => { d.WriteInt16(0); d.WriteUInt8(0); }));
+            Player.Instance.MissionMgr.ReadMission(GameFixture.Bytes(d => { d.WriteInt16(0); d.WriteUInt8(0); }));
         }
 
         // The start mission's progress as the server sends it when the mission starts: done.
@@ -435,7 +427,7 @@ namespace Game.Tests
         // first open with no day claimed.
         internal static void ReadLoginActivities()
         {
-            Player.Instance.CommonActivityMgr.ReadByte(Bytes(d =>
+            Player.Instance.CommonActivityMgr.ReadByte(GameFixture.Bytes(d =>
             {
                 for (int i = 0; i < CommonActivityManager.LOGIN_COUNT; i++)
                 {
@@ -488,7 +480,7 @@ namespace Game.Tests
         // The VIP block of the login (level, points, end of activation).
         static void ReadVip(byte level, int point, int endDate)
         {
-            Player.Instance.VIPMgr.BytesRead(Bytes(d => { d.WriteUInt8(level); d.WriteInt32(point); d.WriteInt32(endDate); }));
+            Player.Instance.VIPMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(level); d.WriteInt32(point); d.WriteInt32(endDate); }));
         }
 
         void UseProp(ushort sid)
@@ -600,7 +592,7 @@ namespace Game.Tests
 
         static void ReadDailyPage(int startedEnd, params ushort[] sids)
         {
-            Player.Instance.MissionMgr.TimeRead(Bytes(d => WritePage(d, startedEnd, sids)));
+            Player.Instance.MissionMgr.TimeRead(GameFixture.Bytes(d => WritePage(d, startedEnd, sids)));
         }
 
         [Fact]

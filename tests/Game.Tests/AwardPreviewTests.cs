@@ -25,7 +25,7 @@ namespace Game.Tests
         {
             int logStart = game.Logs.Count;
             // A gift pack of hero 1, as the server's gift list gives it: the hero in its award.
-            Player.Instance.PayGiftManager.ReadByte(Bytes(d => d.WriteUInt8(1)
+            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(1)
                 .WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
                 .WriteUInt16(1).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
                 .WriteUInt8(0).WriteUInt8(0).WriteInt32(0x20000).WriteUInt8(1).WriteUInt16(1)
@@ -48,7 +48,7 @@ namespace Game.Tests
             finally
             {
                 UIManager.Instance.CloseAllWindows();
-                Player.Instance.PayGiftManager.ReadByte(Bytes(d => d.WriteUInt8(0)));
+                Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(0)));
                 game.RunFrames(2);
             }
             Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
@@ -57,14 +57,6 @@ namespace Game.Tests
         static string Text(Component owner, string field)
         {
             return owner.transform.Find(field).GetComponent<Text>().text;
-        }
-
-        static ByteArray Bytes(System.Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
         }
     }
 }

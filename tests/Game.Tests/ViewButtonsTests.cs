@@ -23,7 +23,7 @@ namespace Game.Tests
         public void TimeMissions_TheRefreshBeforeItsTimeOffersTheRefreshProp()
         {
             // The daily page, its refresh an hour away.
-            Player.Instance.MissionMgr.TimeRead(Bytes(d => d.WriteInt8(TimeMission.DAILY).WriteInt32(ServerDateSync.Instance.ServerUTC + 3600).WriteBoolean(false).WriteInt8(0)));
+            Player.Instance.MissionMgr.TimeRead(GameFixture.Bytes(d => d.WriteInt8(TimeMission.DAILY).WriteInt32(ServerDateSync.Instance.ServerUTC + 3600).WriteBoolean(false).WriteInt8(0)));
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MissionWindow);
             try
             {
@@ -104,14 +104,6 @@ namespace Game.Tests
             Assert.Same(info, UIManager.Instance.GetTopWindow());
             UIManager.Instance.CloseWindow(WINDOW_DEF.HeroInfoWindow);
             Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
-        }
-
-        static ByteArray Bytes(System.Action<ByteArray> write)
-        {
-            ByteArray data = new ByteArray();
-            write(data);
-            data.Position = 0;
-            return data;
         }
     }
 }
