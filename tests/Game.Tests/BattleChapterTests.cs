@@ -358,14 +358,11 @@ namespace Game.Tests
             Assert.Equal(new Vector2(672, 416), hero.anchoredPosition);
             Assert.DoesNotContain(way, p => p.x > 256 && p.x < 512 && p.y > 256 && p.y < 512);
 
-            // Beside the scout, its talk; a tap shows it whole, the answer ends it.
+            // Beside the scout, its talk; a tap shows it whole (its answers: ChapterMissionTests).
             game.RunFrames(2);
             UIWindow talk = UIManager.Instance.GetTopWindow();
             GameFixture.Click(talk, "m_touchMask");
             Assert.Equal("前方有敌军斥候出没，请将军前往查看。", TextOf(talk, "m_contentTxt"));
-            talk.transform.Find("m_vgroup").GetComponentInChildren<SessionAnswerItem>().GetComponent<Button>().onClick.Invoke();
-            game.RunFrames(2);
-            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow));
             GameFixture.Click(UIManager.Instance.Stage, "TopBarUI/BackButton");
             game.RunUntil(game.InMainScene, 900);
             ChapterMapManager.Instance.SaveHeroLocation(1, new Vector2Int(2, 6));
