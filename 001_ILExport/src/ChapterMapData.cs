@@ -141,7 +141,7 @@ public class ChapterMapData:BaseConfig<ChapterMapData,ChapterMapDataFactory>
 
     public void InitMap()
     {        
-        bool pass = true;
+        pass = true;
         foreach(ushort sid in ordinarySids)
         {
             ChapterBattleData battle = Player.Instance.ChapterBattleMgr.GetBattle(sid);

@@ -13,8 +13,8 @@
 //   TimeGiftManager.ReadByte (AwardData.BytesRead), ChapterBattleManager.ReadBytes, CityState,
 //   BattalionManager.UnlockBytesRead, DailyState, IDBindingManager.ReadByte, LegionManager.Decode,
 //   MailManager.StatusBytesRead.
-// Every list is sent empty except the troops, the buildings, the heroes and the activities of the
-// data file.
+// Every list is sent empty except the troops, the buildings, the heroes, the missions and the
+// activities of the data file.
 using System;
 using Core;
 
@@ -106,8 +106,7 @@ namespace GameServer
                 data.WriteBoolean(false);               // no started mission
                 data.WriteInt8(0);                      // missions
             }
-            data.WriteInt16(0);                         // mission records
-            data.WriteUInt8(0);                         // missions
+            WriteMissions(data, player);
 
             data.WriteBoolean(true);                    // epic missions finished: no chapter follows
 
@@ -189,6 +188,21 @@ namespace GameServer
                     data.WriteUInt8(0);
                 }
             });
+        }
+
+        /// <summary>
+        /// The missions as MissionManager.ReadMission reads them: no records (none claimed), then
+        /// each mission's sid and its value (Mission.ReadByte).
+        /// </summary>
+        public static void WriteMissions(ByteArray data, PlayerData player)
+        {
+            data.WriteInt16(0);                         // records
+            data.WriteUInt8((byte)player.missions.Length);
+            foreach (MissionData mission in player.missions)
+            {
+                data.WriteUInt16((ushort)mission.sid);
+                data.WriteInt32(mission.value);
+            }
         }
 
         /// <summary>

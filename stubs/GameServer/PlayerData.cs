@@ -45,6 +45,11 @@ namespace GameServer
         public int[] heroes = new int[0];
 
         /// <summary>
+        /// The missions sent at login, each with its value (complete at the mission's count).
+        /// </summary>
+        public MissionData[] missions = new MissionData[0];
+
+        /// <summary>
         /// The common activities of the login packet (CommonActivityManager.LOGIN_COUNT of them),
         /// each sent closed.
         /// </summary>
@@ -61,5 +66,11 @@ namespace GameServer
         public int sid;
         public int level;
         public int loc;
+    }
+
+    public class MissionData
+    {
+        public int sid;
+        public int value;
     }
 }

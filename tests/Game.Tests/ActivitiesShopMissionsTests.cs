@@ -41,15 +41,16 @@ namespace Game.Tests
             data.WriteUInt8(code);
         }
 
-        // The login's mission block again (no records, no missions): the start mission comes back.
+        // A mission block with the start mission alone, not yet done.
         static void ResetMissions()
         {
-            Player.Instance.MissionMgr.ReadMission(GameFixture.Bytes(d => { d.WriteInt16(0); d.WriteUInt8(0); }));
+            Player.Instance.MissionMgr.ReadMission(GameFixture.Bytes(d => { d.WriteInt16(0); d.WriteUInt8(1); d.WriteUInt16(301); d.WriteInt32(0); }));
         }
 
         // The start mission's progress as the server sends it when the mission starts: done.
         void CompleteStartMission()
         {
+            ResetMissions();
             Assert.Equal(301, Player.Instance.MissionMgr.GetMissions().Single().Sid);
             game.Answer(NetChannels.Mission, RqtGetNewMission.TYPE, d => { Code(d); d.WriteUInt16(301); d.WriteInt32(1); });
             new RqtGetNewMission(301).Exec();
@@ -80,7 +81,7 @@ namespace Game.Tests
             finally
             {
                 Player.Instance.SetGold(gold);
-                ResetMissions();
+                game.LoginMissions();
             }
         }
 
@@ -118,7 +119,7 @@ namespace Game.Tests
             {
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MissionWindow);
                 Player.Instance.SetGold(gold);
-                ResetMissions();
+                game.LoginMissions();
             }
         }
 
@@ -139,7 +140,7 @@ namespace Game.Tests
             }
             finally
             {
-                ResetMissions();
+                game.LoginMissions();
             }
         }
 

@@ -83,6 +83,14 @@ namespace Game.Tests
             Player.Instance.HeroMgr.BytesRead(data);
         }
 
+        /// <summary>
+        /// Gives the player back the missions of the login.
+        /// </summary>
+        public void LoginMissions()
+        {
+            Player.Instance.MissionMgr.ReadMission(Bytes(d => LoginEncoder.WriteMissions(d, player)));
+        }
+
         public bool InMainScene()
         {
             return UIManager.Instance.IsScene(SCENE_DEF.MainScene) && Scenes.Count > 0 && Scenes[Scenes.Count - 1] == "MainScene";

@@ -164,8 +164,14 @@ namespace Game.Tests
             Transform hand = MainScene.Instance.transform.Find("HintsLayer/_uiHand");
             try
             {
-                // The start mission, not done: its guide goes to the city hall.
-                MainScene.Instance.transform.Find("uiUiContainer/TaskBar").GetComponent<Button>().onClick.Invoke();
+                // The start mission alone, not done, as the server starts it: its guide goes to the
+                // city hall.
+                Transform bar = MainScene.Instance.transform.Find("uiUiContainer/TaskBar");
+                Player.Instance.MissionMgr.ReadMission(GameFixture.Bytes(d => { d.WriteInt16(0); d.WriteUInt8(1); d.WriteUInt16(301); d.WriteInt32(0); }));
+                game.Answer(NetChannels.Mission, RqtGetNewMission.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(301); d.WriteInt32(0); });
+                new RqtGetNewMission(301).Exec();
+                game.RunUntil(() => bar.Find("icon1").gameObject.activeSelf && bar.Find("uiTaskMessage").GetComponent<Text>().text == "领取开启征程的奖励");
+                bar.GetComponent<Button>().onClick.Invoke();
                 game.RunFrames(1);
                 Assert.True(hand.gameObject.activeSelf);
                 Assert.Equal((Vector2)hall.position, (Vector2)hand.position);
@@ -174,6 +180,7 @@ namespace Game.Tests
             {
                 game.RunUntil(() => UIManager.Instance.GetTopWindow() is CenterbaseWindow);
                 UIManager.Instance.CloseAllWindows();
+                game.LoginMissions();
             }
             Assert.Empty(Exceptions());
         }
