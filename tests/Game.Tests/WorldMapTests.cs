@@ -55,7 +55,7 @@ namespace Game.Tests
         /// <summary>
         /// A player's city as the map data carries it, shielded until the time given (0: not).
         /// </summary>
-        static System.Action<ByteArray> City(int x, int y, int id, string name, int shieldTime)
+        internal static System.Action<ByteArray> City(int x, int y, int id, string name, int shieldTime)
         {
             return b => b.WriteUInt8((byte)MapDataBase.MapDataType.Player).WriteInt16((short)x).WriteInt16((short)y).WriteInt32(id).WriteInt8(5)
                 .WriteInt32(shieldTime).WriteInt32(0).WriteUTF8(name).WriteInt32(0).WriteUTF8("").WriteUInt16(2);
