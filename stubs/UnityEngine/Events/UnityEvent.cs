@@ -1,6 +1,7 @@
 // Part of the Unity engine stand-in written for this project: UnityEngine.Events
 // (UnityAction delegates and UnityEvent with run-time listeners and the persistent listeners that a
-// prefab's inspector set: a target object and the name of its method without arguments).
+// prefab's inspector set: a target object and the name of its method, which takes the event's
+// argument or none).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -32,13 +33,16 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
         }
 
-        internal void InvokePersistentCalls()
+        // A method that takes the event's argument gets it (the engine's dynamic call); one that
+        // takes none is called without it.
+        internal void InvokePersistentCalls(Type[] types, object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
                 if (call.m_Target)
                 {
-                    call.m_Target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    MethodInfo method = call.m_Target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, types, null);
+                    (method ?? call.m_Target.GetType().GetMethod(call.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null)).Invoke(call.m_Target, BindingFlags.DoNotWrapExceptions, null, method != null ? args : null, null);
                 }
             }
         }
@@ -80,7 +84,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            InvokePersistentCalls();
+            InvokePersistentCalls(Type.EmptyTypes, null);
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction)call)();
@@ -102,6 +106,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistentCalls(new[] { typeof(T0) }, new object[] { arg0 });
             foreach (Delegate call in GetCalls())
             {
                 ((UnityAction<T0>)call)(arg0);

@@ -9,10 +9,12 @@ namespace UnityEngine.UI
     {
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
 
+        [System.Serializable]
         public class SubmitEvent : UnityEvent<string>
         {
         }
 
+        [System.Serializable]
         public class OnChangeEvent : UnityEvent<string>
         {
         }

@@ -7,6 +7,7 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable, IDragHandler
     {
+        [System.Serializable]
         public class SliderEvent : UnityEvent<float>
         {
         }
