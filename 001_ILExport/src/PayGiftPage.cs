@@ -230,7 +230,7 @@ public class PayGiftPage : CmdComponent
     {
         if (data.GiftType == PayGift.PayGiftType.Hero)
         {
-            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroInfoWindow, data.HeroSid);
+            UIManager.Instance.ShowWindow(WINDOW_DEF.HeroPreviewWindow, data.HeroSid);
         }
         else
         {
