@@ -13,8 +13,8 @@
 //   TimeGiftManager.ReadByte (AwardData.BytesRead), ChapterBattleManager.ReadBytes, CityState,
 //   BattalionManager.UnlockBytesRead, DailyState, IDBindingManager.ReadByte, LegionManager.Decode,
 //   MailManager.StatusBytesRead.
-// Every list is sent empty except the troops, the buildings, the heroes and the activities of the
-// data file.
+// Every list is sent empty except the troops, the buildings, the heroes, the hero equipment and the
+// activities of the data file.
 using System;
 using Core;
 
@@ -97,7 +97,7 @@ namespace GameServer
             data.WriteUInt8(0);                         // ladies
             data.WriteUInt8(0);                         // march routes
             data.WriteBoolean(false);                   // tower attack warning
-            data.WriteInt16(0);                         // hero equipment
+            WriteEquips(data, player);
 
             for (int type = 1; type <= 3; type++)       // time-mission pages
             {
@@ -189,6 +189,21 @@ namespace GameServer
                     data.WriteUInt8(0);
                 }
             });
+        }
+
+        /// <summary>
+        /// The hero equipment as HeroEquipManager.BytesRead reads it: its count (Int16), then each its
+        /// sid and, as HeroEquip.BytesRead reads it, new (level 1), its id its place in the list.
+        /// </summary>
+        public static void WriteEquips(ByteArray data, PlayerData player)
+        {
+            data.WriteInt16((short)player.equips.Length);
+            for (int i = 0; i < player.equips.Length; i++)
+            {
+                data.WriteUInt16((ushort)player.equips[i]);
+                data.WriteUInt8(1);                     // level
+                data.WriteInt32(i + 1);                 // id
+            }
         }
 
         /// <summary>

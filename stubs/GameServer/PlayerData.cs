@@ -45,6 +45,11 @@ namespace GameServer
         public int[] heroes = new int[0];
 
         /// <summary>
+        /// The sids of the hero equipment sent at login, each new (level 1), numbered from 1.
+        /// </summary>
+        public int[] equips = new int[0];
+
+        /// <summary>
         /// The common activities of the login packet (CommonActivityManager.LOGIN_COUNT of them),
         /// each sent closed.
         /// </summary>

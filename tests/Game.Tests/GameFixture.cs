@@ -74,13 +74,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Gives the player back the troops and heroes of the login.
+        /// Gives the player back the troops, heroes and hero equipment of the login.
         /// </summary>
         public void LoginArmy()
         {
-            ByteArray data = Bytes(d => { LoginEncoder.WriteTroops(d, player); LoginEncoder.WriteHeroes(d, player); });
+            ByteArray data = Bytes(d => { LoginEncoder.WriteTroops(d, player); LoginEncoder.WriteHeroes(d, player); LoginEncoder.WriteEquips(d, player); });
             Player.Instance.BattalionMgr.TroopsBytesRead(data);
             Player.Instance.HeroMgr.BytesRead(data);
+            Player.Instance.EquipMgr.BytesRead(data);
         }
 
         public bool InMainScene()
