@@ -50,6 +50,11 @@ namespace GameServer
         public MissionData[] missions = new MissionData[0];
 
         /// <summary>
+        /// The sids of the hero equipment sent at login, each new (level 1), numbered from 1.
+        /// </summary>
+        public int[] equips = new int[0];
+
+        /// <summary>
         /// The common activities of the login packet (CommonActivityManager.LOGIN_COUNT of them),
         /// each sent closed.
         /// </summary>
