@@ -222,6 +222,7 @@ public class CommonActivityManager : ICmdReceiver
         new RqtGetLimitUpgrade(9).Exec();
         new RqtGetDayRecharge(12).Exec();
         new RqtGetTotalRecharge(11).Exec();
+        new GetRechargeDiscountGoods(15).Exec();
         if (Player.Instance.MainState.GetState(127) == 0)
         {
             new RqtGetFirstRecharge(10).Exec();

@@ -88,12 +88,13 @@ public class DayRecharge : ActivityType
 
     public void Recive(UInt16 sid)
     {
-        targetDict[sid].Recive();
+        ActivityTarget target = sid == FiveTarget.Sid ? FiveTarget : (ActivityTarget)targetDict[sid];
+        target.Recive();
         // Passing whether the total reward is already claimed means the general update fires only
         // after the bonus is taken.
         UpdateState(FiveTarget.State == ActivityItemState.Recived);
         CMDCenter.DispatchCmd("Common_Activity_Update", Sid, this, FiveTarget);
-        CMDCenter.DispatchCmd("Common_Activity_Update", Sid, this, targetDict[sid]);
+        CMDCenter.DispatchCmd("Common_Activity_Update", Sid, this, target);
     }
 
     public override ActivityType ReadByte(ByteArray data)

@@ -62,7 +62,7 @@ public class RechargeDiscountGoods : Goods
 
         int costValue = (Price / 10) * count;
         player.PropMgr.UpdateProp(PropSid, count);
-        player.UpdateSource(-costValue);
+        player.UpdateSource(-costValue, 0, 0, 0);
     }
     /// <summary>
     /// Purchases still allowed. For example, a limit of 5 with 2 bought gives 3.
