@@ -47,7 +47,7 @@ namespace Game.Tests
         /// <summary>
         /// The activity window from the main screen's activity entrance, on the page of T.
         /// </summary>
-        T OpenPage<T>() where T : CommonActivityPanel
+        internal static T OpenPage<T>(GameFixture game) where T : CommonActivityPanel
         {
             MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnEvent").GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
@@ -98,7 +98,7 @@ namespace Game.Tests
             new RqtGetPowerUp(FightPowerUp.ActivitySid).Exec();
             game.RunUntil(() => Player.Instance.CommonActivityMgr.GetActivity<FightPowerUp>() != null);
 
-            GameFixture.Click(OpenPage<FightPowerUpActivityPanel>(), "AwardButton");
+            GameFixture.Click(OpenPage<FightPowerUpActivityPanel>(game), "AwardButton");
             game.RunFrames(2);
             RankAwardWindow awards = Assert.IsType<RankAwardWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "第1名", "第2-10名" }, Texts(awards, "title"));
@@ -111,7 +111,7 @@ namespace Game.Tests
         public void EmpireTask_AwardsTap_ListsAllItsAwards()
         {
             EmpireTaskOn();
-            GameFixture.Click(OpenPage<EmpireTaskActivityPanel>(), "m_awardObj");
+            GameFixture.Click(OpenPage<EmpireTaskActivityPanel>(game), "m_awardObj");
             game.RunFrames(2);
             EmpireTaskActivityAllAwardWindow all = Assert.IsType<EmpireTaskActivityAllAwardWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "×200" }, Texts(all.transform.Find("normalAward_Panel"), "m_count"));
@@ -123,7 +123,7 @@ namespace Game.Tests
         public void EmpireTask_ClaimedTask_ShowsItsPointsAndAwardOnce()
         {
             EmpireTaskOn();
-            EmpireTaskActivityPanel page = OpenPage<EmpireTaskActivityPanel>();
+            EmpireTaskActivityPanel page = OpenPage<EmpireTaskActivityPanel>(game);
             GameFixture.Click(page, "btnGroup/Task");
             game.RunFrames(2);
             EmpireTaskActivityTaskItem task = page.GetComponentInChildren<EmpireTaskActivityTaskItem>();
@@ -141,7 +141,7 @@ namespace Game.Tests
         public void BranchStage_RankAwards_ListTheStagesAndThenTheTotals()
         {
             BranchStageOn();
-            GameFixture.Click(OpenPage<BranchStagePanel>(), "RankAwardButton");
+            GameFixture.Click(OpenPage<BranchStagePanel>(game), "RankAwardButton");
             game.RunFrames(2);
             SwitchRankAwardWindow awards = Assert.IsType<SwitchRankAwardWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "第1名", "第2-10名" }, Texts(awards, "title"));
@@ -155,7 +155,7 @@ namespace Game.Tests
         public void BranchStage_PointsButton_ShowsWhatEarnsPoints()
         {
             BranchStageOn();
-            GameFixture.Click(OpenPage<BranchStagePanel>(), "IntegralButton");
+            GameFixture.Click(OpenPage<BranchStagePanel>(game), "IntegralButton");
             game.RunFrames(2);
             IntegralWindow points = Assert.IsType<IntegralWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(new[] { "升级建筑获得积分", "100" }, new[] { Texts(points, "descTxt").Single(), Texts(points, "integralTxt").Single() });
@@ -166,7 +166,7 @@ namespace Game.Tests
         public void BranchStage_StageTap_ShowsItsDetailUntilTapped()
         {
             BranchStageOn();
-            BranchStagePanel page = OpenPage<BranchStagePanel>();
+            BranchStagePanel page = OpenPage<BranchStagePanel>(game);
             Transform mask = page.transform.Find("m_mask");
             Assert.False(mask.gameObject.activeSelf);
 
@@ -182,7 +182,7 @@ namespace Game.Tests
         public void BranchStage_TaskTap_GuidesToTheCityHall()
         {
             BranchStageOn();
-            BranchStagePanel page = OpenPage<BranchStagePanel>();
+            BranchStagePanel page = OpenPage<BranchStagePanel>(game);
             page.GetComponentInChildren<BranchStageTaskItem>().GetComponent<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.GetTopWindow() is CenterbaseWindow);
             NoExceptions();
