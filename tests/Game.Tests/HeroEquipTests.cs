@@ -240,23 +240,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ScoutMail_ADefendedPlacesMailShowsItsHeroesTroopsAndEquipment()
+        public void ScoutMail_ADefendedPlacesMailShowsItsHeroesTroopsAndEquipmentAnUndefendedOnesItsTip()
         {
             // The battle reports' unit with one new mail, from the mail menu.
             game.Answer(NetChannels.Mail, RqtGetAllUnreadCount.TYPE, b => { b.WriteUInt8(0); b.WriteInt32(0); b.WriteUInt16(1); b.WriteInt32(3); b.WriteBoolean(true); b.WriteInt32(1); });
             GameFixture.TapMenu<MailMenu>();
             game.RunUntil(() => UIManager.Instance.WindowRoot.GetComponentsInChildren<MailUnitItem>().Length > 0);
-            // Its list: a scout report (type 4) of level 4 on "Camp".
+            // Its list: scout reports (type 4) of level 4 on "Camp", 51 defended, 52 not.
             game.Answer(NetChannels.Mail, RqtMails.TYPE, b =>
             {
                 b.WriteUInt8(0);
-                b.WriteUInt8(1);
-                b.WriteUInt8(BattleMail.SCOUT);
-                b.WriteInt32(51); b.WriteInt32(1700000051); b.WriteBoolean(false); b.WriteUTF8("Scout"); b.WriteBoolean(false);
-                b.WriteUInt8(0); b.WriteUInt8(4); b.WriteUTF8("Camp"); b.WriteInt32(300); b.WriteInt32(3000);
+                b.WriteUInt8(2);
+                foreach (int id in new[] { 51, 52 })
+                {
+                    b.WriteUInt8(BattleMail.SCOUT);
+                    b.WriteInt32(id); b.WriteInt32(1700000000 + id); b.WriteBoolean(false); b.WriteUTF8("Scout"); b.WriteBoolean(false);
+                    b.WriteUInt8(0); b.WriteUInt8(4); b.WriteUTF8("Camp"); b.WriteInt32(300); b.WriteInt32(3000);
+                }
             });
             UIManager.Instance.WindowRoot.GetComponentsInChildren<MailUnitItem>().Single(i => i.Unit.ID == 3).GetComponent<Button>().onClick.Invoke();
-            game.RunUntil(() => UIManager.Instance.WindowRoot.GetComponentsInChildren<BattleMailItem>().Length == 1);
+            game.RunUntil(() => UIManager.Instance.WindowRoot.GetComponentsInChildren<BattleMailItem>().Length == 2);
 
             // The report: heroes 1 and 2 lead, soldiers 101 (100) and 201 (200), the blade and the
             // armour worn.
@@ -295,6 +298,29 @@ namespace Game.Tests
             Assert.Equal(103, defense.Find("Equip1").GetComponent<HeroEquipItem>().EquipData.Sid);
             Assert.Equal(102, defense.Find("Equip2").GetComponent<HeroEquipItem>().EquipData.Sid);
             Assert.Null(defense.Find("Equip3").GetComponent<HeroEquipItem>().EquipData);
+            Assert.True(window.gameObject.activeSelf);
+            GameFixture.Click(window, "backButton");
+            game.RunFrames(2);
+
+            // The undefended place's report: the window shows its tip in place of the defense.
+            game.Answer(NetChannels.Mail, RqtMailInfo.TYPE, b =>
+            {
+                b.WriteUInt8(0);
+                b.WriteUInt8(BattleMail.SCOUT);
+                b.WriteInt32(52); b.WriteInt32(1700000052); b.WriteBoolean(true); b.WriteUTF8("Scout"); b.WriteUTF8("");
+                b.WriteBoolean(false); b.WriteBoolean(false);
+                b.WriteUInt8(0); b.WriteUInt16(104); b.WriteUInt16(107); b.WriteUTF8("Camp");
+                b.WriteUInt8(3); b.WriteInt32(1000); b.WriteInt32(1000); b.WriteInt32(1000);
+                b.WriteBoolean(false);
+            });
+            UIManager.Instance.WindowRoot.GetComponentsInChildren<BattleMailItem>()[1].GetComponent<Button>().onClick.Invoke();
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is ScoutMailWindow);
+            game.RunFrames(2);
+            window = Assert.IsType<ScoutMailWindow>(UIManager.Instance.GetTopWindow());
+            defense = window.transform.Find("m_defenseTsf");
+            Assert.True(window.gameObject.activeSelf);
+            Assert.False(defense.gameObject.activeSelf);
+            Assert.True(window.transform.Find("m_noFightTxtTip").gameObject.activeSelf);
         }
     }
 }
