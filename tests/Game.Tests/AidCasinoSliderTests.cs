@@ -36,9 +36,7 @@ namespace Game.Tests
             Player.Instance.City.GetFuncBuilding(BuildingType.CanMouBu).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(9); d.WriteUInt8(0); d.WriteUInt8(0); }));
             if (Player.Instance.LegionMgr.Self != null)
             {
-                game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-                new RqtOutLegion().Exec();
-                game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
+                LegionMailChatTests.LeaveLegion(game);
             }
             GamblingManager.Instance.Reset();
             GamblingManager.Instance.SetGamblingCion(chips);

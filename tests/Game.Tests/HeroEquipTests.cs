@@ -261,16 +261,22 @@ namespace Game.Tests
             UIManager.Instance.WindowRoot.GetComponentsInChildren<MailUnitItem>().Single(i => i.Unit.ID == 3).GetComponent<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.WindowRoot.GetComponentsInChildren<BattleMailItem>().Length == 2);
 
+            // A report's head: its id, the scout's place "Camp" at 104,107 and its resources.
+            void Report(ByteArray b, int id)
+            {
+                b.WriteUInt8(0);
+                b.WriteUInt8(BattleMail.SCOUT);
+                b.WriteInt32(id); b.WriteInt32(1700000000 + id); b.WriteBoolean(true); b.WriteUTF8("Scout"); b.WriteUTF8("");
+                b.WriteBoolean(false); b.WriteBoolean(false);
+                b.WriteUInt8(0); b.WriteUInt16(104); b.WriteUInt16(107); b.WriteUTF8("Camp");
+                b.WriteUInt8(3); b.WriteInt32(1000); b.WriteInt32(1000); b.WriteInt32(1000);
+            }
+
             // The report: heroes 1 and 2 lead, soldiers 101 (100) and 201 (200), the blade and the
             // armour worn.
             game.Answer(NetChannels.Mail, RqtMailInfo.TYPE, b =>
             {
-                b.WriteUInt8(0);
-                b.WriteUInt8(BattleMail.SCOUT);
-                b.WriteInt32(51); b.WriteInt32(1700000051); b.WriteBoolean(true); b.WriteUTF8("Scout"); b.WriteUTF8("");
-                b.WriteBoolean(false); b.WriteBoolean(false);
-                b.WriteUInt8(0); b.WriteUInt16(104); b.WriteUInt16(107); b.WriteUTF8("Camp");
-                b.WriteUInt8(3); b.WriteInt32(1000); b.WriteInt32(1000); b.WriteInt32(1000);
+                Report(b, 51);
                 b.WriteBoolean(true); b.WriteUInt8(4);
                 b.WriteUInt8(9);
                 foreach (ushort hero in new ushort[] { 1, 2, 0 })
@@ -305,12 +311,7 @@ namespace Game.Tests
             // The undefended place's report: the window shows its tip in place of the defense.
             game.Answer(NetChannels.Mail, RqtMailInfo.TYPE, b =>
             {
-                b.WriteUInt8(0);
-                b.WriteUInt8(BattleMail.SCOUT);
-                b.WriteInt32(52); b.WriteInt32(1700000052); b.WriteBoolean(true); b.WriteUTF8("Scout"); b.WriteUTF8("");
-                b.WriteBoolean(false); b.WriteBoolean(false);
-                b.WriteUInt8(0); b.WriteUInt16(104); b.WriteUInt16(107); b.WriteUTF8("Camp");
-                b.WriteUInt8(3); b.WriteInt32(1000); b.WriteInt32(1000); b.WriteInt32(1000);
+                Report(b, 52);
                 b.WriteBoolean(false);
             });
             UIManager.Instance.WindowRoot.GetComponentsInChildren<BattleMailItem>()[1].GetComponent<Button>().onClick.Invoke();

@@ -152,6 +152,16 @@ namespace Game.Tests
             game.RunUntil(() => Player.Instance.LegionMgr.Self != null);
         }
 
+        /// <summary>
+        /// The player leaves the legion, the server agreeing.
+        /// </summary>
+        internal static void LeaveLegion(GameFixture game)
+        {
+            game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
+            new RqtOutLegion().Exec();
+            game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
+        }
+
         [Fact]
         public void Legion_MembersAreListedByTheirPosts()
         {

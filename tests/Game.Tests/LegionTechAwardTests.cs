@@ -43,9 +43,7 @@ namespace Game.Tests
             {
                 prompt.Close();
             }
-            game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-            new RqtOutLegion().Exec();
-            game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
+            LegionMailChatTests.LeaveLegion(game);
             UIManager.Instance.CloseAllWindows();
             Player.Instance.SetGold(gold);
             Player.Instance.UpdateSource(0, wood - Player.Instance.Wood, 0, 0);

@@ -94,9 +94,7 @@ namespace Game.Tests
 
             UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
             ChatPanel.Index = 0;
-            game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-            new RqtOutLegion().Exec();
-            game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
+            LegionMailChatTests.LeaveLegion(game);
             Player.Instance.ChatMgr.LegionChatMsgList.Clear();
         }
 

@@ -36,9 +36,7 @@ namespace Game.Tests
             // Leaving the legion opens the legion list, closed with the other windows.
             if (p.LegionMgr.Self != null)
             {
-                game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-                new RqtOutLegion().Exec();
-                game.RunUntil(() => p.LegionMgr.Self == null);
+                LegionMailChatTests.LeaveLegion(game);
             }
             UIManager.Instance.CloseAllWindows();
             game.LoginArmy();

@@ -39,9 +39,7 @@ namespace Game.Tests
             }
             if (p.LegionMgr.Self != null)
             {
-                game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-                new RqtOutLegion().Exec();
-                game.RunUntil(() => p.LegionMgr.Self == null);
+                LegionMailChatTests.LeaveLegion(game);
             }
             UIManager.Instance.CloseAllWindows();
             foreach (ushort prop in new ushort[] { 2101, 4610, 4611 })

@@ -87,16 +87,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Leaves the legion as the legion's leave prompt does.
-        /// </summary>
-        void LeaveLegion()
-        {
-            game.Answer(NetChannels.Legion, RqtOutLegion.TYPE, b => b.WriteUInt8(0));
-            new RqtOutLegion().Exec();
-            game.RunUntil(() => Player.Instance.LegionMgr.Self == null);
-        }
-
-        /// <summary>
         /// As the map's city button (MapUiBottomView); no exception on the way.
         /// </summary>
         void LeaveMap()
@@ -598,7 +588,7 @@ namespace Game.Tests
             finally
             {
                 LeaveMap();
-                LeaveLegion();
+                LegionMailChatTests.LeaveLegion(game);
             }
         }
 
@@ -673,7 +663,7 @@ namespace Game.Tests
                 Player.Instance.HeroMgr.BytesRead(none); none.Position = 0;
                 Player.Instance.BattalionMgr.TroopsBytesRead(none);
                 LeaveMap();
-                LeaveLegion();
+                LegionMailChatTests.LeaveLegion(game);
             }
         }
 
