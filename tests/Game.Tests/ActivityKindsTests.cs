@@ -144,7 +144,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TotalRecharge_TheReachedSumsAwardIsClaimedAndTheHigherIsNotDue()
+        public void TotalRecharge_TheReachedSumsAwardIsClaimedTheHigherIsNotDueAndTheBannerLinksItsEquipment()
         {
             // The login's request answered on: 0.99 recharged, nothing claimed.
             game.Answer(NetChannels.CommonActivity, RqtGetTotalRecharge.TYPE, d => { d.WriteUInt8(0); d.WriteBoolean(true); d.WriteInt32(99); d.WriteUInt8(0); });
@@ -160,6 +160,10 @@ namespace Game.Tests
             GameFixture.Click(rows[0], "m_reciveBtn");
             game.RunUntil(() => Player.Instance.Gold == gold + 100);
             Assert.True(Shown(rows[0], "m_tip"));
+            // The banner links its equipment.
+            GameFixture.Click(page, "m_bannerBtn");
+            game.RunFrames(2);
+            Assert.Equal("青龙偃月刀 Lv.10", Text(Assert.IsType<EquipPreviewWindow>(UIManager.Instance.GetTopWindow()), "m_name"));
             NoExceptions();
         }
 
