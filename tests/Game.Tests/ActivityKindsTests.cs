@@ -47,12 +47,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            Assert.DoesNotContain(game.Logs.Skip(logs), l => l.StartsWith("Exception") || l.StartsWith("Error"));
-        }
-
-        static string Text(Component owner, string path)
-        {
-            return owner.transform.Find(path).GetComponent<Text>().text;
+            game.NotLogged(logs, "Exception", "Error");
         }
 
         static bool Shown(Component owner, string path)
@@ -87,7 +82,7 @@ namespace Game.Tests
         // The task row of the page whose description is desc.
         static ActivityTaskItem Row(Component page, string desc)
         {
-            return page.GetComponentsInChildren<ActivityTaskItem>().Single(r => Text(r, "m_desc") == desc);
+            return page.GetComponentsInChildren<ActivityTaskItem>().Single(r => GameFixture.Text(r, "m_desc") == desc);
         }
 
         [Fact]
@@ -100,7 +95,7 @@ namespace Game.Tests
 
             LimitUpgradePanel page = ActivityPagesTests.OpenPage<LimitUpgradePanel>(game);
             ActivityTaskItem reached = Row(page, "市政府达到1级"), next = Row(page, "市政府达到5级");
-            Assert.Equal(new[] { "1/1", "1/5" }, new[] { Text(reached, "m_progressTxt"), Text(next, "m_progressTxt") });
+            Assert.Equal(new[] { "1/1", "1/5" }, new[] { GameFixture.Text(reached, "m_progressTxt"), GameFixture.Text(next, "m_progressTxt") });
             Assert.False(Shown(next, "m_reciveBtn"));
             Assert.True(Shown(next, "m_goBtn"));
 
@@ -123,7 +118,7 @@ namespace Game.Tests
             MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnFirstRecharge").GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             FirstRechargeActivityPanel page = UIManager.Instance.GetTopWindow().GetComponentInChildren<FirstRechargeActivityPanel>();
-            Assert.Equal("首次充值任意金额，即可领取超值首充礼包。", Text(page, "m_desc"));
+            Assert.Equal("首次充值任意金额，即可领取超值首充礼包。", GameFixture.Text(page, "m_desc"));
             Assert.True(Shown(page, "m_goBtn"));
             Assert.False(Shown(page, "m_reciveBtn"));
             // The banner links its hero.
@@ -153,7 +148,7 @@ namespace Game.Tests
 
             TotalRechargePanel page = ActivityPagesTests.OpenPage<TotalRechargePanel>(game);
             ActivityTaskItem[] rows = page.GetComponentsInChildren<ActivityTaskItem>();
-            Assert.Equal(new[] { "0.99/0.99", "0.99/9.99" }, rows.Select(r => Text(r, "m_progressTxt")));
+            Assert.Equal(new[] { "0.99/0.99", "0.99/9.99" }, rows.Select(r => GameFixture.Text(r, "m_progressTxt")));
             Assert.False(Shown(rows[1], "m_reciveBtn"));
 
             game.Answer(NetChannels.CommonActivity, RqtGetTotalRechargeAward.TYPE, d => d.WriteUInt8(0));
@@ -163,7 +158,7 @@ namespace Game.Tests
             // The banner links its equipment.
             GameFixture.Click(page, "m_bannerBtn");
             game.RunFrames(2);
-            Assert.Equal("青龙偃月刀 Lv.10", Text(Assert.IsType<EquipPreviewWindow>(UIManager.Instance.GetTopWindow()), "m_name"));
+            Assert.Equal("青龙偃月刀 Lv.10", GameFixture.Text(Assert.IsType<EquipPreviewWindow>(UIManager.Instance.GetTopWindow()), "m_name"));
             NoExceptions();
         }
 
@@ -182,7 +177,7 @@ namespace Game.Tests
 
             DayRechargePanel page = ActivityPagesTests.OpenPage<DayRechargePanel>(game);
             ActivityTaskItem today = Row(page, "第1天充值"), tomorrow = Row(page, "第2天充值"), total = Row(page, "累计1天完成每日充值");
-            Assert.Equal(new[] { "0.99/0.99", "1/1" }, new[] { Text(today, "m_progressTxt"), Text(total, "m_progressTxt") });
+            Assert.Equal(new[] { "0.99/0.99", "1/1" }, new[] { GameFixture.Text(today, "m_progressTxt"), GameFixture.Text(total, "m_progressTxt") });
             Assert.False(Shown(tomorrow, "m_reciveBtn"));
             Assert.False(tomorrow.transform.Find("m_goBtn").GetComponent<Button>().interactable);
 
@@ -209,16 +204,16 @@ namespace Game.Tests
 
             SevenDaysActivityPanel page = ActivityPagesTests.OpenPage<SevenDaysActivityPanel>(game);
             SevenDaysActivityTaskItem task = page.GetComponentInChildren<SevenDaysActivityTaskItem>();
-            Assert.Equal(new[] { "累计登录1天", "1/1" }, new[] { Text(task, "title_Txt"), Text(task, "progress_Txt") });
+            Assert.Equal(new[] { "累计登录1天", "1/1" }, new[] { GameFixture.Text(task, "title_Txt"), GameFixture.Text(task, "progress_Txt") });
             game.Answer(NetChannels.CommonActivity, RqtGetSevenDaysAward.TYPE, d => d.WriteUInt8(0));
             GameFixture.Click(task, "m_reciveBtn");
             game.RunUntil(() => Player.Instance.Gold == gold + 100);
-            Assert.Equal("当前积分：1", Text(page, "m_finishCount"));
+            Assert.Equal("当前积分：1", GameFixture.Text(page, "m_finishCount"));
 
             // Day 2's tab: its task is shown locked.
             page.GetComponentsInChildren<SevenDayRadioBtn>()[1].transform.Find("m_radio").GetComponent<Button>().onClick.Invoke();
             task = page.GetComponentInChildren<SevenDaysActivityTaskItem>();
-            Assert.Equal(new[] { "累计在线1小时", "0/1" }, new[] { Text(task, "title_Txt"), Text(task, "progress_Txt") });
+            Assert.Equal(new[] { "累计在线1小时", "0/1" }, new[] { GameFixture.Text(task, "title_Txt"), GameFixture.Text(task, "progress_Txt") });
             Assert.True(Shown(task, "m_lock"));
             Assert.False(task.transform.Find("m_goBtn").GetComponent<Button>().interactable);
             NoExceptions();
@@ -233,16 +228,16 @@ namespace Game.Tests
             UIButton buyButton = page.transform.Find("m_buyBtn").GetComponent<UIButton>();
             Assert.Equal("$4.99", buyButton.Text);
             Assert.True(buyButton.interactable);
-            NoobGrowUpActivityItem row = page.GetComponentsInChildren<NoobGrowUpActivityItem>().Single(r => Text(r, "m_title") == "市政府达到1级");
+            NoobGrowUpActivityItem row = page.GetComponentsInChildren<NoobGrowUpActivityItem>().Single(r => GameFixture.Text(r, "m_title") == "市政府达到1级");
             GameFixture.Click(row, "m_goBtn");
             game.RunFrames(2);
-            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(), t => Text(t, "m_infoText") == "请先购买成长基金");
+            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(), t => GameFixture.Text(t, "m_infoText") == "请先购买成长基金");
 
             // The buy button asks the store, which answers paid.
             GameFixture.Click(page, "m_buyBtn");
             Paid(4300);
             game.RunUntil(() => !Shown(page, "m_buyBtn"));
-            row = page.GetComponentsInChildren<NoobGrowUpActivityItem>().Single(r => Text(r, "m_title") == "市政府达到1级");
+            row = page.GetComponentsInChildren<NoobGrowUpActivityItem>().Single(r => GameFixture.Text(r, "m_title") == "市政府达到1级");
             game.Answer(NetChannels.CommonActivity, RqtGetGrowup.TYPE, d => d.WriteUInt8(0));
             GameFixture.Click(row, "m_reciveBtn");
             game.RunUntil(() => Player.Instance.Gold == gold + 100);
@@ -257,9 +252,9 @@ namespace Game.Tests
             Login(13, d => { d.WriteInt8(1); d.WriteUInt16(4314); d.WriteInt64(ServerDateSync.Instance.ServerUTC + 7 * 86400); d.WriteInt32(0); });
             MonthCardPanel page = ActivityPagesTests.OpenPage<MonthCardPanel>(game);
             MonthCardItem[] cards = page.GetComponentsInChildren<MonthCardItem>();
-            Assert.Equal(new[] { "周卡", "月卡" }, cards.Select(c => Text(c, "m_title")));
+            Assert.Equal(new[] { "周卡", "月卡" }, cards.Select(c => GameFixture.Text(c, "m_title")));
             Assert.True(Shown(cards[0], "m_recivedBtn"));
-            Assert.Equal(new[] { "$4.99", "有效期30天" }, new[] { Text(cards[1], "m_price"), Text(cards[1], "m_residuceTxt") });
+            Assert.Equal(new[] { "$4.99", "有效期30天" }, new[] { GameFixture.Text(cards[1], "m_price"), GameFixture.Text(cards[1], "m_residuceTxt") });
             Assert.False(Shown(cards[1], "m_recivedBtn"));
             Assert.True(Shown(cards[1], "m_tipObj"));
 
@@ -271,8 +266,8 @@ namespace Game.Tests
             GameFixture.Click(page.GetComponentInChildren<MonthCardItem>(), "InfoButton");
             game.RunFrames(2);
             MonthCardInfoWindow info = Assert.IsType<MonthCardInfoWindow>(UIManager.Instance.GetTopWindow());
-            Assert.Equal("特权卡说明", Text(info, "titleText"));
-            Assert.StartsWith("购买特权卡后立即生效", Text(info, "m_desc"));
+            Assert.Equal("特权卡说明", GameFixture.Text(info, "titleText"));
+            Assert.StartsWith("购买特权卡后立即生效", GameFixture.Text(info, "m_desc"));
             GameFixture.Click(info, "backButton");
             game.RunFrames(2);
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MonthCardInfoWindow));
@@ -286,14 +281,14 @@ namespace Game.Tests
             Login(4, d => d.WriteUInt8(0));
             ManageGoldActivityPanel page = ActivityPagesTests.OpenPage<ManageGoldActivityPanel>(game);
             ManageGoldActivityItem tier = page.GetComponentInChildren<ManageGoldActivityItem>();
-            Assert.Equal(new[] { "短期理财", "存入时长：1d", "收益：20%" }, new[] { Text(tier, "m_nameTxt"), Text(tier, "m_initTimeTxt"), Text(tier, "m_profixTxt") });
+            Assert.Equal(new[] { "短期理财", "存入时长：1d", "收益：20%" }, new[] { GameFixture.Text(tier, "m_nameTxt"), GameFixture.Text(tier, "m_initTimeTxt"), GameFixture.Text(tier, "m_profixTxt") });
 
             // The tier's buy window offers 100 to 1000; 1000 is more gold than the player has.
             Player.Instance.SetGold(500);
             GameFixture.Click(tier, "m_buyBtn");
             game.RunFrames(2);
             ManageGoldActivityBuyWindow buy = Assert.IsType<ManageGoldActivityBuyWindow>(UIManager.Instance.GetTopWindow());
-            Assert.Equal(new[] { "托管下限：100", "托管上限：1,000" }, new[] { Text(buy, "minimum_Text"), Text(buy, "maxValue_Text") });
+            Assert.Equal(new[] { "托管下限：100", "托管上限：1,000" }, new[] { GameFixture.Text(buy, "minimum_Text"), GameFixture.Text(buy, "maxValue_Text") });
             GameFixture.Click(buy, "SureButton");
             game.RunFrames(2);
             Assert.Equal(500, Player.Instance.Gold);
@@ -336,15 +331,15 @@ namespace Game.Tests
             game.RunUntil(() => Player.Instance.CommonActivityMgr.GetActivity<RechargeDiscount>() != null);
 
             RechargeDiscountPanel page = ActivityPagesTests.OpenPage<RechargeDiscountPanel>(game);
-            Assert.Equal("累计充值5元/1元", Text(page, "lowerGoodCue"));
+            Assert.Equal("累计充值5元/1元", GameFixture.Text(page, "lowerGoodCue"));
             Assert.False(Shown(page, "lowerGoodTip"));
-            Assert.Equal("再充值15元可购买", Text(page, "seniorGoodTip/Image/Tip"));
+            Assert.Equal("再充值15元可购买", GameFixture.Text(page, "seniorGoodTip/Image/Tip"));
 
             int props = Player.Instance.PropMgr.GetProp(1101).Count;
             Player.Instance.SetGold(800);
             page.transform.Find("intermediateGood").GetComponentInChildren<DiscountPropItem>().GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
-            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(), t => Text(t, "m_infoText") == "购买次数已用完");
+            Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(), t => GameFixture.Text(t, "m_infoText") == "购买次数已用完");
 
             page.transform.Find("lowerGood").GetComponentInChildren<DiscountPropItem>().GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
@@ -382,12 +377,12 @@ namespace Game.Tests
                 list.GetComponentInChildren<TimeLimitItem>().GetComponent<Button>().onClick.Invoke();
                 FixedActivityWindow window = null;
                 game.RunUntil(() => (window = UIManager.Instance.GetTopWindow() as FixedActivityWindow) != null);
-                Assert.Equal(new[] { "资源争夺-个人积分赛", "积分：30", "我的排名：100+" }, new[] { Text(window, "titleText"), Text(window, "integralTxt"), Text(window, "myRank") });
+                Assert.Equal(new[] { "资源争夺-个人积分赛", "积分：30", "我的排名：100+" }, new[] { GameFixture.Text(window, "titleText"), GameFixture.Text(window, "integralTxt"), GameFixture.Text(window, "myRank") });
 
                 GameFixture.Click(window, "integralBtn");
                 game.RunFrames(2);
                 IntegralWindow points = Assert.IsType<IntegralWindow>(UIManager.Instance.GetTopWindow());
-                Assert.Equal(new[] { "采集1000资源 10", "击败1支叛军 50" }, points.GetComponentsInChildren<IntegralItem>().Select(i => Text(i, "descTxt") + " " + Text(i, "integralTxt")));
+                Assert.Equal(new[] { "采集1000资源 10", "击败1支叛军 50" }, points.GetComponentsInChildren<IntegralItem>().Select(i => GameFixture.Text(i, "descTxt") + " " + GameFixture.Text(i, "integralTxt")));
                 points.Close();
 
                 GameFixture.Click(window, "awardBtn");
@@ -401,7 +396,7 @@ namespace Game.Tests
                 ActivityTimeWindow times = Assert.IsType<ActivityTimeWindow>(UIManager.Instance.GetTopWindow());
                 ActivityTimeGroup day = times.GetComponentInChildren<ActivityTimeGroup>();
                 ActivityTimeDesc row = day.GetComponentInChildren<ActivityTimeDesc>();
-                Assert.Equal(new[] { "每周一", "个人积分赛", "00:00:00 - 02:00:00" }, new[] { Text(day, "m_dayDesc"), Text(row, "nameTxt"), Text(row, "timeTxt") });
+                Assert.Equal(new[] { "每周一", "个人积分赛", "00:00:00 - 02:00:00" }, new[] { GameFixture.Text(day, "m_dayDesc"), GameFixture.Text(row, "nameTxt"), GameFixture.Text(row, "timeTxt") });
                 NoExceptions();
             }
             finally

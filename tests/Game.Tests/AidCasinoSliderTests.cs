@@ -48,13 +48,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
-            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
-        }
-
-        static string Text(Component owner, string path)
-        {
-            return owner.transform.Find(path).GetComponent<Text>().text;
+            game.NotLogged(logs, "Exception");
         }
 
         static bool Tip(string key)
@@ -89,7 +83,7 @@ namespace Game.Tests
                 game.RunFrames(2);
                 UISlider[] sliders = new[] { "Wood", "Iron", "Silver" }.Select(r => window.transform.Find(r + "/Slider").GetComponent<UISlider>()).ToArray();
                 Assert.Equal(new[] { 5000f, 5000f, 5f }, sliders.Select(s => s.maxValue));
-                Assert.Equal(Number2StringUtils.Number2String(Player.Instance.Wood), Text(window, "Wood/Have"));
+                Assert.Equal(Number2StringUtils.Number2String(Player.Instance.Wood), GameFixture.Text(window, "Wood/Have"));
 
                 // Nothing to send is refused.
                 GameFixture.Click(window, "goBtn");
@@ -102,8 +96,8 @@ namespace Game.Tests
                 sliders[1].value = 4000;
                 sliders[1].OnDrag(new PointerEventData());
                 Assert.Equal(1000f, sliders[0].value);
-                Assert.Equal(Number2StringUtils.Number2String(1000), Text(window, "Wood/Aid"));
-                Assert.Equal(Number2StringUtils.Number2String(4000), Text(window, "Iron/Aid"));
+                Assert.Equal(Number2StringUtils.Number2String(1000), GameFixture.Text(window, "Wood/Aid"));
+                Assert.Equal(Number2StringUtils.Number2String(4000), GameFixture.Text(window, "Iron/Aid"));
 
                 // Go: the request names the mate and the amounts (the server refuses it here, the
                 // window stays).
@@ -162,7 +156,7 @@ namespace Game.Tests
             Assert.InRange(off, -17, 1);
             Assert.NotNull(UIManager.Instance.CustomRoot.GetComponentInChildren<ShowAward>());
             Assert.True(lever.enabled);
-            Assert.Equal("5", Text(window, "gamblingCion"));
+            Assert.Equal("5", GameFixture.Text(window, "gamblingCion"));
 
             // With 5 chips left, the next pull opens the chip purchase.
             CMDCenter.DispatchCmd("StartTurn");
@@ -185,7 +179,7 @@ namespace Game.Tests
             GameFixture.Click(UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>(), "banner_Image");
             game.RunFrames(2);
             UIWindow hero = Assert.IsType<HeroPreviewWindow>(UIManager.Instance.GetTopWindow());
-            Assert.StartsWith(BaseConfig<Hero, HeroFactory>.GetConfig(1).Name, Text(hero, "m_name"));
+            Assert.StartsWith(BaseConfig<Hero, HeroFactory>.GetConfig(1).Name, GameFixture.Text(hero, "m_name"));
             NoExceptions();
         }
 

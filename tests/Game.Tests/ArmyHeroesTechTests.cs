@@ -57,8 +57,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
-            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
+            game.NotLogged(logs, "Exception");
         }
 
         static void QueueResearch(ushort technology, int id, int end)

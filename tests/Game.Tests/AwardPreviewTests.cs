@@ -41,9 +41,9 @@ namespace Game.Tests
                 Assert.IsType<HeroPreviewWindow>(preview);
                 // At its maximum: level 60 (defense 640 of its level row), quality 40 (army 500
                 // for each of the three soldier types).
-                Assert.EndsWith("Lv.60", Text(preview, "m_name"));
-                Assert.Equal("防御力 640", Text(preview, "m_defense"));
-                Assert.Equal("带兵量 1,500", Text(preview, "m_soldier"));
+                Assert.EndsWith("Lv.60", GameFixture.Text(preview, "m_name"));
+                Assert.Equal("防御力 640", GameFixture.Text(preview, "m_defense"));
+                Assert.Equal("带兵量 1,500", GameFixture.Text(preview, "m_soldier"));
             }
             finally
             {
@@ -54,9 +54,5 @@ namespace Game.Tests
             Assert.DoesNotContain(game.Logs.Skip(logStart), l => l.StartsWith("Exception"));
         }
 
-        static string Text(Component owner, string field)
-        {
-            return owner.transform.Find(field).GetComponent<Text>().text;
-        }
     }
 }

@@ -45,7 +45,7 @@ namespace Game.Tests
 
             Assert.Equal(24, Mgr.ActionCount);
             Assert.Equal(gold + 20, Player.Instance.Gold);
-            Assert.Equal("24/60", TextOf(info, "m_SterengthCount"));
+            Assert.Equal("24/60", GameFixture.Text(info, "m_SterengthCount"));
             ChapterSweepInfoPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ChapterSweepInfoPrompt>();
             Transform row = prompt.transform.Find("m_content").GetChild(0);
             Assert.Equal("1", row.Find("Index").GetComponent<Text>().text);
@@ -100,7 +100,7 @@ namespace Game.Tests
         {
             ChapterActionRecoveryWindow window = (ChapterActionRecoveryWindow)UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
             game.RunFrames(2);
-            Assert.Equal("30/60", TextOf(window, "m_actionValue"));
+            Assert.Equal("30/60", GameFixture.Text(window, "m_actionValue"));
             Assert.True(window.transform.Find("m_notFullTip").gameObject.activeSelf);
 
             // The city hall's 3 uses a day, all used.

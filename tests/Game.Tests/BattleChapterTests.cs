@@ -53,11 +53,6 @@ namespace Game.Tests
             get { return Player.Instance.ChapterBattleMgr; }
         }
 
-        protected static string TextOf(Component owner, string field)
-        {
-            return owner.transform.Find(field).GetComponent<Text>().text;
-        }
-
         /// <summary>
         /// The chapters as login sends them, with these battles finished: 30 stamina, refilled
         /// now.
@@ -140,7 +135,7 @@ namespace Game.Tests
             Assert.True(points[0].gameObject.activeSelf);
             // Chapter 2 opens when chapter 1 is passed.
             Assert.False(points[1].gameObject.activeSelf);
-            Assert.Equal("30/60", TextOf(hall, "m_StrengthTxt"));
+            Assert.Equal("30/60", GameFixture.Text(hall, "m_StrengthTxt"));
         }
 
         [Fact]
@@ -213,16 +208,16 @@ namespace Game.Tests
             game.RunFrames(2);
 
             DialogueUI dialogue = UIManager.Instance.PromptRoot.GetComponentInChildren<DialogueUI>();
-            Assert.Equal("敌军先锋已到城下，准备迎战！", TextOf(dialogue, "m_contentTxt"));
-            Assert.Equal("参谋", TextOf(dialogue, "m_nameTxt"));
+            Assert.Equal("敌军先锋已到城下，准备迎战！", GameFixture.Text(dialogue, "m_contentTxt"));
+            Assert.Equal("参谋", GameFixture.Text(dialogue, "m_nameTxt"));
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterInfoWindow));
             dialogue.OnPointerClick(null);
             game.RunFrames(2);
 
             ChapterInfoWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
             Assert.Equal(1, info.Data.Sid);
-            Assert.Equal("初出茅庐1~1", TextOf(info, "m_Title"));
-            Assert.Equal("30/60", TextOf(info, "m_SterengthCount"));
+            Assert.Equal("初出茅庐1~1", GameFixture.Text(info, "m_Title"));
+            Assert.Equal("30/60", GameFixture.Text(info, "m_SterengthCount"));
             Assert.Equal("消耗6体力", info.transform.Find("m_AtkRichText").GetComponent<RichText>().text);
             // Three troops of the enemy and the battle's award.
             Assert.Equal(3, info.transform.Find("troop_panel").childCount);
@@ -362,7 +357,7 @@ namespace Game.Tests
             game.RunFrames(2);
             UIWindow talk = UIManager.Instance.GetTopWindow();
             GameFixture.Click(talk, "m_touchMask");
-            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", TextOf(talk, "m_contentTxt"));
+            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", GameFixture.Text(talk, "m_contentTxt"));
             GameFixture.Click(UIManager.Instance.Stage, "TopBarUI/BackButton");
             game.RunUntil(game.InMainScene, 900);
             ChapterMapManager.Instance.SaveHeroLocation(1, new Vector2Int(2, 6));

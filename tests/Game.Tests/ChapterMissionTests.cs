@@ -50,9 +50,9 @@ namespace Game.Tests
 
             // The scout offers the battle's strategy and gold's; the battle's opens the chapter hall.
             UIWindow talk = TalkToTheScout();
-            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", TextOf(talk, "m_contentTxt"));
+            Assert.Equal("前方有敌军斥候出没，请将军前往查看。", GameFixture.Text(talk, "m_contentTxt"));
             SessionAnswerItem[] answers = talk.transform.Find("m_vgroup").GetComponentsInChildren<SessionAnswerItem>();
-            Assert.Equal(new[] { "末将领命！", "以100金币收买敌军斥候。" }, answers.Select(a => TextOf(a, "m_sessionTxt")));
+            Assert.Equal(new[] { "末将领命！", "以100金币收买敌军斥候。" }, answers.Select(a => GameFixture.Text(a, "m_sessionTxt")));
             answers[0].GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             GameFixture.Click(Assert.IsType<ChapterHallWindow>(UIManager.Instance.GetTopWindow()), "backButton");
@@ -73,7 +73,7 @@ namespace Game.Tests
             GameFixture.Click(Assert.IsType<PlayerInfoWindow>(UIManager.Instance.GetTopWindow()), "backButton");
             game.RunFrames(2);
             talk = TalkToTheScout();
-            Assert.Equal("主公等级须达到5级，请先提升等级再来。", TextOf(talk, "m_contentTxt"));
+            Assert.Equal("主公等级须达到5级，请先提升等级再来。", GameFixture.Text(talk, "m_contentTxt"));
             talk.transform.Find("m_vgroup").GetComponentInChildren<SessionAnswerItem>().GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow));
@@ -82,10 +82,10 @@ namespace Game.Tests
             game.Push(NetChannels.Server2Client, d => { d.WriteUInt8((byte)ServerMessageListener.PushType.ChapterMission); d.WriteUInt16(3); d.WriteInt32(5); });
             game.RunUntil(() => Player.Instance.ChapterMission.CurrentMission.IsSatisfy());
             talk = TalkToTheScout();
-            Assert.Equal("主公已达5级，敌军闻风丧胆，此地可定！", TextOf(talk, "m_contentTxt"));
+            Assert.Equal("主公已达5级，敌军闻风丧胆，此地可定！", GameFixture.Text(talk, "m_contentTxt"));
             game.Answer(NetChannels.Chapter, RqtChapterCompleteMission.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(0); });
             SessionAnswerItem answer = talk.transform.Find("m_vgroup").GetComponentInChildren<SessionAnswerItem>();
-            Assert.Equal("遵命！", TextOf(answer, "m_sessionTxt"));
+            Assert.Equal("遵命！", GameFixture.Text(answer, "m_sessionTxt"));
             answer.GetComponent<Button>().onClick.Invoke();
             game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.ChapterSessionWindow));
             game.RunFrames(2);

@@ -76,8 +76,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            string[] errors = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception") || l.StartsWith("Error")).ToArray();
-            Assert.True(errors.Length == 0, string.Join("\n", errors));
+            game.NotLogged(logs, "Exception", "Error");
         }
 
         static Building CityHall
@@ -116,11 +115,6 @@ namespace Game.Tests
             return panel;
         }
 
-        static string Text(Component owner, string field)
-        {
-            return owner.transform.Find(field).GetComponent<Text>().text;
-        }
-
         [Fact]
         public void Upgrade_StartsInTheCityHallWindowTakesItsCostAndLevelsUpWhenTheTimeIsUp()
         {
@@ -131,7 +125,7 @@ namespace Game.Tests
 
             game.RunUntil(() => CityHall.Level == 2, 300);
             Assert.Equal(0, Player.Instance.City.buildInfoMgr.Count);
-            Assert.Equal("市政府 等级2", Text(UIManager.Instance.GetTopWindow(), "titleText"));
+            Assert.Equal("市政府 等级2", GameFixture.Text(UIManager.Instance.GetTopWindow(), "titleText"));
             NoExceptions();
         }
 
@@ -172,7 +166,7 @@ namespace Game.Tests
             game.RunFrames(2);
             PropQuickItem item = UIManager.Instance.WindowRoot.GetComponentInChildren<AcceleratePropWindow>().GetComponentInChildren<PropQuickItem>();
             Assert.Equal(2237, item.Prop.Sid);
-            Assert.Equal("使正在进行的建造时间减少60s。", Text(item, "m_descTxt"));
+            Assert.Equal("使正在进行的建造时间减少60s。", GameFixture.Text(item, "m_descTxt"));
             game.Answer(NetChannels.Building, RqtAccelerateBuildByProp.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(0); d.WriteBoolean(true); });
             GameFixture.Click(item, "m_button");
             game.RunUntil(() => CityHall.Level == 2);
@@ -194,7 +188,7 @@ namespace Game.Tests
             // The lumber mill's 30 s build: one 60 s speed-up prop, to be bought with coins.
             UIWindow offer = UIManager.Instance.GetTopWindow();
             Assert.IsType<PropUsingWindow>(offer);
-            Assert.Equal(BaseConfig<Prop, PropFactory>.GetConfig(2237).Name, Text(offer, "m_nameTxt"));
+            Assert.Equal(BaseConfig<Prop, PropFactory>.GetConfig(2237).Name, GameFixture.Text(offer, "m_nameTxt"));
             Assert.Equal(1, Player.Instance.City.buildInfoMgr.Count);
             Assert.Null(Player.Instance.City.GetSourceBuilding(3));
             NoExceptions();
@@ -221,7 +215,7 @@ namespace Game.Tests
             // The empty plot 3, tapped, offers the build window.
             UIWindow window = Tap("Source3");
             // The city has none of any kind: the first, the lumber mill, is chosen.
-            Assert.Equal("伐木场", Text(window, "_uiCurrentBuildingName"));
+            Assert.Equal("伐木场", GameFixture.Text(window, "_uiCurrentBuildingName"));
             int completion = ServerDateSync.Instance.ServerUTC + 600;
             game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteUInt16(501); d.WriteInt32(8); d.WriteInt32(completion); });
             GameFixture.Click(window, "_uiBuildButton");
@@ -267,7 +261,7 @@ namespace Game.Tests
             GameFixture.Click(window, "btngroup/Info");
             game.RunFrames(2);
             SourceInfoPanel info = window.GetComponentInChildren<SourceInfoPanel>();
-            Assert.Equal(new[] { "木材", "3,600/h", "10,000" }, new[] { Text(info, "sourceName"), Text(info, "productTxt"), Text(info, "capacityTxt") });
+            Assert.Equal(new[] { "木材", "3,600/h", "10,000" }, new[] { GameFixture.Text(info, "sourceName"), GameFixture.Text(info, "productTxt"), GameFixture.Text(info, "capacityTxt") });
             NoExceptions();
         }
 
@@ -280,7 +274,7 @@ namespace Game.Tests
             CityHallDetailItem[] rows = window.GetComponentsInChildren<CityHallDetailItem>();
             Assert.Equal(2, rows.Length);
             // Level 3 needs a lumber mill at level 1.
-            Assert.Equal("伐木场 1级", Text(rows[1], "m_cityHallLevel"));
+            Assert.Equal("伐木场 1级", GameFixture.Text(rows[1], "m_cityHallLevel"));
             NoExceptions();
         }
 
@@ -310,11 +304,11 @@ namespace Game.Tests
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.BarracksWindow, (int)BarracksWindow.PageIndex.Defense);
             game.RunFrames(2);
             CityDefendSettingPanel panel = window.GetComponentInChildren<CityDefendSettingPanel>();
-            Assert.Equal("1,000/2,000", Text(panel, "m_defenceValueTxt"));
+            Assert.Equal("1,000/2,000", GameFixture.Text(panel, "m_defenceValueTxt"));
 
             game.Answer(NetChannels.Building, RqtAddDefenceValue.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(1500); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 60); });
             GameFixture.Click(panel, "m_defenceButton");
-            game.RunUntil(() => Text(panel, "m_defenceValueTxt") == "1,500/2,000");
+            game.RunUntil(() => GameFixture.Text(panel, "m_defenceValueTxt") == "1,500/2,000");
             Assert.Equal(1500, wall.WallValue);
             NoExceptions();
         }
@@ -324,7 +318,7 @@ namespace Game.Tests
         {
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.StaffWindow);
             game.RunFrames(2);
-            Assert.Equal("参谋部 等级0", Text(window, "titleText"));
+            Assert.Equal("参谋部 等级0", GameFixture.Text(window, "titleText"));
 
             // The boxes of CommonConfig 300 and 301: award 2 needs 50 points.
             BoxItem box = window.GetComponentInChildren<StaffDailyPanel>().transform.Find("boxContent").GetComponentsInChildren<BoxItem>()[1];
@@ -332,7 +326,7 @@ namespace Game.Tests
             game.RunFrames(2);
             UIWindow detail = UIManager.Instance.GetTopWindow();
             Assert.IsType<DailyRewardDetailWindow>(detail);
-            Assert.Equal("50", Text(detail, "titleText"));
+            Assert.Equal("50", GameFixture.Text(detail, "titleText"));
             Assert.Single(detail.GetComponentsInChildren<ActivityAwardIcon>());
             NoExceptions();
         }
@@ -416,7 +410,7 @@ namespace Game.Tests
             DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
             UIWindow window = Tap("Source4");
 
-            Assert.Equal("铁矿厂", Text(window, "_uiCurrentBuildingName"));
+            Assert.Equal("铁矿厂", GameFixture.Text(window, "_uiCurrentBuildingName"));
             NoExceptions();
         }
 
@@ -432,7 +426,7 @@ namespace Game.Tests
 
             // Its prosperity goes from 10 to 20.
             StatusPropertyItem row = window.GetComponentInChildren<BuildingUpgradePanel>().GetComponentInChildren<StatusPropertyItem>();
-            Assert.Equal("+10", Text(row, "resultText"));
+            Assert.Equal("+10", GameFixture.Text(row, "resultText"));
             NoExceptions();
         }
 
@@ -458,7 +452,7 @@ namespace Game.Tests
             }
 
             // The ship offers the time gift of the login: 1000 wood.
-            Assert.EndsWith("×1000", Text(Tap("Chuan"), "m_desc"));
+            Assert.EndsWith("×1000", GameFixture.Text(Tap("Chuan"), "m_desc"));
             NoExceptions();
         }
     }

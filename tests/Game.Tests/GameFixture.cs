@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Core;
 using GameServer;
 using Host;
@@ -180,6 +181,23 @@ namespace Game.Tests
         {
             PromptPop[] prompts = UIManager.Instance.PromptRoot == null ? new PromptPop[0] : UIManager.Instance.PromptRoot.GetComponentsInChildren<PromptPop>();
             return prompts.Length == 0 ? null : prompts[prompts.Length - 1];
+        }
+
+        /// <summary>
+        /// The text that the Text at that path under the component shows.
+        /// </summary>
+        public static string Text(Component owner, string path)
+        {
+            return owner.transform.Find(path).GetComponent<Text>().text;
+        }
+
+        /// <summary>
+        /// Fails if the game logged a line of one of those kinds since the log held that many.
+        /// </summary>
+        public void NotLogged(int since, params string[] kinds)
+        {
+            string[] found = Logs.Skip(since).Where(l => kinds.Any(l.StartsWith)).ToArray();
+            Assert.True(found.Length == 0, string.Join("\n", found));
         }
 
         /// <summary>

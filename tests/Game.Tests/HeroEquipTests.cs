@@ -90,11 +90,6 @@ namespace Game.Tests
             return row.transform.Find("m_nameTxt").GetComponent<Text>().text;
         }
 
-        static string Text(Component owner, string path)
-        {
-            return owner.transform.Find(path).GetComponent<Text>().text;
-        }
-
         static HeroEquip Slot(HeroBasePanel panel, int type)
         {
             return panel.transform.Find("Equip" + type).GetComponent<HeroEquipItem>().EquipData;
@@ -125,7 +120,7 @@ namespace Game.Tests
             List<HeroEquipmentIDetailtem> rows = Rows(bag);
             Assert.Equal("青龙偃月刀 等级10", Name(rows[0]));
             Assert.Equal(new[] { "皮甲 等级1", "铁剑 等级1" }, rows.Skip(1).Select(Name).OrderBy(n => n, StringComparer.Ordinal));
-            Assert.Equal("武将防御：+10", Text(rows.Single(r => r.HeroEquip.Sid == 102), "Descs/0/text1"));
+            Assert.Equal("武将防御：+10", GameFixture.Text(rows.Single(r => r.HeroEquip.Sid == 102), "Descs/0/text1"));
             GameFixture.Click(bag, "backButton");
 
             // The main hand's list holds its two; the sword worn adds its attack.
@@ -170,10 +165,10 @@ namespace Game.Tests
             Assert.Equal("100", cost.Text);
             game.Answer(NetChannels.HeroEquip, RqtHeroEquipUpgrad.TYPE, d => d.WriteUInt8(0));
             GameFixture.Click(info, "m_leftButton");
-            game.RunUntil(() => Text(info, "m_levelTxt") == "等级2");
+            game.RunUntil(() => GameFixture.Text(info, "m_levelTxt") == "等级2");
             Assert.Equal(silver - 100, p.Silver);
             Assert.Equal("200", cost.Text);
-            Assert.Equal("武将攻击：+20", Text(info, "Properties/0/text1"));
+            Assert.Equal("武将攻击：+20", GameFixture.Text(info, "Properties/0/text1"));
 
             // With 150 silver it is refused at once.
             p.SetSource(p.Wood, p.Iron, 150);
@@ -181,7 +176,7 @@ namespace Game.Tests
             game.RunFrames(5);
             Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
                 tip => tip.transform.Find("m_infoText").GetComponent<Text>().text == "升级条件不足");
-            Assert.Equal("等级2", Text(info, "m_levelTxt"));
+            Assert.Equal("等级2", GameFixture.Text(info, "m_levelTxt"));
             Assert.Equal(150, p.Silver);
             GameFixture.Click(info, "backButton");
 
@@ -198,8 +193,8 @@ namespace Game.Tests
             GameFixture.Click(info, "m_leftButton");
             game.RunUntil(() => p.Silver == silver - 5000);
             game.RunFrames(2);
-            Assert.Equal("武将攻击：+230", Text(info, "Properties/0/text1"));
-            Assert.Equal("部队携带兵力：+120", Text(info, "Properties/1/text1"));
+            Assert.Equal("武将攻击：+230", GameFixture.Text(info, "Properties/0/text1"));
+            Assert.Equal("部队携带兵力：+120", GameFixture.Text(info, "Properties/1/text1"));
         }
 
         [Fact]
@@ -212,7 +207,7 @@ namespace Game.Tests
             // Its two properties at level 10 with their recast tops; the third row hidden.
             HeroEquipmentInfodWindow info = Tap<HeroEquipmentInfodWindow>(panel, "Equip1");
             Assert.Equal(new[] { "武将攻击：+200", "（最高+240）", "部队携带兵力：+100", "（最高+120）" },
-                new[] { "Properties/0/text1", "Properties/0/text2", "Properties/1/text1", "Properties/1/text2" }.Select(t => Text(info, t)));
+                new[] { "Properties/0/text1", "Properties/0/text2", "Properties/1/text1", "Properties/1/text2" }.Select(t => GameFixture.Text(info, t)));
             Assert.False(info.transform.Find("Properties/2").gameObject.activeSelf);
             Assert.False(info.transform.Find("m_maxTip").gameObject.activeSelf);
 
@@ -234,8 +229,8 @@ namespace Game.Tests
             row.GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             EquipPreviewWindow preview = Assert.IsType<EquipPreviewWindow>(UIManager.Instance.GetTopWindow());
-            Assert.Equal("皮甲 Lv.10", Text(preview, "m_name"));
-            Assert.Equal("胸甲", Text(preview, "m_part"));
+            Assert.Equal("皮甲 Lv.10", GameFixture.Text(preview, "m_name"));
+            Assert.Equal("胸甲", GameFixture.Text(preview, "m_part"));
             Assert.Equal(3, preview.GetComponentsInChildren<StarLevelNormalItem>().Length);
         }
 
@@ -295,11 +290,11 @@ namespace Game.Tests
             game.RunFrames(2);
 
             ScoutMailWindow window = Assert.IsType<ScoutMailWindow>(UIManager.Instance.GetTopWindow());
-            Assert.Equal("赵云", Text(window, "m_heroNameTxt"));
+            Assert.Equal("赵云", GameFixture.Text(window, "m_heroNameTxt"));
             Transform defense = window.transform.Find("m_defenseTsf");
             Assert.Equal(new ushort[] { 1, 2 }, new[] { "Leader0", "Leader1" }.Select(h => defense.Find(h).GetComponent<HeroHeadItem>().Hero.Sid));
             Assert.False(defense.Find("Leader2").gameObject.activeSelf);
-            Assert.Equal(new[] { "100", "200" }, new[] { "Soldier0", "Soldier1" }.Select(s => Text(defense.Find(s), "m_countTxt")));
+            Assert.Equal(new[] { "100", "200" }, new[] { "Soldier0", "Soldier1" }.Select(s => GameFixture.Text(defense.Find(s), "m_countTxt")));
             Assert.False(defense.Find("Soldier2").gameObject.activeSelf);
             Assert.Equal(103, defense.Find("Equip1").GetComponent<HeroEquipItem>().EquipData.Sid);
             Assert.Equal(102, defense.Find("Equip2").GetComponent<HeroEquipItem>().EquipData.Sid);

@@ -36,8 +36,7 @@ namespace Game.Tests
 
         void NoExceptionsLogged()
         {
-            string[] errors = game.Logs.Skip(logStart).Where(l => l.StartsWith("Exception")).ToArray();
-            Assert.True(errors.Length == 0, string.Join("\n", errors));
+            game.NotLogged(logStart, "Exception");
         }
 
         // The System units' status as RqtGetAllUnreadCount's reply: social total, count, (id, new, unread)...

@@ -55,8 +55,7 @@ namespace Game.Tests
 
         void NoExceptionsLogged()
         {
-            string[] errors = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception") || l.StartsWith("Error")).ToArray();
-            Assert.True(errors.Length == 0, string.Join("\n", errors));
+            game.NotLogged(logs, "Exception", "Error");
         }
 
         // The player's donation state as the tech answers end with it: gold donations today, the
@@ -65,11 +64,6 @@ namespace Game.Tests
         {
             b.WriteUInt16(0); b.WriteUInt8(goldToday); b.WriteInt32(ServerDateSync.Instance.ServerUTC - 100000);
             b.WriteInt32(0); b.WriteUInt8(0); b.WriteInt32(0); b.WriteUInt8(0);
-        }
-
-        static string TextOf(UnityEngine.Component owner, string path)
-        {
-            return owner.transform.Find(path).GetComponent<Text>().text;
         }
 
         // Joins a legion (the menu asks for its military awards on joining), then opens it from the
@@ -111,7 +105,7 @@ namespace Game.Tests
             game.RunFrames(2);
             UIWindow tech = UIManager.Instance.GetTopWindow();
             Assert.IsType<LegionTechMainWindow>(tech);
-            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 150), TextOf(tech, "_uiDonatedCountText"));
+            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 150), GameFixture.Text(tech, "_uiDonatedCountText"));
 
             // The five props held are donated: 170 points.
             game.Answer(NetChannels.Legion, RqtLegionTechDonateProp.TYPE, b => { b.WriteUInt8(0); b.WriteInt32(170); WriteTechState(b, 0); });
@@ -120,7 +114,7 @@ namespace Game.Tests
             ByteArray sent = game.Request(NetChannels.Legion, RqtLegionTechDonateProp.TYPE);
             Assert.Equal(new object[] { false, (ushort)5 }, new object[] { sent.ReadBoolean(), sent.ReadUInt16() });
             Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(LegionCfg.LegionDonationPropSid));
-            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 170), TextOf(tech, "_uiDonatedCountText"));
+            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 170), GameFixture.Text(tech, "_uiDonatedCountText"));
 
             // Too little gold: refused here with the gold prompt; enough: 250 points.
             Player.Instance.SetGold(LegionCfg.LegionGoldDonationCost - 1);
@@ -136,7 +130,7 @@ namespace Game.Tests
             sent = game.Request(NetChannels.Legion, RqtLegionTechDonateProp.TYPE);
             Assert.Equal(new object[] { true, (ushort)LegionCfg.LegionGoldDonationCost }, new object[] { sent.ReadBoolean(), sent.ReadUInt16() });
             Assert.Equal(0, Player.Instance.Gold);
-            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 250), TextOf(tech, "_uiDonatedCountText"));
+            Assert.Equal(Language.Trans("##LegionTech_DonatedPropCount", 250), GameFixture.Text(tech, "_uiDonatedCountText"));
 
             // The tree: tech 1 at 1/3, tech 2 open at 0/3, tech 3 (after tech 2) still locked.
             GameFixture.Click(tech, "_uiTechIcon");
@@ -144,27 +138,27 @@ namespace Game.Tests
             game.RunFrames(2);
             LegionTechNode[] nodes = UIManager.Instance.GetTopWindow().GetComponentsInChildren<LegionTechNode>().Where(n => n.Position != null).ToArray();
             Assert.Equal(new[] { "军团领地 1/3", "免费令 0/3", "军团坚守 " },
-                nodes.OrderBy(n => n.Tech.Sid).Select(n => TextOf(n, "_uiName") + " " + TextOf(n, "_uiLevel")));
+                nodes.OrderBy(n => n.Tech.Sid).Select(n => GameFixture.Text(n, "_uiName") + " " + GameFixture.Text(n, "_uiLevel")));
 
             // Tech 1's level-up, 200 points at level 1: it goes out and the prompt redraws at level 2.
             nodes.Single(n => n.Tech.Sid == 1).GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             LegionTechLevelUpPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<LegionTechLevelUpPrompt>();
-            Assert.Equal(new[] { "军团领地", "+1", "+2" }, new[] { TextOf(prompt, "_uiTitle"), TextOf(prompt, "_uiCurrentValue"), TextOf(prompt, "_uiNextValue") });
+            Assert.Equal(new[] { "军团领地", "+1", "+2" }, new[] { GameFixture.Text(prompt, "_uiTitle"), GameFixture.Text(prompt, "_uiCurrentValue"), GameFixture.Text(prompt, "_uiNextValue") });
             game.Answer(NetChannels.Legion, RqtLegionTechLevelUp.TYPE, b => { b.WriteUInt8(0); b.WriteInt32(50); b.WriteUInt16(1); b.WriteUInt8(2); });
             GameFixture.Click(prompt, "_uiLevelUpButton");
             game.RunUntil(() => replies.OfType<RqtLegionTechLevelUp>().Any());
             game.RunFrames(2);
             Assert.Equal(1, game.Request(NetChannels.Legion, RqtLegionTechLevelUp.TYPE).ReadUInt16());
-            Assert.Equal(new[] { "+2", "+3" }, new[] { TextOf(prompt, "_uiCurrentValue"), TextOf(prompt, "_uiNextValue") });
-            Assert.Equal("2/3", TextOf(nodes.Single(n => n.Tech.Sid == 1), "_uiLevel"));
+            Assert.Equal(new[] { "+2", "+3" }, new[] { GameFixture.Text(prompt, "_uiCurrentValue"), GameFixture.Text(prompt, "_uiNextValue") });
+            Assert.Equal("2/3", GameFixture.Text(nodes.Single(n => n.Tech.Sid == 1), "_uiLevel"));
 
             // Level 3 needs 300 points, 50 are left: refused here.
             GameFixture.Click(prompt, "_uiLevelUpButton");
             game.RunFrames(5);
             Assert.Single(replies.OfType<RqtLegionTechLevelUp>());
             Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
-                tip => TextOf(tip, "m_infoText") == Language.Trans("##1136"));
+                tip => GameFixture.Text(tip, "m_infoText") == Language.Trans("##1136"));
             NoExceptionsLogged();
         }
 
@@ -189,9 +183,9 @@ namespace Game.Tests
             UIWindow window = UIManager.Instance.GetTopWindow();
             Assert.IsType<LegionMilitaryAwardWindow>(window);
             Func<MilitaryAwardtItem[]> rows = () => window.GetComponentsInChildren<MilitaryAwardtItem>();
-            Assert.Equal(new[] { "银质军功箱", "铜质军功箱", "金质军功箱" }, rows().Select(r => TextOf(r, "nameTxt")));
-            Assert.Equal("Bob为军团立下大功，全体成员获得银质军功箱", TextOf(rows()[0], "desTxt"));
-            Assert.Equal("开启", TextOf(rows()[0], "gainOrClearBtn/Text"));
+            Assert.Equal(new[] { "银质军功箱", "铜质军功箱", "金质军功箱" }, rows().Select(r => GameFixture.Text(r, "nameTxt")));
+            Assert.Equal("Bob为军团立下大功，全体成员获得银质军功箱", GameFixture.Text(rows()[0], "desTxt"));
+            Assert.Equal("开启", GameFixture.Text(rows()[0], "gainOrClearBtn/Text"));
             Assert.False(window.transform.Find("tipObj").gameObject.activeSelf);
 
             // Bob's award opened: 500 wood, and its row goes.
@@ -201,14 +195,14 @@ namespace Game.Tests
             game.RunFrames(2);
             Assert.Equal(72, game.Request(NetChannels.Legion, RqtOpenMilitaryReward.TYPE).ReadInt32());
             Assert.Equal(wood + 500, Player.Instance.Wood);
-            Assert.Equal(new[] { "铜质军功箱", "金质军功箱" }, rows().Select(r => TextOf(r, "nameTxt")));
+            Assert.Equal(new[] { "铜质军功箱", "金质军功箱" }, rows().Select(r => GameFixture.Text(r, "nameTxt")));
 
             // Ann's refused: it stays.
             game.Answer(NetChannels.Legion, RqtOpenMilitaryReward.TYPE, b => b.WriteUInt8(1));
             GameFixture.Click(rows()[0], "gainOrClearBtn");
             game.RunUntil(() => replies.OfType<RqtOpenMilitaryReward>().Count() == 2);
             game.RunFrames(2);
-            Assert.Equal(new[] { "铜质军功箱", "金质军功箱" }, rows().Select(r => TextOf(r, "nameTxt")));
+            Assert.Equal(new[] { "铜质军功箱", "金质军功箱" }, rows().Select(r => GameFixture.Text(r, "nameTxt")));
             NoExceptionsLogged();
         }
     }

@@ -27,8 +27,8 @@ namespace Game.Tests
                 game.RunFrames(2);
                 MissionPanel panel = window.GetComponentInChildren<MissionPanel>();
                 MissionItem[] items = panel.GetComponentsInChildren<MissionItem>();
-                Assert.Equal(new[] { "招募步兵（1/1）", "招募骑兵（0/1）", "招募炮兵（0/1）", "研究科技（0/1）" }, items.Select(i => TextOf(i, "m_detail")));
-                Assert.Equal(new[] { "<color=#00ff00>主线</color>", "<color=#ffff00>主线</color>" }, items.Take(2).Select(i => TextOf(i, "type_name")));
+                Assert.Equal(new[] { "招募步兵（1/1）", "招募骑兵（0/1）", "招募炮兵（0/1）", "研究科技（0/1）" }, items.Select(i => GameFixture.Text(i, "m_detail")));
+                Assert.Equal(new[] { "<color=#00ff00>主线</color>", "<color=#ffff00>主线</color>" }, items.Take(2).Select(i => GameFixture.Text(i, "type_name")));
 
                 game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => d.WriteUInt8(0));
                 GameFixture.Click(items[0], "recive_btn");
@@ -58,7 +58,7 @@ namespace Game.Tests
                 GameFixture.Click(window, "btngroup/1");
                 GameFixture.Click(window.GetComponentInChildren<TimeMissionPanel>(), "RefreshButton");
                 UIWindow prompt = UIManager.Instance.GetTopWindow();
-                Assert.Equal("使用", TextOf(prompt, "btn_text"));
+                Assert.Equal("使用", GameFixture.Text(prompt, "btn_text"));
 
                 // Used: the refreshed page brings time mission 1.
                 game.Answer(NetChannels.TimeMission, RqtRefreshTimeMission.Type, d => d.WriteUInt8(0).WriteInt8(TimeMission.DAILY).WriteInt32(ServerDateSync.Instance.ServerUTC + 3600).WriteBoolean(false).WriteInt8(1).WriteUInt16(1));
@@ -98,13 +98,13 @@ namespace Game.Tests
                 RankTypeItem[] tiles = ranks.GetComponentsInChildren<RankTypeItem>();
                 Assert.Equal(new ushort[] { 3, 1 }, tiles.Select(t => t.Type));
                 Assert.True(tiles[0].transform.Find("tip").gameObject.activeSelf);
-                Assert.Equal("暂无玩家上榜", TextOf(tiles[0], "tip"));
-                Assert.Equal("First", TextOf(tiles[1], "firstName"));
+                Assert.Equal("暂无玩家上榜", GameFixture.Text(tiles[0], "tip"));
+                Assert.Equal("First", GameFixture.Text(tiles[1], "firstName"));
 
                 GameFixture.Click(ranks, "btngroup/1");
                 game.RunFrames(2);
                 RankTypeItem legion = ranks.GetComponentsInChildren<RankTypeItem>().Single();
-                Assert.Equal("暂无军团上榜", TextOf(legion, "tip"));
+                Assert.Equal("暂无军团上榜", GameFixture.Text(legion, "tip"));
             }
             finally
             {

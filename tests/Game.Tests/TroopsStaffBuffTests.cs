@@ -51,8 +51,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            string[] exceptions = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception")).ToArray();
-            Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
+            game.NotLogged(logs, "Exception");
         }
 
         // The function building at that level, as the login sends it (sid, level, plot).

@@ -57,8 +57,7 @@ namespace Game.Tests
 
         void NoExceptions()
         {
-            string[] errors = game.Logs.Skip(logs).Where(l => l.StartsWith("Exception") || l.StartsWith("Error")).ToArray();
-            Assert.True(errors.Length == 0, string.Join("\n", errors));
+            game.NotLogged(logs, "Exception", "Error");
         }
 
         /// <summary>
