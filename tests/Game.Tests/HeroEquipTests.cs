@@ -300,6 +300,7 @@ namespace Game.Tests
             Assert.Equal(102, defense.Find("Equip2").GetComponent<HeroEquipItem>().EquipData.Sid);
             Assert.Null(defense.Find("Equip3").GetComponent<HeroEquipItem>().EquipData);
             Assert.True(window.gameObject.activeSelf);
+            Assert.False(window.transform.Find("m_noFightTxtTip").gameObject.activeSelf);
             GameFixture.Click(window, "backButton");
             game.RunFrames(2);
 
@@ -317,6 +318,7 @@ namespace Game.Tests
             Assert.True(window.gameObject.activeSelf);
             Assert.False(defense.gameObject.activeSelf);
             Assert.True(window.transform.Find("m_noFightTxtTip").gameObject.activeSelf);
+            Assert.Equal("该地没有驻防部队", GameFixture.Text(window, "m_noFightTxtTip"));
         }
     }
 }
