@@ -62,7 +62,7 @@ public class LegionBuffItem : CmdComponent
         postValueTxt.gameObject.SetActive(!NotShowbutton);
         tecValueTxt.text = Buff.Des;
         tecValueTxt.gameObject.SetActive(NotShowbutton);
-        costTxt.text = Language.Trans("消耗{0}金坷垃", Buff.RenewToken);
+        costTxt.text = Language.Trans("消耗{arg0}金坷垃", Buff.RenewToken);
         openBtnTxt.text = Language.Trans("开通");
         // The button shows only when buttons are allowed and the BaseGainMgr check on the player's
         // post passes.

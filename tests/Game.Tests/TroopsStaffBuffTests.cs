@@ -190,6 +190,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "攻城拔寨", "兵强马壮" }, items.Select(i => i.transform.Find("nameTxt").GetComponent<Text>().text));
             Assert.Equal(new[] { "步兵攻击力提高+1", "部队携带兵力提高+100" }, items.Select(i => i.transform.Find("postValueTxt").GetComponent<Text>().text));
             Assert.Equal(new[] { true, false }, items.Select(i => i.transform.Find("openBtn").gameObject.activeSelf));
+            Assert.Equal(new[] { "消耗1000金坷垃", "消耗2000金坷垃" }, items.Select(i => GameFixture.Text(i, "costTxt")));
             NoExceptions();
         }
     }
