@@ -294,6 +294,8 @@ namespace Game.Tests
             Transform defense = window.transform.Find("m_defenseTsf");
             Assert.Equal(new ushort[] { 1, 2 }, new[] { "Leader0", "Leader1" }.Select(h => defense.Find(h).GetComponent<HeroHeadItem>().Hero.Sid));
             Assert.False(defense.Find("Leader2").gameObject.activeSelf);
+            // Hero 1's rating, 3, lights the first three of the five stars.
+            Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => defense.Find("Star" + i).gameObject.activeSelf));
             Assert.Equal(new[] { "100", "200" }, new[] { "Soldier0", "Soldier1" }.Select(s => GameFixture.Text(defense.Find(s), "m_countTxt")));
             Assert.False(defense.Find("Soldier2").gameObject.activeSelf);
             Assert.Equal(103, defense.Find("Equip1").GetComponent<HeroEquipItem>().EquipData.Sid);

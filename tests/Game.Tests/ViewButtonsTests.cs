@@ -88,7 +88,8 @@ namespace Game.Tests
             GameFixture.Click(UIManager.Instance.GetTopWindow(), "backButton");
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.VIPWindow));
 
-            // The hero's card in the heroes' list, its skills tab, a skill's upgrade button.
+            // The hero's card in the heroes' list, its skills tab (its rating, 4, lights four of five stars), a
+            // skill's upgrade button.
             Player.Instance.HeroMgr.AddHero(2);
             GameFixture.TapMenu<HeroMenu>();
             game.RunFrames(2);
@@ -97,6 +98,7 @@ namespace Game.Tests
             UIWindow info = UIManager.Instance.GetTopWindow();
             GameFixture.Click(info, "btngroup/Skills");
             game.RunFrames(2);
+            Assert.Equal(new[] { true, true, true, true, false }, Enumerable.Range(0, 5).Select(i => info.GetComponentInChildren<HeroSkillPanel>().transform.Find("Star" + i).gameObject.activeSelf));
             GameFixture.Click(info.GetComponentInChildren<SkillItem>(), "m_levelupBtn");
             game.RunFrames(2);
             GameFixture.Click(Assert.IsType<HeroSkillWindow>(UIManager.Instance.GetTopWindow()), "backButton");
