@@ -60,7 +60,7 @@ public class RechargeDiscountGoods : Goods
     {
         Player player = Player.Instance;
 
-        int costValue = (Price / 10) * count;
+        int costValue = GetDiscountPrice() * count;
         player.PropMgr.UpdateProp(PropSid, count);
         player.UpdateSource(-costValue, 0, 0, 0);
     }

@@ -316,8 +316,8 @@ namespace Game.Tests
             for (int i = 0; i < 3; i++)
             {
                 d.WriteUInt16((ushort)(i + 1)); d.WriteUInt8(0); d.WriteInt8((sbyte)GoodsType.PROP); d.WriteInt32(1); d.WriteUInt16(1101);
-                d.WriteInt8((sbyte)GoodsPriceType.COIN); d.WriteInt32(new[] { 500, 1000, 2000 }[i]); d.WriteInt8(100);
-                d.WriteUInt16(1); d.WriteInt32(new[] { 100, 500, 2000 }[i]); d.WriteUInt16((ushort)(i == 1 ? 1 : 0));
+                d.WriteInt8((sbyte)GoodsPriceType.COIN); d.WriteInt32(new[] { 500, 1000, 2000 }[i]); d.WriteInt8(50);
+                d.WriteUInt16((ushort)(i == 0 ? 2 : 1)); d.WriteInt32(new[] { 100, 500, 2000 }[i]); d.WriteUInt16((ushort)(i == 1 ? 1 : 0));
             }
             d.WriteInt32(500); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 86400);
         }
@@ -344,11 +344,14 @@ namespace Game.Tests
             page.transform.Find("lowerGood").GetComponentInChildren<DiscountPropItem>().GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
             PropUsingWindow buy = Assert.IsType<PropUsingWindow>(UIManager.Instance.GetTopWindow());
+            // Two at half price: the buy window shows 200 and the buy takes that.
+            GameFixture.Click(buy, "m_addBtn");
+            Assert.Equal("200", buy.transform.Find("m_useBtn").GetComponent<UIButton>().Text);
             game.Answer(NetChannels.RechargeActivity, 3, d => d.WriteUInt8(0));
             GameFixture.Click(buy, "m_useBtn");
-            game.RunUntil(() => Player.Instance.PropMgr.GetProp(1101).Count == props + 1);
-            Assert.Equal(750, Player.Instance.Gold);
-            Player.Instance.PropMgr.UpdateProp(1101, -1);
+            game.RunUntil(() => Player.Instance.PropMgr.GetProp(1101).Count == props + 2);
+            Assert.Equal(600, Player.Instance.Gold);
+            Player.Instance.PropMgr.UpdateProp(1101, -2);
             NoExceptions();
         }
 
