@@ -209,8 +209,7 @@ namespace Game.Tests
             InputField input = window.transform.Find("value_Input").GetComponent<InputField>();
 
             // An amount typed, the field left: the slider moves there.
-            input.text = "300";
-            input.onEndEdit.Invoke(input.text);
+            GameFixture.Type(window, "value_Input", "300");
             Assert.Equal(300f, slider.value);
             // The slider moved: the amount follows.
             slider.value = 450;

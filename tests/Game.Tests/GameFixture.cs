@@ -209,6 +209,17 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Types the text into the input that the component's field of that name refers to and
+        /// leaves the field, as a player would.
+        /// </summary>
+        public static void Type(Component owner, string inputField, string text)
+        {
+            InputField input = owner.transform.Find(inputField).GetComponent<InputField>();
+            input.text = text;
+            input.onEndEdit.Invoke(text);
+        }
+
+        /// <summary>
         /// Taps the main screen's menu of that kind on its menu button, as a player would.
         /// </summary>
         public static void TapMenu<T>() where T : BaseMenu
