@@ -8,7 +8,8 @@ namespace Game.Tests
     /// <summary>
     /// The world map: entering and leaving it, the map data of the visible cells, the cell menu and
     /// what it leads to (player info, scouting, moving the city, bookmarks, gathering), an NPC's
-    /// details, marches, the miracle war, wanted; and the player's country.
+    /// details, marches, the miracle war, wanted; the war-free item's shield that an attack warns of
+    /// and the craze a march's ride starts; and the player's country.
     /// </summary>
     [Collection("Game")]
     public class WorldMapTests
@@ -664,6 +665,104 @@ namespace Game.Tests
                 Player.Instance.BattalionMgr.TroopsBytesRead(none);
                 LeaveMap();
                 LegionMailChatTests.LeaveLegion(game);
+            }
+        }
+
+        /// <summary>
+        /// The bag's tip of that prop, tapped in the bag from the main screen's menu.
+        /// </summary>
+        PropTipItem BagTip(ushort prop)
+        {
+            GameFixture.TapMenu<BagMenu>();
+            game.RunFrames(4);
+            UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null && i.Prop.Sid == prop).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            game.RunFrames(2);
+            return UIManager.Instance.WindowRoot.GetComponentInChildren<PropTipItem>();
+        }
+
+        [Fact]
+        public void WarFreeItem_ItsShieldWarnsAnAttackWhoseRideStartsTheCrazeInWhichTheItemIsRefused()
+        {
+            // Troop 1 is ready (the login's hero 1 leads, musketeers 101 preset; no soldiers, not out), as the
+            // server tells it.
+            static ByteArray Troop1(ByteArray b) => b.WriteUInt8(1).WriteUInt8(0).WriteInt32(0).WriteUInt16(1).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
+            Player p = Player.Instance;
+            BaseGainManager gains = p.BaseGainMgr;
+            PlayerRouteManager marches = p.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            int logs = game.Logs.Count, now = ServerDateSync.Instance.ServerUTC;
+            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop1(new ByteArray().WriteUInt8(1)).Bytes()));
+            try
+            {
+                // The war-free item used from the bag's tip: the server's answer starts gain 1, the shield, for 8 h.
+                p.PropMgr.UpdateProp(4612, 1);
+                PropTipItem tip = BagTip(4612);
+                game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, b => b.WriteUInt8(0).WriteUInt16(1).WriteInt32(now + 28800));
+                GameFixture.Click(tip, "m_useBtn");
+                game.RunUntil(() => gains.CheckProtectBuff());
+                Assert.Equal(now + 28800, gains.GetBaseGain(1).CompleteTime);
+                Assert.Equal(0, p.PropMgr.GetPropCount(4612));
+                ByteArray used = game.Request(NetChannels.PlayerInfo, RqtUseProp.TYPE);
+                Assert.Equal(4612, used.ReadUInt16());
+                UIManager.Instance.CloseAllWindows();
+                game.RunFrames(2);
+
+                // The neighbour's attack asks first whether to lift the shield (##3187); confirmed, troop 1
+                // marches. The answer's ride flag is set: the shield ends now, the craze lasts 10 min.
+                EnterMap();
+                TapCell(103, 101);
+                MenuButton(MapEnumManager.MapFunctionEnum.Attack).onClick.Invoke();
+                game.RunFrames(2);
+                RemindTip warning = UIManager.Instance.HintRoot.GetComponentInChildren<RemindTip>();
+                Assert.Equal(Language.Trans("##3187"), GameFixture.Text(warning, "remind_Txt"));
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.TroopsWindow));
+                GameFixture.Click(warning, "sureButton");
+                game.RunFrames(2);
+                TroopsWindow window = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+                game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
+                {
+                    b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
+                    p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
+                    WriteRoute(Troop1(b), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+                    b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
+                });
+                GameFixture.Click(window, "m_confirmBtn");
+                game.RunUntil(() => gains.CheckFanaticalBuff());
+                Assert.Equal(now + 600, gains.GetBaseGain(60).CompleteTime);
+                Assert.NotNull(marches.GetMarchDataById(85));
+                game.RunUntil(() => !gains.CheckProtectBuff());
+                LeaveMap();
+
+                // In the craze the war-free item is refused with its limit line (##14153): nothing is sent
+                // (the answer waiting for it stays unused), the item stays.
+                p.PropMgr.UpdateProp(4612, 1);
+                tip = BagTip(4612);
+                game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, b => b.WriteUInt8(0).WriteUInt16(1).WriteInt32(now + 28800));
+                GameFixture.Click(tip, "m_useBtn");
+                game.RunFrames(10);
+                AssertTip("##14153");
+                Assert.Equal(1, p.PropMgr.GetPropCount(4612));
+                Assert.Same(used, game.Request(NetChannels.PlayerInfo, RqtUseProp.TYPE));
+                Assert.False(gains.CheckProtectBuff());
+
+                // The craze over, the same tap uses it.
+                gains.RemoveBySid(60);
+                GameFixture.Click(tip, "m_useBtn");
+                game.RunUntil(() => gains.CheckProtectBuff());
+                Assert.Equal(0, p.PropMgr.GetPropCount(4612));
+                game.NotLogged(logs, "Exception");
+            }
+            finally
+            {
+                marches.RemoveMarch(85);
+                p.PropMgr.SetProp(4612, 0);
+                gains.RemoveBySid(1);
+                gains.RemoveBySid(60);
+                UIManager.Instance.CloseAllWindows();
+                if (!game.InMainScene())
+                {
+                    LeaveMap();
+                }
+                game.LoginArmy();
             }
         }
 
