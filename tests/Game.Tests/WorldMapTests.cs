@@ -744,9 +744,16 @@ namespace Game.Tests
                 Assert.Same(used, game.Request(NetChannels.PlayerInfo, RqtUseProp.TYPE));
                 Assert.False(gains.CheckProtectBuff());
 
+                // The gains window from its menu lists the craze.
+                UIManager.Instance.CloseAllWindows();
+                GameFixture.TapMenu<BaseGainBtn>();
+                game.RunFrames(2);
+                Assert.Contains("狂热", UIManager.Instance.WindowRoot.GetComponentsInChildren<BaseGainItem>().Select(i => GameFixture.Text(i, "nameTxt")));
+
                 // The craze over, the same tap uses it.
+                UIManager.Instance.CloseAllWindows();
                 gains.RemoveBySid(60);
-                GameFixture.Click(tip, "m_useBtn");
+                GameFixture.Click(BagTip(4612), "m_useBtn");
                 game.RunUntil(() => gains.CheckProtectBuff());
                 Assert.Equal(0, p.PropMgr.GetPropCount(4612));
                 game.NotLogged(logs, "Exception");
