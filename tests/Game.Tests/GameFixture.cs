@@ -209,6 +209,18 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The bag's tip of that prop, tapped in the bag from the main screen's menu.
+        /// </summary>
+        public PropTipItem BagTip(ushort prop)
+        {
+            TapMenu<BagMenu>();
+            RunFrames(4);
+            UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null && i.Prop.Sid == prop).GetComponent<Button>().onClick.Invoke();
+            RunFrames(2);
+            return UIManager.Instance.WindowRoot.GetComponentInChildren<PropTipItem>();
+        }
+
+        /// <summary>
         /// Types the text into the input that the component's field of that name refers to and
         /// leaves the field, as a player would.
         /// </summary>

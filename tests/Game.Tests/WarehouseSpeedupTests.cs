@@ -155,12 +155,9 @@ namespace Game.Tests
 
             // The iron buff item, used from the bag's tip, starts its gain.
             p.PropMgr.UpdateProp(2101, 1);
-            GameFixture.TapMenu<BagMenu>();
-            game.RunFrames(4);
-            UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null && i.Prop.Sid == 2101).GetComponent<Button>().onClick.Invoke();
-            game.RunFrames(2);
+            PropTipItem tip = game.BagTip(2101);
             game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(end); });
-            GameFixture.Click(UIManager.Instance.WindowRoot.GetComponentInChildren<PropTipItem>(), "m_useBtn");
+            GameFixture.Click(tip, "m_useBtn");
             game.RunUntil(() => p.BaseGainMgr.GetBaseGain(4) != null);
             Assert.Equal(0, p.PropMgr.GetPropCount(2101));
             UIManager.Instance.CloseAllWindows();

@@ -128,6 +128,15 @@ namespace Game.Tests
         /// <summary>
         /// A route as RouteDataBase.ReadByte reads it, from the city (100, 100) to (103, 101).
         /// </summary>
+        /// <summary>
+        /// A ready troop as the server writes it: led by the hero of its number, musketeers 101
+        /// preset; no soldiers, not out.
+        /// </summary>
+        static ByteArray Troop(ByteArray b, byte id)
+        {
+            return b.WriteUInt8(id).WriteUInt8(0).WriteInt32(0).WriteUInt16(id).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
+        }
+
         static ByteArray WriteRoute(ByteArray b, int id, RouteDataBase.StatusEnum status)
         {
             b.WriteInt32(id).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
@@ -619,11 +628,9 @@ namespace Game.Tests
         [Fact]
         public void March_ToNpc101EndedByTheServersPushShowsItsReturnAndLetsTheCityMove()
         {
-            // Troop 2 is ready (hero 2 leads, musketeers 101 preset; no soldiers, not out), as the
-            // server tells it.
-            static ByteArray Troop2(ByteArray b) => b.WriteUInt8(2).WriteUInt8(0).WriteInt32(0).WriteUInt16(2).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
+            // Troop 2 is ready (hero 2 leads), as the server tells it.
             Player.Instance.HeroMgr.AddHero(2);
-            Player.Instance.BattalionMgr.TroopsBytesRead(new ByteArray(Troop2(new ByteArray().WriteUInt8(1)).Bytes()));
+            Player.Instance.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 2).Bytes()));
             LegionMailChatTests.JoinLegion(game, 509);
             EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
             PlayerRouteManager marches = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
@@ -638,7 +645,7 @@ namespace Game.Tests
                 {
                     b.WriteUInt8(0).WriteUInt8((byte)Player.Instance.BattalionMgr.GetAllSoldiers().Count);
                     Player.Instance.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
-                    Troop2(b).WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
+                    Troop(b, 2).WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
                     b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.NPC).WriteUTF8("31").WriteInt32(0);
                     b.WriteInt16(100).WriteInt16(100).WriteInt16(104).WriteInt16(102).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)RouteDataBase.StatusEnum.GO);
                     b.WriteUInt8(2).WriteUInt16(2).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0).WriteBoolean(false);
@@ -668,34 +675,20 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>
-        /// The bag's tip of that prop, tapped in the bag from the main screen's menu.
-        /// </summary>
-        PropTipItem BagTip(ushort prop)
-        {
-            GameFixture.TapMenu<BagMenu>();
-            game.RunFrames(4);
-            UIManager.Instance.WindowRoot.GetComponentsInChildren<PropItem>().Single(i => i.Prop != null && i.Prop.Sid == prop).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            game.RunFrames(2);
-            return UIManager.Instance.WindowRoot.GetComponentInChildren<PropTipItem>();
-        }
-
         [Fact]
         public void WarFreeItem_ItsShieldWarnsAnAttackWhoseRideStartsTheCrazeInWhichTheItemIsRefused()
         {
-            // Troop 1 is ready (the login's hero 1 leads, musketeers 101 preset; no soldiers, not out), as the
-            // server tells it.
-            static ByteArray Troop1(ByteArray b) => b.WriteUInt8(1).WriteUInt8(0).WriteInt32(0).WriteUInt16(1).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
+            // Troop 1 is ready (the login's hero 1 leads), as the server tells it.
             Player p = Player.Instance;
             BaseGainManager gains = p.BaseGainMgr;
             PlayerRouteManager marches = p.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
             int logs = game.Logs.Count, now = ServerDateSync.Instance.ServerUTC;
-            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop1(new ByteArray().WriteUInt8(1)).Bytes()));
+            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 1).Bytes()));
             try
             {
                 // The war-free item used from the bag's tip: the server's answer starts gain 1, the shield, for 8 h.
                 p.PropMgr.UpdateProp(4612, 1);
-                PropTipItem tip = BagTip(4612);
+                PropTipItem tip = game.BagTip(4612);
                 game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, b => b.WriteUInt8(0).WriteUInt16(1).WriteInt32(now + 28800));
                 GameFixture.Click(tip, "m_useBtn");
                 game.RunUntil(() => gains.CheckProtectBuff());
@@ -722,7 +715,7 @@ namespace Game.Tests
                 {
                     b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
                     p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
-                    WriteRoute(Troop1(b), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+                    WriteRoute(Troop(b, 1), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
                     b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
                 });
                 GameFixture.Click(window, "m_confirmBtn");
@@ -735,7 +728,7 @@ namespace Game.Tests
                 // In the craze the war-free item is refused with its limit line (##14153): nothing is sent
                 // (the answer waiting for it stays unused), the item stays.
                 p.PropMgr.UpdateProp(4612, 1);
-                tip = BagTip(4612);
+                tip = game.BagTip(4612);
                 game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, b => b.WriteUInt8(0).WriteUInt16(1).WriteInt32(now + 28800));
                 GameFixture.Click(tip, "m_useBtn");
                 game.RunFrames(10);
@@ -753,7 +746,7 @@ namespace Game.Tests
                 // The craze over, the same tap uses it.
                 UIManager.Instance.CloseAllWindows();
                 gains.RemoveBySid(60);
-                GameFixture.Click(BagTip(4612), "m_useBtn");
+                GameFixture.Click(game.BagTip(4612), "m_useBtn");
                 game.RunUntil(() => gains.CheckProtectBuff());
                 Assert.Equal(0, p.PropMgr.GetPropCount(4612));
                 game.NotLogged(logs, "Exception");
