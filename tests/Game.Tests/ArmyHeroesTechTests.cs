@@ -47,7 +47,7 @@ namespace Game.Tests
             p.HospitalMgr.Reset();
             p.TentMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
-            p.BaseGainMgr.RemoveBySid(4);
+            p.BaseGainMgr.RemoveBySid(5);
             p.BaseGainMgr.RemoveBySid(30);
             p.SetGold(gold);
             p.SetSource(wood, iron, silver);
@@ -333,13 +333,13 @@ namespace Game.Tests
             GameFixture.Click(window.GetComponentInChildren<ShellPropItems>().GetComponentInChildren<PropQuickItem>(), "m_button");
             game.RunFrames(2);
             int end = ServerDateSync.Instance.ServerUTC + 3600;
-            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(end); });
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(5); d.WriteInt32(end); });
             GameFixture.Click(UIManager.Instance.GetTopWindow(), "m_useBtn");
-            game.RunUntil(() => gains.GetBaseGain(4) != null);
+            game.RunUntil(() => gains.GetBaseGain(5) != null);
 
             Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2101));
-            Assert.Equal(end, gains.GetBaseGain(4).CompleteTime);
-            Assert.Equal(end, gains.CheckBuffShellBySid(4).CompleteTime);
+            Assert.Equal(end, gains.GetBaseGain(5).CompleteTime);
+            Assert.Equal(end, gains.CheckBuffShellBySid(5).CompleteTime);
             NoExceptions();
         }
 

@@ -28,12 +28,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Closes the windows and gives the player back the city and resources of the login.
+        /// Closes the windows and gives the player back the city, gains and resources of the login.
         /// </summary>
         public void Dispose()
         {
             UIManager.Instance.CloseAllWindows();
             Player.Instance.PropMgr.UpdateProp(2237, -Player.Instance.PropMgr.GetPropCount(2237));
+            Player.Instance.BaseGainMgr.RemoveBySid(4);
             DecodeCity(1, null);
             Player.Instance.SetGold(gold);
             Player.Instance.SetSource(wood, iron, silver);
@@ -191,6 +192,29 @@ namespace Game.Tests
             Assert.Equal(BaseConfig<Prop, PropFactory>.GetConfig(2237).Name, GameFixture.Text(offer, "m_nameTxt"));
             Assert.Equal(1, Player.Instance.City.buildInfoMgr.Count);
             Assert.Null(Player.Instance.City.GetSourceBuilding(3));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SecondQueue_TheLockedBuildersItemOpensItAndASecondBuildStartsOnIt()
+        {
+            StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
+            // The locked second builder offers the build-queue item, bought and used: gain 4 for an hour.
+            MainScene.Instance.transform.Find("uiUiContainer/JianZao1/btn").GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            PropQuickItem item = Assert.Single(UIManager.Instance.GetTopWindow().GetComponentsInChildren<PropQuickItem>());
+            Assert.Equal(2235, item.Prop.Sid);
+            game.Answer(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 40); d.WriteUInt16(4); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600); });
+            GameFixture.Click(item, "m_buyButotn");
+            game.RunUntil(() => Player.Instance.City.buildInfoMgr.MaxCount == 2);
+            UIManager.Instance.CloseAllWindows();
+
+            // While the city hall builds, the lumber mill on plot 3 is built on the second queue.
+            UIWindow window = Tap("Source3");
+            game.Answer(NetChannels.Building, RqtBuildBuilding.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 40); d.WriteUInt16(501); d.WriteInt32(8); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 600); });
+            GameFixture.Click(window, "_uiBuildButton");
+            game.RunUntil(() => Player.Instance.City.buildInfoMgr.Count == 2);
+            Assert.Equal(501, Player.Instance.City.buildInfoMgr.GetInfoByQueue(1).BuildingId);
             NoExceptions();
         }
 

@@ -48,7 +48,7 @@ namespace Game.Tests
             }
             p.MissionMgr.TimeRead(GameFixture.Bytes(d => d.WriteInt8(TimeMission.DAILY).WriteInt32(ServerDateSync.Instance.ServerUTC + 3600).WriteBoolean(false).WriteInt8(0)));
             p.HospitalMgr.Reset();
-            p.BaseGainMgr.RemoveBySid(4);
+            p.BaseGainMgr.RemoveBySid(5);
             CityTests.DecodeCity(1, null);
             p.SetGold(gold);
             p.SetSource(wood, iron, silver);
@@ -153,13 +153,17 @@ namespace Game.Tests
             Assert.Equal(end, p.HospitalMgr.TreatInfo.CompleteTime);
             UIManager.Instance.CloseAllWindows();
 
-            // The iron buff item, used from the bag's tip, starts its gain.
+            // The iron buff item, used from the bag's tip, starts its gain (5); the second builder
+            // stays locked.
             p.PropMgr.UpdateProp(2101, 1);
             PropTipItem tip = game.BagTip(2101);
-            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(end); });
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(5); d.WriteInt32(end); });
             GameFixture.Click(tip, "m_useBtn");
-            game.RunUntil(() => p.BaseGainMgr.GetBaseGain(4) != null);
+            game.RunUntil(() => p.BaseGainMgr.GetBaseGain(5) != null);
             Assert.Equal(0, p.PropMgr.GetPropCount(2101));
+            game.RunFrames(2);
+            Assert.Null(p.BaseGainMgr.GetBaseGain(4));
+            Assert.Equal(1, p.City.BuildInfosMgr.MaxCount);
             UIManager.Instance.CloseAllWindows();
             game.RunFrames(2);
 
