@@ -47,6 +47,7 @@ namespace Game.Tests
             p.HospitalMgr.Reset();
             p.TentMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
+            p.BaseGainMgr.RemoveBySid(3);
             p.BaseGainMgr.RemoveBySid(5);
             p.BaseGainMgr.RemoveBySid(30);
             p.SetGold(gold);
@@ -119,6 +120,41 @@ namespace Game.Tests
             Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.PropUsingWindow));
             Assert.Equal("40", UIManager.Instance.GetTopWindow().transform.Find("m_useBtn").GetComponent<UIButton>().Text);
             Assert.Equal(1, Player.Instance.TecMgr.UpgradingMgr.GetCount());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SecondQueue_TheOverviewsLockedRowsItemOpensItForASecondResearchAndTheGainsMenuListsIt()
+        {
+            TechnologyUpgradingManager queue = Player.Instance.TecMgr.UpgradingMgr;
+            int end = ServerDateSync.Instance.ServerUTC + 7200;
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 5000);
+            // The overview's locked second research row offers the research-queue item, bought and
+            // used: gain 3 for 2 h.
+            GameFixture.TapMenu<OverviewHint>();
+            ViewStateTransition transition = Overview.Instance.GetComponent<ViewStateTransition>();
+            game.RunUntil(() => transition.State == ViewStateTransition.ViewState.Entered);
+            GameFixture.Click(Overview.Instance.GetComponentsInChildren<TechnologyViewItem>().Single(r => r.Index == 1), "btn");
+            game.RunFrames(2);
+            PropQuickItem item = Assert.Single(UIManager.Instance.GetTopWindow().GetComponentsInChildren<PropQuickItem>());
+            Assert.Equal(2236, item.Prop.Sid);
+            game.Answer(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 40); d.WriteUInt16(3); d.WriteInt32(end); });
+            GameFixture.Click(item, "m_buyButotn");
+            game.RunUntil(() => queue.MaxCount == 2);
+            UIManager.Instance.CloseAllWindows();
+            GameFixture.Click(Overview.Instance, "popBtn");
+            game.RunUntil(() => transition.State == ViewStateTransition.ViewState.Exited);
+
+            // While 101 is researched, 102 (an hour, within the gain's time) starts on the second queue.
+            game.Answer(NetChannels.Technology, RqtUpgradeTechnology.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold - 40); d.WriteInt32(9); d.WriteInt32(end); });
+            OpenTechnology(102).NormalButtonClick();
+            game.RunUntil(() => queue.GetInfo(102) != null);
+            Assert.Equal(1, queue.GetInfo(102).QueueID);
+            UIManager.Instance.CloseAllWindows();
+
+            GameFixture.TapMenu<BaseGainBtn>();
+            game.RunFrames(2);
+            Assert.Contains("科研队列", UIManager.Instance.WindowRoot.GetComponentsInChildren<BaseGainItem>().Select(i => GameFixture.Text(i, "nameTxt")));
             NoExceptions();
         }
 
