@@ -328,18 +328,18 @@ namespace Game.Tests
             Player.Instance.PropMgr.UpdateProp(2101, 1);
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.BaseGainWindow);
             game.RunFrames(2);
-            GameFixture.Click(window.GetComponentInChildren<BaseGainShellItem>(), "itemBtn");
+            GameFixture.Click(window.GetComponentsInChildren<BaseGainShellItem>()[1], "itemBtn");
             game.RunFrames(2);
             GameFixture.Click(window.GetComponentInChildren<ShellPropItems>().GetComponentInChildren<PropQuickItem>(), "m_button");
             game.RunFrames(2);
             int end = ServerDateSync.Instance.ServerUTC + 3600;
-            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(4); d.WriteInt32(end); });
+            game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(5); d.WriteInt32(end); });
             GameFixture.Click(UIManager.Instance.GetTopWindow(), "m_useBtn");
-            game.RunUntil(() => gains.GetBaseGain(4) != null);
+            game.RunUntil(() => gains.GetBaseGain(5) != null);
 
             Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2101));
-            Assert.Equal(end, gains.GetBaseGain(4).CompleteTime);
-            Assert.Equal(end, gains.CheckBuffShellBySid(4).CompleteTime);
+            Assert.Equal(end, gains.GetBaseGain(5).CompleteTime);
+            Assert.Equal(end, gains.CheckBuffShellBySid(5).CompleteTime);
             NoExceptions();
         }
 

@@ -675,6 +675,25 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Troop 1's march (85) on the neighbour confirmed in the troops window on top, whose answer
+        /// has its ride flag set: the craze (gain 60) lasts from now for 10 min.
+        /// </summary>
+        void MarchWithRide(int now)
+        {
+            Player p = Player.Instance;
+            TroopsWindow window = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+            game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
+            {
+                b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
+                p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
+                WriteRoute(Troop(b, 1), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+                b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
+            });
+            GameFixture.Click(window, "m_confirmBtn");
+            game.RunUntil(() => p.BaseGainMgr.CheckFanaticalBuff());
+        }
+
         [Fact]
         public void WarFreeItem_ItsShieldWarnsAnAttackWhoseRideStartsTheCrazeInWhichTheItemIsRefused()
         {
@@ -710,16 +729,7 @@ namespace Game.Tests
                 Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.TroopsWindow));
                 GameFixture.Click(warning, "sureButton");
                 game.RunFrames(2);
-                TroopsWindow window = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
-                game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
-                {
-                    b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
-                    p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
-                    WriteRoute(Troop(b, 1), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
-                    b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
-                });
-                GameFixture.Click(window, "m_confirmBtn");
-                game.RunUntil(() => gains.CheckFanaticalBuff());
+                MarchWithRide(now);
                 Assert.Equal(now + 600, gains.GetBaseGain(60).CompleteTime);
                 Assert.NotNull(marches.GetMarchDataById(85));
                 game.RunUntil(() => !gains.CheckProtectBuff());
@@ -757,6 +767,65 @@ namespace Game.Tests
                 p.PropMgr.SetProp(4612, 0);
                 gains.RemoveBySid(1);
                 gains.RemoveBySid(60);
+                UIManager.Instance.CloseAllWindows();
+                if (!game.InMainScene())
+                {
+                    LeaveMap();
+                }
+                game.LoginArmy();
+            }
+        }
+
+        /// <summary>
+        /// The gains window's shells, from its menu on the main screen, and what a tap on the
+        /// shell's button at that index opens: the sids of its items, null if it opens none.
+        /// </summary>
+        ushort[] ShellItems(int shell, params string[] names)
+        {
+            UIManager.Instance.CloseAllWindows();
+            GameFixture.TapMenu<BaseGainBtn>();
+            game.RunFrames(2);
+            BaseGainShellItem[] shells = UIManager.Instance.WindowRoot.GetComponentsInChildren<BaseGainShellItem>();
+            Assert.Equal(names, shells.Select(i => GameFixture.Text(i, "nameTxt")));
+            GameFixture.Click(shells[shell], "itemBtn");
+            game.RunFrames(2);
+            ShellPropItems items = UIManager.Instance.WindowRoot.GetComponentInChildren<ShellPropItems>();
+            return items == null ? null : items.GetComponentsInChildren<PropQuickItem>().Select(i => i.Prop.Sid).ToArray();
+        }
+
+        [Fact]
+        public void GainsWindow_ListsTheWarFreeShellAndTheIronShellAndInTheCrazeOnlyTheWarFreeOneIsRefused()
+        {
+            // Troop 1 is ready (the login's hero 1 leads), as the server tells it.
+            Player p = Player.Instance;
+            PlayerRouteManager marches = p.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            int logs = game.Logs.Count, now = ServerDateSync.Instance.ServerUTC;
+            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 1).Bytes()));
+            string[] names = { "免战保护", "铁矿增产" };
+            try
+            {
+                // The war-free shell (the first) offers the war-free item.
+                Assert.Contains((ushort)4612, ShellItems(0, names));
+
+                // The neighbour's attack, whose answer's ride flag starts the craze.
+                EnterMap();
+                TapCell(103, 101);
+                MenuButton(MapEnumManager.MapFunctionEnum.Attack).onClick.Invoke();
+                game.RunFrames(2);
+                MarchWithRide(now);
+                LeaveMap();
+
+                // In the craze the war-free shell's tap is refused with ##14153; the iron shell's opens
+                // its items, the iron item among them.
+                Assert.Null(ShellItems(0, names));
+                AssertTip("##14153");
+                Assert.Contains((ushort)2101, ShellItems(1, names));
+                game.NotLogged(logs, "Exception");
+            }
+            finally
+            {
+                marches.RemoveMarch(85);
+                p.BaseGainMgr.RemoveBySid(60);
                 UIManager.Instance.CloseAllWindows();
                 if (!game.InMainScene())
                 {
