@@ -434,20 +434,28 @@ namespace Game.Tests
             prompt.Close();
         }
 
-        [Fact]
-        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituationAndItsRewardsLinkToItsRanking()
+        /// <summary>
+        /// The open miracles, as the city asks for them on entering: the small miracle 1; then the map,
+        /// and a tap on the miracle's site, as MapEventControl shows its menu.
+        /// </summary>
+        MapSpecialCell ShowOpenMiracleMenu()
         {
-            // The open miracles, as the city asks for them on entering: the small miracle 1.
             int now = (int)ServerDateSync.Instance.ServerUTC;
             game.Answer(NetChannels.Miracle, NetMapGetMiracleState.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteInt16(1).WriteUInt8(1).WriteInt32(now).WriteInt32(now + 3600).WriteInt32(0));
             new NetMapGetMiracleState().Exec();
             game.RunUntil(() => MapMiracleManager.Instance.GetMiracleInfo().Count == 1);
             EnterMap();
+            MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
+            MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
+            return miracle;
+        }
+
+        [Fact]
+        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituationAndItsRewardsLinkToItsRanking()
+        {
+            MapSpecialCell miracle = ShowOpenMiracleMenu();
             try
             {
-                MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
-                // A tap on the site, as MapEventControl shows its menu.
-                MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
                 game.Answer(NetChannels.Miracle, NetMapGetMiracleWarInfo.TYPE, b => b.WriteUInt8(0).WriteInt16(0));
                 MenuButton(MapEnumManager.MapFunctionEnum.WarSituation).onClick.Invoke();
                 UIWindow window = UIManager.Instance.GetTopWindow();
@@ -460,6 +468,54 @@ namespace Game.Tests
                 Assert.IsType<MapMiracleRankWindow>(UIManager.Instance.GetTopWindow());
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRankWindow);
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRewardWindow);
+            }
+            finally
+            {
+                MapMiracleManager.Instance.ClearList();
+                LeaveMap();
+            }
+        }
+
+        /// <summary>
+        /// The tip that a tap on the title window's button at that path shows: its gain's name and
+        /// description; the tip is closed by a tap.
+        /// </summary>
+        static string[] TitleTip(UIWindow window, string button)
+        {
+            GameFixture.Click(window, button);
+            MapMiracleLegionTitleTip tip = Assert.IsType<MapMiracleLegionTitleTip>(UIManager.Instance.GetTopWindow());
+            string[] shown = { GameFixture.Text(tip, "bufName"), GameFixture.Text(tip, "BufDesc") };
+            tip.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapMiracleLegionTitleTip));
+            return shown;
+        }
+
+        [Fact]
+        public void Miracle_ItsTitleWindowNamesTheTitlesGainTheLegionsSixAndThePrisonsSixWordedAsDebuffs()
+        {
+            ShowOpenMiracleMenu();
+            try
+            {
+                // The miracle's title as the server tells it: no holder, no legion gain or prison given.
+                game.Answer(NetChannels.Miracle, NetMapMiracleGetBufInfo.TYPE, b => b.WriteUInt8(0).WriteInt32(0).WriteUInt8(0).WriteUInt8(0));
+                MenuButton(MapEnumManager.MapFunctionEnum.Title).onClick.Invoke();
+                MapLegionTitleWindow window = Assert.IsType<MapLegionTitleWindow>(UIManager.Instance.GetTopWindow());
+                game.RunUntil(() => GameFixture.Text(window, "BufName") != "");
+                string[] legion = { "攻无不克", "坚如磐石", "运筹帷幄", "铜墙铁壁", "铁矿丰产", "白银丰产" };
+                string[] prisons = { "苦役", "囚禁", "流放", "枷锁", "镣铐", "禁闭" };
+                Assert.Equal("霸主之威", GameFixture.Text(window, "BufName"));
+                Assert.Equal(legion, Enumerable.Range(0, 6).Select(i => GameFixture.Text(window, "Addition/" + i + "/Name")));
+                Assert.Equal(prisons, Enumerable.Range(0, 6).Select(i => GameFixture.Text(window, "Prison/" + i + "/Name")));
+                Assert.DoesNotContain(Language.Trans("##BaseGain_" + BaseGain.SID_BUILDQUEUE_BUFF), legion.Concat(prisons).Append("霸主之威"));
+
+                // Their tips: the title's and a legion gain's worded as gains, each prison's as a debuff.
+                Assert.Equal(new[] { "霸主之威", "部队携带兵力+500" }, TitleTip(window, "Title_Btn"));
+                Assert.Equal(new[] { "攻无不克", "步兵攻击力+10" }, TitleTip(window, "Addition/0/Bg"));
+                for (int i = 0; i < 6; i++)
+                {
+                    Assert.Equal(new[] { prisons[i], "木材产量10" }, TitleTip(window, "Prison/" + i + "/Bg"));
+                }
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapLegionTitleWindow);
             }
             finally
             {
