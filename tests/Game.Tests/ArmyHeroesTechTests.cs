@@ -364,7 +364,7 @@ namespace Game.Tests
             Player.Instance.PropMgr.UpdateProp(2101, 1);
             UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.BaseGainWindow);
             game.RunFrames(2);
-            GameFixture.Click(window.GetComponentInChildren<BaseGainShellItem>(), "itemBtn");
+            GameFixture.Click(window.GetComponentsInChildren<BaseGainShellItem>()[1], "itemBtn");
             game.RunFrames(2);
             GameFixture.Click(window.GetComponentInChildren<ShellPropItems>().GetComponentInChildren<PropQuickItem>(), "m_button");
             game.RunFrames(2);

@@ -434,20 +434,28 @@ namespace Game.Tests
             prompt.Close();
         }
 
-        [Fact]
-        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituationAndItsRewardsLinkToItsRanking()
+        /// <summary>
+        /// The open miracles, as the city asks for them on entering: the small miracle 1; then the map,
+        /// and a tap on the miracle's site, as MapEventControl shows its menu.
+        /// </summary>
+        MapSpecialCell ShowOpenMiracleMenu()
         {
-            // The open miracles, as the city asks for them on entering: the small miracle 1.
             int now = (int)ServerDateSync.Instance.ServerUTC;
             game.Answer(NetChannels.Miracle, NetMapGetMiracleState.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteInt16(1).WriteUInt8(1).WriteInt32(now).WriteInt32(now + 3600).WriteInt32(0));
             new NetMapGetMiracleState().Exec();
             game.RunUntil(() => MapMiracleManager.Instance.GetMiracleInfo().Count == 1);
             EnterMap();
+            MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
+            MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
+            return miracle;
+        }
+
+        [Fact]
+        public void Miracle_AnOpenMiraclesMenuShowsItsWarSituationAndItsRewardsLinkToItsRanking()
+        {
+            MapSpecialCell miracle = ShowOpenMiracleMenu();
             try
             {
-                MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
-                // A tap on the site, as MapEventControl shows its menu.
-                MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
                 game.Answer(NetChannels.Miracle, NetMapGetMiracleWarInfo.TYPE, b => b.WriteUInt8(0).WriteInt16(0));
                 MenuButton(MapEnumManager.MapFunctionEnum.WarSituation).onClick.Invoke();
                 UIWindow window = UIManager.Instance.GetTopWindow();
@@ -460,6 +468,54 @@ namespace Game.Tests
                 Assert.IsType<MapMiracleRankWindow>(UIManager.Instance.GetTopWindow());
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRankWindow);
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleRewardWindow);
+            }
+            finally
+            {
+                MapMiracleManager.Instance.ClearList();
+                LeaveMap();
+            }
+        }
+
+        /// <summary>
+        /// The tip that a tap on the title window's button at that path shows: its gain's name and
+        /// description; the tip is closed by a tap.
+        /// </summary>
+        static string[] TitleTip(UIWindow window, string button)
+        {
+            GameFixture.Click(window, button);
+            MapMiracleLegionTitleTip tip = Assert.IsType<MapMiracleLegionTitleTip>(UIManager.Instance.GetTopWindow());
+            string[] shown = { GameFixture.Text(tip, "bufName"), GameFixture.Text(tip, "BufDesc") };
+            tip.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.MapMiracleLegionTitleTip));
+            return shown;
+        }
+
+        [Fact]
+        public void Miracle_ItsTitleWindowNamesTheTitlesGainTheLegionsSixAndThePrisonsSixWordedAsDebuffs()
+        {
+            ShowOpenMiracleMenu();
+            try
+            {
+                // The miracle's title as the server tells it: no holder, no legion gain or prison given.
+                game.Answer(NetChannels.Miracle, NetMapMiracleGetBufInfo.TYPE, b => b.WriteUInt8(0).WriteInt32(0).WriteUInt8(0).WriteUInt8(0));
+                MenuButton(MapEnumManager.MapFunctionEnum.Title).onClick.Invoke();
+                MapLegionTitleWindow window = Assert.IsType<MapLegionTitleWindow>(UIManager.Instance.GetTopWindow());
+                game.RunUntil(() => GameFixture.Text(window, "BufName") != "");
+                string[] legion = { "攻无不克", "坚如磐石", "运筹帷幄", "铜墙铁壁", "铁矿丰产", "白银丰产" };
+                string[] prisons = { "苦役", "囚禁", "流放", "枷锁", "镣铐", "禁闭" };
+                Assert.Equal("霸主之威", GameFixture.Text(window, "BufName"));
+                Assert.Equal(legion, Enumerable.Range(0, 6).Select(i => GameFixture.Text(window, "Addition/" + i + "/Name")));
+                Assert.Equal(prisons, Enumerable.Range(0, 6).Select(i => GameFixture.Text(window, "Prison/" + i + "/Name")));
+                Assert.DoesNotContain(Language.Trans("##BaseGain_" + BaseGain.SID_BUILDQUEUE_BUFF), legion.Concat(prisons).Append("霸主之威"));
+
+                // Their tips: the title's and a legion gain's worded as gains, each prison's as a debuff.
+                Assert.Equal(new[] { "霸主之威", "部队携带兵力+500" }, TitleTip(window, "Title_Btn"));
+                Assert.Equal(new[] { "攻无不克", "步兵攻击力+10" }, TitleTip(window, "Addition/0/Bg"));
+                for (int i = 0; i < 6; i++)
+                {
+                    Assert.Equal(new[] { prisons[i], "木材产量10" }, TitleTip(window, "Prison/" + i + "/Bg"));
+                }
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapLegionTitleWindow);
             }
             finally
             {
@@ -675,6 +731,25 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Troop 1's march (85) on the neighbour confirmed in the troops window on top, whose answer
+        /// has its ride flag set: the craze (gain 60) lasts from now for 10 min.
+        /// </summary>
+        void MarchWithRide(int now)
+        {
+            Player p = Player.Instance;
+            TroopsWindow window = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+            game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
+            {
+                b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
+                p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
+                WriteRoute(Troop(b, 1), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+                b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
+            });
+            GameFixture.Click(window, "m_confirmBtn");
+            game.RunUntil(() => p.BaseGainMgr.CheckFanaticalBuff());
+        }
+
         [Fact]
         public void WarFreeItem_ItsShieldWarnsAnAttackWhoseRideStartsTheCrazeInWhichTheItemIsRefused()
         {
@@ -710,16 +785,7 @@ namespace Game.Tests
                 Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.TroopsWindow));
                 GameFixture.Click(warning, "sureButton");
                 game.RunFrames(2);
-                TroopsWindow window = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
-                game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
-                {
-                    b.WriteUInt8(0).WriteUInt8((byte)p.BattalionMgr.GetAllSoldiers().Count);
-                    p.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
-                    WriteRoute(Troop(b, 1), 85, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(1).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
-                    b.WriteBoolean(true).WriteInt32(now).WriteInt32(now + 600);
-                });
-                GameFixture.Click(window, "m_confirmBtn");
-                game.RunUntil(() => gains.CheckFanaticalBuff());
+                MarchWithRide(now);
                 Assert.Equal(now + 600, gains.GetBaseGain(60).CompleteTime);
                 Assert.NotNull(marches.GetMarchDataById(85));
                 game.RunUntil(() => !gains.CheckProtectBuff());
@@ -757,6 +823,65 @@ namespace Game.Tests
                 p.PropMgr.SetProp(4612, 0);
                 gains.RemoveBySid(1);
                 gains.RemoveBySid(60);
+                UIManager.Instance.CloseAllWindows();
+                if (!game.InMainScene())
+                {
+                    LeaveMap();
+                }
+                game.LoginArmy();
+            }
+        }
+
+        /// <summary>
+        /// The gains window's shells, from its menu on the main screen, and what a tap on the
+        /// shell's button at that index opens: the sids of its items, null if it opens none.
+        /// </summary>
+        ushort[] ShellItems(int shell, params string[] names)
+        {
+            UIManager.Instance.CloseAllWindows();
+            GameFixture.TapMenu<BaseGainBtn>();
+            game.RunFrames(2);
+            BaseGainShellItem[] shells = UIManager.Instance.WindowRoot.GetComponentsInChildren<BaseGainShellItem>();
+            Assert.Equal(names, shells.Select(i => GameFixture.Text(i, "nameTxt")));
+            GameFixture.Click(shells[shell], "itemBtn");
+            game.RunFrames(2);
+            ShellPropItems items = UIManager.Instance.WindowRoot.GetComponentInChildren<ShellPropItems>();
+            return items == null ? null : items.GetComponentsInChildren<PropQuickItem>().Select(i => i.Prop.Sid).ToArray();
+        }
+
+        [Fact]
+        public void GainsWindow_ListsTheWarFreeShellAndTheIronShellAndInTheCrazeOnlyTheWarFreeOneIsRefused()
+        {
+            // Troop 1 is ready (the login's hero 1 leads), as the server tells it.
+            Player p = Player.Instance;
+            PlayerRouteManager marches = p.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            int logs = game.Logs.Count, now = ServerDateSync.Instance.ServerUTC;
+            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 1).Bytes()));
+            string[] names = { "免战保护", "铁矿增产" };
+            try
+            {
+                // The war-free shell (the first) offers the war-free item.
+                Assert.Contains((ushort)4612, ShellItems(0, names));
+
+                // The neighbour's attack, whose answer's ride flag starts the craze.
+                EnterMap();
+                TapCell(103, 101);
+                MenuButton(MapEnumManager.MapFunctionEnum.Attack).onClick.Invoke();
+                game.RunFrames(2);
+                MarchWithRide(now);
+                LeaveMap();
+
+                // In the craze the war-free shell's tap is refused with ##14153; the iron shell's opens
+                // its items, the iron item among them.
+                Assert.Null(ShellItems(0, names));
+                AssertTip("##14153");
+                Assert.Contains((ushort)2101, ShellItems(1, names));
+                game.NotLogged(logs, "Exception");
+            }
+            finally
+            {
+                marches.RemoveMarch(85);
+                p.BaseGainMgr.RemoveBySid(60);
                 UIManager.Instance.CloseAllWindows();
                 if (!game.InMainScene())
                 {
