@@ -345,7 +345,7 @@ public class MapCellMenuPanel : MonoBehaviour
 
     private void RetreatBuyOrUseEvent()
     {
-        new NetForceGiveUp(routeData.RouteType, routeData.Id, true).Exec();
+        new NetForceGiveUp(routeData.RouteType, routeData.Id, Player.Instance.PropMgr.GetPropCount(5702) == 0).Exec();
     }
 
     /// <summary>

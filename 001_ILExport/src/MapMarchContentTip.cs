@@ -229,7 +229,7 @@ class MapMarchContentTip : CmdComponent
 
     private void BuyOrUseEvent()
     {
-        new NetForceGiveUp(data.RouteType, data.Id, true).Exec();
+        new NetForceGiveUp(data.RouteType, data.Id, Player.Instance.PropMgr.GetPropCount(5702) == 0).Exec();
     }
 
     /// <summary>
