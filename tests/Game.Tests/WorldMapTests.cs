@@ -137,6 +137,39 @@ namespace Game.Tests
             return b.WriteUInt8(id).WriteUInt8(0).WriteInt32(0).WriteUInt16(id).WriteUInt16(0).WriteUInt16(0).WriteUInt16(101).WriteUInt16(0).WriteUInt16(0);
         }
 
+        /// <summary>
+        /// March 84 of that troop (its hero leads) from the city to the NPC 101 (id 31, its sid as
+        /// the target's name) at (104, 102), as the server writes it, in that state.
+        /// </summary>
+        static ByteArray NpcMarch(ByteArray b, byte troop, RouteDataBase.StatusEnum status)
+        {
+            b.WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
+            b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.NPC).WriteUTF8("101").WriteInt32(0);
+            b.WriteInt16(100).WriteInt16(100).WriteInt16(104).WriteInt16(102).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)status);
+            return b.WriteUInt8(troop).WriteUInt16(troop).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
+        }
+
+        /// <summary>
+        /// The ready troop of that number marches on the NPC 101 at (104, 102): the NPC's details,
+        /// their attack, the troops window's confirm; the reply: the soldiers and the troop as they
+        /// are, march 84 on its way, no ride.
+        /// </summary>
+        void MarchOnNpc101(byte troop)
+        {
+            TapCell(104, 102);
+            GameFixture.Click(UIManager.Instance.GetTopWindow(), "sure_Btn");
+            game.RunFrames(2);
+            TroopsWindow troops = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
+            game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
+            {
+                b.WriteUInt8(0).WriteUInt8((byte)Player.Instance.BattalionMgr.GetAllSoldiers().Count);
+                Player.Instance.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
+                NpcMarch(Troop(b, troop), troop, RouteDataBase.StatusEnum.GO).WriteBoolean(false);
+            });
+            GameFixture.Click(troops, "m_confirmBtn");
+            game.RunUntil(() => Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH).GetMarchDataById(84) != null);
+        }
+
         static ByteArray WriteRoute(ByteArray b, int id, RouteDataBase.StatusEnum status)
         {
             b.WriteInt32(id).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
@@ -636,22 +669,7 @@ namespace Game.Tests
             PlayerRouteManager marches = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
             try
             {
-                TapCell(104, 102);
-                GameFixture.Click(UIManager.Instance.GetTopWindow(), "sure_Btn");
-                game.RunFrames(2);
-                TroopsWindow troops = Assert.IsType<TroopsWindow>(UIManager.Instance.GetTopWindow());
-                // The reply: the soldiers and the troop as they are, the march to the NPC (id 31), no ride.
-                game.Answer(NetChannels.Maps, NetMapGoToFight.TYPE, b =>
-                {
-                    b.WriteUInt8(0).WriteUInt8((byte)Player.Instance.BattalionMgr.GetAllSoldiers().Count);
-                    Player.Instance.BattalionMgr.GetAllSoldiers().ForEach(s => b.WriteUInt16(s.Sid).WriteInt32(s.Count));
-                    Troop(b, 2).WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
-                    b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.NPC).WriteUTF8("31").WriteInt32(0);
-                    b.WriteInt16(100).WriteInt16(100).WriteInt16(104).WriteInt16(102).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)RouteDataBase.StatusEnum.GO);
-                    b.WriteUInt8(2).WriteUInt16(2).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0).WriteBoolean(false);
-                });
-                GameFixture.Click(troops, "m_confirmBtn");
-                game.RunUntil(() => marches.GetMarchDataById(84) != null);
+                MarchOnNpc101(2);
 
                 // The server's route push (kind 20) for a march (route type 0): march 84 is over.
                 game.Push(NetChannels.Server2Client, b => b.WriteUInt8((byte)ServerMessageListener.PushType.RouteUpdate)
@@ -670,6 +688,94 @@ namespace Game.Tests
                 ByteArray none = new ByteArray(new byte[] { 0 });
                 Player.Instance.HeroMgr.BytesRead(none); none.Position = 0;
                 Player.Instance.BattalionMgr.TroopsBytesRead(none);
+                LeaveMap();
+                LegionMailChatTests.LeaveLegion(game);
+            }
+        }
+
+        [Fact]
+        public void Retreat_TheMarchRowsRetreatOffersItsItemForGoldAndTheHeldItemTurnsTheMarchBack()
+        {
+            // Troop 1 is ready (the login's hero 1 leads); the market sells the retreat item (5702) for 100 gold.
+            Player p = Player.Instance;
+            p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 1).Bytes()));
+            game.Answer(NetChannels.Market, RqtMarket.TYPE, b => b.WriteUInt8(0).WriteInt16(1).WriteUInt16(12).WriteUInt8(1).WriteInt8((sbyte)GoodsType.PROP).WriteInt32(1)
+                .WriteUInt16(5702).WriteInt8((sbyte)GoodsPriceType.COIN).WriteInt32(100).WriteInt8(100));
+            new RqtMarket().Exec();
+            LegionMailChatTests.JoinLegion(game, 509);
+            EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
+            PlayerRouteManager marches = p.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH);
+            try
+            {
+                // The march's row in the map's right panel, its tip's retreat: none held, the window offers it for 100 gold.
+                MarchOnNpc101(1);
+                MapMarchItem row = MapUIScript.Instance.GetComponentInChildren<MapRightPanel>().GetComponentsInChildren<MapMarchItem>().Single(i => i.MarchTroopsData.Id == 84);
+                row.transform.Find("click").GetComponent<Clickable>().OnPointerClick(null);
+                UIButton retreat = row.GetComponentsInChildren<UIButton>().Single(b => b.name == "retreat_Btn");
+                retreat.onClick.Invoke();
+                PropBuyOrUseWindow window = Assert.IsType<PropBuyOrUseWindow>(UIManager.Instance.GetTopWindow());
+                Assert.Equal(new[] { "撤退令", "0", "购买", "100" }, new[] { "prop_name", "prop_count", "btn_text", "coin_count" }.Select(t => GameFixture.Text(window, t)));
+                Assert.True(window.transform.Find("buy_btn").GetComponent<UIButton>().interactable);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+
+                // One held, the window uses it: the server's yes turns march 84 back and the item is used up.
+                p.PropMgr.UpdateProp(5702, 1);
+                retreat.onClick.Invoke();
+                window = Assert.IsType<PropBuyOrUseWindow>(UIManager.Instance.GetTopWindow());
+                Assert.Equal("使用", GameFixture.Text(window, "btn_text"));
+                game.Answer(NetChannels.Maps, NetForceGiveUp.TYPE, b => NpcMarch(b.WriteUInt8(0).WriteInt32(p.Gold), 1, RouteDataBase.StatusEnum.Returns));
+                GameFixture.Click(window, "buy_btn");
+                game.RunUntil(() => p.PropMgr.GetPropCount(5702) == 0);
+                ByteArray sent = game.Request(NetChannels.Maps, NetForceGiveUp.TYPE);
+                Assert.Equal(new object[] { 84, false, (sbyte)RouteDataBase.RouteTypeEnum.MARCH }, new object[] { sent.ReadInt32(), sent.ReadBoolean(), sent.ReadInt8() });
+                Assert.Equal(RouteDataBase.StatusEnum.Returns, marches.GetMarchDataById(84).Status);
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
+            }
+            finally
+            {
+                marches.RemoveMarch(84);
+                p.PropMgr.SetProp(5702, 0);
+                p.AddActionPoint(5);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+                LeaveMap();
+                LegionMailChatTests.LeaveLegion(game);
+                game.LoginArmy();
+            }
+        }
+
+        [Fact]
+        public void LegionHall_TheMarshalsMoveToACellUsesTheHeldItemOrOpensItsWindow()
+        {
+            // The marshal of legion 509, as the server tells it.
+            Player p = Player.Instance;
+            LegionMailChatTests.JoinLegion(game, 509);
+            game.Push(NetChannels.Server2Client, b => b.WriteUInt8((byte)ServerMessageListener.PushType.LegionPost).WriteInt32(p.UserID).WriteUInt8((byte)LegionPost.Value.Marshal));
+            game.RunUntil(() => p.IsLegionJuris());
+            EnterMap();
+            try
+            {
+                // None held: an empty cell's move of the hall opens the item's window.
+                TapCell(105, 106);
+                MenuButton(MapEnumManager.MapFunctionEnum.LegionMove).onClick.Invoke();
+                PropBuyOrUseWindow window = Assert.IsType<PropBuyOrUseWindow>(UIManager.Instance.GetTopWindow());
+                Assert.Equal(new[] { "军团迁移令", "可将军团大厅迁往世界地图上的指定位置。" }, new[] { "prop_name", "prop_detailed" }.Select(t => GameFixture.Text(window, t)));
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
+
+                // One held: the move is sent at once; the server's yes uses it and the hall is there.
+                p.PropMgr.UpdateProp(2104, 1);
+                TapCell(105, 106);
+                game.Answer(NetChannels.Legion, RqtLegionMoveHall.TYPE, b => b.WriteUInt8(0).WriteInt32(p.Gold));
+                MenuButton(MapEnumManager.MapFunctionEnum.LegionMove).onClick.Invoke();
+                game.RunUntil(() => p.PropMgr.GetPropCount(2104) == 0);
+                ByteArray sent = game.Request(NetChannels.Legion, RqtLegionMoveHall.TYPE);
+                Assert.Equal(new object[] { 105, 106, false }, new object[] { sent.ReadInt32(), sent.ReadInt32(), sent.ReadBoolean() });
+                Assert.Equal(new[] { 105, 106 }, new[] { p.LegionMgr.Self.HallX, p.LegionMgr.Self.HallY });
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.PropBuyOrUseWindow));
+            }
+            finally
+            {
+                p.PropMgr.SetProp(2104, 0);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
                 LeaveMap();
                 LegionMailChatTests.LeaveLegion(game);
             }
