@@ -16,19 +16,20 @@ namespace Game.Tests
     public class AidCasinoSliderTests : IDisposable
     {
         readonly GameFixture game;
-        readonly int gold, chips, logs;
+        readonly int gold, subGold, chips, logs;
 
         public AidCasinoSliderTests(GameFixture game)
         {
             this.game = game;
             gold = Player.Instance.Gold;
+            subGold = Player.Instance.SubGold;
             chips = GamblingManager.Instance.GetGamblingCion();
             logs = game.Logs.Count;
         }
 
         /// <summary>
         /// Closes the windows and gives back the staff department's level, the legion, the casino,
-        /// the gifts, the activities and the gold of the login.
+        /// the gifts, the activities, the gold and the tokens of the login.
         /// </summary>
         public void Dispose()
         {
@@ -43,6 +44,7 @@ namespace Game.Tests
             Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(0)));
             ActivitiesShopMissionsTests.ReadLoginActivities();
             Player.Instance.SetGold(gold);
+            Player.Instance.SetSubGold(subGold - Player.Instance.SubGold);
             game.RunFrames(2);
         }
 
@@ -116,17 +118,19 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        [Fact]
-        public void Casino_APaidPullTurnsToThePrizeShowsTheAwardAndFreesTheLever_TooFewChipsOpenTheChipPurchase()
+        /// <summary>
+        /// The casino's info, as the main screen asks for it: 15 chips, 10 a pull, no free box,
+        /// twelve prizes, the n-th n x 100 of the kind given, else wood; then its building tapped:
+        /// the casino's window.
+        /// </summary>
+        UIWindow OpenCasino(params GamblingPrizeType[] prizes)
         {
-            // The casino's info, as the main screen asks for it: 15 chips, 10 a pull, no free box,
-            // twelve prizes, the n-th n x 100 wood (the first 100 gold).
             game.Answer(NetChannels.Gambling, RqtGetGamblingInfo.TYPE, d =>
             {
                 d.WriteUInt8(0).WriteInt32(15).WriteUInt8((byte)GamblingType.IN_ROULETTE).WriteInt16(10).WriteInt16(90).WriteUInt8(0).WriteBoolean(false).WriteUInt8(12);
                 for (int i = 1; i <= 12; i++)
                 {
-                    d.WriteInt16((short)i).WriteUInt8((byte)(i == 1 ? GamblingPrizeType.COIN : GamblingPrizeType.WOOD)).WriteInt32(100 * i).WriteUInt16(0);
+                    d.WriteInt16((short)i).WriteUInt8((byte)(i <= prizes.Length ? prizes[i - 1] : GamblingPrizeType.WOOD)).WriteInt32(100 * i).WriteUInt16(0);
                 }
             });
             new RqtGetGamblingInfo(true).Exec();
@@ -134,7 +138,14 @@ namespace Game.Tests
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/DuChang").GetComponentInChildren<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.GamblingWindow));
             game.RunFrames(2);
-            UIWindow window = UIManager.Instance.GetTopWindow();
+            return UIManager.Instance.GetTopWindow();
+        }
+
+        [Fact]
+        public void Casino_APaidPullTurnsToThePrizeShowsTheAwardAndFreesTheLever_TooFewChipsOpenTheChipPurchase()
+        {
+            // The first prize 100 gold.
+            UIWindow window = OpenCasino(GamblingPrizeType.COIN);
             Transform wheel = window.transform.Find("roulette_Model"), ball = window.transform.Find("ball_Object");
             // The wheel's slots show the prizes' icons.
             Assert.Equal("65000", wheel.Find("Slot1/icon").GetComponent<Image>().sprite.name);
@@ -162,6 +173,24 @@ namespace Game.Tests
             CMDCenter.DispatchCmd("StartTurn");
             game.RunFrames(2);
             Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.QuickBuyBetWindow));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Casino_APrizeOfTokensAndChipsShowsBothOnTheWheelAndInTheAward()
+        {
+            // The first prize tokens (subgold), the second chips.
+            UIWindow window = OpenCasino(GamblingPrizeType.SUBGOLD, GamblingPrizeType.GAMBLINGCION);
+            Transform wheel = window.transform.Find("roulette_Model");
+            Assert.Equal(new[] { "65007", "65009" }, new[] { "Slot1", "Slot2" }.Select(s => wheel.Find(s + "/icon").GetComponent<Image>().sprite.name));
+
+            // The lever pulled: the server's prize is the second, its award 100 tokens and 200 chips.
+            game.Answer(NetChannels.Gambling, RqtGamblingRouletteDraw.TYPE, d => d.WriteUInt8(0).WriteInt32(5).WriteUInt8(0).WriteUInt8(2).WriteInt32(0x40000 | 0x80000).WriteInt32(100).WriteInt32(200));
+            CMDCenter.DispatchCmd("StartTurn");
+            game.RunUntil(() => !window.transform.Find("mask").gameObject.activeSelf, 600);
+            ShowAward award = UIManager.Instance.CustomRoot.GetComponentInChildren<ShowAward>();
+            Assert.Equal(new[] { "65007 +100", "65009 +200" }, award.GetComponentsInChildren<ShowAwardSourceIcon>().Where(i => i.transform.parent != award.transform)
+                .Select(i => i.transform.Find("icon").GetComponent<Image>().sprite.name + " " + GameFixture.Text(i, "count")).OrderBy(t => t));
             NoExceptions();
         }
 
