@@ -195,6 +195,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PayGift_AGiftWhoseAwardHoldsTheRoseIsARoseGiftAndShowsIt()
+        {
+            // A gift pack of no hero or equipment whose award holds 10 roses (5650), as the
+            // server's gift list gives it.
+            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(1)
+                .WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
+                .WriteUInt16(0).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
+                .WriteUInt8(0).WriteUInt8(0).WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(5650).WriteInt32(10)
+                .WriteInt32(ServerDateSync.Instance.ServerUTC + 3600)));
+            MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnGift").GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            PayGiftPage page = UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>();
+            Assert.Equal(PayGift.PayGiftType.Rose, page.PayGift.GiftType);
+            PayGiftItem rose = Assert.Single(page.GetComponentsInChildren<PayGiftItem>());
+            Assert.Equal(new[] { "玫瑰", "10" }, new[] { GameFixture.Text(rose, "priceDesc"), GameFixture.Text(rose, "countDesc") });
+            NoExceptions();
+        }
+
+        [Fact]
         public void PayGift_AHeroPacksBannerOpensItsHero()
         {
             // A gift pack of hero 1, as the server's gift list gives it.
