@@ -195,6 +195,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Casino_AChipPackBoughtAndUsedFromTheQuickPurchaseAddsItsChips()
+        {
+            UIWindow window = OpenCasino();
+            GameFixture.Click(window, "quickBetBtn");
+            game.RunFrames(2);
+            UIWindow quick = Assert.IsType<QuickBuyBetWindow>(UIManager.Instance.GetTopWindow());
+            // The chip pack (2601, 100 chips), none held: its buy button, then the buy-and-use
+            // window's button; the server takes 10 gold.
+            PropQuickItem pack = Assert.Single(quick.GetComponentsInChildren<PropQuickItem>());
+            Assert.Equal(2601, pack.Prop.Sid);
+            GameFixture.Click(pack, "m_buyButotn");
+            game.RunFrames(2);
+            UIWindow use = Assert.IsType<PropUsingWindow>(UIManager.Instance.GetTopWindow());
+            game.Answer(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE, d => d.WriteUInt8(0).WriteInt32(gold - 10));
+            GameFixture.Click(use, "m_useBtn");
+            game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.PropUsingWindow));
+            Assert.Equal(115, GamblingManager.Instance.GetGamblingCion());
+            Assert.Equal("115", GameFixture.Text(window, "gamblingCion"));
+            NoExceptions();
+        }
+
+        [Fact]
         public void PayGift_AGiftWhoseAwardHoldsTheRoseIsARoseGiftAndShowsIt()
         {
             // A gift pack of no hero or equipment whose award holds 10 roses (5650), as the
