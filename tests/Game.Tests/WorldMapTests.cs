@@ -806,5 +806,33 @@ namespace Game.Tests
                 LeaveMap();
             }
         }
+
+        [Fact]
+        public void MarchSlots_AtVip0TheFirstIsOpenAndTheMapCountsItIdle()
+        {
+            // The overview of the login's VIP-0 player: the first march row offers the map, the
+            // second opens at VIP 1.
+            Assert.Equal(0, Player.Instance.VIPLevel);
+            GameFixture.TapMenu<OverviewHint>();
+            ViewStateTransition transition = Overview.Instance.GetComponent<ViewStateTransition>();
+            game.RunUntil(() => transition.State == ViewStateTransition.ViewState.Entered);
+            MarchViewItem[] slots = Overview.Instance.GetComponentsInChildren<MarchViewItem>();
+            Assert.True(slots[0].transform.Find("btn").gameObject.activeSelf);
+            Assert.False(slots[0].transform.Find("state").gameObject.activeSelf);
+            Assert.Equal("VIP1解锁", GameFixture.Text(slots[1], "state"));
+            GameFixture.Click(Overview.Instance, "popBtn");
+            game.RunUntil(() => transition.State == ViewStateTransition.ViewState.Exited);
+
+            // No march out: the map's right panel counts that one slot idle.
+            EnterMap();
+            try
+            {
+                Assert.Equal("1", GameFixture.Text(MapUIScript.Instance.GetComponentInChildren<MapRightPanel>(), "IdleInfo"));
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
     }
 }
