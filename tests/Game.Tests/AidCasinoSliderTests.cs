@@ -216,19 +216,30 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        /// <summary>
+        /// One gift pack of that hero (0: none) and award, as the server's gift list gives it, and
+        /// the main screen's gifts button tapped: the pack's page.
+        /// </summary>
+        PayGiftPage OpenGift(ushort hero, Action<ByteArray> award)
+        {
+            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d =>
+            {
+                d.WriteUInt8(1).WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
+                    .WriteUInt16(hero).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
+                    .WriteUInt8(0).WriteUInt8(0);
+                award(d);
+                d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600);
+            }));
+            MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnGift").GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            return UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>();
+        }
+
         [Fact]
         public void PayGift_AGiftWhoseAwardHoldsTheRoseIsARoseGiftAndShowsIt()
         {
-            // A gift pack of no hero or equipment whose award holds 10 roses (5650), as the
-            // server's gift list gives it.
-            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(1)
-                .WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
-                .WriteUInt16(0).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
-                .WriteUInt8(0).WriteUInt8(0).WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(5650).WriteInt32(10)
-                .WriteInt32(ServerDateSync.Instance.ServerUTC + 3600)));
-            MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnGift").GetComponent<Button>().onClick.Invoke();
-            game.RunFrames(2);
-            PayGiftPage page = UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>();
+            // No hero or equipment, an award of 10 roses (5650).
+            PayGiftPage page = OpenGift(0, d => d.WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(5650).WriteInt32(10));
             Assert.Equal(PayGift.PayGiftType.Rose, page.PayGift.GiftType);
             PayGiftItem rose = Assert.Single(page.GetComponentsInChildren<PayGiftItem>());
             Assert.Equal(new[] { "玫瑰", "10" }, new[] { GameFixture.Text(rose, "priceDesc"), GameFixture.Text(rose, "countDesc") });
@@ -238,15 +249,8 @@ namespace Game.Tests
         [Fact]
         public void PayGift_AHeroPacksBannerOpensItsHero()
         {
-            // A gift pack of hero 1, as the server's gift list gives it.
-            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(1)
-                .WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
-                .WriteUInt16(1).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
-                .WriteUInt8(0).WriteUInt8(0).WriteInt32(0x20000).WriteUInt8(1).WriteUInt16(1)
-                .WriteInt32(ServerDateSync.Instance.ServerUTC + 3600)));
-            MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnGift").GetComponent<Button>().onClick.Invoke();
-            game.RunFrames(2);
-            GameFixture.Click(UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>(), "banner_Image");
+            // A gift pack of hero 1.
+            GameFixture.Click(OpenGift(1, d => d.WriteInt32(0x20000).WriteUInt8(1).WriteUInt16(1)), "banner_Image");
             game.RunFrames(2);
             UIWindow hero = Assert.IsType<HeroPreviewWindow>(UIManager.Instance.GetTopWindow());
             Assert.StartsWith(BaseConfig<Hero, HeroFactory>.GetConfig(1).Name, GameFixture.Text(hero, "m_name"));
