@@ -16,19 +16,20 @@ namespace Game.Tests
     public class AidCasinoSliderTests : IDisposable
     {
         readonly GameFixture game;
-        readonly int gold, chips, logs;
+        readonly int gold, subGold, chips, logs;
 
         public AidCasinoSliderTests(GameFixture game)
         {
             this.game = game;
             gold = Player.Instance.Gold;
+            subGold = Player.Instance.SubGold;
             chips = GamblingManager.Instance.GetGamblingCion();
             logs = game.Logs.Count;
         }
 
         /// <summary>
         /// Closes the windows and gives back the staff department's level, the legion, the casino,
-        /// the gifts, the activities and the gold of the login.
+        /// the gifts, the activities, the gold and the tokens of the login.
         /// </summary>
         public void Dispose()
         {
@@ -43,6 +44,7 @@ namespace Game.Tests
             Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(0)));
             ActivitiesShopMissionsTests.ReadLoginActivities();
             Player.Instance.SetGold(gold);
+            Player.Instance.SetSubGold(subGold - Player.Instance.SubGold);
             game.RunFrames(2);
         }
 
@@ -116,17 +118,19 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        [Fact]
-        public void Casino_APaidPullTurnsToThePrizeShowsTheAwardAndFreesTheLever_TooFewChipsOpenTheChipPurchase()
+        /// <summary>
+        /// The casino's info, as the main screen asks for it: 15 chips, 10 a pull, no free box,
+        /// twelve prizes, the n-th n x 100 of the kind given, else wood; then its building tapped:
+        /// the casino's window.
+        /// </summary>
+        UIWindow OpenCasino(params GamblingPrizeType[] prizes)
         {
-            // The casino's info, as the main screen asks for it: 15 chips, 10 a pull, no free box,
-            // twelve prizes, the n-th n x 100 wood (the first 100 gold).
             game.Answer(NetChannels.Gambling, RqtGetGamblingInfo.TYPE, d =>
             {
                 d.WriteUInt8(0).WriteInt32(15).WriteUInt8((byte)GamblingType.IN_ROULETTE).WriteInt16(10).WriteInt16(90).WriteUInt8(0).WriteBoolean(false).WriteUInt8(12);
                 for (int i = 1; i <= 12; i++)
                 {
-                    d.WriteInt16((short)i).WriteUInt8((byte)(i == 1 ? GamblingPrizeType.COIN : GamblingPrizeType.WOOD)).WriteInt32(100 * i).WriteUInt16(0);
+                    d.WriteInt16((short)i).WriteUInt8((byte)(i <= prizes.Length ? prizes[i - 1] : GamblingPrizeType.WOOD)).WriteInt32(100 * i).WriteUInt16(0);
                 }
             });
             new RqtGetGamblingInfo(true).Exec();
@@ -134,7 +138,14 @@ namespace Game.Tests
             MainScene.Instance.transform.Find("uiBuildingContainer/_uiContent/DuChang").GetComponentInChildren<Button>().onClick.Invoke();
             game.RunUntil(() => UIManager.Instance.IsOpen(WINDOW_DEF.GamblingWindow));
             game.RunFrames(2);
-            UIWindow window = UIManager.Instance.GetTopWindow();
+            return UIManager.Instance.GetTopWindow();
+        }
+
+        [Fact]
+        public void Casino_APaidPullTurnsToThePrizeShowsTheAwardAndFreesTheLever_TooFewChipsOpenTheChipPurchase()
+        {
+            // The first prize 100 gold.
+            UIWindow window = OpenCasino(GamblingPrizeType.COIN);
             Transform wheel = window.transform.Find("roulette_Model"), ball = window.transform.Find("ball_Object");
             // The wheel's slots show the prizes' icons.
             Assert.Equal("65000", wheel.Find("Slot1/icon").GetComponent<Image>().sprite.name);
@@ -166,17 +177,80 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PayGift_AHeroPacksBannerOpensItsHero()
+        public void Casino_APrizeOfTokensAndChipsShowsBothOnTheWheelAndInTheAward()
         {
-            // A gift pack of hero 1, as the server's gift list gives it.
-            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d => d.WriteUInt8(1)
-                .WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
-                .WriteUInt16(1).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
-                .WriteUInt8(0).WriteUInt8(0).WriteInt32(0x20000).WriteUInt8(1).WriteUInt16(1)
-                .WriteInt32(ServerDateSync.Instance.ServerUTC + 3600)));
+            // The first prize tokens (subgold), the second chips.
+            UIWindow window = OpenCasino(GamblingPrizeType.SUBGOLD, GamblingPrizeType.GAMBLINGCION);
+            Transform wheel = window.transform.Find("roulette_Model");
+            Assert.Equal(new[] { "65007", "65009" }, new[] { "Slot1", "Slot2" }.Select(s => wheel.Find(s + "/icon").GetComponent<Image>().sprite.name));
+
+            // The lever pulled: the server's prize is the second, its award 100 tokens and 200 chips.
+            game.Answer(NetChannels.Gambling, RqtGamblingRouletteDraw.TYPE, d => d.WriteUInt8(0).WriteInt32(5).WriteUInt8(0).WriteUInt8(2).WriteInt32(0x40000 | 0x80000).WriteInt32(100).WriteInt32(200));
+            CMDCenter.DispatchCmd("StartTurn");
+            game.RunUntil(() => !window.transform.Find("mask").gameObject.activeSelf, 600);
+            ShowAward award = UIManager.Instance.CustomRoot.GetComponentInChildren<ShowAward>();
+            Assert.Equal(new[] { "65007 +100", "65009 +200" }, award.GetComponentsInChildren<ShowAwardSourceIcon>().Where(i => i.transform.parent != award.transform)
+                .Select(i => i.transform.Find("icon").GetComponent<Image>().sprite.name + " " + GameFixture.Text(i, "count")).OrderBy(t => t));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void Casino_AChipPackBoughtAndUsedFromTheQuickPurchaseAddsItsChips()
+        {
+            UIWindow window = OpenCasino();
+            GameFixture.Click(window, "quickBetBtn");
+            game.RunFrames(2);
+            UIWindow quick = Assert.IsType<QuickBuyBetWindow>(UIManager.Instance.GetTopWindow());
+            // The chip pack (2601, 100 chips), none held: its buy button, then the buy-and-use
+            // window's button; the server takes 10 gold.
+            PropQuickItem pack = Assert.Single(quick.GetComponentsInChildren<PropQuickItem>());
+            Assert.Equal(2601, pack.Prop.Sid);
+            GameFixture.Click(pack, "m_buyButotn");
+            game.RunFrames(2);
+            UIWindow use = Assert.IsType<PropUsingWindow>(UIManager.Instance.GetTopWindow());
+            game.Answer(NetChannels.PlayerInfo, RqtUsePropByCoin.TYPE, d => d.WriteUInt8(0).WriteInt32(gold - 10));
+            GameFixture.Click(use, "m_useBtn");
+            game.RunUntil(() => !UIManager.Instance.IsOpen(WINDOW_DEF.PropUsingWindow));
+            Assert.Equal(115, GamblingManager.Instance.GetGamblingCion());
+            Assert.Equal("115", GameFixture.Text(window, "gamblingCion"));
+            NoExceptions();
+        }
+
+        /// <summary>
+        /// One gift pack of that hero (0: none) and award, as the server's gift list gives it, and
+        /// the main screen's gifts button tapped: the pack's page.
+        /// </summary>
+        PayGiftPage OpenGift(ushort hero, Action<ByteArray> award)
+        {
+            Player.Instance.PayGiftManager.ReadByte(GameFixture.Bytes(d =>
+            {
+                d.WriteUInt8(1).WriteUInt16(1).WriteUInt8(0).WriteUInt16(500).WriteUInt8(3).WriteUTF8("").WriteUTF8("").WriteUTF8("")
+                    .WriteUInt16(hero).WriteUInt16(0).WriteInt32(0).WriteUInt8(0).WriteUInt16(0).WriteUInt16(0).WriteUInt16(0)
+                    .WriteUInt8(0).WriteUInt8(0);
+                award(d);
+                d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600);
+            }));
             MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnGift").GetComponent<Button>().onClick.Invoke();
             game.RunFrames(2);
-            GameFixture.Click(UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>(), "banner_Image");
+            return UIManager.Instance.GetTopWindow().GetComponentInChildren<PayGiftPage>();
+        }
+
+        [Fact]
+        public void PayGift_AGiftWhoseAwardHoldsTheRoseIsARoseGiftAndShowsIt()
+        {
+            // No hero or equipment, an award of 10 roses (5650).
+            PayGiftPage page = OpenGift(0, d => d.WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(5650).WriteInt32(10));
+            Assert.Equal(PayGift.PayGiftType.Rose, page.PayGift.GiftType);
+            PayGiftItem rose = Assert.Single(page.GetComponentsInChildren<PayGiftItem>());
+            Assert.Equal(new[] { "玫瑰", "10" }, new[] { GameFixture.Text(rose, "priceDesc"), GameFixture.Text(rose, "countDesc") });
+            NoExceptions();
+        }
+
+        [Fact]
+        public void PayGift_AHeroPacksBannerOpensItsHero()
+        {
+            // A gift pack of hero 1.
+            GameFixture.Click(OpenGift(1, d => d.WriteInt32(0x20000).WriteUInt8(1).WriteUInt16(1)), "banner_Image");
             game.RunFrames(2);
             UIWindow hero = Assert.IsType<HeroPreviewWindow>(UIManager.Instance.GetTopWindow());
             Assert.StartsWith(BaseConfig<Hero, HeroFactory>.GetConfig(1).Name, GameFixture.Text(hero, "m_name"));
