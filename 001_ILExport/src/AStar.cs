@@ -90,13 +90,13 @@ public class AStar
     /// </summary>
     public virtual void SetData(List<List<AStarNode>> d)
     {
-        datas.Clear();
+        if (datas != d)
+            datas.Clear();
         datas = d;
-        // The outer list is indexed by row in GetNeighbors and IsBarrier (datas[y][x]), yet width
-        // is taken from its Count and height from the inner Count, so they agree only on square
-        // grids. d must be non-empty.
-        width = d.Count;
-        height = d[0].Count;
+        // The outer list is indexed by row in GetNeighbors and IsBarrier (datas[y][x]), so height
+        // is taken from its Count and width from the inner Count. d must be non-empty.
+        height = d.Count;
+        width = d[0].Count;
         // The heap is sized to the whole grid so it never has to grow during a search.
         heap.Capacity = width * height;
     }
