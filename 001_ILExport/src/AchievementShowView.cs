@@ -64,9 +64,11 @@ public class AchievementShowView : CmdComponent
         var childCount = content.childCount;
         for (int i = childCount - 1; i >= 0; i--)
         {
-            // Destroy is deferred, so childCount still includes these rows until the end of the
-            // frame.
-            GameObject.Destroy(content.GetChild(i).gameObject);
+            // Destroy is deferred, so the row is detached first to drop it from childCount and
+            // layout at once.
+            var child = content.GetChild(i);
+            child.SetParent(null, false);
+            GameObject.Destroy(child.gameObject);
         }
     }
 
@@ -82,9 +84,10 @@ public class AchievementShowView : CmdComponent
             {
                 UpdateDisplay();
             }
+            LayoutRebuilder.ForceRebuildLayoutImmediate(content);
             // Each row is taken to be 124 units high. The height is clamped to MaxHeight,
-            // otherwise the content height is used. That content height may not yet reflect rows
-            // created in this same frame.
+            // otherwise the content height is used. The layout is rebuilt first so that height
+            // reflects rows created in this same frame.
             targetSize = new Vector2(scroll.sizeDelta.x, (content.childCount * 124f) > MaxHeight ? MaxHeight : content.sizeDelta.y);
             // Scrolls back to the top each time the view opens.
             content.anchoredPosition = new Vector2(content.anchoredPosition.x, 0);
@@ -105,9 +108,11 @@ public class AchievementShowView : CmdComponent
 
     public void Refresh(Achievement achievement)
     {
-        // Throws KeyNotFoundException if no row exists for this Sid, for example before the first
+        // Skipped if no row exists for this Sid, for example before the first
         // Show or after an earlier Refresh has cleared dict.
-        this.dict[achievement.Sid].Achievement = achievement;
+        AchievementItem row;
+        if (this.dict.TryGetValue(achievement.Sid, out row))
+            row.Achievement = achievement;
         // Clearing dict forces the next Show to reload the rows even while the view is hidden.
         dict.Clear();
         if (IsShow)
@@ -118,8 +123,8 @@ public class AchievementShowView : CmdComponent
     {
         GameObject go = ResourceManager.Instance.InstantiateSync<GameObject>("UPrefabs/Window/Achievement/AchievementShowView.prefab");
         AchievementShowView view = go.GetComponent<AchievementShowView>();
-        // worldPositionStays defaults to true here, unlike in AchievementItem.Create.
-        view.transform.SetParent(parent);
+        // worldPositionStays is false here, as in AchievementItem.Create.
+        view.transform.SetParent(parent, false);
         view.Type = type;
 
         return view;
