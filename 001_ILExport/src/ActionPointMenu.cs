@@ -50,10 +50,13 @@ public class ActionPointMenu : BaseMenu
             uiAction.text = Language.Trans("##8224", action, max);
 
         // The countdown is taken from the server state unless it has just been reset to a full
-        // cycle. Example: state 1000, UTC 1200 gives 1000+360-1200 = 160.
+        // cycle. Example: state 1000, UTC 1200 gives 1000+360-1200 = 160. Once a full cycle has
+        // passed, it runs to the next multiple of RecoveryTime: UTC 1500 gives 360 - 140 = 220.
         if (actionPointTime != RecoveryTime)
         {
             actionPointTime = Player.Instance.MainState.GetState(MainStateEnum.ACTION_POINTS_RECOVER) + RecoveryTime - ServerDateSync.Instance.ServerUTC;
+            if (actionPointTime <= 0)
+                actionPointTime = RecoveryTime + actionPointTime % RecoveryTime;
         }
     }
 
