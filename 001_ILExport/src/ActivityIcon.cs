@@ -117,10 +117,15 @@ public class ActivityIcon : CmdComponent
     }
 
     /// <summary>
-    /// Both commands read Activity, so an icon made with a null activity throws on any broadcast.
+    /// Both commands read Activity, so an icon made with a null activity ignores every broadcast.
     /// </summary>
     public override void HandlerCmd(string cmd, params object[] args)
     {
+        if (Activity == null)
+        {
+            return;
+        }
+
         switch (cmd)
         {
             case "Common_Activity_Update":
