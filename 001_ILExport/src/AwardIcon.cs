@@ -234,9 +234,9 @@ public partial class AwardIcon
             rect.sizeDelta = new Vector2(138, 138);
             rect.anchoredPosition = new Vector2(0, 6);
         }
-        // m_data must not be null here. The Award setter passes null through, unlike AwardItem's
-        // setter.
-        m_icon.sprite = ResourceManager.Instance.GetAsset<Sprite>(m_data.GetIcon());
+        // m_data may be null here, because the Award setter passes null through, unlike AwardItem's
+        // setter. A null award clears the icon sprite.
+        m_icon.sprite = m_data != null ? ResourceManager.Instance.GetAsset<Sprite>(m_data.GetIcon()) : null;
     }
 
     /// <summary>
