@@ -31,8 +31,12 @@ public class BaseGainBtn : BaseMenu
     {
         list = Player.Instance.BaseGainMgr.GetBaseDataFromUsefulDatas();
         bool isHaveBuff = list.Count > 0;
-        // index is not reset here, so a list that has shrunk can put it out of range. The
-        // ServerTime handler wraps it back to 0 before use.
+        if (index >= list.Count)
+        {
+            index = 0;
+        }
+        // index is wrapped back to 0 when the list has shrunk, as the ServerTime handler
+        // also does before use.
         btnImg.sprite = isHaveBuff ? ResourceManager.Instance.GetAsset<Sprite>(list[index].Icon) : ResourceManager.Instance.GetAsset<Sprite>("pb_map_img_36");
         timeTxt.gameObject.SetActive(isHaveBuff);
     }
