@@ -1,6 +1,7 @@
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Core;
 using UnityEngine;
@@ -80,10 +81,10 @@ public class BattleTroopPosition
         // or float.Parse throws.
         string[] postionStr = position.Split(',');
         string[] anglesStr = angles.Split(',');
-        // float.Parse uses the current culture, so the decimal separator depends on the device
-        // locale.
-        this.position = new Vector3(float.Parse(postionStr[0]), float.Parse(postionStr[1]), float.Parse(postionStr[2])); 
-        this.angles = new Vector3(float.Parse(anglesStr[0]), float.Parse(anglesStr[1]), float.Parse(anglesStr[2])); 
+        // float.Parse uses the invariant culture, so the decimal separator does not depend on the
+        // device locale.
+        this.position = new Vector3(float.Parse(postionStr[0], CultureInfo.InvariantCulture), float.Parse(postionStr[1], CultureInfo.InvariantCulture), float.Parse(postionStr[2], CultureInfo.InvariantCulture)); 
+        this.angles = new Vector3(float.Parse(anglesStr[0], CultureInfo.InvariantCulture), float.Parse(anglesStr[1], CultureInfo.InvariantCulture), float.Parse(anglesStr[2], CultureInfo.InvariantCulture)); 
         // The casts through byte do not check range, so an unknown number becomes an undefined
         // enum value.
         this.camp = (BattleEnumManager.CampEnum)(byte)camp;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Core;
 
 ///<summary>
@@ -74,9 +75,9 @@ public class LegionFlag : BaseConfig<LegionFlag, LegionFlagFactory>
         try
         {
             // Format is "x,y", e.g. "12.5,-3" gives (12.5, -3). Extra parts are ignored, and
-            // float.Parse follows the current culture.
+            // float.Parse uses the invariant culture, so "." is the decimal separator on any device.
             string[] strArray = this.t_offset.Split(',');
-            this._offset = new UnityEngine.Vector2(float.Parse(strArray[0]), float.Parse(strArray[1]));
+            this._offset = new UnityEngine.Vector2(float.Parse(strArray[0], CultureInfo.InvariantCulture), float.Parse(strArray[1], CultureInfo.InvariantCulture));
         }
         catch (Exception ex)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using HotIL.Generated;
 using UnityEngine;
 
@@ -18,7 +19,7 @@ public class MapMenuButton
         imageStr = image;
         textStr = text;
         string[] ps = psStr.Split(',');
-        position=new Vector3(float.Parse(ps[0]),float.Parse(ps[1]),-0.1f);
+        position=new Vector3(float.Parse(ps[0], CultureInfo.InvariantCulture),float.Parse(ps[1], CultureInfo.InvariantCulture),-0.1f);
         functionEnum = (MapEnumManager.MapFunctionEnum) function;
         // The hook runs after all fields are set.
         if (__c_fix_ctor__ != null) FixerEx.__FixFunction_226__((HotIL.Fixer) __c_fix_ctor__, this, image, text, psStr, function);
