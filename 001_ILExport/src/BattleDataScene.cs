@@ -234,8 +234,9 @@ public class BattleDataScene
             {
                 for (int i = 0; i < troopData.OrderList.Length; i++)
                 {
-                    target = vsArmyData.GetTroopByType(troopData.OrderList[i]);
-                    if (target.IsAlive())
+                    BattleEnumManager.TroopEnum orderType = troopData.OrderList[i];
+                    target = vsList.Find(t => t.TroopType == orderType && t.IsAlive());
+                    if (target != null)
                     {
                         break;
                     }
