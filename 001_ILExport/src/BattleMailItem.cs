@@ -110,6 +110,7 @@ public class BattleMailItem : NetWorkCmdComponent,ILoopIItem
             }
         }
         UpdateReadStatus();
+        UpdateToggleButtonStataus();
 
         // Rows are reused by the loop list, so a toggle that was already shown is shown again
         // after the data changes.

@@ -57,6 +57,7 @@ public class MailSocialUnitItem : CmdComponent, ILoopIItem
         // The date text is built from the unit's Date with 36000 passed as the second argument;
         // this cast assumes every unit here is a SocialMailUnit.
         m_dateTxt.text = Number2StringUtils.Time2PossibleDate((m_mailUnit as SocialMailUnit).Date, 36000);
+        UpdateToggleButtonStataus();
 
         if (isShowSelectButton)
         {
