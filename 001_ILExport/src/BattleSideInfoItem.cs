@@ -60,15 +60,14 @@ public class BattleSideInfoItem : MonoBehaviour
             }
             m_leadItems[i].Hero= hero;
         }
-        // This assumes slot 0 has a hero; if its ID is zero, mainHero stays null and this line
-        // throws.
-        m_heroNameTxt.text = mainHero.Name;
+        // If slot 0's hero ID is zero, mainHero stays null and the hero name is left blank.
+        m_heroNameTxt.text = mainHero != null ? mainHero.Name : "";
 
         // Five stars are fixed in the layout. Stars past the hero's rating are hidden, and on a
         // loss the rest turn gray.
         for (int i = 0; i < 5; i++)
         {
-            if (i + 1 > mainHero.t_Rating)
+            if (mainHero == null || i + 1 > mainHero.t_Rating)
             {
                 stars[i].gameObject.SetActive(false);
             }
