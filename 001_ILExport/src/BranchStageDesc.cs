@@ -73,9 +73,9 @@ public class BranchStageDesc : MonoBehaviour
     {
         int t = ServerDateSync.Instance.ServerUTC;
 
-        // The started flag comes on once the stage start time is strictly before server time and
-        // is only refreshed when UpdateTime is called.
-        m_choosed.SetActive(model.StartTime < t);
+        // The started flag comes on once server time reaches the stage start time and is only
+        // refreshed when UpdateTime is called.
+        m_choosed.SetActive(model.StartTime <= t);
 
     }
     public void OnClick()

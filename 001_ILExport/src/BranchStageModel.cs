@@ -116,11 +116,11 @@ public class BranchStageModel
     }
 
     /// <summary>
-    /// Both bounds are exclusive: at exactly StartTime or EndTime the stage is not current.
+    /// StartTime is inclusive and EndTime is exclusive: at exactly EndTime the stage is not current.
     /// </summary>
     public bool IsCurrent()
     {
-        return ServerDateSync.Instance.ServerUTC > StartTime && ServerDateSync.Instance.ServerUTC < EndTime;
+        return ServerDateSync.Instance.ServerUTC >= StartTime && ServerDateSync.Instance.ServerUTC < EndTime;
     }
 
     /// <summary>
