@@ -91,10 +91,6 @@ public class BranchStagePanel : CommonActivityPanel
             RqtGetBranchRank rqt = new RqtGetBranchRank(activity.Sid);
             rqt.Exec();
         }
-        else
-        {
-            UpdateRank();
-        }
         models = activity.Datas;
         // The 630 units of strip width are split over Count-1 gaps, so 4 stages give 210 each; a
         // single stage divides by zero.
@@ -106,6 +102,10 @@ public class BranchStagePanel : CommonActivityPanel
         }
           
         UpdateTime();
+        if (activity.Over)
+        {
+            UpdateRank();
+        }
 
     }
 
