@@ -211,9 +211,9 @@ public class BuildInfosMgr : ICmdReceiver
 
         if (propTime > gapBuildTime) // 加速道具
         {
-            // Adding 0.5 before rounding up can ask for one item more. For example, a gap of 100
-            // with value 60 gives ceil(2.17), which is 3.
-            int needPropCount = Mathf.CeilToInt((((float)gapBuildTime) / ((float)buildProp.value)) + 0.5f);
+            // Rounding up gives the fewest items that cover the gap. For example, a gap of 100
+            // with value 60 gives ceil(1.67), which is 2.
+            int needPropCount = Mathf.CeilToInt(((float)gapBuildTime) / ((float)buildProp.value));
             UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, (byte)0, buildProp, needPropCount, Language.Trans("##1206", needPropCount, buildProp.Name));
         }
         else
