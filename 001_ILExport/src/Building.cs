@@ -243,7 +243,7 @@ public class Building : BaseConfig<Building, BuildingFactory>
             {
                 // Gives one entry per step, where entry a is the value at index a+1 minus the
                 // value at index a.
-                for (short a = 0; a < this.maxLevel; a++)
+                for (short a = 0; a < this.maxLevel - 1; a++)
                 {
                     sPro.SetIndex(a);
                     int lastNumber = sPro.Value;
