@@ -166,9 +166,9 @@ public class ChapterActionRecoveryWindow : UIWindow
         else
         {
             int dis = propUseMaxCount - chapterMgr.ActionPropUseTimes;
-            // When items are held the maximum is the remaining uses; otherwise the count is 0 and
-            // it becomes 0. E.g. limit 5, used 2, holding 1 gives a maximum of 3.
-            sliderMax = hadProp || prop.Count > dis ? dis : prop.Count;
+            // When items are held the maximum is the smaller of the remaining uses and the count
+            // held; otherwise it is the remaining uses. E.g. limit 5, used 2, holding 1 gives a maximum of 1.
+            sliderMax = !hadProp || prop.Count > dis ? dis : prop.Count;
             // Clamped to at least 1 so a count of 1 can always be chosen.
             sliderMax = sliderMax < 1 ? 1 : sliderMax;
         }

@@ -117,8 +117,7 @@ namespace Game.Tests
         [Fact]
         public void StaminaRecovery_ATypedCountMovesTheSliderAndThePrice()
         {
-            // One restore item held, no use of the day's 3 spent: the hall's stamina button opens the window.
-            Player.Instance.PropMgr.UpdateProp(1201, 1);
+            // No restore item held, no use of the day's 3 spent: the hall's stamina button opens the window.
             UIWindow hall = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
             game.RunFrames(2);
             GameFixture.Click(hall, "m_StrengthButton");
@@ -126,11 +125,21 @@ namespace Game.Tests
             UIWindow window = Assert.IsType<ChapterActionRecoveryWindow>(UIManager.Instance.GetTopWindow());
             UISlider slider = window.transform.Find("m_slider").GetComponent<UISlider>();
 
-            // 3 typed, the field left: the slider and the price (50 gold each) follow; letters give 1.
+            // 3 typed, the field left: the slider and the price (50 gold each) follow, as far as
+            // the day's uses left; letters give 1.
             GameFixture.Type(window, "m_count", "3");
             Assert.Equal((3f, "150"), (slider.value, GameFixture.Text(window, "m_price")));
             GameFixture.Type(window, "m_count", "abc");
             Assert.Equal((1f, "50"), (slider.value, GameFixture.Text(window, "m_price")));
+
+            // With one item held, no more than the one can be used.
+            UIManager.Instance.CloseWindow(WINDOW_DEF.ChapterActionRecoveryWindow);
+            Player.Instance.PropMgr.UpdateProp(1201, 1);
+            GameFixture.Click(hall, "m_StrengthButton");
+            game.RunFrames(2);
+            window = Assert.IsType<ChapterActionRecoveryWindow>(UIManager.Instance.GetTopWindow());
+            GameFixture.Type(window, "m_count", "3");
+            Assert.Equal(1f, window.transform.Find("m_slider").GetComponent<UISlider>().value);
             Player.Instance.PropMgr.UpdateProp(1201, -1);
         }
 
