@@ -231,8 +231,9 @@ public class ChapterBattleManager : ICmdReceiver
             battle = GetNextBattle(battle);
             for (int i = 0; i < 4; i++)
             {
+                if (battle == null) break;
                 battle.SetState(ChapterBattleData.OpenState.Show);
-                if (battle != null && battle.Type == 0)
+                if (battle.Type == 0)
                 {
                     battle = GetNextBattle(battle);
                 }
@@ -528,6 +529,7 @@ public class ChapterBattleManager : ICmdReceiver
             }
             else
             {
+                data.ReadUInt8();
                 Debug.LogWarningFormat("读取战役星级出错，找不到战役sid={0}", sid);
             }
         }
@@ -556,6 +558,7 @@ public class ChapterBattleManager : ICmdReceiver
             }
             else
             {
+                data.ReadUInt16();
                 Debug.LogWarningFormat("关卡战役-战役数据错误，错误的战役：{0}", sid);
             }
         }
