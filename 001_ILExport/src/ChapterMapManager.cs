@@ -67,6 +67,11 @@ public class ChapterMapManager
 
     public void SaveHeroLocation(int mapsid, Vector2Int index)
     {
+        if (!isInit)
+        {
+            LoadLocal();
+        }
+
         for (int i = 0; i < localtion_datas.Count; i += 3)
         {
             if (localtion_datas[i] == mapsid)
