@@ -12,8 +12,11 @@ public class ChapterMissionListWindow : UIWindow
 		List<ChapterMissionUIPackage> showDatas = new List<ChapterMissionUIPackage>();
 		// The current mission is listed first as a normal row, followed directly by its
 		// description row already shown.
-		showDatas.Add(new ChapterMissionUIPackage(Player.Instance.ChapterMission.CurrentMission,false,true,false));
-		showDatas.Add(new ChapterMissionUIPackage(Player.Instance.ChapterMission.CurrentMission,false,false,true));
+		if(Player.Instance.ChapterMission.CurrentMission != null)
+		{
+			showDatas.Add(new ChapterMissionUIPackage(Player.Instance.ChapterMission.CurrentMission,false,true,false));
+			showDatas.Add(new ChapterMissionUIPackage(Player.Instance.ChapterMission.CurrentMission,false,false,true));
+		}
 
 		for(int i = 0;i<completeDatas.Count;i++)
 		{
