@@ -20,14 +20,20 @@ public class ChapterRankItem : MonoBehaviour, ILoopIItem
     {
         // Ranks 1 to 3 turn on a medal object at index Rank minus 1 and hide the number; a Rank of
         // 0 or below would index out of range.
+        for (int i = 0; i < m_ranks.Length; i++)
+        {
+            m_ranks[i].SetActive(false);
+        }
+
         if (rank.Rank <= 3)
         {
-            // Recycled rows never turn medals back off or re-show the number text.
+            // Show only this rank's medal and hide the number text.
             m_ranks[rank.Rank - 1].SetActive(true);
             m_rankTxt.gameObject.SetActive(false);
         }
         else
         {
+            m_rankTxt.gameObject.SetActive(true);
             m_rankTxt.Text = rank.Rank.ToString();
         }
 
