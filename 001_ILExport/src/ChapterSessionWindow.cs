@@ -134,6 +134,10 @@ public class ChapterSessionWindow : UIWindow
     void ShowAnswer()
     {
         var list = m_currentSession.GetAnswers();
+        if (list == null)
+        {
+            return;
+        }
         for (int i = 0; i < list.Count; i++)
         {
             // Each answer gets its own listener; the items are destroyed in the next
