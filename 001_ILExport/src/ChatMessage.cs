@@ -281,7 +281,7 @@ public class ChatMessage
             }
             // For system messages _message holds a bare key; "##" is prepended before lookup and
             // the parameters are passed to the translation.
-            return string.Format(Language.Trans("##" + _message, m_appendMsg.ToArray()));
+            return Language.Trans("##" + _message, m_appendMsg.ToArray());
             #endregion
         }
     }
