@@ -31,6 +31,7 @@ public class ChatMessageBox : MonoBehaviour
         RectTransform rt = uiText.transform as RectTransform;
         uiText.text = text;
         float width = maxTextWidth;
+        rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, maxTextWidth);
         float height = uiText.preferredHeight;
 
         // A single-line text keeps its natural width clamped to 76–454 and the minimum height;
@@ -47,6 +48,8 @@ public class ChatMessageBox : MonoBehaviour
             height = minTextHeight;
         }
 
+        rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);
+        rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
         (this.transform as RectTransform).sizeDelta = new Vector2(width + paddingLeft + paddingRight, height + paddingTop + paddingBottom);
     }
 }
