@@ -84,9 +84,8 @@ public class ChatWindow : BasePageWindow
         }
         else
         {
-            // chooseBtn is set only after a tab is accepted, so this assumes one was accepted
-            // before.
-            btngroup.SetSelectBtn(chooseBtn.Index);
+            // chooseBtn is set only after a tab is accepted; before that, world chat is selected.
+            btngroup.SetSelectBtn(chooseBtn != null ? chooseBtn.Index : (int)PageIndex.WorldChat);
         }
     }
 }

@@ -93,9 +93,9 @@ public class MissionWindow : BasePageWindow
         }
         else
         {
-            // A refused tab switches the selection back to the last accepted tab, so chooseBtn
-            // must already be set before any refused click.
-            btngroup.SetSelectBtn(chooseBtn.Index);
+            // A refused tab switches the selection back to the last accepted tab; before one was
+            // accepted, the first tab is selected.
+            btngroup.SetSelectBtn(chooseBtn != null ? chooseBtn.Index : 0);
         }
     }
     protected override GameObject InitCreatePage(int index)

@@ -81,9 +81,8 @@ public class StaffWindow : BasePageWindow, ICmdReceiver
         }
         else
         {
-            // Reselects the previous tab, which assumes one was accepted before; if the first
-            // click is refused, chooseBtn is still null.
-            this.btngroup.SetSelectBtn(this.chooseBtn.Index);
+            // Reselects the previous tab; before one was accepted, the daily tab is selected.
+            this.btngroup.SetSelectBtn(this.chooseBtn != null ? this.chooseBtn.Index : (int)StaffWindow.PageIndex.Daily);
         }
         // The upgrade tab gets a clear background with animations; the other tabs use a white
         // background and no animation.
