@@ -187,7 +187,7 @@ public class CityDefendSettingPanel : NetWorkCmdComponent
     
     /// <summary>
     /// ServerTime ticks only update the countdown texts; the full rebuild runs only when the
-    /// defence timer reaches zero, or on troop, login or defence events.
+    /// defence or fire timer reaches zero, or on troop, login or defence events.
     /// </summary>
     public override void HandlerCmd(string cmd, params object[] args)
     {
@@ -209,10 +209,13 @@ public class CityDefendSettingPanel : NetWorkCmdComponent
             //响应震慑时间
             if(fireDuration>0)
             {
-                // The fire countdown never calls UpdateDisplay when it ends, so the fire button
-                // and text keep their state until another event refreshes them.
+                // When the fire countdown ends, UpdateDisplay resets the fire button and text.
                 fireDuration = Player.Instance.Wall.GetWallFireDuration();
                 m_fireRemainingTxt.text = Number2StringUtils.Number2TimeString(fireDuration);
+                if (fireDuration <= 0)
+                {
+                    UpdateDisplay();
+                }
             }
         }
         else if (cmd == "Troops_Update" || cmd=="PlayerLogin"||cmd=="Defence_Update")
