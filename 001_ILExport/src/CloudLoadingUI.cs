@@ -47,4 +47,11 @@ public class CloudLoadingUI : TimerComponent {
 	void Update ()
 	{
 	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		CloudLoadResourcesManager.Instance.LoadProgressEvent -= ProgressEvent;
+		CloudLoadResourcesManager.Instance.LoadCompleteEvent -= LoadCompleteEvent;
+	}
 }
