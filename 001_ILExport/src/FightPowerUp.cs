@@ -145,7 +145,7 @@ public class FightPowerUp : ActivityType, ICmdReceiver
         var update = false;
         foreach (var item in this.targetDict.Values)
         {
-            var res = item.SetState(Player.Instance.Prosperity);
+            var res = item.SetState(this.UpPower);
             // Keeps true once any target reports a change, so one changed target is enough to
             // dispatch.
             if (!update) update = res;
