@@ -188,7 +188,7 @@ public class GamblingInfo
                 }
                 else
                 {
-                    GamblingPrizeData prizeData = new GamblingPrizeData().BytesData(data);
+                    GamblingPrizeData prizeData = new GamblingPrizeData(itemType).BytesData(data);
                     this.MysteryPokerData.Add(prizeData);
                     //所有扑克物品的数据
                     GamblingManager.Instance.AddGamblingDrawData(prizeData);
@@ -215,7 +215,7 @@ public class GamblingInfo
                 }
                 else
                 {
-                    GamblingPrizeData prizeData = new GamblingPrizeData().BytesData(data);
+                    GamblingPrizeData prizeData = new GamblingPrizeData(itemType).BytesData(data);
                     this.MysteryPokerData.Add(prizeData);
                     //所有物品 生成场景的数据
                     GamblingManager.Instance.AddGamblingDrawData(prizeData);
