@@ -58,10 +58,15 @@ public class GamblingRouletteInfo
         {
             awardData = new AwardData().BytesRead(data);
 
+            var award = awardData;
             var obj = new GameObject();
             // A throwaway object's 5-second tween acts as a timer, delaying unpacking of the
             // award; the object is destroyed on completion.
-            obj.transform.DOMoveZ(0.1f, 5f).OnComplete(() => UnpackAward(obj));
+            obj.transform.DOMoveZ(0.1f, 5f).OnComplete(() =>
+            {
+                award.UnpackAward();
+                Object.Destroy(obj);
+            });
             CMDCenter.DispatchCmd("Get_RouletteSID", sid, awardData);
         }
         else
