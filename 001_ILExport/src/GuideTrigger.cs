@@ -162,6 +162,8 @@ public class GuideTrigger : CmdComponent
 
     protected bool isOverDialgue = false;
 
+    protected bool isShowingDialogue = false;
+
     public virtual void LaunchTrigger()
     {
         if (isLaunch)
@@ -249,7 +251,8 @@ public class GuideTrigger : CmdComponent
                 // place across windows opening and closing.
                 if (guideUI == null)
                 {
-                    ShowGuideUI();
+                    if (!isShowingDialogue)
+                        ShowGuideUI();
                 }
                 else
                 {
@@ -290,6 +293,7 @@ public class GuideTrigger : CmdComponent
         // isOverDialgue so the dialogue is not shown again when paused and resumed.
         if (lst != null && !isOverDialgue && needShowDialogue)
         {
+            isShowingDialogue = true;
             ForceGuideDialogue.Show(lst, guideEnum, delayDialogue).Callback = this.DialogueClose;
         }
         else
@@ -310,6 +314,7 @@ public class GuideTrigger : CmdComponent
 
     protected virtual void DialogueClose()
     {
+        isShowingDialogue = false;
         GuideData guideData = GuideData.GetConfig((ushort)guideEnum);
         // For guides of type DialogueClose, closing the dialogue finishes the whole guide and no
         // arrow appears.
@@ -320,7 +325,8 @@ public class GuideTrigger : CmdComponent
         else
         {
             isOverDialgue = true;
-            ShowGuideUI();
+            if (isLaunch && !isPause)
+                ShowGuideUI();
         }
     }
 

@@ -64,9 +64,9 @@ public class CityGuideTrigger : GuideTrigger
 				// guide UI shown.
 				if(realDo)
 				{
-					if(guideUI == null)
+					if(guideUI == null && !isShowingDialogue)
 						ShowGuideUI();
-					else
+					else if(guideUI != null)
 						SetGuideUIEnabled(true);
 				}
 				else
