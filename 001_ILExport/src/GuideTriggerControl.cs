@@ -180,7 +180,10 @@ public class GuideTriggerControl
                 }
             }
             ShutDownTriggles(sid);
-            handlerSid = 0;
+            if (handlerSid == sid)
+            {
+                handlerSid = 0;
+            }
             int data1 = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FREE);
             // Each optional sid is a bit of one int. Example: sid 3 sets bit 8, so sid must stay
             // below 31 or the shift wraps.
@@ -195,6 +198,12 @@ public class GuideTriggerControl
                     waitingList.RemoveAt(i);
                     break;
                 }
+            }
+            if (handlerSid == 0 && waitingList.Count > 0)
+            {
+                handlerSid = waitingList[0];
+                waitingList.RemoveAt(0);
+                LaunchTriggles(handlerSid);
             }
         }
     }
