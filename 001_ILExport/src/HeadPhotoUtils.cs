@@ -170,6 +170,12 @@ public class HeadPhotoUtils
 				// for the retry interval.
 				HeadPhotoDownloadTimeManager.Instance.SetTime(firstUserID);
 				Core.CMDCenter.DispatchCmd("HeadPhoto_DownloadComplete", firstUserID);
+				if (_waitForDownloadList.Count > 0)
+				{
+					int nextUserID = _waitForDownloadList[0];
+					_waitForDownloadList.RemoveAt(0);
+					TryDownloadNext(nextUserID);
+				}
 			},
 			GetCustomHeadPhotoName(firstUserID),
 			true
