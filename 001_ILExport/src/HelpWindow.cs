@@ -84,7 +84,7 @@ public class HelpWindow : UIWindow
 				for (int k = 0; k < tempData.Count; k++)
 				{
 					// At most 20 levels are shown.
-					if (k > 19)
+					if (k > 19 || (!first && k >= helpItems.Count))
 					{
 						break;
 					}
@@ -105,7 +105,7 @@ public class HelpWindow : UIWindow
 
 					}
 					// helpItems only holds as many rows as the first property had, so a later
-					// property with more levels would index past the end.
+					// property's extra levels are skipped above.
 					helpItems[j].CreteTxt(properties[temp].Type, tempData[j], keyWidth);
 				}
 				first = false;
