@@ -274,8 +274,8 @@ public class HeroEquip : BaseConfig<HeroEquip,HeroEquipFactory>,IDataDisplayIcon
             decomposeDict.Add(t_decompose[i], t_decompose[i + 1]);
         }
         // Refunds 30% of the prop costs in condition rows t_condition+1 through
-        // t_condition+Level-2. For example, level 5 covers rows +1 to +3.
-        for (int i = 1; i < Level - 1; i++)
+        // t_condition+Level-1. For example, level 5 covers rows +1 to +4.
+        for (int i = 1; i < Level; i++)
         {
             List<ConditionCell> list = BaseConfig<Condition, ConditionFactory>.CreateEntity<Condition>((ushort)(t_condition + i)).ParseCondition();
             for (int j = 0; j < list.Count; j++)
