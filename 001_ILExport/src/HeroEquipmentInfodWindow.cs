@@ -231,8 +231,8 @@ public class HeroEquipmentInfodWindow : UIWindow
 				m_leftButton.enabled = false;
 			}
 		}
-		// The middle button starts disabled and is only enabled when the hero has something in
-		// this slot, which then reads as take off.
+		// The middle button starts disabled and is only enabled when the hero wears this item,
+		// which then reads as take off.
 		m_middleButton.SetGray (true);
 		m_middleButton.enabled = false;
 		// Without a hero, wearing is impossible, so the right button is disabled.
@@ -247,9 +247,16 @@ public class HeroEquipmentInfodWindow : UIWindow
 		{
 			if (m_hero.GetHeroEquip (m_equip.t_type) != null) 
 			{
-				m_middleButton.Text = Language.Trans ("##1388");
-				m_middleButton.SetGray (false);
-				m_middleButton.enabled = true;
+				if (m_hero.IsWearEquip (m_equip))
+				{
+					m_middleButton.Text = Language.Trans ("##1388");
+					m_middleButton.SetGray (false);
+					m_middleButton.enabled = true;
+				}
+				else
+				{
+					m_middleButton.Text = Language.Trans ("##1387");
+				}
 				m_rightButton.Text = Language.Trans ("##1389");
 			}
 			else
