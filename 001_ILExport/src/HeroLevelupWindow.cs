@@ -122,11 +122,10 @@ public class HeroLevelupWindow : UIWindow
 
     private void SetSliderValue(int value)
     {
-        // This branch writes 0 to count, not 1. SliderChangedHandler then raises it to 1 if the
-        // slider's change event fires.
+        // This branch writes 1 to count, whether or not the slider's change event fires.
         if (value <= 1)
         {
-            count = 0;
+            count = 1;
             slider.value = 0;
         }
         else if (value >= max)
@@ -137,9 +136,9 @@ public class HeroLevelupWindow : UIWindow
         else
         {
             count = value; 
-            // Maps the range 2..max-1 onto the slider fraction; with max 11 and value 6 this gives
+            // Maps the range 2..max-1 onto the slider fraction; with max 10 and value 5 this gives
             // 5/10 = 0.5.
-            slider.value = (count - 1) / (float)(max - 1);
+            slider.value = count / (float)max;
         }
     }
 
@@ -395,7 +394,8 @@ public class HeroLevelupWindow : UIWindow
         {
             useBtn.gameObject.SetActive(true);
             coinBtn.gameObject.SetActive(false);
-
+            slider.transform.parent.gameObject.SetActive(true);
+            inputText.transform.parent.gameObject.SetActive(true);
         }
 
         // With max 0 this divides by zero, giving a float NaN or infinity, not an exception.
