@@ -35,7 +35,7 @@ public class HeroSkill : BaseConfig<HeroSkill, HeroSkillFactory>
         {
             Pair<string, string> des = GetSkillProperty().GetUniqueDescription();
             // Only the Value of the description pair is shown, wrapped in a white color tag.
-            return Language.Trans("##" + t_desc, string.Format("<color=white>  {0}</color>", des.Value));
+            return Language.Trans("##" + t_desc, string.Format("<color=white>  {0}</color>", des == null ? "" : des.Value));
         } 
     }
 
@@ -50,7 +50,7 @@ public class HeroSkill : BaseConfig<HeroSkill, HeroSkillFactory>
                 collect += m_property[i].SetIndex((short)(t_maxLevel - 1));
             }
             Pair<string, string> des = collect.GetUniqueDescription();
-            return Language.Trans("##" + t_desc, string.Format("<color=white>  {0}</color>", des.Value));
+            return Language.Trans("##" + t_desc, string.Format("<color=white>  {0}</color>", des == null ? "" : des.Value));
         }
     }
 
@@ -60,13 +60,13 @@ public class HeroSkill : BaseConfig<HeroSkill, HeroSkillFactory>
         {
             Pair<string, string> des = GetNextSkillProperty().GetUniqueDescription();
             // Same text as Desc, but for the next level and in a different color.
-            return Language.Trans("##" + t_desc, string.Format("<color=#cff0b2ff>  {0}</color>", des.Value));
+            return Language.Trans("##" + t_desc, string.Format("<color=#cff0b2ff>  {0}</color>", des == null ? "" : des.Value));
         }
     }
 
     /// <summary>
-    /// m_property is filled only when t_property is present. The description and property methods
-    /// loop over it.
+    /// m_property is filled from t_property, or left empty when it is absent. The description and
+    /// property methods loop over it.
     /// </summary>
     public override void Init()
     {
@@ -77,6 +77,10 @@ public class HeroSkill : BaseConfig<HeroSkill, HeroSkillFactory>
             {
                 m_property[i] = BaseConfig<StatusProperty, StatusPropertyFactory>.CreateEntity(t_property[i]);
             }
+        }
+        else
+        {
+            m_property = new StatusProperty[0];
         }
     }
 
