@@ -514,15 +514,15 @@ public class HintExtendManger : TimerComponent
         // int would throw InvalidCastException.
         if ((args.Length > 0) && (ushort)args[0] > 0)
         {
-            // Locations from 0 up to the SourceField value are checked in order. The first empty
-            // slot is sent with the Upgrade page.
+            // Locations from 1 up to and including the SourceField value are checked in order. The
+            // first empty slot is sent with the Upgrade page.
             buildingLocation = (byte)Player.Instance.Property.GetValue(StatusPropertyType.SourceField);
 
-            for (byte i = 0; i < buildingLocation; i++)
+            for (int i = 1; i <= buildingLocation; i++)
             {
-                if (Player.Instance.City.GetBuildingByLoc(i) == null)
+                if (Player.Instance.City.GetBuildingByLoc((byte)i) == null)
                 {
-                    CMDCenter.DispatchCmd("Hint_Start", HINT_SOURCE, i, SourceBuildingWindow.PageIndex.Upgrade);
+                    CMDCenter.DispatchCmd("Hint_Start", HINT_SOURCE, (byte)i, SourceBuildingWindow.PageIndex.Upgrade);
                     return true;
                 }
             }
