@@ -9,9 +9,8 @@ public class HomeBuildingsDepthSort : MonoBehaviour
         var l = new List<Transform>(c);
         for (int i = 0; i < c; i++)
             l.Add(transform.GetChild(i));
-        // Sorts children by descending local z; the difference is truncated to int, so children
-        // less than one unit apart compare as equal.
-        l.Sort((a, b) => (int)(b.localPosition.z - a.localPosition.z));
+        // Sorts children by descending local z.
+        l.Sort((a, b) => b.localPosition.z.CompareTo(a.localPosition.z));
         for (int i = 0; i < c; i++)
             l[i].SetSiblingIndex(i);
     }
