@@ -52,8 +52,9 @@ public class HomeBuildingsLabelLayer : CmdComponent
 				if (item.template != label_template)
 				{
 					item.template = label_template;
-					// A new template gets a new instance, and the previous instance object is left
-					// where it is.
+					// A new template gets a new instance, and the previous instance object is
+					// destroyed.
+					Destroy(item.instance.gameObject);
 					item.instance = Instantiate(label_template, this.transform, false);
 				}
 				else
