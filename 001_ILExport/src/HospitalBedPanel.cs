@@ -284,8 +284,8 @@ public class HospitalBedPanel : CmdComponent
         hospitalBedCount = hospital.GetHospitalLevelCount();
         goldTxt.text = Language.Trans("##14051", hospital.GetImmediateCoin());
         BedItem bedItem = null;
-        // needMedical is the manager's own dictionary; the Remove calls below change it, so the
-        // manager loses the entries merged into treating rows.
+        // needMedical is the copy that NeedMedical builds on each read; the Remove calls below change
+        // only that copy, so the manager keeps the entries merged into treating rows.
         Dictionary<ushort, Soldier> needMedical = hospital.NeedMedical;
         // While healing runs, the effect panel replaces the bed list and no slider rows or datas
         // entries are built.
