@@ -19,6 +19,8 @@ public class HospitalBuildingLocation : UpgradableFunctionBuildingLocation
         this.RegistCmd("Treat_ImmediateComplete");
         this.RegistCmd("Tent_ReceiveMessages");
         this.RegistCmd("Tent_Complete");
+        this.RegistCmd("FreeTreat_Begin");
+        this.RegistCmd("FreeTreat_Complete");
     }
     protected override void UpdateState()
     {
