@@ -7,10 +7,10 @@ using UnityEngine.EventSystems;
 namespace ILExport
 {
     /// <summary>
-    /// Passes click, press and release callbacks from the event system on as events, each with the
-    /// pointer data unchanged.
+    /// Passes click, press, release and end-drag callbacks from the event system on as events, each
+    /// with the pointer data unchanged.
     /// </summary>
-    public class HotBehaviour_Pointer : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    public class HotBehaviour_Pointer : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IEndDragHandler
     {
         protected Action<MonoBehaviour, PointerEventData> _evtPointerClick;
         public event Action<MonoBehaviour, PointerEventData> EvtPointerClick
