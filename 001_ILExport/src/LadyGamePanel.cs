@@ -63,9 +63,10 @@ public class LadyGamePanel : NetWorkCmdComponent
     {
         ModeUpdateDisplay();
         List<int> intimacys = m_lady.GettClothesIntimacy();
-        if (flags == null)
+        if (flags == null || flags.Count == 0)
         {
             flags = new List<UIButton>() { intimacyFlagMode };
+            intimacyFlagMode.gameObject.SetActive(true);
         }
 
         // The first threshold gets no marker, so there is one marker fewer than thresholds;
@@ -74,11 +75,18 @@ public class LadyGamePanel : NetWorkCmdComponent
         //根据前段搜藏数量大年数量销毁或者创建
         if (flags.Count > count)
         {
-            // Extra markers are only detached from their parent, not destroyed. Index 0 is the
-            // template itself, so with one threshold it is detached too.
+            // Extra markers are destroyed. Index 0 is the template itself, so with one threshold
+            // it is only hidden and kept for later clones.
             for (int i = flags.Count - 1; i >= count; i--)
             {
-                flags[i].transform.SetParent(null);
+                if (i == 0)
+                {
+                    flags[i].gameObject.SetActive(false);
+                }
+                else
+                {
+                    GameObject.Destroy(flags[i].gameObject);
+                }
                 flags.RemoveAt(i);
             }
         }
