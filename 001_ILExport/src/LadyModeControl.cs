@@ -44,12 +44,11 @@ public class LadyModeControl : MonoBehaviour
 				this.mode = value;
 				if (!isInit)
 					return;
-				// The previous mode is dereferenced here, so once initialised this relies on a
-				// mode having been set before Start.
-				if (this.mode.Sid == _old.Sid)
+				// The previous mode may be null when no mode was set before Start.
+				if (_old != null && this.mode.Sid == _old.Sid)
 					return;
 
-				if (!string.IsNullOrEmpty(_old.t_clothesMaterialPath))
+				if (_old != null && !string.IsNullOrEmpty(_old.t_clothesMaterialPath))
 					{ ResourceManager.Instance.UnloadFile(_old.t_clothesMaterialPath); }
 				UpdateDisplay();
 				}
