@@ -52,6 +52,7 @@ public class LegionFlagEditPrompt : UIPrompt, IPointerClickHandler
                 frameID = 1;
                 emblemID = 2;
                 colorID = 3;
+                _uiFlag.Data = LegionFlagUtils.Encode(frameID, emblemID, colorID);
             }
             else
             {
