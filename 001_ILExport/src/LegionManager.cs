@@ -95,7 +95,7 @@ public class LegionManager : ICmdReceiver
             this._legionList.Clear();
         }
         int size = data.ReadInt16();
-        _legionList.Capacity = size;
+        _legionList.Capacity = _legionList.Count + size;
         for (int i = 0; i < size; i++)
         {
             this._legionList.Add(new Legion().DecodeSample(data));
@@ -112,7 +112,7 @@ public class LegionManager : ICmdReceiver
             this._searchLegionList.Clear();
         }
         int size = data.ReadInt16();
-        _searchLegionList.Capacity = size;
+        _searchLegionList.Capacity = _searchLegionList.Count + size;
         for (int i = 0; i < size; i++)
         {
             this._searchLegionList.Add(new Legion().DecodeSample(data));
@@ -340,8 +340,8 @@ public class LegionManager : ICmdReceiver
         {
             LegionMember member = Self?.GetMemberByPlayerId(callId);
             LegionPost.Value? postValue = member?.Post;
-            LegionPost post = LegionPost.CreateEntity((ushort)(byte)postValue.Value);
-            if ((post.Jurisdiction & 2) > 0)
+            LegionPost post = postValue.HasValue ? LegionPost.CreateEntity((ushort)(byte)postValue.Value) : null;
+            if (post != null && (post.Jurisdiction & 2) > 0)
             {
                 postName = post.Name;
                 name = member?.PlayerName;
@@ -489,13 +489,15 @@ public class LegionManager : ICmdReceiver
         if (timeHelpType == TimeHelpInfo.TimeHelpType.Building)
         {
             timeQueue = Player.Instance.City.BuildInfosMgr.Get(id);
-            buildOrTecName = Player.Instance.City.GetBuilding((timeQueue as BuildingBuildInfo).BuildingId).Name;
+            if (timeQueue != null)
+                buildOrTecName = Player.Instance.City.GetBuilding((timeQueue as BuildingBuildInfo).BuildingId).Name;
             
         }
         else if (timeHelpType == TimeHelpInfo.TimeHelpType.Tech )
         {
             timeQueue = Player.Instance.TecMgr.UpgradingMgr.Get(id);
-            buildOrTecName = Technology.CreateEntity((timeQueue as TechnologyUpgradingInfo).TechnologySid).Name;
+            if (timeQueue != null)
+                buildOrTecName = Technology.CreateEntity((timeQueue as TechnologyUpgradingInfo).TechnologySid).Name;
         }
         if (timeQueue!=null)
         {
