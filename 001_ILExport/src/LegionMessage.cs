@@ -99,11 +99,15 @@ public abstract class LegionMessage
             case MessageType.OpenBuff:
             case MessageType.GreatMiracleCapture:
                 return new LegionPropertyDetailMessage().DecodePropertyMsg(data, type, Id);
-            // For an unknown type this reads an int and a byte and returns null, so callers must
-            // handle null entries.
+            // For an unknown type this reads an int, a byte count and that many strings, and returns
+            // null, so callers must handle null entries.
             default: // skip
                 data.ReadInt32();
-                data.ReadUInt8();
+                int skipCount = data.ReadUInt8();
+                for (int i = 0; i < skipCount; i++)
+                {
+                    data.ReadUTF8();
+                }
                 return null;
         }
     }
