@@ -144,6 +144,7 @@ public class LegionPropertyDetailsWindow : UIWindow
         {
             // A gold change triggers a reload of the records, and the list is rebuilt when the
             // response arrives.
+            UpdateState();
             new RqtLegionPropertyDetailInfo().Exec();
         }
     }
