@@ -41,10 +41,11 @@ public class LegionRankItem : MonoBehaviour, ILoopIItem
     void UpdateUI()
     {
         // Ranks below 4 show an icon sprite instead of a number, and the bitmap font text is then
-        // left unchanged.
+        // cleared.
         if(RankMsg.Rank < 4)
         {
             rankIcon.gameObject.SetActive(true);
+            bMPFont.Text = string.Empty;
             rankIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(iconName + RankMsg.Rank);
         }
         else
