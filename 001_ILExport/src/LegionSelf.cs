@@ -561,6 +561,12 @@ public class LegionSelf : Legion
                 _legionWarMsgNeedUpdate = true;
                 CMDCenter.DispatchCmd("Legion_RecentWarNeedUpdate");
             }
+            else
+            {
+                _legionWarMsgNeedUpdate = true;
+                _legionWarMsg.Add(msg);
+                CMDCenter.DispatchCmd("Legion_RecentWarNeedUpdate");
+            }
         }
 
         // With no message of this type held yet, the incoming one is appended directly and the
