@@ -146,9 +146,8 @@ public class LegionSelfMemberInfo
             string.Format("\n\t{0}:{1}", "DonationGoldCountOfToday", DonationGoldCountOfToday) +
             string.Format("\n\t{0}:{1}", "_lastClearDonationPropTime", ServerDateSync.Instance.Convert2ServerDataTime(_lastClearDonationPropTime).ToString("yyyy-MM-dd HH:mm:ss"))
             );
-        // This can add the message's donation points on top of the honor value that was just
-        // decoded.
-        DecodeLastDonationMessage(data);
+        // The decoded honor already holds the message's donation points, so the message is only stored.
+        _lastDonationMessage = LegionMessage.Generate(data);
         return this;
     }
 
