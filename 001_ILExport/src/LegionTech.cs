@@ -91,6 +91,10 @@ public class LegionTech : BaseConfig<LegionTech, LegionTechFactory>
                 m_properties[i] = StatusProperty.CreateEntity((ushort)idxs[i]);
             }
         }
+        else
+        {
+            m_properties = new StatusProperty[0];
+        }
     }
 
     public bool IsMax()
