@@ -731,7 +731,7 @@ public class LoopListController : TimerComponent, IBeginDragHandler,IDragHandler
             if(supplement > 0)
             {
 
-                for(int i=0;i<supplement-1;i++)
+                for(int i=0;i<supplement;i++)
                 {
 
                     itemsOffset += (m_items[i].GetMyRectTransform().sizeDelta[m_direction.GetHashCode()] + m_spacing) * dir;
