@@ -24,11 +24,12 @@ public class MainSceneEpicButton : CmdComponent
 	{
 		EpicMissionChapter chapter = Player.Instance.EpicMissionMgr.Chapter;
 		bool isComleted = chapter != null && chapter.IsCompleted;
-		// The dot and the text read chapter without a null check, so a chapter must exist whenever
-		// this runs.
-		RedPointEx.Get(this.gameObject, new Vector3(1,1.2f), new Vector3(1,1.2f)).EnablePoint = chapter.HaveRecive();
+		// Without a chapter the dot and the completed mark are hidden, and the chapter text is left
+		// as it is.
+		RedPointEx.Get(this.gameObject, new Vector3(1,1.2f), new Vector3(1,1.2f)).EnablePoint = chapter != null && chapter.HaveRecive();
 		recivedObj.SetActive(isComleted);
-		chapterTxt.text = Language.Trans("##8224",chapter.Sid,Player.Instance.EpicMissionMgr.ChapterCount);
+		if (chapter != null)
+			chapterTxt.text = Language.Trans("##8224",chapter.Sid,Player.Instance.EpicMissionMgr.ChapterCount);
 	}
 
 	public void OnClick()
