@@ -143,7 +143,8 @@ public class MainSceneTaskBar : NetWorkCmdComponent
     {
         if (Mission != null)
         {
-            // Blocks repeated reward requests until the claim animation ends and clears the flag.
+            // Blocks repeated reward requests until the claim animation ends, another mission's
+            // reward arrives or the request is refused, each of which clears the flag.
             if (!requestNew)
             {
                 if (Mission.IsCompleted)
@@ -184,6 +185,7 @@ public class MainSceneTaskBar : NetWorkCmdComponent
             }
             else
             {
+                requestNew = false;
                 UpdateMission(false);
             }
         }
@@ -205,5 +207,9 @@ public class MainSceneTaskBar : NetWorkCmdComponent
     }
     public override void HandlerNetWorkCmd(MyNetRequester requester, INetResponse response)
     {
+        if (requester is RqtReciveMissionAward && requester.Code != 0)
+        {
+            requestNew = false;
+        }
     }
 }
