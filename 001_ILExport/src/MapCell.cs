@@ -264,6 +264,7 @@ public class MapCell : MapDataCell
     {
         // Shows at most one icon per refresh: the first guide buff id, in array order, that the
         // player holds. Both loops then stop.
+        ClearBuffIcons();
         bool isSpecialArea = false;
         int[] guideBuffIds = new int[] { 1000, 1001, 1002, 1003, 1004, 1005, 1006, 1101, 1102, 1103, 1104, 1105, 1006 };
         List<BaseGain> baseGainList = Player.Instance.BaseGainMgr.GetUsefulDatas();
@@ -275,8 +276,8 @@ public class MapCell : MapDataCell
                 {
                     //实例化
                     var buffIconPrefab = ResourceManager.Instance.InstantiateSync<GameObject>("OtherPrefabs/Map/MapCellBuffIcon.prefab", null, false);
-                    // Icons are added under buffIcon and never removed here, so every call that
-                    // finds a match adds one more icon.
+                    // Icons are added under buffIcon; earlier ones are cleared at the start of
+                    // each call.
                     buffIconPrefab.transform.SetParent(buffIcon.transform, false);
                     //图标
                     buffIconPrefab.GetComponent<SpriteRenderer>().sprite =
@@ -290,6 +291,14 @@ public class MapCell : MapDataCell
                 }
             }
             if (isSpecialArea) break;
+        }
+    }
+
+    private void ClearBuffIcons()
+    {
+        for (int i = buffIcon.childCount - 1; i >= 0; i--)
+        {
+            GameObject.Destroy(buffIcon.GetChild(i).gameObject);
         }
     }
 
@@ -552,6 +561,7 @@ public class MapCell : MapDataCell
 
     public override void UpdateData()
     {
+        ClearBuffIcons();
         if (mapData == null)
         {
             // Cleared data hides every overlay and stops the ServerTime listener, so a recycled
@@ -601,6 +611,7 @@ public class MapCell : MapDataCell
         if (playMapFlag != null) playMapFlag.Enable = false;
         if (tagPanel != null) tagPanel.Enable = false;
         this.meshFilter.mesh = null;
+        ClearBuffIcons();
         ProtectiveEffectSwitch(false);
         FireEffectSwitch(false);
         // mapData is cleared before the listener is removed; ServerRunTime's null check covers any
