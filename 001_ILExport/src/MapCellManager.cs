@@ -255,9 +255,10 @@ public class MapCellManager : TimerComponent
     {
         // Only MapDataCell cells with data at their position are replaced; the rest keep their
         // current state.
-        for (int i = 0, count = mapcellArray.Count; i < count; i++)
+        var cells = mapcellArray.ToArray();
+        for (int i = 0, count = cells.Length; i < count; i++)
         {
-            var mapcell = mapcellArray[i];
+            var mapcell = cells[i];
             MapDataBase mapdata = MapDataManager.Instance.GetDataByPosition(mapcell.Gp.X, mapcell.Gp.Y);
             if (mapcell is MapDataCell && mapdata != null)
             {
