@@ -179,6 +179,7 @@ public class MapCellMenuPanel : MonoBehaviour
             case MapEnumManager.MapFunctionEnum.TroopInfo: //兵种详情
                 PlayerRouteMarchData playeRouteData = Player.Instance.RouteGroup.GetRouteManagerByType(RouteDataBase.RouteTypeEnum.MARCH)
                   .GetMarchByPosition(gamePosition.X, gamePosition.Y) as PlayerRouteMarchData;
+                if (playeRouteData == null) break;
                 UIManager.Instance.ShowWindow(WINDOW_DEF.TroopsSettingWindow, TroopsSettingWindow.TYPE_DEFAULT,
                     Player.Instance.BattalionMgr.GetNormalizeTroops(playeRouteData.FormationId));
                 break;
