@@ -98,13 +98,13 @@ public class MapConfig {
         int begionSid = -1;
         int endSid = -1;
 
-        // Group sids lie strictly inside the range, so 201..215 or 301..315; the second range
-        // keeps 200 as its start, so values from 201 to 315 count as one group.
+        // Group sids lie strictly inside the range, so 201..215 or 301..315; each range forms
+        // its own group.
         if (sid > 200 && sid < 216) {
             begionSid = 200;
             endSid = 216;
         } else if (sid > 300 && sid < 316) {
-            begionSid = 200;
+            begionSid = 300;
             endSid = 316;
         }
         if (begionSid > 0 && endSid > 0) {
