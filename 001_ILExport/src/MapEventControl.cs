@@ -177,7 +177,7 @@ public class MapEventControl : SingletonBehaviour<MapEventControl>, ICmdReceiver
     public void OnEndDrag(PointerEventData eventData)
     {
         //双指检测
-        if (Input.touchCount > 1)
+        if (Input.touchCount > 1 && ActiveTouchCount() > 0)
         {
             // If a second finger is still down, dragging stays true. The later single-finger end
             // event is the one that releases it.
@@ -185,6 +185,17 @@ public class MapEventControl : SingletonBehaviour<MapEventControl>, ICmdReceiver
         }
         dragging = false;
         if (EndDragEvent != null) EndDragEvent();
+    }
+
+    private int ActiveTouchCount()
+    {
+        int count = 0;
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            var phase = Input.GetTouch(i).phase;
+            if (phase != TouchPhase.Ended && phase != TouchPhase.Canceled) count++;
+        }
+        return count;
     }
 
     /// <summary>

@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Moved = 1
+        Moved = 1,
+        Ended = 3,
+        Canceled = 4
     }
 
     public struct Touch
