@@ -146,12 +146,16 @@ public class MapLegionTitleItem : CmdComponent
 	public void SetDeBufData(BaseGain g,DeBuffData buf)
 	{
 		this.BaseGain = g;
-		// An ID of 0 means the slot is unassigned: the item keeps its empty look and buff icon,
+		// An ID of 0 means the slot is unassigned: the item shows its empty look and buff icon,
 		// and only BaseGain is stored.
 		if (buf.DeID != 0)
 		{
 			DeBuf = buf;
 			buffIcon.gameObject.SetActive(false);
+		}
+		else
+		{
+			SetDeBufData(g);
 		}
 	}
 
@@ -164,17 +168,25 @@ public class MapLegionTitleItem : CmdComponent
 			// An assigned slot swaps the buff icon for the holder's info panel.
 			buffIcon.gameObject.SetActive(false);
 		}
+		else
+		{
+			SetLegionData(g);
+		}
 	}
 
 	public void SetDeBufData(BaseGain g)
 	{
 		this.BaseGain = g;
+		info.SetActive(false);
+		buffIcon.gameObject.SetActive(true);
 		return;
 	}
 
 	public void SetLegionData(BaseGain g)
 	{
 		this.BaseGain = g;
+		info.SetActive(false);
+		buffIcon.gameObject.SetActive(true);
 		return;
 	}
 

@@ -69,6 +69,11 @@ public class MapLegionTitleWindow : UIWindow
             playerHead.SetData(bufInfo.MarshalHead, bufInfo.MarshalID);
             buffIcon.gameObject.SetActive(false);
         }
+        else
+        {
+            playerHead.gameObject.SetActive(false);
+            buffIcon.gameObject.SetActive(true);
+        }
         
         BufName.text=BaseConfig<BaseGain, BaseGainFactory>.CreateEntity((ushort)idlist[0]).Name;
         // A MarshalID of 0 leaves the nickname blank instead of formatting an empty legion
