@@ -56,13 +56,12 @@ class MapMarchFloatPanel : MonoBehaviour
         if (valueCount > itemList.Count)
         {
             int differ = valueCount - itemList.Count;
-            // Index counts from 0 within this batch, so when items already exist the new indexes
-            // repeat earlier ones.
+            // Index continues from the items that already exist, so each item's index matches its position.
             for (byte i = 0; i < differ; i++)
             {
                 MapMarchMenuItem item = MapMarchMenuItem.Create();
                 item.transform.SetParent(transform, false);
-                item.Index = i;
+                item.Index = (byte)itemList.Count;
                 itemList.Add(item);
                 buttonGroup.AddButton(item);
             }
