@@ -142,12 +142,13 @@ public class MapMarchItem : CmdComponent
             // does not precede it.
             rect.DOAnchorPosX(0, 0.3f);
            
+            MapMarchContentTip tip = item;
             Sequence seq = DOTween.Sequence();       
             seq.Append(item.GetComponent<CanvasGroup>().DOFade(0, 0.3f));     //淡出tip界面
             seq.AppendCallback(()=>
             {
                 
-                Destroy(item.gameObject);
+                if (tip != null) Destroy(tip.gameObject);
                 
                
             });               //回调销毁tip界面防止遮挡点击
@@ -207,8 +208,7 @@ public class MapMarchItem : CmdComponent
             if (MarchTroopsData.TargetType == RouteDataBase.TargetTypeEnum.Player && MacrchBar.Percent == 1)
             {
                
-                // A frame destroyed on an earlier tick is not recreated, so it stays gone once the
-                // march leaves the arrived-at-Base state.
+                // A frame hidden on an earlier tick is shown again once the march arrives at a Base.
                 if (m_iconFrame != null)
                 {
                     m_iconFrame.gameObject.SetActive(true);
@@ -216,7 +216,7 @@ public class MapMarchItem : CmdComponent
             }
             else
             {
-                Destroy(m_iconFrame);
+                if (m_iconFrame != null) m_iconFrame.gameObject.SetActive(false);
             }
         }
     }
