@@ -101,6 +101,7 @@ public class MapMiracleManager
     {
         if (__fix_ByteAttackListData__ != null) { FixerEx.__FixFunction_6__((HotIL.Fixer) __fix_ByteAttackListData__, this, data); return; }
 
+        attackListInfo.Clear();
         byte num = data.ReadUInt8();
         for (int i = 0; i < num; i++)
         {

@@ -57,8 +57,11 @@ public class MapMiracleSetDeBuffWindow : UIPrompt
             case CMDDef.Map_GetAttackList:
                 List<MapSetDeBuffListData> list = MapMiracleManager.Instance.GetAttackListInfo();
 
-                // Each attack-list message appends rows. Old rows are not removed, so a repeated
-                // message shows duplicates.
+                // Each attack-list message replaces the rows: the old ones are removed first.
+                foreach (MapMiracleSetDeffItem old in scroll.content.GetComponentsInChildren<MapMiracleSetDeffItem>())
+                {
+                    if (old != item_t) Destroy(old.gameObject);
+                }
                 foreach (MapSetDeBuffListData data in list)
                 {
                     MapMiracleSetDeffItem item =  UnityEngine.Object.Instantiate<MapMiracleSetDeffItem>(item_t, scroll.content.transform, false);
