@@ -62,8 +62,8 @@ public class MapMiracleRankWindow : UIWindow
     /// <param name="f"></param>
     private void Check(float f)
     {
-        // Runs every 1.5 s from Start. Once armed, canRefresh is never cleared here, so each tick
-        // asks again unless Refreshing is set.
+        // Runs every 1.5 s from Start. Once armed, canRefresh is cleared after one request, so a
+        // single pull asks once.
         if (canRefresh)
         {
             if (!Refreshing)
@@ -72,6 +72,7 @@ public class MapMiracleRankWindow : UIWindow
                 // only the low 8 bits, so 255 rows request 0.
                 count = (byte)(ScrollView.content.childCount + 1);
                 new NetMapMiracleGetRank((byte)sid, count).Exec();
+                canRefresh = false;
             }
         }
     }
