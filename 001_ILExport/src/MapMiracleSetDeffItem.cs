@@ -60,11 +60,11 @@ public class MapMiracleSetDeffItem : MonoBehaviour
         if (data != null)
         {
             // The loop runs once per attack-list entry but indexes the first buff entry's DeBuff
-            // list with the same index, so both lists are expected to line up in length.
+            // list with the same index, skipping indices past the end of the DeBuff list.
             List<MapSetDeBuffListData> allData = MapMiracleManager.Instance.GetAttackListInfo();
             for (int i = 0; i < allData.Count; i++)
             {
-                if (MapMiracleManager.Instance.GetMiracleBuffInfo()[0].DeBuff.Count != 0)
+                if (i < MapMiracleManager.Instance.GetMiracleBuffInfo()[0].DeBuff.Count)
                 {
                     if (MapMiracleManager.Instance.GetMiracleBuffInfo()[0].DeBuff[i].DeID == data.RankPlayerId)
                     {
