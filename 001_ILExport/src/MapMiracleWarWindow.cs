@@ -73,11 +73,16 @@ public class MapMiracleWarWindow : UIWindow
     }
 
     /// <summary>
-    /// Rows are appended without clearing earlier ones, so each call after the first adds another
-    /// full copy of the log.
+    /// Earlier rows are removed before the current log is added, so each call shows one copy of
+    /// the log.
     /// </summary>
     private void UpdateWarInfo()
     {
+        foreach (var old in miracleList)
+        {
+            Destroy(old.gameObject);
+        }
+        miracleList.Clear();
         bool a = true;
         foreach (var item in MapMiracleManager.Instance.GetWarInfo())
         {
@@ -88,6 +93,7 @@ public class MapMiracleWarWindow : UIWindow
             a = !a;
             miracleList.Add(miracleWarItem);
         }
+        warTip.gameObject.SetActive(false);
         if (MapMiracleManager.Instance.GetWarInfo().Count == 0)
         {
                  warTip.gameObject.SetActive(true);            
