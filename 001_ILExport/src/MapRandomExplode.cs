@@ -32,7 +32,10 @@ public class MapRandomExplode : TimerComponent
         }
         currentCount = 0;
         RandomRectRun(0);
-        timeSid = UpdateTime(0.5f, RandomRectRun, true);
+        if (currentCount < count)
+        {
+            timeSid = UpdateTime(0.5f, RandomRectRun, true);
+        }
     }
 
     void Stop()
