@@ -63,14 +63,14 @@ public class MapSpecialCellDisplayDefensePointTag : CmdComponent
         return data.TargetId;
     }
     /// <summary>
-    /// Ticks the countdown once for each cell in the manager whose TargetId matches id.
+    /// Ticks the countdown once for each cell in the manager whose TargetId matches id, when id is this tag's own.
     /// </summary>
     public void UpdateCellTagState(ushort id)
     {
         var dic = SingletonBehaviour<MapSpecialManager>.Instance.GetSpecicalCellDic();
         foreach (var item in dic.Values)
         {
-            if (item.Data.TargetId == id)
+            if (item.Data.TargetId == id && data.TargetId == id)
             {
                 UpdateNextTime();
             }
