@@ -64,7 +64,7 @@ public class MapTeamCollectionWindow : UIWindow
             {
                 topToggle = toggle;
             }
-            else
+            else if (topToggle != toggle)
             {
                 // Setting isOn false re-enters this method with false, which changes nothing.
                 topToggle.isOn = false;
