@@ -169,7 +169,8 @@ public class MapUiBottomView : CmdComponent
                 if (mapWorldBossQuickSign != null)
                 {
                     mapWorldBossQuickSign.gameObject.SetActive(true);
-                    // Each open-boss refresh adds another listener to the button.
+                    // Each open-boss refresh replaces the button's runtime listener.
+                    mapWorldBossQuickSign.onClick.RemoveAllListeners();
                     mapWorldBossQuickSign.onClick.AddListener(() => {
                         MapWorldBossWindow.ShowWorldBoosWindow(item.Sid, item.TypeSid);
                     });
