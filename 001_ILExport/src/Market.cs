@@ -6,6 +6,7 @@ public class Market
 
     private List<Goods> m_goodslist = new List<Goods>();
     private List<Goods> m_discountGoods = new List<Goods>();
+    private bool m_goodsReceived = false;
     /// <summary>
     /// 刷新次数
     /// </summary>
@@ -41,11 +42,11 @@ public class Market
     /// </summary>
     public Goods GetGoods(ushort propSid)
     {
-        if (this.m_goodslist.Count == 0)
+        if (!this.m_goodsReceived)
         {
 
-            // An empty cache triggers a server request and gives null this time; every call while
-            // still empty sends another request.
+            // A list not yet received triggers a server request and gives null this time; every
+            // call until it arrives sends another request.
             RqtMarket rqt = new RqtMarket();
             rqt.Exec();
             return null;
@@ -66,7 +67,7 @@ public class Market
     /// </summary>
     public List<Goods> GetGoodsList(ushort propSid)
     {
-        if (this.m_goodslist.Count == 0)
+        if (!this.m_goodsReceived)
         {
           
             RqtMarket rqt = new RqtMarket();
@@ -97,9 +98,9 @@ public class Market
     {
         if (gourpType == 0)
         {
-            // A discount list whose refresh time has passed counts as stale and is fetched again,
-            // even when it is not empty.
-            if (m_discountGoods.Count == 0 || RefreshUTC <= ServerDateSync.Instance.ServerUTC)
+            // A discount list not yet received, or whose refresh time has passed, is fetched
+            // again; an empty list received before that time is kept.
+            if (RefreshUTC <= ServerDateSync.Instance.ServerUTC)
             {
                 RqtDiscountMarket rqt = new RqtDiscountMarket();
                 rqt.Exec();
@@ -112,7 +113,7 @@ public class Market
         }
         else
         {
-            if (this.m_goodslist.Count == 0)
+            if (!this.m_goodsReceived)
             {
               
                 RqtMarket rqt = new RqtMarket();
@@ -138,6 +139,8 @@ public class Market
     {
         this.m_goodslist.Clear();
         this.m_discountGoods.Clear();
+        this.m_goodsReceived = false;
+        this.RefreshUTC = 0;
     }
 
     public void BytesReadDiscountGoods(ByteArray data)
@@ -164,6 +167,7 @@ public class Market
     {
         int count = data.ReadInt16();
         this.m_goodslist.Clear();
+        this.m_goodsReceived = true;
         this.m_goodslist.Capacity = count;
         for (int i = 0; i < count; i++)
         {
