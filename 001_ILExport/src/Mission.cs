@@ -433,7 +433,7 @@ public class Mission : BaseConfig<Mission, MissionFactory>
 	{
 		if (__fix_CreateEpicMission__ != null)
 			return (Mission)HotIL.Generated.FixerEx.__FixFunction_91__((HotIL.Fixer)__fix_CreateEpicMission__, sid);
-		return (EpicMissionFactory.Instance.GetSample(sid) as Mission).Init(TYPE_EPIC);
+		return (EpicMissionFactory.Instance.GetSample(sid).Clone() as Mission).Init(TYPE_EPIC);
 	}
 
 	/// <summary>
