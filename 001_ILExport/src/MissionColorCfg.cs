@@ -34,8 +34,8 @@ public class MissionColorCfg
             byte g = (byte)(status >> 8 & 255);
             byte r = (byte)(status >> 16 & 255);
             byte a = (byte)(status >> 24 & 255);
-            // Color32's constructor takes r,g,b,a, so the bytes are passed as a,r,g,b here.
-            colors[i] = new Color32(a, r, g, b);
+            // Color32's constructor takes r,g,b,a, so the bytes are passed in that order here.
+            colors[i] = new Color32(r, g, b, a);
         }
     }
 }
