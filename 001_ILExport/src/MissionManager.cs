@@ -300,6 +300,11 @@ public class MissionManager : ICmdReceiver
     {
         ushort sid = data.ReadUInt16();   // 任务ID
         Mission mission = BaseConfig<Mission, MissionFactory>.CreateEntity(sid);
+        if (mission == null)
+        {
+            Debug.LogErrorFormat("不存在的任务sid = {0}", sid);
+            return;
+        }
         // The freshly parsed entity replaces the stored one, but only when that sid is already
         // tracked.
         mission.ReadByte(data, true);
