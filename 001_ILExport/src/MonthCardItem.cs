@@ -136,7 +136,7 @@ public class MonthCardItem : MonoBehaviour
     void OnClickRecived()
     {
         // Disabled and grayed straight away so repeated taps can't send the claim request twice;
-        // nothing here turns it back on.
+        // a refused claim makes the panel draw its rows again.
         m_recivedBtn.interactable = false;
         m_recivedBtn.SetGray(true, true);
         new RqtGetMonthCard(target.Sid).Exec();

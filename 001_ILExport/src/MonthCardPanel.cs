@@ -64,7 +64,9 @@ public class MonthCardPanel : CommonActivityPanel
     public override void HandlerNetWorkCmd(MyNetRequester requester, INetResponse response)
     {
         base.HandlerNetWorkCmd(requester, response);
-
+        // A refused claim leaves its row's button disabled, so the rows are drawn again.
+        if (requester is RqtGetMonthCard && requester.Code != 0)
+            UpdateDisplay();
     }
 
     public static MonthCardPanel Create()
