@@ -230,6 +230,11 @@ public class MysteryPokerWindow : UIWindow
                 poker.GetComponent<Clickable>().OnClick.AddListener(() => OnClickItem(poker.GetPokerID(), poker, freeCoin > 0));
             }
 
+            foreach (var drawn in specialPokerList)
+            {
+                if (drawn.GetPokerStatus()) HandlerFreeCoin(drawn);
+            }
+
             // Runs after each tier is built, passing that tier's last card, so prices are reset
             // for the cards not yet drawn.
             HandlerPoker(pokerList[pokerList.Count - 1]);
