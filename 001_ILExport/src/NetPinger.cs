@@ -29,6 +29,7 @@ public class NetPinger : ICmdReceiver
         this.RegistCmd(MyNetConnection.CmdNetworkConnected);
         this.RegistCmd(MyNetConnection.CmdNetworkReconnected);
         this.RegistCmd(MyNetConnection.CmdNetworkDisconnected);
+        this.RegistCmd("cmd_network");
     }
 
     /// <summary>
