@@ -187,8 +187,8 @@ public class NoobGrowUp:ActivityType
                 // throws.
                 targetDict[data.ReadUInt8()].SetState(ActivityItemState.Recived);
             }
-            // Sets every target from Buy and the level, which also overwrites the Recived states
-            // just read.
+            // Sets every target not yet claimed from Buy and the level; the Recived states just
+            // read are kept.
             UpdateState();
         }
         return this;
@@ -198,8 +198,9 @@ public class NoobGrowUp:ActivityType
     {
         foreach(var t in targetDict.Values)
         {
-            // Claimable once bought and Value has reached the target's level; otherwise it falls
-            // back to NoRecived.
+            // Claimed targets keep their state (SetState leaves a Recived target alone). Others
+            // are claimable once bought and Value has reached the target's level; otherwise they
+            // fall back to NoRecived.
             t.SetState((Buy && Value >= t.target)?ActivityItemState.CanRecived:ActivityItemState.NoRecived);
         }
     }
