@@ -18,7 +18,7 @@ public class NormalizeTroops : BaseTroops
     /// </summary>
     public const int Main_Leader = 0;                 // 部队编排：武将1 位置 0  主将 
     public const int Sub_Leader_1 = 1;                // 部队编排：武将2  位置1  副将 
-    public const int Sub_Leader_2 = 1;                // 部队编排：武将3  位置2  副将 
+    public const int Sub_Leader_2 = 2;                // 部队编排：武将3  位置2  副将 
 
 
     private ushort[] m_heroSids;                                              // 当前部队设置上将雷和副将id 如果当前未上阵id为零
@@ -571,7 +571,7 @@ public class NormalizeTroops : BaseTroops
 
         }
 
-        decimal gather = (decimal)GatherSum / (decimal)count;
+        decimal gather = count == 0 ? decimal.Zero : (decimal)GatherSum / (decimal)count;
         StatusPropertyCollect heroProp = Player.Instance.Property + GetAllStatusProperty();
         decimal rate = decimal.One + heroProp.GetValue(StatusPropertyType.FarmSpeedUp) + heroProp.GetValue(StatusPropertyType.FarmAndCapacityUp) + addValue;
         gather *= rate;
@@ -589,6 +589,7 @@ public class NormalizeTroops : BaseTroops
         Vector2 v2 = new Vector2((float)(Player.Instance.WorldX - data.X), (float)(Player.Instance.WorldY - data.Y));
         int dis = (int)(v2.magnitude * 1000);
         int ms = GetMarchingSpeed(data.DataType == MapDataBase.MapDataType.NPC);
+        if (ms == 0) return 0;
         // NPC targets use the PVE-boosted speed times 2.5; e.g. a speed of 100 gives 5000 / 100 =
         // 50 for a player target and 5000 / 250 = 20 for an NPC.
         return dis / (int)(ms * (data.DataType == MapDataBase.MapDataType.NPC ? 2.5f : 1f));
