@@ -161,13 +161,13 @@ public class PageController : MonoBehaviour, IBeginDragHandler, IEndDragHandler 
         }
         index = index < 0 ? 0 : index;
         // The index is clamped to the last existing index, so inserting at Count places the page
-        // before the current last page. With no pages, the clamp gives -1.
-        index = index > m_pages.Count - 1 ? m_pages.Count - 1 : index;
+        // before the current last page. With no pages, the clamp gives 0.
+        index = index > m_pages.Count - 1 ? Math.Max(m_pages.Count - 1, 0) : index;
         var rectChild = CreatePage(child);
         m_pages.Insert(index, child);
         // Inserting at or before the current page shifts the current page one index right, keeping
         // the same page displayed.
-        CurrentPage = index <= m_currentIndex ? m_currentIndex +1 : m_currentIndex;
+        CurrentPage = index <= m_currentIndex && m_pages.Count > 1 ? m_currentIndex +1 : m_currentIndex;
         UpdateAlign(index);
         UpdatePageVisible();
     }
@@ -190,9 +190,10 @@ public class PageController : MonoBehaviour, IBeginDragHandler, IEndDragHandler 
         rectChild.parent.SetParent(null);
         GameObject.Destroy(rectChild.parent.gameObject);
         CurrentPage = index < m_currentIndex ? m_currentIndex - 1 : m_currentIndex;
-        // Clamping after removal keeps the index in range. With no pages left it becomes -1.
-        CurrentPage = m_currentIndex > m_pages.Count - 1 ? m_pages.Count - 1 : m_currentIndex;
+        // Clamping after removal keeps the index in range. With no pages left it becomes 0.
+        CurrentPage = m_currentIndex > m_pages.Count - 1 ? Math.Max(m_pages.Count - 1, 0) : m_currentIndex;
         UpdateAlign(index);
+        UpdatePageVisible();
     }
 
     public void RemovePage(RectTransform child)
