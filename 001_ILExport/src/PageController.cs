@@ -397,6 +397,7 @@ public class PageController : MonoBehaviour, IBeginDragHandler, IEndDragHandler 
             return;
         }
         m_isDrag = false;
+        m_startMove = false;
         var nowHorizontal = m_scroll.horizontalNormalizedPosition;
         var distance = (nowHorizontal - m_startHorizontal);
         var targetDistance = 1.0f / (m_pages.Count - 1);

@@ -204,7 +204,7 @@ public class PageLoopController : MonoBehaviour, IBeginDragHandler, IEndDragHand
         index = index < 0 ? 0 : index;
         // The index is clamped to the last existing slot, so an insert can never append at the
         // end; the AddPage overload without an index does that.
-        index = index > m_pages.Count - 1 ? m_pages.Count - 1 : index;
+        index = index > m_pages.Count - 1 ? Math.Max(m_pages.Count - 1, 0) : index;
 
         RectTransform page = CreatePage(child);
         m_pages.Insert(index, child);
@@ -236,6 +236,7 @@ public class PageLoopController : MonoBehaviour, IBeginDragHandler, IEndDragHand
         // remain it becomes -1.
         CurrentPage = m_currentIndex > m_pages.Count - 1 ? m_pages.Count - 1 : m_currentIndex;
         UpdateAlign(index);
+        UpdatePageVisible();
     }
 
     /// <summary>
@@ -290,7 +291,7 @@ public class PageLoopController : MonoBehaviour, IBeginDragHandler, IEndDragHand
         if (index == m_currentIndex)
             return;
         CurrentPage = index;
-        UpdateAlign(index);
+        UpdateAlign();
     }
 
     /// <summary>
@@ -565,6 +566,7 @@ public class PageLoopController : MonoBehaviour, IBeginDragHandler, IEndDragHand
         if (m_isDrag)
         {
             m_isDrag = false;
+            m_startMove = false;
             float targetHorizontal = m_scroll.horizontalNormalizedPosition;
 
             float deltaPos = targetHorizontal - m_startHorizontal;
