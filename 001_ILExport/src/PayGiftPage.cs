@@ -67,17 +67,16 @@ public class PayGiftPage : CmdComponent
     void InitData()
     {
         // Expects model.Price to be a currency prefix followed by a number, for example "$9.99":
-        // idx points at the 9, the prefix is "$" and the amount is 9.99.
+        // idx points at the 9 and the prefix is "$"; the amount, 9.99, is the model's PriceAmount.
         banner_Image.sprite = ResourceManager.Instance.GetAsset<Sprite>(data.BannerImage);
         title_Text.text = Language.Trans("##" + data.Title);
         percent_Text.text = data.Discount + "%";
         detailed_Text.text = Language.Trans("##" + data.Content);
         PayModel model = Player.Instance.PayGroup.GetModelById(data.PayId);
         int idx = StringFormat.IndexOfFirstNumber(model.Price);
-        string strOld = model.Price.Substring(idx, model.Price.Length - idx);
-        // float.Parse uses the current culture, so the decimal separator must match it, or this
-        // throws.
-        float floatOld = float.Parse(strOld);
+        // The amount is taken as a number, not parsed from the price text, whose decimal
+        // separator follows the culture it was written in.
+        float floatOld = (float)model.PriceAmount;
         string icon = model.Price.Substring(0, idx);
         // The crossed-out price is the current price times Discount/100. For example, 9.99 at
         // Discount 500 shows 49.95.
@@ -180,6 +179,9 @@ public class PayGiftPage : CmdComponent
     void UpdatePayCount()
     {
         string str = string.Empty;
+        currentlyPriceBtn.enabled = true;
+        currentlyPriceBtn.SetGray(false, true);
+        currentlyPriceBtn_Img.raycastTarget = true;
         // Only the first positive limit is shown, checked in this order: lifelong, then total,
         // then daily. When all are 0, buying is turned off.
         if (data.LifeLongLimit > 0)
@@ -200,8 +202,8 @@ public class PayGiftPage : CmdComponent
         else
         {
             str = Language.Trans("##3185");
-            // Nothing in this method turns the button back on. Once all limits reach 0, the button
-            // stays disabled even if the data is set again.
+            // Once all limits reach 0, the button is disabled until the data is set again with a
+            // positive limit.
             currentlyPriceBtn.enabled = false;
             currentlyPriceBtn.SetGray(true, true);
             currentlyPriceBtn_Img.raycastTarget = false;
