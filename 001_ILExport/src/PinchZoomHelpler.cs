@@ -294,12 +294,12 @@ public class PinchZoomHelpler : CmdComponent
         }
         else if (cmd == "UI_ShowWindow")
         {
-            // Closing a window re-enables zooming even if the guide counter is still nonzero.
+            // Closing a window re-enables zooming only when the guide counter is zero.
             _pinchZoom.enabled = false;
         }
         else if (cmd == "UI_CloseWindow")
         {
-            _pinchZoom.enabled = true;
+            _pinchZoom.enabled = enbaleScroll == 0;
             UpdatePinchZoomViewPort();
         }
         else if (cmd == "NewGuide_Disabled_Scroll")
