@@ -115,7 +115,8 @@ public class PlayerInfoView: NetWorkCmdComponent
         if (vipMgr.IsActiving())
         {
             _vipSurplusTime.text =Number2StringUtils.Number2Time_Ex(player.VIPMgr.GetRemainTime());
-            // Per-tick ServerTime updates are only subscribed while VIP is active.
+            // Per-tick ServerTime updates are subscribed once VIP is active; ticks after it ends
+            // are ignored.
             this.RegistCmd("ServerTime", false);
         }
         else
@@ -210,7 +211,7 @@ public class PlayerInfoView: NetWorkCmdComponent
         else if (cmd == "Add_ActionPoint") {
             UpdateState();
         }
-        else if (cmd == "ServerTime") {
+        else if (cmd == "ServerTime" && player.VIPMgr.IsActiving()) {
             // Refreshes the remaining VIP time each server tick.
             _vipSurplusTime.text =Number2StringUtils.Number2Time_Ex(player.VIPMgr.GetRemainTime());
         }
@@ -222,6 +223,7 @@ public class PlayerInfoView: NetWorkCmdComponent
         }
         else if (cmd == "VIP_DISABLE" || cmd == "VIP_ACTIVING")
         {
+            HandlerVipDisplay();
             UpdateVipIcon();
         }
     }
