@@ -33,9 +33,10 @@ public class PlayerRouteDataBase : RouteDataBase
     {
         // Wire order: status, end time, full trip time, speed.
         status = (StatusEnum)(sbyte)data.ReadUInt8();
-        UpdateEndTime(data.ReadInt32());
+        int endTime = data.ReadInt32();
         this.initNeedTime = data.ReadInt32();
         SetSpeed(data.ReadUInt16());
+        UpdateEndTime(endTime);
     }
 
     /// <summary>

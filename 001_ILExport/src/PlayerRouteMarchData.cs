@@ -96,7 +96,7 @@ public class PlayerRouteMarchData : PlayerRouteDataBase
         // members.
         status = (StatusEnum)(sbyte)data.ReadUInt8();
         // End time is held until speed and resources are read, so UpdateEndTime runs after
-        // SetSpeed, in contrast to the base class order.
+        // SetSpeed, as in the base class.
         int endTime = data.ReadInt32();
         this.initNeedTime = data.ReadInt32();
         SetSpeed(data.ReadUInt16());
