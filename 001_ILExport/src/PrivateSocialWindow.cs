@@ -16,6 +16,7 @@ public class PrivateSocialWindow : UIWindow
 
     SocialMailUnit m_smu = null;
     SocialMail m_lastMail = null;
+    Vector2 m_scrollOffsetMin;
 
     protected override void Awake()
     {
@@ -29,6 +30,8 @@ public class PrivateSocialWindow : UIWindow
 
         //按钮事件
         backButton.onClick.AddListener(Close);
+
+        m_scrollOffsetMin = (m_scroll.transform as RectTransform).offsetMin;
     }
 
     public void UpdateDisplay()
@@ -42,6 +45,11 @@ public class PrivateSocialWindow : UIWindow
         {
             m_inputField.transform.parent.gameObject.SetActive(false);
             (m_scroll.transform as RectTransform).offsetMin = new Vector2(0, 5);
+        }
+        else
+        {
+            m_inputField.transform.parent.gameObject.SetActive(true);
+            (m_scroll.transform as RectTransform).offsetMin = m_scrollOffsetMin;
         }
 
         var mails = m_smu.GetMails();
