@@ -104,6 +104,8 @@ public class PropBuyOrUseWindow : UIWindow, IPointerClickHandler
         if(prop.Count > 0)
         {
             btn_text.text =Language.Trans("##8216");
+            buy_btn.interactable = true;
+            buy_btn.SetGray(false);
             buy_btn.GetComponent<UIImage>().sprite = ResourceManager.Instance.GetAsset<Sprite>("pb_btn_001");
             price_obj.SetActive(false);
         }
