@@ -25,10 +25,13 @@ public class RankAwardGroup : MonoBehaviour,ILoopIItem
 
     void UpdateDisplay()
     {
+        for (int i = content.childCount - 1; i >= 0; i--)
+        {
+            Destroy(content.GetChild(i).gameObject);
+        }
         if (RankAwardData != null)
         {
-            // Children are only added, never cleared, so setting the data again appends another
-            // title and rows.
+            // Existing children are cleared above, so setting the data again rebuilds the title and rows.
             RankAwardTitleItem.Create(content, RankAwardData);
             var tempAwardList = RankAwardData.Award.GetAllAward();
             RectTransform rect = transform as RectTransform;
