@@ -157,6 +157,7 @@ public class RankData:IRankData
         {
             Id = data.ReadInt32();
             Type = type;
+            IsPersonal = (type & 1) == 1;
             // An odd type sends a head string and an even type sends an Int32 flag, so the wrong
             // branch would misread every byte after it.
             if ((type & 1) == 1)
