@@ -132,6 +132,7 @@ public class RankItem : MonoBehaviour, ILoopIItem
         else
         {
             rankIcon.gameObject.SetActive(false);
+            rankTxt.gameObject.SetActive(true);
             if (rank <= 100)
             {
                 rankTxt.text = Number2Emoji(rank);
@@ -173,12 +174,14 @@ public class RankItem : MonoBehaviour, ILoopIItem
         if (RankData.Rank < 4)
         {
             rankTxt.gameObject.SetActive(false);
+            rankIcon.gameObject.SetActive(true);
             rankIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(string.Concat(iconName, RankData.Rank));
             nameTxt.text = Player.Instance.Name;
         }
         else
         {
             rankIcon.gameObject.SetActive(false);
+            rankTxt.gameObject.SetActive(true);
             rankTxt.text = Number2Emoji(RankData.Rank);
         }
     }
