@@ -76,11 +76,11 @@ public class RankPopItem : MonoBehaviour, ILoopIItem {
 	}
 
 	/// <summary>
-	/// Ranks below 4 use a medal sprite named by suffix, e.g. rank 2 loads "pb_rank_02"; higher
+	/// Ranks 1 to 3 use a medal sprite named by suffix, e.g. rank 2 loads "pb_rank_02"; other
 	/// ranks show the number text.
 	/// </summary>
 	private void SetRank(int rank) {
-		if (rank < 4) {
+		if (rank > 0 && rank < 4) {
 			this.rankIcon.gameObject.SetActive(true);
 			this.rankTxt.gameObject.SetActive(false);
 
