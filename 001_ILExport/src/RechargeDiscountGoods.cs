@@ -48,7 +48,7 @@ public class RechargeDiscountGoods : Goods
     }
     public int GetDiscountPrice()
     {
-        return Price / (Discount / 10);
+        return (int)((long)Price * 10 / Discount);
     }
 
     public void SetBuyCount(int count)
