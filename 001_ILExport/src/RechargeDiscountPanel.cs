@@ -117,12 +117,14 @@ public class RechargeDiscountPanel : CommonActivityPanel {
         // Countdown is the activity end minus current server UTC, formatted as a duration.
         timeCountDown.text = Language.Trans("##8711", Number2StringUtils.Number2Time_Ex(data.GetCountDown() - ServerDateSync.Instance.ServerUTC));
         List<List<RechargeDiscountGoods>> allGoods = data.GetDiscountGoodsList();
+        ClearGoods(lowerGood);
+        ClearGoods(intermediateGood);
+        ClearGoods(seniorGood);
         // The cue text and tip are rewritten for each good, so each tier ends up showing the
         // values of its last good.
         foreach (RechargeDiscountGoods lowergood in allGoods[0])
         {
-            // Items are created without clearing the containers, so a repeated refresh appends
-            // another set of goods.
+            // The containers are cleared above, so a repeated refresh rebuilds the goods.
             DiscountPropItem.Create(lowerGood, isLeft, lowergood);
             // Cent is divided by 100 to show currency units, e.g. 3000 cents becomes 30.
             lowerGoodCue.text = Language.Trans("##10659", data.GetNeedCent(), lowergood.Cent / 100f);
@@ -142,6 +144,14 @@ public class RechargeDiscountPanel : CommonActivityPanel {
             seniorGoodCue.text = Language.Trans("##10659", data.GetNeedCent(), seniorgood.Cent / 100f);
             InitGoodsTip(seniorgood.Cent / 100f, data.GetNeedCent(), 2);
             isLeft = !isLeft;
+        }
+    }
+
+    private void ClearGoods(Transform container)
+    {
+        for (int i = container.childCount - 1; i >= 0; i--)
+        {
+            Destroy(container.GetChild(i).gameObject);
         }
     }
 
