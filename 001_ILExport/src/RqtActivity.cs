@@ -23,6 +23,10 @@ public class RqtGetTotalRecharge : MyNetRequester
         // The base decode sets _code and must run before any payload read, since every requester
         // below branches on it.
         base.Decode(data);
+        if (_code != 0)
+        {
+            return null;
+        }
         // The leading boolean marks whether activity data follows; when false nothing more is read
         // and no activity is added.
         if (data.ReadBoolean())

@@ -18,7 +18,11 @@ public class RqtGetDayRecharge : MyNetRequester
     protected override INetResponse Decode(ByteArray data)
     {
         base.Decode(data);
-        // This flag is read straight after the base decode, without checking _code. When true, the
+        if (_code != 0)
+        {
+            return null;
+        }
+        // This flag is read after the base decode once _code shows success. When true, the
         // activity is rebuilt from the remaining bytes.
         if (data.ReadBoolean())
         {
