@@ -133,17 +133,17 @@ public class ScoutMailWindow : UIWindow
                     }
                     Hero hero = BaseConfig<Hero, HeroFactory>.CreateEntity(leaders[i * 3]);
                     hero.QualityLevel = (byte)leaders[i * 3 + 1];
-                    // Name and stars come from the first leader, so a zero id in the first slot
-                    // would leave display null.
+                    // Name and stars come from the first leader; a zero id in the first slot
+                    // leaves display null, and the name blank with no stars.
                     if (i == 0) display = hero;
                     m_heroHeads[i].Hero = hero;
                 }
 
-                m_heroNameTxt.text = display.Name;
+                m_heroNameTxt.text = display != null ? display.Name : string.Empty;
                 // Five star images are assumed, one for each rating step.
                 for (int i = 0; i < 5; i++)
                 {
-                    stars[i].gameObject.SetActive(i < display.t_Rating);
+                    stars[i].gameObject.SetActive(display != null && i < display.t_Rating);
                 }
             }
             if(m_mail.Level > 1)
