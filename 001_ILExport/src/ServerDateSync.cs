@@ -125,11 +125,11 @@ public class ServerDateSync
         int timeDif = nowUTC - timeStamp;
         // Ticks arrive every 0.3s, so sub-second gaps are skipped and timeStamp is left unchanged
         // until a full second accumulates.
-        if (timeDif < 1)
+        if (timeDif == 0)
         {
             return;
         }
-        else if (timeDif >= 10)
+        else if (timeDif >= 10 || timeDif < 0)
         {
             //时间差过大，很可能玩家切换了当前时区，需要重新获取服务器时间与本地的时间同步
             StopSync();
