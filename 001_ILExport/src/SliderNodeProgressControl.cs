@@ -37,13 +37,14 @@ public class SliderNodeProgressControl : MonoBehaviour {
 
     private void UpdateSliderNode(bool equidistance)
     {
+        this.equidistance = equidistance;
         if (datas == null || datas.Length == 0)
             return;
         for (int i = 0; i < datas.Length; i++)
         {
             SliderNodeItem item;
             // Existing markers are reused; when the array gets shorter, the extra markers are
-            // kept.
+            // destroyed.
             if (i < nodeItems.Count)
             {
                 item = nodeItems[i];
@@ -67,6 +68,11 @@ public class SliderNodeProgressControl : MonoBehaviour {
                 (item.transform as RectTransform).anchoredPosition = new Vector2(barWidth * percent, 0);
             }
             item.transform.SetParent(transform, false);
+        }
+        for (int i = nodeItems.Count - 1; i >= datas.Length; i--)
+        {
+            Destroy(nodeItems[i].gameObject);
+            nodeItems.RemoveAt(i);
         }
     }
 
