@@ -171,9 +171,6 @@ public class SocialMailListWindow : UIWindow
     {
         base.HandlerCmd(cmd, args);
 
-        // Every command causes a full redraw first, before the per-command handling below.
-        UpdateDisplay();
-
         if (cmd == CMDDef.Mail_UnitDelete)
         {
             // For Mail_UnitDelete the deleted list is the second argument, unlike Mail_Delete in
@@ -202,6 +199,7 @@ public class SocialMailListWindow : UIWindow
         }
         else if (cmd == CMDDef.Mail_GroupAdd)//如果出现插入的情况，一定只有1条
         {
+            m_noMessageTxt.text = "";
             m_scrollView.AppendDatas(args[0] as MailUnit,true, true);
             UpdateItemSelectDisplay();
         }
