@@ -384,7 +384,7 @@ public class Soldier : BaseConfig<Soldier, SoldierFactory>, IDataDisplayIcon
     public decimal FinalCrits(StatusPropertyCollect property = null)
     {
         property = property ?? Player.Instance.Property;
-        decimal up = 1 + property.GetValue(StatusPropertyType.CritsUp);
+        decimal up = property.GetValue(StatusPropertyType.CritsUp);
         switch (type)
         {
             case Bubing:
