@@ -295,10 +295,12 @@ public class SoldierTrainingView : CmdComponent
 				m_countTxt.text = count.ToString();
 			}
 
-			// Values below 1 reset the text but leave the slider and count untouched.
+			// Values below 1 reset the text, the slider and the count to 1.
 			if(count < 1)
 			{
 				m_countTxt.text = 1.ToString();
+				m_slider.value = 0f;
+				SliderChangedHandler(0f);
 				return;
 			}
 			else
