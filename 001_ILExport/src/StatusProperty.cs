@@ -219,8 +219,7 @@ public class StatusProperty : BaseConfig<StatusProperty, StatusPropertyFactory>
     }
 
     /// <summary>
-    /// Returns a new collection, but the constructor seeds a's type with 0, so only b's value is
-    /// counted.
+    /// Returns a new collection that holds both a's and b's values.
     /// </summary>
     public static StatusPropertyCollect operator +(StatusProperty a, StatusProperty b)
     {

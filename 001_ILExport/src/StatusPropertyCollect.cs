@@ -15,13 +15,13 @@ public class StatusPropertyCollect
         collects = new Dictionary<StatusPropertyType, int>();
     }
     /// <summary>
-    /// Seeds only the key with 0, not sp's value, so operator + on two properties counts only the
-    /// second one's value.
+    /// Seeds the collection with sp's type and value, so operator + on two properties counts both
+    /// values.
     /// </summary>
     public StatusPropertyCollect(StatusProperty sp)
     {
         collects = new Dictionary<StatusPropertyType, int>();
-        collects.Add(sp.Type, 0);
+        collects.Add(sp.Type, sp.Value);
     }
     public void Add(StatusProperty sp)
     {
