@@ -183,9 +183,9 @@ public class TechnologyUpgradingManager : ICmdReceiver
             int hasTime = pr.Count * pr.value;//加速道具时间
             if (hasTime > diff)//时间加速道具足够
             {
-                // The extra 0.5 can add one more item when the shortfall divides exactly, e.g.
-                // diff 3600 with value 3600 gives 2.
-                int needC = Mathf.CeilToInt((float)diff / (float)pr.value + 0.5f);
+                // Rounds up to whole items, e.g.
+                // diff 3600 with value 3600 gives 1.
+                int needC = Mathf.CeilToInt((float)diff / (float)pr.value);
                 UIManager.Instance.ShowWindow(WINDOW_DEF.PropUsingWindow, PropUsingWindow.Use, pr, needC,
                     Language.Trans("##1251", needC, pr.Name));
             }
