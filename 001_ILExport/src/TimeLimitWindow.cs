@@ -118,7 +118,12 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
 		//1.刷新列表
         UIUtils.ClearAll(bottom_Panel);
         // refreshTime becomes the smallest Time in the list, e.g. times 500, 300, 800 give 300. An
-        // empty list fails here, before anything is cleared from the banners.
+        // empty list has no time to ask again at, so isRequest stays set: no further request and
+        // no auto-paging while the window is open.
+        if (datas.Count == 0)
+        {
+            return;
+        }
         refreshTime = datas[0].Time;
         for (int i = 0; i < datas.Count; i++)
         {
