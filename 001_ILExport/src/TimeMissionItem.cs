@@ -73,6 +73,8 @@ public class TimeMissionItem : NetWorkCmdComponent
         // the slot frees.
         reciveBtn.SetGray(false, true);
         acceptBtn.SetGray(false, true);
+        reciveBtn.interactable = true;
+        acceptBtn.interactable = true;
         // canRecived shows a zero countdown; otherwise the full mission duration is shown.
         mission_time.text = canRecived ? Number2StringUtils.Number2Time(0) : Number2StringUtils.Number2Time(Mission.Time);
         if (currentSid == 0)
