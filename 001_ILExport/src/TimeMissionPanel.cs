@@ -161,7 +161,7 @@ public class TimeMissionPanel : NetWorkCmdComponent
                 break;
             case "TimeMissionRefresh":
                 // A refresh event for another mission type is ignored.
-                if ((byte)args[0] == Page.Type)
+                if ((byte)args[0] == Type)
                 {
                     Page = args[1] as TimeMissionPage;
                     UpdateShow();
@@ -171,7 +171,7 @@ public class TimeMissionPanel : NetWorkCmdComponent
             case "Building_BuildCompleteByCoin":
                 BuildingBuildInfo Info = args[0] as BuildingBuildInfo;
                 // A completed building whose Sid is 1 triggers a full rebuild of the list.
-                if (Player.Instance.City.GetBuilding(Info.BuildingId).Sid == 1)
+                if (Page != null && Player.Instance.City.GetBuilding(Info.BuildingId).Sid == 1)
                 {
                     UpdateShow();
                 }
@@ -179,7 +179,8 @@ public class TimeMissionPanel : NetWorkCmdComponent
             // The remaining registered commands are the VIP events, which change only the claim
             // eligibility, so rows are updated without being recreated.
             default:
-                UpdateState();
+                if (Page != null)
+                    UpdateState();
                 break;
         }
     }
@@ -197,7 +198,7 @@ public class TimeMissionPanel : NetWorkCmdComponent
     {
         if (requester is RqtAccelerateTimeMission)
         {
-            if (Page.currentId != 0)
+            if (Page != null && Page.currentId != 0)
             {
                 TimeMissionItem item;
                 if (missionItem.TryGetValue(Page.currentId, out item))
