@@ -102,8 +102,7 @@ public class TowerItem : CmdComponent
     }
 
     /// <summary>
-    /// Setting this draws the row but adds no click listener, so Onclick_MassItem is never bound
-    /// here.
+    /// Setting this draws the row and binds Onclick_MassItem to the row's button.
     /// </summary>
     TowerMassMessage _towerMassMsg;
     public TowerMassMessage TowerMassMessage
@@ -112,6 +111,8 @@ public class TowerItem : CmdComponent
         {
             _towerMassMsg = value;
             UpdateDisplay_Mass();
+            GetComponent<Button>().onClick.RemoveListener(Onclick_MassItem);
+            GetComponent<Button>().onClick.AddListener(Onclick_MassItem);
         }
         get { return _towerMassMsg; }
     }
