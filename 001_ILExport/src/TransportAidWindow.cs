@@ -276,9 +276,12 @@ public class TransportAidWindow : UIWindow,IPointerClickHandler
         int tempCount = 0;
         for (int i = 0; i < marches.Count; i++) 
         {
-            // Sums the end times of every transport march to this member before subtracting server
-            // time.
-            tempCount += marches[i].EndTime;
+            // Keeps the latest end time of the transport marches to this member before subtracting
+            // server time.
+            if (marches[i].EndTime > tempCount)
+            {
+                tempCount = marches[i].EndTime;
+            }
         }
 
         int second = tempCount - ServerDateSync.Instance.ServerUTC;
