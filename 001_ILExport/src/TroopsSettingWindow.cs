@@ -150,6 +150,8 @@ public class TroopsSettingWindow : UIWindow
         {
             max_btn.SetGray(false);
             max_btn.enabled = true;
+            confirm_btn.SetGray(false);
+            confirm_btn.enabled = true;
 
             if (modeType == TYPE_BATTLE)
             {
