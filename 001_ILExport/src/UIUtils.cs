@@ -33,7 +33,7 @@ public class UIUtils
 			{
 				// With a flexible layout, the column count is however many cells fit the inner
 				// width. It is at least 1.
-				var column = (int)((grid_rt.sizeDelta.x - grid.padding.left - grid.padding.right) / grid.cellSize.x);
+				var column = (int)((grid_rt.sizeDelta.x - grid.padding.left - grid.padding.right + grid.spacing.x) / (grid.cellSize.x + grid.spacing.x));
 				column = column > 0 ? column : 1;
 				row = (count - 1) / column + 1;
 			}
@@ -73,11 +73,11 @@ public class UIUtils
 
 		var delt = targetRT.anchoredPosition - originRT.anchoredPosition;
 
-		// This avoids dividing by a near-zero x. Straight below returns 90 and straight above
-		// returns -90.
+		// This avoids dividing by a near-zero x. Straight below returns -90 and straight above
+		// returns 90.
 		if (Mathf.Abs(delt.x) < 1)
 		{
-			return delt.y < 0 ? 90 : -90;
+			return delt.y < 0 ? -90 : 90;
 		}
 
 		var angle = Mathf.Atan(delt.y / delt.x) * 180 / Mathf.PI;
