@@ -259,7 +259,15 @@ public sealed class Updater : MonoBehaviour
                     if (data != null)
                     {
                         _downloadedBytes += resItem.Size;
-                        CacheFile(Path.Combine(Updater._updateCachePath, resItem.File), data);
+                        try
+                        {
+                            CacheFile(Path.Combine(Updater._updateCachePath, resItem.File), data);
+                        }
+                        catch (Exception)
+                        {
+                            this._onFailure?.Invoke(resItem.Name ?? resItem.File, null);
+                            return;
+                        }
 
                         if(_downloadedBytes >= this._resAllBytes)
                         {
@@ -310,6 +318,7 @@ public sealed class Updater : MonoBehaviour
         catch(Exception ex)
         {
             UnityEngine.Debug.LogException(ex);
+            throw;
         }
     }
 
@@ -362,6 +371,7 @@ public sealed class Updater : MonoBehaviour
             {
                 UnityEngine.Debug.LogException(ex);
                 this._onFailure?.Invoke(ResName_Unpack, resItem.Name ?? resItem.File);
+                return;
             }
         }
 
