@@ -61,8 +61,9 @@ public class UpgradableFunctionBuildingLocation : UpgradableBuildingLocation
 
     protected override void HandleBuildStart(BuildingBuildInfo buildInfo)
     {
-        // This assumes the function building exists when a build starts; a null here would throw.
-        if (buildInfo.BuildingId == Player.Instance.City.GetFuncBuilding(_type).Id)
+        // A build start is ignored when the function building is absent or is not the one building.
+        Building building = Player.Instance.City.GetFuncBuilding(_type);
+        if (building != null && buildInfo.BuildingId == building.Id)
         {
             (_uiBuildingAppearance as UpgradableBuildingAppearance).StartBuild();
             UpdateBuildProgress(buildInfo);
@@ -73,7 +74,7 @@ public class UpgradableFunctionBuildingLocation : UpgradableBuildingLocation
     protected override void HandleBuildComplate(BuildingBuildInfo buildInfo)
     {
         Building building = Player.Instance.City.GetFuncBuilding(_type);
-        if (buildInfo.BuildingId == building.Id)
+        if (building != null && buildInfo.BuildingId == building.Id)
         {
             (_uiBuildingAppearance as UpgradableBuildingAppearance).EndBuild();
             UpdateBuildProgress(null);
