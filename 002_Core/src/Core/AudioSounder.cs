@@ -50,6 +50,8 @@ namespace Core
 		public void Play(string url, float volume = 1f)
 	    {
             Debug.Assert(url != null);
+			// Drop any fade still running on the source so its completion cannot act on the new clip.
+			Source.DOKill();
 			// Set before loading so that IsPlaying reports true while the clip is still loading.
 			_url = url;
 
