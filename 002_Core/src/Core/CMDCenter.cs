@@ -366,6 +366,10 @@ namespace Core
         {
             if (asyncTimerID != 0)
                 return;
+            if (!isSleep)
+            {
+                sleepStamp = 0;
+            }
             asyncTimerID = TimerManager.AddTimer(0, OnTimerExc, false, false);
         }
 
@@ -449,7 +453,8 @@ namespace Core
             {
                 return;
             }
-            // Waking only clears the flag. The stamp is consumed by the next timer tick.
+            // Waking only clears the flag. The stamp is consumed by the next timer tick, or
+            // dropped when no timer runs and a later async command starts one.
             isSleep = false;
         }
     }
