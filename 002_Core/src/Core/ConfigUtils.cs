@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Core
 {
@@ -25,11 +26,11 @@ namespace Core
                 case "int":
                     return int.Parse(value);
                 case "float":
-                    return float.Parse(value);
+                    return float.Parse(value, CultureInfo.InvariantCulture);
                 case "long":
                     return long.Parse(value);
                 case "double":
-                    return double.Parse(value);
+                    return double.Parse(value, CultureInfo.InvariantCulture);
                 case "string":
                     return value;
 
@@ -200,7 +201,7 @@ namespace Core
             string[] values = value.Split(',');
             float[] ret = new float[values.Length];
             for (int i = values.Length - 1; i >= 0; i--)
-                ret[i] = float.Parse(values[i]);
+                ret[i] = float.Parse(values[i], CultureInfo.InvariantCulture);
             return ret;
         }
 
@@ -218,7 +219,7 @@ namespace Core
             string[] values = value.Split(',');
             double[] ret = new double[values.Length];
             for (int i = values.Length - 1; i >= 0; i--)
-                ret[i] = double.Parse(values[i]);
+                ret[i] = double.Parse(values[i], CultureInfo.InvariantCulture);
             return ret;
         }
     }
