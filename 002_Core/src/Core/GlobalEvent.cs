@@ -120,19 +120,25 @@ namespace Core
             if (eventDic.TryGetValue(type, out callbacks))
             {
                 isDispatching = true;
-                // Iteration runs from last to first, so listeners fire in reverse order of
-                // addition, and a slot removed at i does not shift ones not yet visited.
-                for (int i = callbacks.Count - 1; i >= 0; i--)
+                try
                 {
-                    if (callbacks[i] != null)
-                        callbacks[i].Invoke(args);
+                    // Iteration runs from last to first, so listeners fire in reverse order of
+                    // addition, and a slot removed at i does not shift ones not yet visited.
+                    for (int i = callbacks.Count - 1; i >= 0; i--)
+                    {
+                        if (callbacks[i] != null)
+                            callbacks[i].Invoke(args);
 
-                    // The slot is checked again after invoking, so a callback that removed itself
-                    // is compacted immediately.
-                    if (callbacks[i] == null)
-                        callbacks.RemoveAt(i);
+                        // The slot is checked again after invoking, so a callback that removed itself
+                        // is compacted immediately.
+                        if (callbacks[i] == null)
+                            callbacks.RemoveAt(i);
+                    }
                 }
-                isDispatching = false;
+                finally
+                {
+                    isDispatching = false;
+                }
             }
         }
 
