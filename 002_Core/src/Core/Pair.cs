@@ -43,7 +43,7 @@ namespace Core
                         return false;
                     return pair.Key == null;
                 }
-                return true;
+                return pair.Key == null && pair.Value == null;
             }
             return false;
         }
