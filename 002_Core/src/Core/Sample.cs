@@ -228,7 +228,7 @@ namespace Core {
             FieldInfo[] infos = t.GetFields(BindingFlags.IgnoreCase | BindingFlags.DeclaredOnly | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
             // A throwaway instance is built only to detect reference-typed defaults that
             // MemberwiseClone would share between copies.
-            object instance = t.Assembly.CreateInstance(t.Name);
+            object instance = t.Assembly.CreateInstance(t.FullName);
             for (int i =0; i< infos.Length; i ++) {
                 var value = infos[i].GetValue(instance);
                 if (value != null && !value.GetType().IsValueType &&
