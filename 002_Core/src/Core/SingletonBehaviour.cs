@@ -23,9 +23,10 @@ namespace Core
 
         protected virtual void OnDestroy()
         {
-            // This clears the slot for any destroyed instance, even one that never became
+            // This clears the slot only when the destroyed instance is the one held in
             // sInstance.
-            sInstance = null;
+            if (ReferenceEquals(sInstance, this))
+                sInstance = null;
         }
     }
 }
