@@ -100,7 +100,7 @@ namespace UnityEngine
         {
         }
 
-        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
             info = new CharacterInfo();
             info.advance = size;

@@ -116,7 +116,7 @@ namespace Core
             int stripCharCount;
             for (stripCharCount = 0; stripCharCount < chars.Length; stripCharCount++)
             {
-                font.GetCharacterInfo(chars[stripCharCount], out characterInfo, text.fontSize);
+                font.GetCharacterInfo(chars[stripCharCount], out characterInfo, text.fontSize, text.fontStyle);
                 int newWidth = stripWidth + characterInfo.advance;
                 if (newWidth > width)
                 {
@@ -148,7 +148,7 @@ namespace Core
             CharacterInfo characterInfo = new CharacterInfo();
             for (int i = 0; i < chars.Length; i++)
             {
-                font.GetCharacterInfo(chars[i], out characterInfo, text.fontSize);
+                font.GetCharacterInfo(chars[i], out characterInfo, text.fontSize, text.fontStyle);
                 textLeng += characterInfo.advance;
             }
             return textLeng;
