@@ -325,6 +325,7 @@ public class RichText : Text, IPointerClickHandler, IPointerDownHandler, IPointe
     {
         // Returns the previous element infos to the pools before reparsing. This also runs for
         // empty text, so no stale elements stay behind.
+        ClearElementList();
         CustomElementParser.ClearElementInfoList(elementInfoList);
 
         // 非空短路
