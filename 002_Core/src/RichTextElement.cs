@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -129,13 +130,13 @@ public class RichTextElement : MonoBehaviour
             if (paramDict.TryGetValue(PARAM_OFFSET_X, out valueString))
             {
                 withParam = true;
-                offsetX = float.Parse(valueString);
+                offsetX = float.Parse(valueString, CultureInfo.InvariantCulture);
             }
 
             if (paramDict.TryGetValue(PARAM_OFFSET_Y, out valueString))
             {
                 withParam = true;
-                offsetY = float.Parse(valueString);
+                offsetY = float.Parse(valueString, CultureInfo.InvariantCulture);
             }
 
             if (paramDict.TryGetValue(PARAM_WIDTH, out valueString))
@@ -143,13 +144,13 @@ public class RichTextElement : MonoBehaviour
                 withParam = true;
                 // The literal "fontsize" uses the host's font size. Any other value must parse as
                 // a float.
-                width = valueString == PARAM_FONT_SIZE ? uiHost.fontSize : float.Parse(valueString);
+                width = valueString == PARAM_FONT_SIZE ? uiHost.fontSize : float.Parse(valueString, CultureInfo.InvariantCulture);
             }
 
             if (paramDict.TryGetValue(PARAM_HEIGHT, out valueString))
             {
                 withParam = true;
-                height = valueString == PARAM_FONT_SIZE ? uiHost.fontSize : float.Parse(valueString);
+                height = valueString == PARAM_FONT_SIZE ? uiHost.fontSize : float.Parse(valueString, CultureInfo.InvariantCulture);
             }
 
             if (withParam)
