@@ -573,6 +573,28 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void Vip_ThePlayerInfoShowsTheTimeLeftThenNotActiveOnceItEnds()
+        {
+            // Two seconds of activation left: the head menu's player info counts them down.
+            ReadVip(1, 0, ServerDateSync.Instance.ServerUTC + 2);
+            try
+            {
+                GameFixture.TapMenu<HeadMenu>();
+                game.RunFrames(2);
+                UnityEngine.UI.Text left = UIManager.Instance.WindowRoot.GetComponentInChildren<PlayerInfoView>().transform.Find("_vipSurplusTime").GetComponent<UnityEngine.UI.Text>();
+                Assert.NotEqual("未激活", left.text);
+                game.RunUntil(() => !Player.Instance.VIPMgr.IsActiving(), 300);
+                game.RunFrames(2);
+                Assert.Equal("未激活", left.text);
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
+                ReadVip(0, 0, 0);
+            }
+        }
+
         // A daily time-mission page as the server sends it: its missions, the started one first.
         static void WritePage(ByteArray d, int startedEnd, params ushort[] sids)
         {

@@ -192,6 +192,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DayAndTotalRecharge_ARefusedLoginRequestIsReadAsRefused()
+        {
+            // The login's requests for them refused: code 1, nothing more.
+            game.Answer(NetChannels.CommonActivity, RqtGetDayRecharge.TYPE, d => d.WriteUInt8(1));
+            game.Answer(NetChannels.CommonActivity, RqtGetTotalRecharge.TYPE, d => d.WriteUInt8(1));
+            new RqtGetDayRecharge(DayRecharge.ActivitySid).Exec();
+            new RqtGetTotalRecharge(TotalRecharge.ActivitySid).Exec();
+            game.RunUntil(() => new[] { "RqtGetDayRecharge", "RqtGetTotalRecharge" }.All(r => game.Logs.Skip(logs).Any(l => l.EndsWith("At Class:" + r))));
+            game.RunFrames(2);
+            NoExceptions();
+        }
+
+        [Fact]
         public void SevenDays_DayOnesTaskIsClaimedForAPointAndDayTwosIsLocked()
         {
             // Logged in once; the login's block: started today, no points, no task done.

@@ -139,6 +139,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChapterStars_AStarOfABattleTheTablesLackLeavesTheOthersAsSent()
+        {
+            // The chapters as login sends them, battles 1 and 2 finished: stars for a battle this
+            // client lacks (999), then three for battle 2; chapter 1 cleared; no daily times.
+            ByteArray data = GameFixture.Bytes(d =>
+            {
+                d.WriteInt16(30); d.WriteInt32(ServerDateSync.Instance.ServerUTC); d.WriteUInt16(0); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600);
+                d.WriteUInt16(2); d.WriteUInt16(1); d.WriteUInt16(2);
+                d.WriteUInt16(2); d.WriteUInt16(999); d.WriteUInt8(3); d.WriteUInt16(2); d.WriteUInt8(3);
+                d.WriteUInt8(1); d.WriteUInt8(1);
+                d.WriteUInt16(0);
+            });
+            Mgr.ReadBytes(data);
+
+            // Battle 2 at three stars: its info offers the sweep.
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
+            game.RunFrames(2);
+            GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[1], "m_ItemButton");
+            game.RunFrames(2);
+            UIWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
+            Assert.True(info.transform.Find("m_SweepBtnObj").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ChapterPoint_OpensTheChaptersBattlesWithTheHeroAtTheOpenOne()
         {
             UIWindow hall = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterHallWindow);
