@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Core;
 using Xunit;
@@ -12,11 +13,15 @@ public class CoreTestArms : BaseConfig<CoreTestArms, CoreTestArmsFactory>
     protected string t_name;
     protected int t_attack;
     protected int[] t_costs;
+    protected float t_range;
+    protected double[] t_rates;
     private int _speed = -1;
 
     public string Name { get { return t_name; } }
     public int Attack { get { return t_attack; } }
     public int[] Costs { get { return t_costs; } }
+    public float Range { get { return t_range; } }
+    public double[] Rates { get { return t_rates; } }
     public int Speed { get { return _speed; } protected set { _speed = value; } }
     public bool Initialised { get; private set; }
 
@@ -104,6 +109,34 @@ namespace Game.Tests
                 Assert.NotSame(pikeman, entity);
                 Assert.True(entity.Initialised);
                 Assert.Equal("Pikeman", entity.Name);
+            }
+        }
+
+        [Fact]
+        public void Table_ReadsDecimalsWithAPointOnADeviceWhoseLocaleWritesAComma()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (var data = new CoreTestData())
+                {
+                    string table = data.Write("Arms.txt",
+                        "sid\tclass\tname\trange\trates\n" +
+                        "编号\t类\t名称\t射程\t倍率\n" +
+                        "ushort\tstring\tstring\tfloat\tdouble[]\n" +
+                        "1\t\"CoreTestArms\"\t\"Archer\"\t\"2.5\"\t\"0.75,1.5\"\n");
+
+                    ConfigFactory<CoreTestArmsFactory>.Instance.LoadSample(table, () => { });
+
+                    CoreTestArms archer = CoreTestArms.GetConfig(1);
+                    Assert.Equal(2.5f, archer.Range);
+                    Assert.Equal(new[] { 0.75, 1.5 }, archer.Rates);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 
