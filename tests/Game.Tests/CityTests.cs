@@ -196,6 +196,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SecondBuild_WithEnoughSpeedUpPropsHeldAsksForTheFewestThatCoverIt()
+        {
+            // The mill's build holds the queue; of the two 60 s props held, one covers the city
+            // hall's 60 s upgrade.
+            DecodeCity(1, ServerDateSync.Instance.ServerUTC + 600);
+            Player.Instance.PropMgr.UpdateProp(2237, 2);
+            GameFixture.Click(OpenCityHall(), "upgradeButton");
+            game.RunFrames(2);
+
+            UIWindow offer = Assert.IsType<PropUsingWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Equal("1", offer.transform.Find("m_inputText").GetComponent<InputField>().text);
+            Assert.Equal(Language.Trans("##1206", 1, BaseConfig<Prop, PropFactory>.GetConfig(2237).Name), offer.transform.Find("m_titleDesc").GetComponent<UIText>().text);
+            Assert.Equal(1, CityHall.Level);
+            NoExceptions();
+        }
+
+        [Fact]
         public void SecondQueue_TheLockedBuildersItemOpensItAndASecondBuildStartsOnIt()
         {
             StartUpgrade(ServerDateSync.Instance.ServerUTC + 600);
