@@ -257,6 +257,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ResourceCell_HeldByThePlayerWithNoMarchThereItsTroopDetailsOpenNothing()
+        {
+            int now = (int)ServerDateSync.Instance.ServerUTC;
+            EnterMap(null, b => b.WriteUInt8((byte)MapDataBase.MapDataType.Resources).WriteInt16(102).WriteInt16(103).WriteUInt8(1)
+                .WriteInt32(Player.Instance.UserID).WriteInt32(0).WriteInt32(now).WriteInt32(now + 600));
+            try
+            {
+                TapCell(102, 103);
+                MenuButton(MapEnumManager.MapFunctionEnum.TroopInfo).onClick.Invoke();
+                Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.TroopsSettingWindow));
+            }
+            finally
+            {
+                LeaveMap();
+            }
+        }
+
+        [Fact]
         public void Batch_AWorldBossAndAShieldedCityShowAndSoDoTheCellsAndMarchesAfterThem()
         {
             int now = (int)ServerDateSync.Instance.ServerUTC;
@@ -509,6 +527,43 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void Miracle_ItsWarSituationShowsTheLogOnceWithoutTheEmptyTipAlsoAfterTheTabsSwitch()
+        {
+            MapSpecialCell miracle = ShowOpenMiracleMenu();
+            try
+            {
+                // An empty log first, then two battles: the window opens on the empty log the last
+                // reply left, and the reply brings the two.
+                game.Answer(NetChannels.Miracle, NetMapGetMiracleWarInfo.TYPE, b => b.WriteUInt8(0).WriteInt16(0));
+                MenuButton(MapEnumManager.MapFunctionEnum.WarSituation).onClick.Invoke();
+                game.RunUntil(() => UIManager.Instance.GetTopWindow().transform.Find("warTip").gameObject.activeSelf);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleWarWindow);
+                game.Answer(NetChannels.Miracle, NetMapGetMiracleWarInfo.TYPE, b => b.WriteUInt8(0).WriteInt16(2)
+                    .WriteInt32(1).WriteUInt8(1).WriteInt32(20002).WriteUTF8("Neighbour").WriteInt32(0).WriteUTF8("Guard")
+                    .WriteInt32(2).WriteUInt8(2).WriteInt32(20003).WriteUTF8("Raider").WriteInt32(0).WriteUTF8("Guard"));
+                MapMenuControl.Instance.ShowMenu(miracle.Data.X, miracle.Data.Y, miracle.GetState(), miracle.Data);
+                MenuButton(MapEnumManager.MapFunctionEnum.WarSituation).onClick.Invoke();
+                UIWindow window = UIManager.Instance.GetTopWindow();
+                game.RunUntil(() => window.GetComponentsInChildren<MiracleWarItem>().Length > 0);
+                game.RunFrames(2);
+                Assert.Equal(new[] { "Neighbour", "Raider" }, window.GetComponentsInChildren<MiracleWarItem>().Select(i => GameFixture.Text(i, "AttackName")));
+                Assert.False(window.transform.Find("warTip").gameObject.activeSelf);
+
+                // The ranking's tab and back: still the two battles.
+                GameFixture.Click(window, "Rank_Btn");
+                GameFixture.Click(window, "WarInfo_Btn");
+                game.RunFrames(2);
+                Assert.Equal(2, window.GetComponentsInChildren<MiracleWarItem>().Length);
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapMiracleWarWindow);
+            }
+            finally
+            {
+                MapMiracleManager.Instance.ClearList();
+                LeaveMap();
+            }
+        }
+
         /// <summary>
         /// The tip that a tap on the title window's button at that path shows: its gain's name and
         /// description; the tip is closed by a tap.
@@ -548,6 +603,44 @@ namespace Game.Tests
                 {
                     Assert.Equal(new[] { prisons[i], "木材产量10" }, TitleTip(window, "Prison/" + i + "/Bg"));
                 }
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapLegionTitleWindow);
+            }
+            finally
+            {
+                MapMiracleManager.Instance.ClearList();
+                LeaveMap();
+            }
+        }
+
+        [Fact]
+        public void Miracle_ItsTitleHolderTapsAnEmptyPrisonAndSeesEveryRivalWhenTheyOutnumberThePrisons()
+        {
+            ShowOpenMiracleMenu();
+            try
+            {
+                // The player holds the title; the six prisons are empty.
+                game.Answer(NetChannels.Miracle, NetMapMiracleGetBufInfo.TYPE, b =>
+                {
+                    b.WriteUInt8(0).WriteInt32(Player.Instance.UserID).WriteUTF8("").WriteUTF8("Holder").WriteUTF8("HR").WriteUInt8(0).WriteUInt8(6);
+                    for (int i = 0; i < 6; i++) b.WriteInt32(0);
+                });
+                MenuButton(MapEnumManager.MapFunctionEnum.Title).onClick.Invoke();
+                MapLegionTitleWindow window = Assert.IsType<MapLegionTitleWindow>(UIManager.Instance.GetTopWindow());
+                game.RunUntil(() => GameFixture.Text(window, "Name") == "Holder");
+
+                // Seven rivals, one more than the prisons.
+                string[] rivals = Enumerable.Range(1, 7).Select(i => "Rival " + i).ToArray();
+                game.Answer(NetChannels.Miracle, NetGetMapMiracleDeBuffData.TYPE, b =>
+                {
+                    b.WriteUInt8(0).WriteUInt8(7);
+                    for (int i = 0; i < 7; i++) b.WriteInt32(30001 + i).WriteUTF8(rivals[i]).WriteUTF8("").WriteInt32(1000);
+                });
+                GameFixture.Click(window, "Prison/0/Bg");
+                MapMiracleSetDeBuffWindow picker = UIManager.Instance.CustomRoot.GetComponentInChildren<MapMiracleSetDeBuffWindow>();
+                Transform rows = picker.GetComponentInChildren<UnityEngine.UI.ScrollRect>().content;
+                game.RunUntil(() => rows.childCount == 7);
+                Assert.Equal(rivals, rows.GetComponentsInChildren<MapMiracleSetDeffItem>().Select(r => GameFixture.Text(r, "_uiPlayerName")));
+                picker.Close();
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MapLegionTitleWindow);
             }
             finally
