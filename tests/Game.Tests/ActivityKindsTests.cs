@@ -288,6 +288,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MonthCard_ARefusedClaimLeavesTheClaimButtonFree()
+        {
+            // The login's block: the week card runs for 7 days, never claimed; its claim is refused.
+            Login(13, d => { d.WriteInt8(1); d.WriteUInt16(4314); d.WriteInt64(ServerDateSync.Instance.ServerUTC + 7 * 86400); d.WriteInt32(0); });
+            MonthCardPanel page = ActivityPagesTests.OpenPage<MonthCardPanel>(game);
+            game.Answer(NetChannels.CommonActivity, RqtGetMonthCard.TYPE, d => d.WriteUInt8(1));
+            GameFixture.Click(page.GetComponentInChildren<MonthCardItem>(), "m_recivedBtn");
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("At Class:RqtGetMonthCard")));
+            game.RunFrames(2);
+            Assert.True(page.GetComponentInChildren<MonthCardItem>().transform.Find("m_recivedBtn").GetComponent<Button>().interactable);
+            NoExceptions();
+        }
+
+        [Fact]
         public void ManageGold_TheTierShowsItsTerms_ASaveBeyondTheGoldIsRefused_ASavedSumComesBackWithItsGain()
         {
             // The login's block: nothing saved.
@@ -365,6 +379,39 @@ namespace Game.Tests
             game.RunUntil(() => Player.Instance.PropMgr.GetProp(1101).Count == props + 2);
             Assert.Equal(600, Player.Instance.Gold);
             Player.Instance.PropMgr.UpdateProp(1101, -2);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void RechargeDiscount_ARechargeWhileItsPageIsOpenKeepsOneRowPerGood()
+        {
+            // The discount goods as the login asks for them, their page open.
+            game.Answer(NetChannels.RechargeActivity, 1, WriteDiscountGoods);
+            new GetRechargeDiscountGoods(RechargeDiscount.ActivitySid).Exec();
+            game.RunUntil(() => Player.Instance.CommonActivityMgr.GetActivity<RechargeDiscount>() != null);
+            RechargeDiscountPanel page = ActivityPagesTests.OpenPage<RechargeDiscountPanel>(game);
+
+            // The gold pack recharged: the store paid it and the server delivers it.
+            game.Answer(NetChannels.GooglePay, NetPayGooglePay.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(gold); d.WriteBoolean(false); });
+            NativeSDKManager.Instance.gameObject.SendMessage("NativeMessage", "{\"type\":\"GooglePay\",\"result\":true,\"payId\":1,\"original\":\"order-9\",\"signature\":\"sig\"}");
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("Code: 0 , At Class:NetPayGooglePay")));
+            game.RunFrames(2);
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { "lowerGood", "intermediateGood", "seniorGood" }.Select(t => page.transform.Find(t).GetComponentsInChildren<DiscountPropItem>().Length));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void TimeLimit_AnEmptyListShowsNoRowAndIsNotAskedForAgain()
+        {
+            // The time-limited window asks for the list: no activity today.
+            game.Answer(NetChannels.TimeLimitActivity, NetGetTimeLimitData.TYPE, d => { d.WriteUInt8(0); d.WriteUInt8(0); });
+            MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnWorldEvent").GetComponent<Button>().onClick.Invoke();
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("Code: 0 , At Class:NetGetTimeLimitData")));
+            // Past a server second and the banner's 2.5 s page time.
+            game.RunFrames(180);
+            UIWindow list = Assert.IsType<TimeLimitWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Null(list.GetComponentInChildren<TimeLimitItem>());
+            Assert.Single(game.Logs.Skip(logs), l => l.Contains("class is : NetGetTimeLimitData"));
             NoExceptions();
         }
 
