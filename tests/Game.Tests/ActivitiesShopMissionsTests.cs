@@ -327,6 +327,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void MarketWindow_EmptyGoodsListsAreAskedForOnce()
+        {
+            // The server has no goods on either page.
+            Player.Instance.Market.Reset();
+            int logStart = game.Logs.Count;
+            game.Answer(NetChannels.DiscountMarket, RqtDiscountMarket.TYPE, d => { Code(d); d.WriteInt8(0); d.WriteUInt8(0); });
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow);
+            try
+            {
+                game.RunUntil(() => Player.Instance.Market.RefreshUTC > 0);
+                game.Answer(NetChannels.Market, RqtMarket.TYPE, d => { Code(d); d.WriteInt16(0); });
+                GameFixture.Click(window.GetComponentInChildren<MarketPanel>(), "m_buttonGroup/1");
+                game.RunUntil(() => game.Logs.Skip(logStart).Any(l => l.Contains("Code: 0 , At Class:RqtMarket")));
+                game.RunFrames(10);
+                Assert.Single(game.Logs.Skip(logStart), l => l.Contains("class is : RqtDiscountMarket"));
+                Assert.Single(game.Logs.Skip(logStart), l => l.Contains("class is : RqtMarket"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MarketWindow);
+                Player.Instance.Market.Reset();
+            }
+        }
+
         static void WriteRankEntry(ByteArray d, string name)
         {
             // A personal board's entry: id, value, rank, name, head.
