@@ -184,6 +184,44 @@ namespace Game.Tests
             NoExceptionsLogged();
         }
 
+        [Fact]
+        public void PrivateMessages_ANewThreadShowsInTheEmptyListAndStaysChosenForDeletionWhileRepliesCome()
+        {
+            game.Answer(NetChannels.Mail, RqtMailGroup.TYPE, b => { b.WriteUInt8(0); b.WriteUInt16(0); });
+            SocialMailListWindow threads = Open<SocialMailListWindow>(WINDOW_DEF.SocialMailListWindow);
+            LoopListController rows = threads.transform.Find("m_scrollView").GetComponent<LoopListController>();
+            game.RunUntil(() => replies.OfType<RqtMailGroup>().Any());
+            Assert.Equal(Language.Trans("##1262"), GameFixture.Text(threads, "m_noMessageTxt"));
+
+            // A message to a legion member, as the member list's button starts one: a new thread.
+            game.Answer(NetChannels.Mail, RqtMails.TYPE, b => { b.WriteUInt8(0); b.WriteUInt8(0); });
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PrivateSocialWindow, 1, new OtherPlayerInfo() { ID = 20003, PlayerName = "Mate", HeroHead = "" });
+            game.RunUntil(() => replies.OfType<RqtMails>().Any());
+            UIManager.Instance.CloseWindow(WINDOW_DEF.PrivateSocialWindow);
+            game.RunFrames(2);
+            Assert.Equal(1, rows.Length);
+            Assert.Equal("", GameFixture.Text(threads, "m_noMessageTxt"));
+
+            // Chosen for deletion; a mail arriving meanwhile asks for the counts, and that reply
+            // leaves the choice as it was.
+            GameFixture.Click(threads, "m_defaultPanel/EnterRichPanelButton");
+            rows.GetItemComponent<MailSocialUnitItem>()[0].transform.Find("m_toggleBtn").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            AnswerUnreadCounts(0);
+            game.Push(NetChannels.EmailJBack, b => { });
+            game.RunUntil(() => replies.OfType<RqtGetAllUnreadCount>().Any());
+            game.RunFrames(2);
+            game.Answer(NetChannels.Mail, RqtDeleteMailUnits.TYPE, b => b.WriteUInt8(0));
+            GameFixture.Click(threads, "m_richPanel/DeleteButton");
+            game.RunUntil(() => replies.OfType<RqtDeleteMailUnits>().Any());
+            ByteArray sent = game.Request(NetChannels.Mail, RqtDeleteMailUnits.TYPE);
+            Assert.Equal(new object[] { (byte)1, 20003 }, new object[] { sent.ReadUInt8(), sent.ReadInt32() });
+            Assert.Equal(0, rows.Length);
+
+            UIManager.Instance.CloseWindow(WINDOW_DEF.SocialMailListWindow);
+            Player.Instance.MailMgr.Reset();
+            NoExceptionsLogged();
+        }
+
         // A world chat message as the server writes it: id, player, head, type, name, text, time, no translations.
         static void WriteChatMessage(ByteArray b, int id, string name, string text)
         {
@@ -220,6 +258,24 @@ namespace Game.Tests
             UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
             NoExceptionsLogged();
         }
+
+        [Fact]
+        public void WorldChat_ASystemLineShowsItsParametersBracesAndAll()
+        {
+            // A system line: its text key and parameters, here a name with braces in it and a level.
+            game.Push(NetChannels.Server2Client, b =>
+            {
+                b.WriteUInt8((byte)ServerMessageListener.PushType.WorldChat); b.WriteUInt8(1);
+                b.WriteInt32(1); b.WriteInt32(0); b.WriteUTF8(""); b.WriteUInt8((byte)ChatMessageType.System); b.WriteUTF8("");
+                b.WriteUTF8("1133"); b.WriteInt32(1700000001); b.WriteUInt8(2); b.WriteUTF8("{Bob}"); b.WriteUTF8("3"); b.WriteBoolean(false);
+            });
+            // The main screen's chat line shows the newest line.
+            MessageMenu menu = MainScene.Instance.GetComponentInChildren<MessageMenu>();
+            game.RunUntil(() => Player.Instance.ChatMgr.MessageList.Count > 0 && Player.Instance.ChatMgr.MessageList.Last().Type == ChatMessageType.System);
+            game.RunFrames(2);
+            Assert.EndsWith("{Bob} 等级3", GameFixture.Text(menu, "_uiChatMessageText"));
+            NoExceptionsLogged();
+        }
     
         [Fact]
         public void Chat_TheLegionTabIsRefusedOutsideALegionAndAGMLineIsNoChat()
@@ -243,6 +299,23 @@ namespace Game.Tests
             Assert.DoesNotContain(replies, r => r is RqtSendMessage);
 
             UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
+            NoExceptionsLogged();
+        }
+
+        [Fact]
+        public void Chat_TheMainScreensLineOpensTheWorldWhenTheLegionTabLastSeenIsNoLongerOpen()
+        {
+            // The chat was last left on the legion tab, of a legion the player is no longer in.
+            // (The world page asks for the history only when it has none; that is left unanswered.)
+            ChatPanel.Index = (int)ChatWindow.PageIndex.LegionChat;
+            GameFixture.TapMenu<MessageMenu>();
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is ChatWindow);
+            game.RunFrames(2);
+            Assert.Equal(0, UIManager.Instance.GetTopWindow().transform.Find("btngroup").GetComponent<Buttongroup>().SelectButton.Index);
+            Assert.Equal(0, ChatPanel.Index);
+
+            UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
+            ChatPanel.Index = 0;
             NoExceptionsLogged();
         }
 
