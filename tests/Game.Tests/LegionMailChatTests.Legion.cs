@@ -191,6 +191,37 @@ namespace Game.Tests
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.LegionMemberWindow));
             NoExceptionsLogged();
         }
+
+        [Fact]
+        public void Legion_PushesAboutOthersShowTheirTipsAndTheTreasuryItsNewGold()
+        {
+            JoinLegion(game, 507);
+            System.Func<string, bool> tipShown = text => UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>().Any(t => GameFixture.Text(t, "m_infoText") == text);
+
+            // Recruiting opened by an officer not in the member list held here (it is asked for
+            // only in the member window): the tip names no one.
+            game.Push(NetChannels.LegionJBack, b => { b.WriteUInt8(9); b.WriteInt32(30005); b.WriteInt16(1); });
+            game.RunUntil(() => tipShown(Language.Trans("##14287", null, null, Language.Trans("##14281"))));
+
+            // Help with a building queue that is no longer running here: the tip names no building.
+            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8((byte)ServerMessageListener.PushType.LegionTimeHelp); b.WriteUInt8(0); b.WriteInt32(999); b.WriteInt32(1700000000); b.WriteUTF8("Mate"); });
+            game.RunUntil(() => tipShown(Language.Trans("##14318", "Mate", null)));
+
+            // A gold donation while the treasury is open: its total shows the new gold.
+            System.Action<ByteArray> noRecords = b => { b.WriteUInt8(0); b.WriteUInt8(0); b.WriteUInt8(0); };
+            game.Answer(NetChannels.Legion, RqtLegionPropertyDetailInfo.TYPE, noRecords);
+            LegionPropertyDetailsWindow treasury = Open<LegionPropertyDetailsWindow>(WINDOW_DEF.LegionPropertyDetailsWindow);
+            game.RunUntil(() => replies.OfType<RqtLegionPropertyDetailInfo>().Any());
+            Assert.Equal("5,000", GameFixture.Text(treasury, "countTxt"));
+            game.Answer(NetChannels.Legion, RqtLegionPropertyDetailInfo.TYPE, noRecords);
+            game.Push(NetChannels.LegionJBack, b => { b.WriteUInt8(7); b.WriteInt32(30005); b.WriteInt16(1); b.WriteInt32(5300); });
+            game.RunUntil(() => replies.OfType<RqtLegionPropertyDetailInfo>().Count() == 2);
+            Assert.Equal("5,300", GameFixture.Text(treasury, "countTxt"));
+
+            LeaveLegion();
+            Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.LegionPropertyDetailsWindow));
+            NoExceptionsLogged();
+        }
     
         // Goods as the legion store sends them: sid, group, type, value, prop, price type, price, discount, post limited.
         static void WriteGoods(ByteArray b, ushort sid, GoodsType type, GoodsPriceType priceType, int price)
