@@ -144,6 +144,42 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void MainMission_AClaimRefusedFromTheTaskBarCanBeTappedAgain()
+        {
+            int gold = Player.Instance.Gold;
+            try
+            {
+                CompleteStartMission();
+                MainSceneTaskBar bar = MainScene.Instance.GetComponentInChildren<MainSceneTaskBar>();
+                Listener sent = new Listener(MyNetRequester.CMD_NETWORK_REQUEST);
+                try
+                {
+                    // Refused by the server (the stand-in answers an unset request with an error).
+                    bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    game.RunUntil(() => sent.Got.Any(a => a[0] is RqtReciveMissionAward claim && claim.Code != 0));
+                    game.RunFrames(2);
+
+                    game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
+                    bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    game.RunUntil(() => Player.Instance.MissionMgr.GetMissions().Single().Sid == 1001);
+                    Assert.Equal(2, sent.Got.Count(a => a[0] is RqtReciveMissionAward));
+                    Assert.Equal(gold + 100, Player.Instance.Gold);
+                    // The claim's effect plays to its end, when the bar takes taps again.
+                    game.RunUntil(() => bar.transform.Find("animObj").GetComponent<Animator>() == null);
+                }
+                finally
+                {
+                    sent.UnRegistAllCmd();
+                }
+            }
+            finally
+            {
+                Player.Instance.SetGold(gold);
+                game.LoginMissions();
+            }
+        }
+
         static void StoreAnswers(string json)
         {
             NativeSDKManager.Instance.gameObject.SendMessage("NativeMessage", json);
