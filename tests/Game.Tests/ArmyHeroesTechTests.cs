@@ -124,6 +124,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Research_WithTheQueueBusyAndQueuePropsHeldAsksToUseAsManyAsCoverIt()
+        {
+            // 3600 s of research with two of the 3600 s props held: one is asked for.
+            QueueResearch(101, 8, ServerDateSync.Instance.ServerUTC + 5000);
+            Player.Instance.PropMgr.UpdateProp(2236, 2);
+            OpenTechnology(102).NormalButtonClick();
+            game.RunFrames(2);
+
+            UIWindow use = Assert.IsType<PropUsingWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Equal("1", use.transform.Find("m_inputText").GetComponent<InputField>().text);
+            NoExceptions();
+        }
+
+        [Fact]
         public void SecondQueue_TheOverviewsLockedRowsItemOpensItForASecondResearchAndTheGainsMenuListsIt()
         {
             TechnologyUpgradingManager queue = Player.Instance.TecMgr.UpgradingMgr;
@@ -380,6 +394,74 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BaseGainButton_ShowingTheSecondOfTwoGainsTurnsToTheOtherWhenItRunsOut()
+        {
+            // The protection (gain 1) and gain 5 started from their props; the main screen's gains
+            // button shows each for five seconds.
+            BaseGainManager gains = Player.Instance.BaseGainMgr;
+            int end = ServerDateSync.Instance.ServerUTC + 3600;
+            try
+            {
+                foreach (ushort[] pair in new[] { new ushort[] { 4612, 1 }, new ushort[] { 2101, 5 } })
+                {
+                    Player.Instance.PropMgr.UpdateProp(pair[0], 1);
+                    game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, d => { d.WriteUInt8(0); d.WriteUInt16(pair[1]); d.WriteInt32(end); });
+                    new RqtUseProp(Player.Instance.PropMgr.GetProp(pair[0])).Exec();
+                    game.RunUntil(() => gains.GetBaseGain(pair[1]) != null);
+                }
+                System.Collections.Generic.List<BaseGain> shown = gains.GetBaseDataFromUsefulDatas();
+                Image icon = MainScene.Instance.GetComponentInChildren<BaseGainBtn>().transform.Find("btnImg").GetComponent<Image>();
+                game.RunUntil(() => { UnityEngine.PlayerLoop.RunFrame(6); CMDCenter.DispatchCmd("ServerTime"); return icon.sprite.name == shown[1].Icon; }, 3);
+
+                // The second runs out.
+                shown[1].CompleteTime = ServerDateSync.Instance.ServerUTC - 1;
+                CMDCenter.DispatchCmd("ServerTime");
+                game.RunFrames(2);
+
+                Assert.Equal(shown[0].Icon, icon.sprite.name);
+            }
+            finally
+            {
+                gains.RemoveBySid(1);
+                Player.Instance.PropMgr.SetProp(4612, 0);
+            }
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ActionPoints_WithTheLastRecoveryOverACycleAgoTheNextComesWhenItsCycleEnds()
+        {
+            Player p = Player.Instance;
+            int recovered = p.MainState.GetState(MainStateEnum.ACTION_POINTS_RECOVER);
+            int points = p.ActionPoints;
+            try
+            {
+                // The last recovery 700 s ago: a cycle of 360 s and 340 s of the next, 20 s left.
+                // Two points spent, a tick between.
+                p.MainState.SetState(MainStateEnum.ACTION_POINTS_RECOVER, ServerDateSync.Instance.ServerUTC - 700);
+                p.AddActionPoint(-1);
+                CMDCenter.DispatchCmd("ServerTime");
+                p.AddActionPoint(-1);
+                for (int i = 0; i < 19; i++)
+                {
+                    CMDCenter.DispatchCmd("ServerTime");
+                }
+                ActionPointMenu menu = MainScene.Instance.GetComponentInChildren<ActionPointMenu>();
+                Assert.Equal("98/100", GameFixture.Text(menu, "uiAction"));
+                CMDCenter.DispatchCmd("ServerTime");
+
+                Assert.Equal(99, p.ActionPoints);
+                Assert.Equal("99/100", GameFixture.Text(menu, "uiAction"));
+            }
+            finally
+            {
+                p.MainState.SetState(MainStateEnum.ACTION_POINTS_RECOVER, recovered);
+                p.AddActionPoint(points - p.ActionPoints);
+            }
+            NoExceptions();
+        }
+
+        [Fact]
         public void HeroUnlock_PaysThePiecesAndTheHeroJoins()
         {
             Player.Instance.PropMgr.UpdateProp(2401, 12);
@@ -419,6 +501,32 @@ namespace Game.Tests
             Assert.Equal(2, hero.Level);
             Assert.Equal(100, hero.Exp);
             Assert.Equal(0, Player.Instance.PropMgr.GetPropCount(2301));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void HeroLevelUp_TheAmountTypedIsTheAmountUsed()
+        {
+            Hero hero = Player.Instance.HeroMgr.GetHero(1);
+            Player.Instance.PropMgr.UpdateProp(2301, 7);
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HeroLevelupWindow, hero);
+            game.RunFrames(2);
+
+            // 3 of the 7 typed: 300 experience, level 2 and 100 into it.
+            GameFixture.Type(window, "inputText", "3");
+            game.Answer(NetChannels.Hero, RqtHeroUpgrade.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(window, "useBtn");
+            game.RunUntil(() => hero.Level > 1);
+            Assert.Equal(100, hero.Exp);
+            Assert.Equal(4, Player.Instance.PropMgr.GetPropCount(2301));
+
+            // 1 typed twice, the slider at its left end the second time: one used.
+            GameFixture.Type(window, "inputText", "1");
+            GameFixture.Type(window, "inputText", "1");
+            game.Answer(NetChannels.Hero, RqtHeroUpgrade.TYPE, d => d.WriteUInt8(0));
+            GameFixture.Click(window, "useBtn");
+            game.RunUntil(() => Player.Instance.PropMgr.GetPropCount(2301) == 3);
+            Assert.Equal(200, hero.Exp);
             NoExceptions();
         }
 
