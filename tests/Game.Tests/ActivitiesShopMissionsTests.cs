@@ -144,6 +144,42 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void MainMission_AClaimRefusedFromTheTaskBarCanBeTappedAgain()
+        {
+            int gold = Player.Instance.Gold;
+            try
+            {
+                CompleteStartMission();
+                MainSceneTaskBar bar = MainScene.Instance.GetComponentInChildren<MainSceneTaskBar>();
+                Listener sent = new Listener(MyNetRequester.CMD_NETWORK_REQUEST);
+                try
+                {
+                    // Refused by the server (the stand-in answers an unset request with an error).
+                    bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    game.RunUntil(() => sent.Got.Any(a => a[0] is RqtReciveMissionAward claim && claim.Code != 0));
+                    game.RunFrames(2);
+
+                    game.Answer(NetChannels.Mission, RqtReciveMissionAward.TYPE, d => Code(d));
+                    bar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    game.RunUntil(() => Player.Instance.MissionMgr.GetMissions().Single().Sid == 1001);
+                    Assert.Equal(2, sent.Got.Count(a => a[0] is RqtReciveMissionAward));
+                    Assert.Equal(gold + 100, Player.Instance.Gold);
+                    // The claim's effect plays to its end, when the bar takes taps again.
+                    game.RunUntil(() => bar.transform.Find("animObj").GetComponent<Animator>() == null);
+                }
+                finally
+                {
+                    sent.UnRegistAllCmd();
+                }
+            }
+            finally
+            {
+                Player.Instance.SetGold(gold);
+                game.LoginMissions();
+            }
+        }
+
         static void StoreAnswers(string json)
         {
             NativeSDKManager.Instance.gameObject.SendMessage("NativeMessage", json);
@@ -324,6 +360,31 @@ namespace Game.Tests
             {
                 UIManager.Instance.CloseWindow(WINDOW_DEF.MarketWindow);
                 p.SetSource(gold, wood, iron, silver);
+            }
+        }
+
+        [Fact]
+        public void MarketWindow_EmptyGoodsListsAreAskedForOnce()
+        {
+            // The server has no goods on either page.
+            Player.Instance.Market.Reset();
+            int logStart = game.Logs.Count;
+            game.Answer(NetChannels.DiscountMarket, RqtDiscountMarket.TYPE, d => { Code(d); d.WriteInt8(0); d.WriteUInt8(0); });
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MarketWindow);
+            try
+            {
+                game.RunUntil(() => Player.Instance.Market.RefreshUTC > 0);
+                game.Answer(NetChannels.Market, RqtMarket.TYPE, d => { Code(d); d.WriteInt16(0); });
+                GameFixture.Click(window.GetComponentInChildren<MarketPanel>(), "m_buttonGroup/1");
+                game.RunUntil(() => game.Logs.Skip(logStart).Any(l => l.Contains("Code: 0 , At Class:RqtMarket")));
+                game.RunFrames(10);
+                Assert.Single(game.Logs.Skip(logStart), l => l.Contains("class is : RqtDiscountMarket"));
+                Assert.Single(game.Logs.Skip(logStart), l => l.Contains("class is : RqtMarket"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MarketWindow);
+                Player.Instance.Market.Reset();
             }
         }
 
@@ -569,6 +630,28 @@ namespace Game.Tests
             finally
             {
                 disabled.UnRegistAllCmd();
+                ReadVip(0, 0, 0);
+            }
+        }
+
+        [Fact]
+        public void Vip_ThePlayerInfoShowsTheTimeLeftThenNotActiveOnceItEnds()
+        {
+            // Two seconds of activation left: the head menu's player info counts them down.
+            ReadVip(1, 0, ServerDateSync.Instance.ServerUTC + 2);
+            try
+            {
+                GameFixture.TapMenu<HeadMenu>();
+                game.RunFrames(2);
+                UnityEngine.UI.Text left = UIManager.Instance.WindowRoot.GetComponentInChildren<PlayerInfoView>().transform.Find("_vipSurplusTime").GetComponent<UnityEngine.UI.Text>();
+                Assert.NotEqual("未激活", left.text);
+                game.RunUntil(() => !Player.Instance.VIPMgr.IsActiving(), 300);
+                game.RunFrames(2);
+                Assert.Equal("未激活", left.text);
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
                 ReadVip(0, 0, 0);
             }
         }
