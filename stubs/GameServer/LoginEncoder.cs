@@ -5,7 +5,7 @@
 //   BattalionManager.TroopsBytesRead / BaseTroops.BytesRead, HospitalManager.InitBytesRead,
 //   TentManager, City.Decode (Building.BytesRead, BuildInfosMgr.Decode), RecruitInfoManager,
 //   HospitalManager.InitBytesReadTreat / InitBytesReadFreeTreat, PropManager, TechnologyManager,
-//   TechnologyUpgradingManager, HeroManager (Hero.2.cs), LadyManager,
+//   TechnologyUpgradingManager, HeroManager, LadyManager,
 //   PlayerRouteGroup.BytesReadMarch, TowerManager, HeroEquipManager, MissionManager.ByteRead
 //   (TimeMissionPage.ByteRead x3, ReadMission), EpicMissionManager.ReadBytes,
 //   DailyActiveManager.ReadByte, BaseGainManager.ReadByte, PlayerRouteGroup.BytesReadTransport /
