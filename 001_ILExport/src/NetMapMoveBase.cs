@@ -36,7 +36,7 @@ public class NetMapMoveBase : MyNetRequester
             // Moving without gold uses up one of prop 2103.
             if (!isUseGold)
             {
-                Player.Instance.PropMgr.UsedProp(2103, 1);
+                Player.Instance.PropMgr.UsedProp(CommonValue.BASE_FIXED_ITEM_ID, 1);
             }
             Player.Instance.UpdatePositon((short)x, (short)y);
         }

@@ -33,7 +33,7 @@ public class RqtDateLady : MyNetRequester
         base.Decode(data);
         if (_code == 0)
         {
-            Player.Instance.DailyState.SetState(10, 1);
+            Player.Instance.DailyState.SetState(DailyStateEnum.LADY_DATE_NUM, 1);
             _award = new AwardData().BytesRead(data);
             _award.UnpackAward();
         }
