@@ -121,8 +121,7 @@ namespace Core
 
         public void Load<T>(string path, Action<T> callback, CacheType cacheType = CacheType.NoChanged) where T : Object
         {
-            T asset = LoadSync<T>(path, cacheType);
-            callback?.Invoke(asset);
+            callback?.Invoke(LoadSync<T>(path, cacheType));
         }
 
         /// <summary>
@@ -130,8 +129,7 @@ namespace Core
         /// </summary>
         public void LoadAssets(string path, Type type, Action<Object[]> callback)
         {
-            Object[] assets = Resources.LoadAll(WithoutExtension(path), type ?? typeof(Object));
-            callback?.Invoke(assets);
+            callback?.Invoke(Resources.LoadAll(WithoutExtension(path), type ?? typeof(Object)));
         }
 
         /// <summary>
