@@ -35,7 +35,7 @@ namespace Game.Tests
             UIManager.Instance.CloseAllWindows();
             CityTests.DecodeCity(1, null);
             p.LadyMgr.BytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
-            p.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+            p.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
             p.BaseGainMgr.RemoveBySid(4);
             ActivitiesShopMissionsTests.ReadLoginActivities();
@@ -139,7 +139,7 @@ namespace Game.Tests
         {
             // A player past the guide (the lady is not visited during it), with lady 1 unlocked:
             // intimacy 20, nothing else.
-            Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+            Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
             Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(1); d.WriteInt32(20); d.WriteInt32(0); d.WriteUInt8(0); d.WriteInt32(0); }));
             // The opera house's window visits her; the server draws gain 4 for an hour.

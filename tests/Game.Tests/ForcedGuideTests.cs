@@ -114,7 +114,7 @@ namespace Game.Tests
             game.RunUntil(() => game.Request(NetChannels.PlayerInfo, RqtForceGuide.TYPE) != saved);
             saved = game.Request(NetChannels.PlayerInfo, RqtForceGuide.TYPE);
             Assert.Equal((ushort)step, saved.ReadUInt16());
-            Assert.Equal((int)step, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
+            Assert.Equal((int)step, Player.Instance.MainState.GetState(MainStateEnum.NEWGUIDE_FORCE));
         }
 
         void NoExceptions()
@@ -415,7 +415,7 @@ namespace Game.Tests
                 GameFixture.Click(game.Prompt(), "confirmBtn");
                 game.RunUntil(() => game.Request(NetChannels.PlayerInfo, RqtSkipGuide.TYPE) != skipped);
                 Assert.Equal(260, game.Request(NetChannels.PlayerInfo, RqtSkipGuide.TYPE).ReadInt32());
-                Assert.Equal(260, Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE));
+                Assert.Equal(260, Player.Instance.MainState.GetState(MainStateEnum.NEWGUIDE_FORCE));
                 Assert.True(GuideTriggerControl.Instance.IsCompleteForceGuide());
                 game.RunFrames(1);
                 Assert.True(arrow == null);

@@ -142,8 +142,8 @@ namespace Game.Tests
         public void Invitation_OpensTheLegionInvitationWindow()
         {
             // A player past the forced guide, without a legion.
-            int guide = Player.Instance.MainState.GetState((int)MainStateEnum.NEWGUIDE_FORCE);
-            Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+            int guide = Player.Instance.MainState.GetState(MainStateEnum.NEWGUIDE_FORCE);
+            Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
             try
             {
                 LegionInvitationWindow window = MainScene.Instance.GetComponentInChildren<LegionInvitationWindow>();
@@ -161,7 +161,7 @@ namespace Game.Tests
             }
             finally
             {
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, guide);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, guide);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Game.Tests
                 {
                     b.WriteUInt8(0); b.WriteUInt16(1); b.WriteUInt8(1);
                     b.WriteUInt8((byte)RouteDataBase.RouteTypeEnum.MARCH);
-                    b.WriteInt32(83).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
+                    b.WriteInt32(83).WriteInt32(ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
                     b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.Player).WriteUTF8("Neighbour").WriteInt32(0);
                     b.WriteInt16(100).WriteInt16(100).WriteInt16(103).WriteInt16(101).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)RouteDataBase.StatusEnum.GO);
                     b.WriteUInt8(1).WriteUInt16(0).WriteInt32(500);

@@ -37,7 +37,7 @@ namespace Game.Tests
             try
             {
                 // Saved 110 (wood camp): the barracks is not built yet, so the guide resumes at 120.
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 110);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 110);
                 GuideTriggerControl.Instance.Init();
                 Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_UNLOCK_C));
                 Assert.True(GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_BUILD_WOOD));
@@ -46,11 +46,11 @@ namespace Game.Tests
                 GuideTriggerControl.Instance.CompleteGuide(GuideEnum.STEP_RECRUIT_C);
                 Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_UNLOCK_C));
 
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 250);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 250);
                 GuideTriggerControl.Instance.Init();
                 Assert.True(GuideTriggerControl.Instance.IsEqual(GuideEnum.STEP_TERMINAL));
 
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
                 GuideTriggerControl.Instance.Init();
                 Assert.True(GuideTriggerControl.Instance.IsCompleteForceGuide());
                 Assert.True(GuideTriggerControl.Instance.IsCompleteGuide(GuideEnum.STEP_LADY_GAME));
@@ -58,7 +58,7 @@ namespace Game.Tests
             finally
             {
                 // As the fixture left it: skipped.
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
                 GuideTriggerControl.Instance.Init();
             }
         }
@@ -75,7 +75,7 @@ namespace Game.Tests
             try
             {
                 UIManager.Instance.ShowWindow(WINDOW_DEF.ShieldCheckWindow);
-                HintExtendManger.Instance.Hint((ushort)AssignGuideWindow.HEROMENU);
+                HintExtendManger.Instance.Hint(AssignGuideWindow.HEROMENU);
                 game.RunFrames(1);
 
                 Assert.Equal(0, UIManager.Instance.GetWindowCount());
@@ -198,7 +198,7 @@ namespace Game.Tests
                 Assert.Equal(new object[] { HintExtendManger.HINT_SOURCE, loc, 1 }, hints.Args.Single());
                 Assert.False(HintExtendManger.Instance.HaveGuide);
 
-                HintExtendManger.Instance.Hint((ushort)1009);
+                HintExtendManger.Instance.Hint(1009);
                 Assert.Single(hints.Args);
                 Assert.False(HintExtendManger.Instance.HaveGuide);
             }
@@ -218,7 +218,7 @@ namespace Game.Tests
             System.Func<int> sent = () => game.Logs.Count(l => l.Contains("class is : NetGuideCensus"));
             int before = sent();
             // Tutorial steps are reported while the tutorial runs, as for a new player.
-            Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 0);
+            Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 0);
             GuideTriggerControl.Instance.Init();
             try
             {
@@ -234,7 +234,7 @@ namespace Game.Tests
             finally
             {
                 Player.Instance.GuideCensusManager.SaveStep(0);
-                Player.Instance.MainState.SetState((int)MainStateEnum.NEWGUIDE_FORCE, 260);
+                Player.Instance.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
                 GuideTriggerControl.Instance.Init();
             }
         }

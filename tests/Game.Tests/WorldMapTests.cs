@@ -143,7 +143,7 @@ namespace Game.Tests
         /// </summary>
         static ByteArray NpcMarch(ByteArray b, byte troop, RouteDataBase.StatusEnum status)
         {
-            b.WriteInt32(84).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
+            b.WriteInt32(84).WriteInt32(ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(31);
             b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.NPC).WriteUTF8("101").WriteInt32(0);
             b.WriteInt16(100).WriteInt16(100).WriteInt16(104).WriteInt16(102).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)status);
             return b.WriteUInt8(troop).WriteUInt16(troop).WriteInt32(500).WriteInt32(0).WriteInt32(0).WriteInt32(0).WriteUInt16(0);
@@ -172,7 +172,7 @@ namespace Game.Tests
 
         static ByteArray WriteRoute(ByteArray b, int id, RouteDataBase.StatusEnum status)
         {
-            b.WriteInt32(id).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
+            b.WriteInt32(id).WriteInt32(ServerDateSync.Instance.ServerUTC + 60).WriteInt32(10001).WriteInt32(20002);
             b.WriteUInt8((byte)RouteDataBase.TargetTypeEnum.Player).WriteUTF8("Neighbour").WriteInt32(0);
             b.WriteInt16(100).WriteInt16(100).WriteInt16(103).WriteInt16(101).WriteUInt16(100).WriteInt32(60).WriteInt8((sbyte)status);
             return b;
@@ -259,7 +259,7 @@ namespace Game.Tests
         [Fact]
         public void ResourceCell_HeldByThePlayerWithNoMarchThereItsTroopDetailsOpenNothing()
         {
-            int now = (int)ServerDateSync.Instance.ServerUTC;
+            int now = ServerDateSync.Instance.ServerUTC;
             EnterMap(null, b => b.WriteUInt8((byte)MapDataBase.MapDataType.Resources).WriteInt16(102).WriteInt16(103).WriteUInt8(1)
                 .WriteInt32(Player.Instance.UserID).WriteInt32(0).WriteInt32(now).WriteInt32(now + 600));
             try
@@ -277,7 +277,7 @@ namespace Game.Tests
         [Fact]
         public void Batch_AWorldBossAndAShieldedCityShowAndSoDoTheCellsAndMarchesAfterThem()
         {
-            int now = (int)ServerDateSync.Instance.ServerUTC;
+            int now = ServerDateSync.Instance.ServerUTC;
             EnterMap(b => WriteRoute(b.WriteUInt16(1).WriteUInt8((byte)RouteDataBase.RouteTypeEnum.MARCH), 82, RouteDataBase.StatusEnum.GO).WriteUInt8(1).WriteUInt16(0).WriteInt32(500),
                 Npc(104, 102, MapDataNpc.NPCTYPE_WORLDBOSS), City(106, 103, 20003, "Shielded", now + 3600));
             try
@@ -407,7 +407,7 @@ namespace Game.Tests
                 MenuButton(MapEnumManager.MapFunctionEnum.SpeedUp).onClick.Invoke();
                 game.RunFrames(2);
                 PropQuickItem item = UIManager.Instance.GetTopWindow().GetComponentsInChildren<PropQuickItem>().First();
-                game.Answer(NetChannels.Maps, NetMapSpeedUp.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 20).WriteUInt16(200).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 30));
+                game.Answer(NetChannels.Maps, NetMapSpeedUp.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 20).WriteUInt16(200).WriteInt32(ServerDateSync.Instance.ServerUTC + 30));
                 item.ButtonClick();
                 game.RunUntil(() => Player.Instance.Gold == gold - 20);
                 Assert.Equal(0.2f, marches.GetMarchDataById(81).Speed);
@@ -491,7 +491,7 @@ namespace Game.Tests
         /// </summary>
         MapSpecialCell ShowOpenMiracleMenu()
         {
-            int now = (int)ServerDateSync.Instance.ServerUTC;
+            int now = ServerDateSync.Instance.ServerUTC;
             game.Answer(NetChannels.Miracle, NetMapGetMiracleState.TYPE, b => b.WriteUInt8(0).WriteUInt8(1).WriteInt16(1).WriteUInt8(1).WriteInt32(now).WriteInt32(now + 3600).WriteInt32(0));
             new NetMapGetMiracleState().Exec();
             game.RunUntil(() => MapMiracleManager.Instance.GetMiracleInfo().Count == 1);
@@ -790,7 +790,7 @@ namespace Game.Tests
             // The small miracle 1 (130, 130), not open, held by legion 501; the neighbour's city
             // after it in the batch shows too (EnterMap waits for it).
             EnterMap(null, b => b.WriteUInt8((byte)MapDataBase.MapDataType.Special).WriteInt16(130).WriteInt16(130).WriteUInt8((byte)MapDataSpecial.MapSpecialType.Miracle).WriteUInt16(1)
-                .WriteUTF8("HR").WriteInt32(501).WriteInt32(0).WriteInt32((int)ServerDateSync.Instance.ServerUTC + 600).WriteUTF8("Holder").WriteInt16(100).WriteInt32(0).WriteInt32(0));
+                .WriteUTF8("HR").WriteInt32(501).WriteInt32(0).WriteInt32(ServerDateSync.Instance.ServerUTC + 600).WriteUTF8("Holder").WriteInt16(100).WriteInt32(0).WriteInt32(0));
             try
             {
                 MapSpecialCell miracle = MapSpecialManager.Instance.GetSpecicalCellDic()[1];
