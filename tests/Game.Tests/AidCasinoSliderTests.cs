@@ -239,7 +239,7 @@ namespace Game.Tests
         public void PayGift_AGiftWhoseAwardHoldsTheRoseIsARoseGiftAndShowsIt()
         {
             // No hero or equipment, an award of 10 roses (5650).
-            PayGiftPage page = OpenGift(0, d => d.WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(5650).WriteInt32(10));
+            PayGiftPage page = OpenGift(0, d => d.WriteInt32(0x0100).WriteUInt8(2).WriteUInt16(CommonValue.Rose_ITEM_ID).WriteInt32(10));
             Assert.Equal(PayGift.PayGiftType.Rose, page.PayGift.GiftType);
             PayGiftItem rose = Assert.Single(page.GetComponentsInChildren<PayGiftItem>());
             Assert.Equal(new[] { "玫瑰", "10" }, new[] { GameFixture.Text(rose, "priceDesc"), GameFixture.Text(rose, "countDesc") });

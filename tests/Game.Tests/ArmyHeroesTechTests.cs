@@ -47,7 +47,7 @@ namespace Game.Tests
             p.HospitalMgr.Reset();
             p.TentMgr.Reset();
             p.BattalionMgr.SetSoldier(101, 0);
-            p.BaseGainMgr.RemoveBySid(3);
+            p.BaseGainMgr.RemoveBySid(BaseGain.SID_TECQUEUE_BUFF);
             p.BaseGainMgr.RemoveBySid(5);
             p.BaseGainMgr.RemoveBySid(30);
             p.SetGold(gold);

@@ -37,7 +37,7 @@ namespace Game.Tests
             p.LadyMgr.BytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
             p.MainState.SetState(MainStateEnum.NEWGUIDE_FORCE, 260);
             GuideTriggerControl.Instance.Init();
-            p.BaseGainMgr.RemoveBySid(4);
+            p.BaseGainMgr.RemoveBySid(BaseGain.SID_BUILDQUEUE_BUFF);
             ActivitiesShopMissionsTests.ReadLoginActivities();
             p.SetGold(gold);
             p.SetSource(wood, iron, silver);

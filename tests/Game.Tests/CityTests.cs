@@ -34,7 +34,7 @@ namespace Game.Tests
         {
             UIManager.Instance.CloseAllWindows();
             Player.Instance.PropMgr.UpdateProp(2237, -Player.Instance.PropMgr.GetPropCount(2237));
-            Player.Instance.BaseGainMgr.RemoveBySid(4);
+            Player.Instance.BaseGainMgr.RemoveBySid(BaseGain.SID_BUILDQUEUE_BUFF);
             DecodeCity(1, null);
             Player.Instance.SetGold(gold);
             Player.Instance.SetSource(wood, iron, silver);

@@ -30,7 +30,7 @@ namespace Game.Tests
         {
             UIManager.Instance.CloseAllWindows();
             Player.Instance.LadyMgr.BytesRead(GameFixture.Bytes(d => d.WriteUInt8(0)));
-            Player.Instance.DailyState.SetState(10, 0);
+            Player.Instance.DailyState.SetState(DailyStateEnum.LADY_DATE_NUM, 0);
             Player.Instance.SetGold(gold);
             game.RunFrames(2);
         }

@@ -48,7 +48,7 @@ namespace Game.Tests
             Player.Instance.SetGold(gold);
             Player.Instance.UpdateSource(0, wood - Player.Instance.Wood, 0, 0);
             Player.Instance.PropMgr.SetProp(LegionCfg.LegionDonationPropSid, 0);
-            Player.Instance.DailyState.SetState(102, 0);
+            Player.Instance.DailyState.SetState(DailyStateEnum.LEGION_DONATION_GOLD_COUNT_OF_TODAY, 0);
             game.RunFrames(2);
             this.UnRegistAllCmd();
         }

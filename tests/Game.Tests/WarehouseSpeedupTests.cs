@@ -162,7 +162,7 @@ namespace Game.Tests
             game.RunUntil(() => p.BaseGainMgr.GetBaseGain(5) != null);
             Assert.Equal(0, p.PropMgr.GetPropCount(2101));
             game.RunFrames(2);
-            Assert.Null(p.BaseGainMgr.GetBaseGain(4));
+            Assert.Null(p.BaseGainMgr.GetBaseGain(BaseGain.SID_BUILDQUEUE_BUFF));
             Assert.Equal(1, p.City.BuildInfosMgr.MaxCount);
             UIManager.Instance.CloseAllWindows();
             game.RunFrames(2);

@@ -661,7 +661,7 @@ namespace Game.Tests
                 TapCell(105, 106);
                 MenuButton(MapEnumManager.MapFunctionEnum.MoveBase).onClick.Invoke();
                 PropBuyOrUseWindow window = (PropBuyOrUseWindow)UIManager.Instance.GetTopWindow();
-                Assert.Equal(2103, window.PropSid);
+                Assert.Equal(CommonValue.BASE_FIXED_ITEM_ID, window.PropSid);
                 game.Answer(NetChannels.Maps, NetMapMoveBase.TYPE, b => b.WriteUInt8(0).WriteInt32(gold - 500));
                 // As the window's buy button with the item on sale.
                 window.UseAction();
@@ -868,7 +868,7 @@ namespace Game.Tests
             Player p = Player.Instance;
             p.BattalionMgr.TroopsBytesRead(new ByteArray(Troop(new ByteArray().WriteUInt8(1), 1).Bytes()));
             game.Answer(NetChannels.Market, RqtMarket.TYPE, b => b.WriteUInt8(0).WriteInt16(1).WriteUInt16(12).WriteUInt8(1).WriteInt8((sbyte)GoodsType.PROP).WriteInt32(1)
-                .WriteUInt16(5702).WriteInt8((sbyte)GoodsPriceType.COIN).WriteInt32(100).WriteInt8(100));
+                .WriteUInt16(CommonValue.FORCE_GIVEUP_ITEM_ID).WriteInt8((sbyte)GoodsPriceType.COIN).WriteInt32(100).WriteInt8(100));
             new RqtMarket().Exec();
             LegionMailChatTests.JoinLegion(game, 509);
             EnterMap(null, Npc(104, 102, MapDataNpc.NPCTYPE_Normal, 101));
@@ -887,13 +887,13 @@ namespace Game.Tests
                 UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
 
                 // One held, the window uses it: the server's yes turns march 84 back and the item is used up.
-                p.PropMgr.UpdateProp(5702, 1);
+                p.PropMgr.UpdateProp(CommonValue.FORCE_GIVEUP_ITEM_ID, 1);
                 retreat.onClick.Invoke();
                 window = Assert.IsType<PropBuyOrUseWindow>(UIManager.Instance.GetTopWindow());
                 Assert.Equal("使用", GameFixture.Text(window, "btn_text"));
                 game.Answer(NetChannels.Maps, NetForceGiveUp.TYPE, b => NpcMarch(b.WriteUInt8(0).WriteInt32(p.Gold), 1, RouteDataBase.StatusEnum.Returns));
                 GameFixture.Click(window, "buy_btn");
-                game.RunUntil(() => p.PropMgr.GetPropCount(5702) == 0);
+                game.RunUntil(() => p.PropMgr.GetPropCount(CommonValue.FORCE_GIVEUP_ITEM_ID) == 0);
                 ByteArray sent = game.Request(NetChannels.Maps, NetForceGiveUp.TYPE);
                 Assert.Equal(new object[] { 84, false, (sbyte)RouteDataBase.RouteTypeEnum.MARCH }, new object[] { sent.ReadInt32(), sent.ReadBoolean(), sent.ReadInt8() });
                 Assert.Equal(RouteDataBase.StatusEnum.Returns, marches.GetMarchDataById(84).Status);
@@ -902,7 +902,7 @@ namespace Game.Tests
             finally
             {
                 marches.RemoveMarch(84);
-                p.PropMgr.SetProp(5702, 0);
+                p.PropMgr.SetProp(CommonValue.FORCE_GIVEUP_ITEM_ID, 0);
                 p.AddActionPoint(5);
                 UIManager.Instance.CloseWindow(WINDOW_DEF.PropBuyOrUseWindow);
                 LeaveMap();
@@ -966,7 +966,7 @@ namespace Game.Tests
                 game.Answer(NetChannels.PlayerInfo, RqtUseProp.TYPE, b => b.WriteUInt8(0).WriteUInt16(1).WriteInt32(now + 28800));
                 GameFixture.Click(tip, "m_useBtn");
                 game.RunUntil(() => gains.CheckProtectBuff());
-                Assert.Equal(now + 28800, gains.GetBaseGain(1).CompleteTime);
+                Assert.Equal(now + 28800, gains.GetBaseGain(BaseGain.SID_PROTECT_BUFF).CompleteTime);
                 Assert.Equal(0, p.PropMgr.GetPropCount(4612));
                 ByteArray used = game.Request(NetChannels.PlayerInfo, RqtUseProp.TYPE);
                 Assert.Equal(4612, used.ReadUInt16());
@@ -985,7 +985,7 @@ namespace Game.Tests
                 GameFixture.Click(warning, "sureButton");
                 game.RunFrames(2);
                 MarchWithRide(now);
-                Assert.Equal(now + 600, gains.GetBaseGain(60).CompleteTime);
+                Assert.Equal(now + 600, gains.GetBaseGain(BaseGain.SID_CRAZE_BUFF).CompleteTime);
                 Assert.NotNull(marches.GetMarchDataById(85));
                 game.RunUntil(() => !gains.CheckProtectBuff());
                 LeaveMap();
@@ -1010,7 +1010,7 @@ namespace Game.Tests
 
                 // The craze over, the same tap uses it.
                 UIManager.Instance.CloseAllWindows();
-                gains.RemoveBySid(60);
+                gains.RemoveBySid(BaseGain.SID_CRAZE_BUFF);
                 GameFixture.Click(game.BagTip(4612), "m_useBtn");
                 game.RunUntil(() => gains.CheckProtectBuff());
                 Assert.Equal(0, p.PropMgr.GetPropCount(4612));
@@ -1021,7 +1021,7 @@ namespace Game.Tests
                 marches.RemoveMarch(85);
                 p.PropMgr.SetProp(4612, 0);
                 gains.RemoveBySid(1);
-                gains.RemoveBySid(60);
+                gains.RemoveBySid(BaseGain.SID_CRAZE_BUFF);
                 UIManager.Instance.CloseAllWindows();
                 if (!game.InMainScene())
                 {
@@ -1080,7 +1080,7 @@ namespace Game.Tests
             finally
             {
                 marches.RemoveMarch(85);
-                p.BaseGainMgr.RemoveBySid(60);
+                p.BaseGainMgr.RemoveBySid(BaseGain.SID_CRAZE_BUFF);
                 UIManager.Instance.CloseAllWindows();
                 if (!game.InMainScene())
                 {
