@@ -363,8 +363,8 @@ public class AwardData : BaseConfig<AwardData, AwardFactory>
         else {
             AwardData data = new AwardData();
 
-            // The merged result reuses data1's Prop instances, so Count additions here also change
-            // data1's entries; data2 entries added without a match are shared too.
+            // The merged result reuses the operands' Prop instances; a sid found in both gets a copy,
+            // so adding the Counts leaves data1's entries as they were.
             Dictionary<ushort, Prop> props = new Dictionary<ushort, Prop>();
             if (data1.m_props != null)
             {
@@ -378,6 +378,7 @@ public class AwardData : BaseConfig<AwardData, AwardFactory>
                 {
                     if (props.ContainsKey(item.Sid))
                     {
+                        props[item.Sid] = (Prop)props[item.Sid].Clone();
                         props[item.Sid].Count += item.Count;
                     }
                     else
@@ -421,6 +422,7 @@ public class AwardData : BaseConfig<AwardData, AwardFactory>
                 {
                     if (soldiers.ContainsKey(item.Sid))
                     {
+                        soldiers[item.Sid] = (Soldier)soldiers[item.Sid].Clone();
                         soldiers[item.Sid].Count += item.Count;
                     }
                     else

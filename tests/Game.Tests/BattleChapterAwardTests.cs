@@ -54,6 +54,56 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MultipleSweep_EachRowShowsItsOwnSweepsItemsAndSoldiers()
+        {
+            ResetChapters(1, 2);
+            Mgr.GetBattle(2).SetStarLevel(3);
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
+            game.RunFrames(2);
+            GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[1], "m_ItemButton");
+            game.RunFrames(2);
+            UIWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
+
+            // Two sweeps, each giving one stamina item 1201 and three soldiers 101.
+            game.Answer(NetChannels.ChapterBattle, RqtChapterGetSweepAward.TYPE, d =>
+            {
+                d.WriteUInt8(0);
+                d.WriteUInt8(2);
+                for (int i = 0; i < 2; i++)
+                {
+                    d.WriteInt32(0x0100 | 0x0200);
+                    d.WriteUInt8(2);
+                    d.WriteUInt16(1201);
+                    d.WriteInt32(1);
+                    d.WriteUInt8(2);
+                    d.WriteUInt16(101);
+                    d.WriteInt32(3);
+                }
+            });
+            int items = Player.Instance.PropMgr.GetPropCount(1201);
+            try
+            {
+                GameFixture.Click(info, "m_MultipleSweepButton");
+                game.RunUntil(() => Player.Instance.PropMgr.GetPropCount(1201) == items + 2);
+                game.RunFrames(2);
+
+                // The award popup sums both sweeps; the rows keep each sweep's own counts.
+                ChapterSweepInfoPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<ChapterSweepInfoPrompt>();
+                Transform rows = prompt.transform.Find("m_content");
+                Assert.Equal(2, rows.childCount);
+                foreach (Transform row in rows)
+                {
+                    Assert.Equal(new[] { "× 1", "× 3" }, row.Find("Awards").GetComponentsInChildren<Text>().Where(t => t.name == "m_count").Select(t => t.text));
+                }
+                prompt.OnPointerClick(null);
+            }
+            finally
+            {
+                Player.Instance.PropMgr.UpdateProp(1201, items - Player.Instance.PropMgr.GetPropCount(1201));
+            }
+        }
+
+        [Fact]
         public void SweepFromFullStamina_TakesTheStaminaTheServerCounts()
         {
             // A full pool has no refill running, so the count comes from the server.
