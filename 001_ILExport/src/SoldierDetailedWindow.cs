@@ -65,6 +65,8 @@ public class SoldierDetailedWindow : UIWindow
     {
         titleText.text = soldier.Name;
         m_soldierName.text = soldier.Name;
+        m_soldierIcon.sprite = ResourceManager.Instance.GetAsset<Sprite>(soldier.icon);
+        m_soldierDesc.text = soldier.Desc;
 
         // Every bar is filled to full here; only the text carries the stat values.
         m_bloodTxt.text = Language.Trans("##1172", soldier.Blood);
