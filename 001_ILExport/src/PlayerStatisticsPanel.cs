@@ -61,7 +61,7 @@ public class PlayerStatisticsPanel : NetWorkCmdComponent
         foreach (KeyValuePair<PlayerStatisticaType, int> Item in _statisticainfo)
         {
             int _win;
-            _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_VICTORY, out _win);
+            _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_WIN_NUM, out _win);
             int _lose;
             _statisticainfo.TryGetValue(PlayerStatisticaType.DEFENSE_LOS_NUM, out _lose);
             // With no wins nothing is written, which also avoids dividing by zero when both counts

@@ -196,6 +196,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Statistics_TheDefenseWinRateRowShowsTheShareOfDefensesWon()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                game.Answer(NetChannels.PlayerInfo, RqtPlayerStatistica.TYPE, b => WriteStatistics(b,
+                    (int)PlayerStatisticaType.DEFENSE_WIN_NUM, 3, (int)PlayerStatisticaType.DEFENSE_LOS_NUM, 1));
+            }
+            new RqtPlayerStatistica().Exec();
+            UIManager.Instance.ShowWindow(WINDOW_DEF.PlayerInfoWindow, (int)HeadMenu.PageIndex.Statistics);
+            game.RunFrames(2);
+            Transform rows = UIManager.Instance.WindowRoot.GetComponentInChildren<PlayerStatisticsPanel>().transform.Find("scrollView/content");
+            game.RunUntil(() => rows.childCount == 10);
+
+            // 3 defenses won of 4: 75%, however often the panel refreshes.
+            Assert.Equal("75%", rows.GetChild((int)PlayerStatisticaType.DEFENSE_VICTORY).Find("resultText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("3", rows.GetChild((int)PlayerStatisticaType.DEFENSE_WIN_NUM).Find("resultText").GetComponent<UnityEngine.UI.Text>().text);
+            UIManager.Instance.CloseWindow(WINDOW_DEF.PlayerInfoWindow);
+        }
+
+        [Fact]
         public void Statistics_ANewAnswerReplacesTheOldAndWithoutVictoriesTheWinRateIsNought()
         {
             game.Answer(NetChannels.PlayerInfo, RqtPlayerStatistica.TYPE, b => WriteStatistics(b,
