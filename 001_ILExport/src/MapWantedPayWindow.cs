@@ -46,9 +46,7 @@ public class MapWantedPayWindow : UIWindow
         }
         else
         {
-            // The count is moved back one before indexing and clamped at 0, so counts 0 and 1 both
-            // read the first entry.
-            index -= 1;
+            // The count indexes the table as in the list window, clamped at 0.
             index = index < 0 ? 0 : index;
             needConsume = consumeArray[index];
         }

@@ -91,8 +91,7 @@ public class MapWantedWindow : UIWindow
         }
         else
         {
-            // Unlike the pay window the index is not moved back one, so both screens can show
-            // different costs for the same count.
+            // The pay window indexes the table the same way, so both screens show the same cost.
             index = index < 0 ? 0 : index;
             needConsume = consumeArray[index];
 

@@ -444,6 +444,25 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void WantedPay_TheSixthBountyOfTheDayCostsWhatTheListShows()
+        {
+            int count = Player.Instance.DailyState.GetState(DailyStateType.WantedCount);
+            Player.Instance.DailyState.SetState(DailyStateType.WantedCount, 5);
+            try
+            {
+                // Five done today: the free ones are used up, the next costs 5 silver.
+                UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.MapWantedPayWindow, MapWantedModel.GetConfig(1), 1);
+                game.RunFrames(2);
+                Assert.Equal("5", GameFixture.Text(window, "cueSilver"));
+            }
+            finally
+            {
+                UIManager.Instance.CloseWindow(WINDOW_DEF.MapWantedPayWindow);
+                Player.Instance.DailyState.SetState(DailyStateType.WantedCount, count);
+            }
+        }
+
         /// <summary>
         /// The country prompt of the player info (PlayerInfoView), with the country of that sid
         /// chosen by a tap on its item.
