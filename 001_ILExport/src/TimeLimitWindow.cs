@@ -118,10 +118,11 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
 		//1.刷新列表
         UIUtils.ClearAll(bottom_Panel);
         // refreshTime becomes the smallest Time in the list, e.g. times 500, 300, 800 give 300. An
-        // empty list has no time to ask again at, so isRequest stays set: no further request and
-        // no auto-paging while the window is open.
+        // empty list leaves no banner and has no time to ask again at, so isRequest stays set: no
+        // further request and no auto-paging while the window is open.
         if (datas.Count == 0)
         {
+            UpdateActivePage(datas);
             return;
         }
         refreshTime = datas[0].Time;
@@ -152,6 +153,9 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
 	{
 		UIUtils.ClearAll (PointViewGroup);
 
+        // The old banners' pages go first, so a list asked again replaces them.
+        foreach (TimeLimitShowItem banner in banners)
+            m_pageview.RemovePage(banner.GetRectTransform());
         banners.Clear();
         points.Clear();
         for (int i = 0; i < datas.Count; i++)
@@ -182,6 +186,8 @@ public class TimeLimitWindow : UIWindow, IPointerDownHandler, IPointerUpHandler 
             // Only the first dot starts selected, matching page 0.
             points.Add(ChoosePoint.Create(PointViewGroup, i == 0));
         }
+        // Removing every page leaves the view on no page; it starts again on the first.
+        m_pageview.SetPage(0);
 	}
 
 	void UpdatePointViewGroup()

@@ -416,6 +416,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TimeLimit_AListAskedAgainOnceItsTimeHasPassedReplacesItsBanners()
+        {
+            int now = ServerDateSync.Instance.ServerUTC;
+            try
+            {
+                // The time-limited window asks for the list: the fixed activity 4300, its time just
+                // passed, so the window asks again at the next server second; then its time is three
+                // seconds on, and once that passes, it is over.
+                game.Answer(NetChannels.TimeLimitActivity, NetGetTimeLimitData.TYPE, d => { d.WriteUInt8(0); d.WriteUInt8(1); d.WriteUInt16(4300); d.WriteBoolean(true); d.WriteInt32(now - 1); });
+                game.Answer(NetChannels.TimeLimitActivity, NetGetTimeLimitData.TYPE, d => { d.WriteUInt8(0); d.WriteUInt8(1); d.WriteUInt16(4300); d.WriteBoolean(true); d.WriteInt32(now + 3); });
+                game.Answer(NetChannels.TimeLimitActivity, NetGetTimeLimitData.TYPE, d => { d.WriteUInt8(0); d.WriteUInt8(0); });
+                MainScene.Instance.transform.Find("uiUiContainer/ActivityGroup/btnWorldEvent").GetComponent<Button>().onClick.Invoke();
+                game.RunUntil(() => game.Logs.Skip(logs).Count(l => l.Contains("Code: 0 , At Class:NetGetTimeLimitData")) == 2);
+                game.RunFrames(2);
+
+                // One row and one banner, the carousel on its first page.
+                UIWindow list = Assert.IsType<TimeLimitWindow>(UIManager.Instance.GetTopWindow());
+                Assert.Single(list.GetComponentsInChildren<TimeLimitItem>(true));
+                Assert.Single(list.GetComponentsInChildren<TimeLimitShowItem>(true));
+                Assert.Equal(0, list.GetComponentInChildren<PageLoopController>().CurrentPage);
+
+                // Over: neither row nor banner.
+                game.RunUntil(() => game.Logs.Skip(logs).Count(l => l.Contains("Code: 0 , At Class:NetGetTimeLimitData")) == 3);
+                game.RunFrames(2);
+                Assert.Empty(list.GetComponentsInChildren<TimeLimitItem>(true));
+                Assert.Empty(list.GetComponentsInChildren<TimeLimitShowItem>(true));
+                NoExceptions();
+            }
+            finally
+            {
+                Player.Instance.FixedActivityMgr.ReadDatas(GameFixture.Bytes(d => d.WriteUInt8(0)));
+            }
+        }
+
+        [Fact]
         public void FixedActivity_ItsRowOpensItWithItsPointsAwardsAndTimes()
         {
             int now = ServerDateSync.Instance.ServerUTC;
