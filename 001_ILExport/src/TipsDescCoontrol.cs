@@ -135,16 +135,16 @@ public class TipsDescCoontrol : MonoBehaviour {
                         new Vector3(0.5f, 0.5f, vOffset));
                     break;
                 case BOTTON:
-                    // BOTTON uses the same two placements as TOP, chosen by whether the box would
-                    // cross the lower screen edge.
+                    // BOTTON falls back to above the point when the box would cross the lower
+                    // screen edge.
                     if(srcPos.y - offsetHeight < -resolution.y) {
                         Core.RelativeCoord.SameRelative(m_contentRect, m_relation, new Vector3(0.5f, 0.5f, 0),
-                            new Vector3(0.5f, 1, -vOffset));
+                            new Vector3(0.5f, 0, vOffset));
                     }
                     else 
                     {
                         Core.RelativeCoord.SameRelative(m_contentRect, m_relation, new Vector3(0.5f, 0.5f, 0),
-                            new Vector3(0.5f, 0, vOffset));
+                            new Vector3(0.5f, 1, -vOffset));
                     }
                     break;
             }

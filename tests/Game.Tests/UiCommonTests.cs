@@ -248,6 +248,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DescTip_AskedBelowAPointWithRoomBelowShowsBelowIt()
+        {
+            TipsDescCoontrol.Show("a description", "a title", Vector3.zero, TipsDescCoontrol.BOTTON, 60);
+            game.RunFrames(1);
+            TipsDescCoontrol tip = UIManager.Instance.HintRoot.GetComponentInChildren<TipsDescCoontrol>();
+            // The 100 high box's centre 60 + 50 below the point.
+            Assert.Equal(tip.transform.Find("m_relation").localPosition.y - 110, tip.transform.Find("m_contentRect").localPosition.y);
+
+            tip.HandlerMask();
+            game.RunFrames(1);
+            Assert.Empty(Exceptions());
+        }
+
+        [Fact]
         public void RedPoints_SitAtTheirAnchorAndShowWhileSomethingIsNew()
         {
             GameObject menu = new GameObject("Menu");
