@@ -295,7 +295,8 @@ public class HospitalManager : ICmdReceiver
 
     /// <summary>
     /// A pushed snapshot holds every wounded soldier, including those already in treatment. So
-    /// after replacing the dictionary, the soldiers in the active treatments are subtracted again.
+    /// after replacing the dictionary, the soldiers in the active treatments are subtracted again,
+    /// before the listeners are told.
     /// </summary>
     public void ReadHospitalData(ByteArray data)
     {
@@ -308,7 +309,6 @@ public class HospitalManager : ICmdReceiver
             _needMedicalDict.Add(soldier.Sid, soldier);
             UnityEngine.Debug.LogFormat("推送的医院部队 sid is：{0} Count is：{1}", soldier.Sid, soldier.Count);
         }
-        CMDCenter.DispatchCmd("Hospital_ReceiveMessages");
         if (HasTreat())
         {
             foreach (var item in TreatInfo.SoldiersList)
@@ -323,6 +323,7 @@ public class HospitalManager : ICmdReceiver
                 RemoveTreatSoldier(item.Sid, item.Count);
             }
         }
+        CMDCenter.DispatchCmd("Hospital_ReceiveMessages");
     }
 
     private List<TreatmentInfo> _treatList;

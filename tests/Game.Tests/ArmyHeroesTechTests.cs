@@ -322,6 +322,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HospitalPush_WhileATreatmentRunsTheBedsCountItsSoldiersOnce()
+        {
+            HospitalManager hospital = Player.Instance.HospitalMgr;
+            hospital.InitBytesRead(GameFixture.Bytes(d => { d.WriteUInt8(1); d.WriteUInt16(101); d.WriteInt32(30); }));
+            Player.Instance.City.GetFuncBuilding(BuildingType.YiYuan).BytesRead(GameFixture.Bytes(d => { d.WriteUInt16(2); d.WriteUInt8(1); d.WriteUInt8(0); }));
+            // The beds' treat button sends all 30.
+            UIWindow window = UIManager.Instance.ShowWindow(WINDOW_DEF.HospitalWindow, (int)HospitalWindow.PageIndex.Bed);
+            game.RunFrames(2);
+            Text beds = window.GetComponentInChildren<HospitalBedPanel>().transform.Find("bedProgressTxt").GetComponent<Text>();
+            game.Answer(NetChannels.City, RqtMedicalTroops.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(31); d.WriteInt32(ServerDateSync.Instance.ServerUTC + 600); });
+            GameFixture.Click(window.GetComponentInChildren<HospitalBedPanel>(), "treatmentBtn");
+            game.RunUntil(() => hospital.HasTreat());
+            game.RunFrames(2);
+            Assert.Equal("30/100", beds.text);
+
+            // The server's snapshot of the wounded holds the 30 in treatment and 10 new ones.
+            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8((byte)ServerMessageListener.PushType.Hospital); b.WriteUInt8(1); b.WriteUInt16(101); b.WriteInt32(40); });
+            game.RunUntil(() => beds.text != "30/100");
+
+            Assert.Equal("40/100", beds.text);
+            NoExceptions();
+        }
+
+        [Fact]
         public void HospitalTents_TheTentTabShowsTheCoinsThatHealItsSoldiersAtOnce()
         {
             // A tent of 10 musketeers (id 5), as login brings it.
