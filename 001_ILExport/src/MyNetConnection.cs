@@ -167,9 +167,11 @@ public class MyNetConnection : NetConnection, ICmdReceiver
     protected void WaitReconnect()
     {
         // Nothing is scheduled unless reconnecting was enabled (NetworkManager_Default enables it
-        // for the default connection).
+        // for the default connection); without it the connection is Unconnected again, so a later
+        // Connect can start afresh.
         if (!_isAllowReconnect)
         {
+            _state = MyNetState.Unconnected;
             return;
         }
 

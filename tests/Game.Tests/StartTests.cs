@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace Game.Tests
@@ -46,6 +48,34 @@ namespace Game.Tests
             Assert.Equal(1, request.Code);
             Assert.Contains(UIManager.Instance.HintRoot.GetComponentsInChildren<TipsCoontrol>(),
                 tip => tip.transform.Find("m_infoText").GetComponent<UnityEngine.UI.Text>().text == Core.Language.Trans("##NetErr-1"));
+        }
+
+        [Fact]
+        public void ConnectionWithoutReconnect_ConnectsWhenAskedAgainAfterAFailedConnect()
+        {
+            // A connection that does not reconnect by itself (beside the game's own) meets a
+            // closed port, then is asked again for an open one.
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int closedPort = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            MyNetConnection connection = new MyNetConnection((NetConnectName)1, null);
+            int logs = game.Logs.Count;
+            connection.Connect("127.0.0.1", closedPort);
+            game.RunUntil(() => game.Logs.Skip(logs).Any(l => l.Contains("network connect failure => name:1")));
+
+            TcpListener open = new TcpListener(IPAddress.Loopback, 0);
+            open.Start();
+            try
+            {
+                connection.Connect("127.0.0.1", ((IPEndPoint)open.LocalEndpoint).Port);
+                game.RunUntil(() => connection.State == MyNetConnection.MyNetState.Connected);
+            }
+            finally
+            {
+                connection.Disconnect();
+                open.Stop();
+            }
         }
 
         [Fact]
