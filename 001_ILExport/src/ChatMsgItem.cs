@@ -210,11 +210,11 @@ public class ChatMsgItem : MonoBehaviour, ILoopIItem
 
     private void UpdatemsgTestClickEvent()
     {
-        // Listeners are cleared before adding so that reused list items do not stack click
-        // handlers. Items of other types keep whatever handler they already had.
+        // Listeners are cleared for every type so that reused list items neither stack click
+        // handlers nor keep a share's handler for another type.
+        m_msgTxtClickable.OnClick.RemoveAllListeners();
         if (message.Type == ChatMessageType.LegionChat_Share)
         {
-            m_msgTxtClickable.OnClick.RemoveAllListeners();
             m_msgTxtClickable.OnClick.AddListener(Onclick_ShareMsgText);
         }
     }

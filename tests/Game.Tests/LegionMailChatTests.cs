@@ -260,6 +260,58 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LegionChat_ARowThatShowedAShareAndNowShowsALineOpensNoMapWhenTapped()
+        {
+            JoinLegion(game, 510);
+            if (Player.Instance.ChatMgr.NeedUpdateLegionChat)
+            {
+                game.Answer(NetChannels.Chat, RqtGetAllLegionChatMessage.TYPE, b => { b.WriteUInt8(0); b.WriteUInt8(0); });
+            }
+            game.Answer(NetChannels.Chat, RqtGetLastLegionChatMessage.TYPE, b => { b.WriteUInt8(0); b.WriteBoolean(false); });
+            ChatPanel panel = Open<ChatWindow>(WINDOW_DEF.ChatWindow, ChatWindow.PageIndex.LegionChat).GetComponentsInChildren<ChatPanel>().Single(p => p.WindowPage == (int)ChatWindow.PageIndex.LegionChat);
+            LoopListController list = panel.transform.Find("_uiChatContainer").GetComponent<LoopListController>();
+            game.RunFrames(2);
+            int shown = list.Length;
+
+            // A mate shares a place (a share line: sender's VIP, tag, post, then the place), then
+            // nine lines follow.
+            int now = ServerDateSync.Instance.ServerUTC;
+            Action<ByteArray, int> line = (b, id) =>
+            {
+                b.WriteInt32(id); b.WriteInt32(30002); b.WriteUTF8(""); b.WriteUInt8((byte)ChatMessageType.Normal);
+                b.WriteUTF8("Mate"); b.WriteUTF8("line " + id); b.WriteInt32(now); b.WriteBoolean(false);
+            };
+            game.Push(NetChannels.Server2Client, b =>
+            {
+                b.WriteUInt8((byte)ServerMessageListener.PushType.LegionChat); b.WriteUInt8(10);
+                b.WriteInt32(1); b.WriteInt32(30002); b.WriteUTF8(""); b.WriteUInt8((byte)ChatMessageType.LegionChat_Share);
+                b.WriteUTF8("Mate"); b.WriteUTF8("Look here"); b.WriteInt32(now); b.WriteUInt8(0); b.WriteUTF8("HR"); b.WriteUInt8(1);
+                b.WriteInt32(120); b.WriteInt32(130); b.WriteBoolean(false);
+                for (int id = 2; id <= 10; id++)
+                {
+                    line(b, id);
+                }
+            });
+            game.RunUntil(() => list.Length == shown + 10);
+            ChatMsgItem row = list.GetItemComponent<ChatMsgItem>().Single(i => GameFixture.Text(i, "m_messageTxt") == "Look here");
+
+            // One more line: the list scrolls on and the share's row comes round with it; tapped, it
+            // is only a line.
+            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8((byte)ServerMessageListener.PushType.LegionChat); b.WriteUInt8(1); line(b, 11); });
+            game.RunUntil(() => GameFixture.Text(row, "m_messageTxt") == "line 11");
+            row.transform.Find("m_msgTxtClickable").GetComponent<Clickable>().OnPointerClick(null);
+            game.RunFrames(2);
+            Assert.True(UIManager.Instance.IsOpen(WINDOW_DEF.ChatWindow));
+            Assert.Equal(SCENE_DEF.MainScene, UIManager.Instance.CurrentSceneName);
+
+            LeaveLegion(game);
+            UIManager.Instance.CloseWindow(WINDOW_DEF.ChatWindow);
+            ChatPanel.Index = 0;
+            Player.Instance.ChatMgr.LegionChatMsgList.Clear();
+            NoExceptionsLogged();
+        }
+
+        [Fact]
         public void WorldChat_ASystemLineShowsItsParametersBracesAndAll()
         {
             // A system line: its text key and parameters, here a name with braces in it and a level.
