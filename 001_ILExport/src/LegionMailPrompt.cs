@@ -39,13 +39,11 @@ public class LegionMailPrompt : UIPrompt, IPointerClickHandler
         if (string.IsNullOrEmpty(content))
             return;
 
-        // The mask goes up before the permission check, so it stays up when the member has no mail
-        // right and nothing is sent.
-        UIManager.Instance.ShowMask(null, 60);
         long jurisdiction = Player.Instance.LegionMgr.Self.SelfMemberInfo.Post.Jurisdiction;
         // The member's post must include the MangeMail bit.
         if ((jurisdiction & (long)LegionJurisdiction.Value.GroupMail) > 0)
         {
+            UIManager.Instance.ShowMask(null, 60);
             new RqtLegionMailSend(content).Exec();
         }
     }

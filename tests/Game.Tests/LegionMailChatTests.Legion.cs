@@ -294,5 +294,32 @@ namespace Game.Tests
             LeaveLegion();
             NoExceptionsLogged();
         }
+
+        [Fact]
+        public void LegionMail_AMarshalMadeAMemberWhileWritingSendsNothingAndIsNotLeftBehindTheMask()
+        {
+            JoinLegion(game, 511);
+            game.Answer(NetChannels.Legion, RqtGetLegion.TYPE, b => { b.WriteUInt8(0); WriteLegionSample(b, 511, "Herons", "HR"); });
+            LegionWindow window = Open<LegionWindow>(WINDOW_DEF.LegionWindow);
+            game.Push(NetChannels.LegionJBack, b => { b.WriteUInt8(4); b.WriteInt32(Player.Instance.UserID); b.WriteInt32(30001); });
+            game.RunUntil(() => Player.Instance.LegionMgr.Self.SelfMemberInfo.PostValue == LegionPost.Value.Marshal);
+
+            // The marshal opens the group mail; while it is being written the server makes the
+            // player a plain member, who may send none.
+            GameFixture.Click(window, "QunFaYouJianButton");
+            game.RunFrames(2);
+            LegionMailPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<LegionMailPrompt>();
+            game.Push(NetChannels.Server2Client, b => { b.WriteUInt8((byte)ServerMessageListener.PushType.LegionPost); b.WriteInt32(Player.Instance.UserID); b.WriteUInt8((byte)LegionPost.Value.Member); });
+            game.RunUntil(() => Player.Instance.LegionMgr.Self.SelfMemberInfo.PostValue == LegionPost.Value.Member);
+            prompt.transform.Find("_uiInput").GetComponent<UnityEngine.UI.InputField>().text = "Muster at noon";
+            GameFixture.Click(prompt, "_uiSandButton");
+            game.RunFrames(5);
+            Assert.DoesNotContain(replies, r => r is RqtLegionMailSend);
+            Assert.False(UIManager.Instance.HintRoot.Find("Mask").gameObject.activeSelf);
+
+            prompt.Close();
+            LeaveLegion();
+            NoExceptionsLogged();
+        }
     }
 }
