@@ -130,13 +130,13 @@ public class LegionTechLevelUpPrompt : UIPrompt
             LegionSelfMemberInfo selfInfo = Player.Instance.LegionMgr.Self.SelfMemberInfo;
             int _1;
             int _2;
-            // The donation window is closed only when a prop donation is available or no gold
+            // The donation window is opened only when a prop donation is available or no gold
             // donation was made today.
             if (selfInfo.GetPropDonationInfo(out _1, out _2) > 0 ||
                     selfInfo.DonationGoldCountOfToday < 1)
             {
                 this.Close();
-                UIManager.Instance.CloseWindow(WINDOW_DEF.LegionTechMainWindow);
+                UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechMainWindow);
             }
         }
     }

@@ -162,6 +162,36 @@ namespace Game.Tests
             NoExceptionsLogged();
         }
 
+        [Fact]
+        public void Tech_TappingTheMissingPointsOfALevelUpLeadsToTheDonations()
+        {
+            OpenLegion(603);
+            // The legion menu's technology: 150 points, tech 1 at level 1, tech 2 at 0; no gold
+            // donated today and every donation prop back.
+            game.Answer(NetChannels.Legion, RqtGetLegionTechInfo.TYPE, b =>
+            {
+                b.WriteUInt8(0);
+                b.WriteInt32(150); b.WriteUInt8(2); b.WriteUInt16(1); b.WriteUInt8(1); b.WriteUInt16(2); b.WriteUInt8(0);
+                WriteTechState(b, 0);
+            });
+            UIWindow tech = UIManager.Instance.ShowWindow(WINDOW_DEF.LegionTechMainWindow, Player.Instance.LegionMgr.Self);
+            game.RunUntil(() => replies.OfType<RqtGetLegionTechInfo>().Any());
+            game.RunFrames(2);
+
+            // The tree, tech 1's level-up: its 200 points are missing; the row's button leads to donating.
+            GameFixture.Click(tech, "_uiTechIcon");
+            game.RunUntil(() => UIManager.Instance.GetTopWindow() is LegionTechTreeWindow);
+            game.RunFrames(2);
+            UIManager.Instance.GetTopWindow().GetComponentsInChildren<LegionTechNode>().Single(n => n.Position != null && n.Tech.Sid == 1).GetComponent<Button>().onClick.Invoke();
+            game.RunFrames(2);
+            LegionTechLevelUpPrompt prompt = UIManager.Instance.CustomRoot.GetComponentInChildren<LegionTechLevelUpPrompt>();
+            GameFixture.Click(prompt.GetComponentsInChildren<ConditionItem>().Single(i => i.transform.Find("button").gameObject.activeSelf), "button");
+            game.RunFrames(2);
+            Assert.Null(UIManager.Instance.CustomRoot.GetComponentInChildren<LegionTechLevelUpPrompt>());
+            Assert.IsType<LegionTechMainWindow>(UIManager.Instance.GetTopWindow());
+            NoExceptionsLogged();
+        }
+
         // An award as the server lists it: sid, id, completion time, the player who won it.
         static void WriteAward(ByteArray b, short sid, int id, int seconds, string player)
         {
