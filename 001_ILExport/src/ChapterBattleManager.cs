@@ -550,7 +550,7 @@ public class ChapterBattleManager : ICmdReceiver
         count = data.ReadUInt16();
         for (int i = 0; i < count; i++)
         {
-            ushort sid = data.ReadUInt8();
+            ushort sid = data.ReadUInt16();
             ChapterBattleData battle;
             if (battleDict.TryGetValue(sid, out battle))
             {

@@ -208,6 +208,39 @@ namespace Game.Tests
             Assert.Equal(new ushort[] { 3 }, window.GetComponentsInChildren<BattleMapItem>(true).Select(i => i.Data.Sid));
         }
 
+        [Fact]
+        public void EliteBattle_ShowsTheAttemptsThatLoginCountsForIt()
+        {
+            // Login counts today's attempts: elite battle 3 twice, elite battle 5 once.
+            ByteArray data = new ByteArray();
+            data.WriteInt16(30);
+            data.WriteInt32(ServerDateSync.Instance.ServerUTC);
+            data.WriteUInt16(0);
+            data.WriteInt32(ServerDateSync.Instance.ServerUTC + 3600);
+            data.WriteUInt16(0);
+            data.WriteUInt16(0);
+            data.WriteUInt8(0);
+            data.WriteUInt16(2);
+            data.WriteUInt16(3);
+            data.WriteUInt16(2);
+            data.WriteUInt16(5);
+            data.WriteUInt16(1);
+            data.Position = 0;
+            Mgr.ReadBytes(data);
+
+            // Chapter 1 passed opens its elite battle 3, whose info shows the attempts left.
+            Mgr.GetChapterMapBySid(1).FinishBattle(Mgr.GetBattle(2));
+            Mgr.Difficulty = 2;
+            UIWindow battles = UIManager.Instance.ShowWindow(WINDOW_DEF.ChapterBattleWindow, (ushort)1);
+            game.RunFrames(2);
+            GameFixture.Click(battles.GetComponentsInChildren<BattleMapItem>(true)[0], "m_ItemButton");
+            game.RunFrames(2);
+            ChapterInfoWindow info = Assert.IsType<ChapterInfoWindow>(UIManager.Instance.GetTopWindow());
+            Assert.Equal(3, info.Data.Sid);
+            int all = info.Data.AllTimes;
+            Assert.Equal((all - 2) + "/" + all, GameFixture.Text(info, "m_ChallengeCount"));
+        }
+
         static void Tap(Component owner, string toggle)
         {
             owner.transform.Find(toggle).GetComponent<Toggle>().OnPointerClick(new PointerEventData());
