@@ -184,9 +184,16 @@ public class HeroManager {
         for (int i = 0; i < heroCount; i++) {
             heroSid = data.ReadUInt16();
             Hero hero = BaseConfig<Hero, HeroFactory>.CreateEntity(heroSid);
-            // A sid with no config is skipped without reading its body, so any bytes that follow
-            // it are read as the next sid.
+            // A sid with no config has its body read and dropped (level, exp and quality are 6 bytes,
+            // each skill its sid and level 3 bytes, each equip as HeroEquip reads it), so the next sid
+            // is read where it starts.
             if (hero == null) {
+                data.Position += 6;
+                int skillNum = data.ReadUInt8();
+                data.Position += skillNum * 3;
+                for (int j = data.ReadUInt8(); j > 0; j--) {
+                    BaseConfig<HeroEquip, HeroEquipFactory>.CreateEntity(data.ReadUInt16()).BytesRead(data);
+                }
                 continue;
             }
             m_heros.Add(heroSid, hero.BytesRead(data));

@@ -511,6 +511,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HeroList_AHeroWithNoConfigInTheLoginsListLeavesTheNextHeroRightOnItsCard()
+        {
+            // Hero 999 has no config: level 1, exp 0, quality 0, skill 11 at level 2, equip 101
+            // (level 1, id 5); then hero 1 at level 7, no skills or equips.
+            Player.Instance.HeroMgr.BytesRead(GameFixture.Bytes(d => {
+                d.WriteUInt8(2);
+                d.WriteUInt16(999); d.WriteUInt8(1); d.WriteInt32(0); d.WriteUInt8(0);
+                d.WriteUInt8(1); d.WriteUInt16(11); d.WriteUInt8(2); d.WriteUInt8(1); d.WriteUInt16(101); d.WriteUInt8(1); d.WriteInt32(5);
+                d.WriteUInt16(1); d.WriteUInt8(7); d.WriteInt32(0); d.WriteUInt8(0); d.WriteUInt8(0); d.WriteUInt8(0);
+            }));
+            GameFixture.TapMenu<HeroMenu>();
+            game.RunFrames(2);
+
+            OfficerItem card = UIManager.Instance.WindowRoot.GetComponentsInChildren<OfficerItem>().Single(i => i.Hero.Sid == 1);
+            Assert.Equal("Lv.7", GameFixture.Text(card, "m_levelTxt"));
+        }
+
+        [Fact]
         public void HeroLevelUp_TheWindowFeedsTheOwnedExperiencePropsAndTheHeroRises()
         {
             Hero hero = Player.Instance.HeroMgr.GetHero(1);
