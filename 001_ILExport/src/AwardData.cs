@@ -398,16 +398,18 @@ public class AwardData : BaseConfig<AwardData, AwardFactory>
             }
             else
             {
-                // Summing is sized by data1, so data2 must hold at least as many resource slots.
-                data.m_resources = new int[data1.m_resources.Length];
+                // Summing is sized by the longer operand; a slot the shorter one lacks counts as 0.
+                data.m_resources = new int[Math.Max(data1.m_resources.Length, data2.m_resources.Length)];
                 for (int i = 0; i < data.m_resources.Length; i++)
                 {
-                    data.m_resources[i] = data1.m_resources[i] + data2.m_resources[i];
+                    data.m_resources[i] = (i < data1.m_resources.Length ? data1.m_resources[i] : 0) + (i < data2.m_resources.Length ? data2.m_resources[i] : 0);
                 }
             }
 
             data.subGold = data1.subGold + data2.subGold;
             data.bet = data1.bet + data2.bet;
+            data.legionCoin = data1.legionCoin + data2.legionCoin;
+            data.m_heroExp = (data1.m_heroExp ?? new int[0]).Concat(data2.m_heroExp ?? new int[0]).ToArray();
             //soldiers
             Dictionary<ushort, Soldier> soldiers = new Dictionary<ushort, Soldier>();
             if (data1.m_soldiers != null)

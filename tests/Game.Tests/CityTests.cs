@@ -391,6 +391,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CityAward_GivesTheHeroExpItCarries()
+        {
+            Hero hero = Player.Instance.HeroMgr.GetHero(1);
+            int exp = hero.Exp;
+            // Hero exp (mask 0x20): one sid/exp pair, 50 exp for hero 1.
+            game.Answer(NetChannels.Building, RqtBuildAward.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(ServerDateSync.Instance.ServerUTC); d.WriteUInt8(1); d.WriteInt32(0x0020); d.WriteUInt8(2); d.WriteUInt16(1); d.WriteInt32(50); });
+            new RqtBuildAward().Exec();
+            game.RunUntil(() => UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>() != null);
+
+            Assert.Equal(exp + 50, hero.Exp);
+            UnityEngine.Object.Destroy(UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>().gameObject);
+            game.LoginArmy();
+            game.RunFrames(1);
+            NoExceptions();
+        }
+
+        [Fact]
         public void BuildingView_StopsFollowingDragsWhileAWindowIsOpen()
         {
             PinchZoom zoom = MainScene.Instance.transform.Find("uiBuildingContainer").GetComponent<PinchZoom>();
