@@ -11,6 +11,9 @@ public class MainSceneHelpButton : BaseMenu
 	protected override void Awake()
 	{
 		base.Awake();
+		this.RegistCmd("Legion_Joined_Legion");
+		this.RegistCmd("Legion_ApplyTimeHelp");
+		this.RegistCmd("Legion_RemoveTimeHelpApply");
 		// Hidden at start when not in an alliance; the help list is requested only for alliance
 		// members.
 		this.gameObject.SetActive(Player.Instance.LegionMgr.Self != null);
@@ -18,13 +21,6 @@ public class MainSceneHelpButton : BaseMenu
 		{
 			(new RqtGetLegionTimeHelpList()).Exec();
 		}
-	}
-
-	private void Start()
-	{
-		this.RegistCmd("Legion_Joined_Legion");
-		this.RegistCmd("Legion_ApplyTimeHelp");
-		this.RegistCmd("Legion_RemoveTimeHelpApply");
 	}
 
 	/// <summary>

@@ -222,6 +222,31 @@ namespace Game.Tests
             Assert.False(UIManager.Instance.IsOpen(WINDOW_DEF.LegionPropertyDetailsWindow));
             NoExceptionsLogged();
         }
+
+        [Fact]
+        public void Legion_JoinedAfterLoginTheHelpButtonShowsAMatesTimeHelpRequest()
+        {
+            UnityEngine.GameObject help = MainScene.Instance.transform.Find("uiUiContainer/Help").gameObject;
+            Assert.False(help.activeSelf);
+            game.Answer(NetChannels.Legion, RqtGetLegionTimeHelpList.TYPE, b => { b.WriteUInt8(0); b.WriteUInt16(0); });
+            JoinLegion(game, 512);
+            game.RunUntil(() => replies.OfType<RqtGetLegionTimeHelpList>().Any());
+
+            // A mate asks for help with a building queue: the list is asked for again and the button shows it.
+            game.Answer(NetChannels.Legion, RqtGetLegionTimeHelpList.TYPE, b =>
+            {
+                b.WriteUInt8(0); b.WriteUInt16(1);
+                b.WriteUInt8(0); b.WriteInt32(77); b.WriteUInt16(5); b.WriteUInt16(0); b.WriteInt32(30002); b.WriteUTF8("Mate"); b.WriteUInt16(1); b.WriteUInt8(3);
+            });
+            game.Push(NetChannels.LegionJBack, b => b.WriteUInt8(5));
+            game.RunUntil(() => replies.OfType<RqtGetLegionTimeHelpList>().Count() == 2);
+            Assert.True(help.activeSelf);
+            Assert.True(help.GetComponent<RedPointEx>().EnablePoint);
+            Assert.Equal(1, Player.Instance.LegionMgr.Self.GetTimeHelpCount());
+
+            LeaveLegion(game);
+            NoExceptionsLogged();
+        }
     
         // Goods as the legion store sends them: sid, group, type, value, prop, price type, price, discount, post limited.
         static void WriteGoods(ByteArray b, ushort sid, GoodsType type, GoodsPriceType priceType, int price)
