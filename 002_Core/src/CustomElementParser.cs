@@ -205,7 +205,7 @@ public class CustomElementParser
         }
 
         // Counts every character consumed here, including the closing '$'. The caller adds this
-        // count to the output character index.
+        // count, less the '$', to the output character index.
         contentCharCount = fallbackCharCount - oriCharCount;
 
         return ret;
@@ -417,8 +417,8 @@ public class CustomElementParser
                     {
                         stringBuilder.Append(content);
                         // Advances by the content length counted by ParseHyperlinkContent. That
-                        // count includes the '$'.
-                        charByteIndex += hyperlink;
+                        // count includes the '$', which is not output, so it is taken off.
+                        charByteIndex += hyperlink - 1;
 
                         elementInfoList.Add(
                             hyperlinkInfoPool.Get<RichText.HyperlinkInfo>()

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -43,6 +45,25 @@ namespace Game.Tests
             var link = Assert.IsType<RichText.HyperlinkInfo>(elements[2]);
             Assert.Equal("详情", link.Content);
             Assert.Equal("sid=5", link.ParamsString);
+        }
+
+        [Fact]
+        public void TappingTheSecondHyperlinkFiresIt()
+        {
+            RichTextElementManager manager;
+            RichText text = NewRichText(out manager);
+            text.rectTransform.sizeDelta = new Vector2(80, 20);
+            text.text = "[^-1|ab$x][^-1|cd$y]";
+            // The engine draws the text: a font is set and the mesh is built, one fontSize per character.
+            typeof(UnityEngine.UI.Text).GetField("m_Font", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(text, new Font());
+            typeof(RichText).GetMethod("OnPopulateMesh", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { new UnityEngine.UI.VertexHelper() });
+            string tapped = null;
+            text.HyperlinkEvent += link => tapped = link.ParamsString;
+
+            // "c" is the third character, x 0 to 20 in the 80-wide text centred on its pivot.
+            text.OnPointerClick(new PointerEventData { button = PointerEventData.InputButton.Left, position = new Vector2(10, 0) });
+
+            Assert.Equal("y", tapped);
         }
 
         [Theory]
