@@ -376,32 +376,20 @@ namespace Game.Tests
         public void CityAward_GivesTheAwardAndShowsItsPop()
         {
             int date = ServerDateSync.Instance.ServerUTC;
-            game.Answer(NetChannels.Building, RqtBuildAward.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(date); d.WriteUInt8(1); d.WriteInt32(0x0004); d.WriteInt32(500); });
+            Hero hero = Player.Instance.HeroMgr.GetHero(1);
+            int exp = hero.Exp;
+            // Wood (mask 0x04) and hero exp (mask 0x20): one sid/exp pair, 50 exp for hero 1.
+            game.Answer(NetChannels.Building, RqtBuildAward.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(date); d.WriteUInt8(1); d.WriteInt32(0x0024); d.WriteInt32(500); d.WriteUInt8(2); d.WriteUInt16(1); d.WriteInt32(50); });
             // As the main scene asks when the city hall is above the last award's level.
             new RqtBuildAward().Exec();
             game.RunUntil(() => Player.Instance.Wood == wood + 500);
 
             Assert.Equal(date, Player.Instance.MainState.GetState(MainStateEnum.CITY_AWARD));
+            Assert.Equal(exp + 50, hero.Exp);
             BuildingAwardPop pop = UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>();
             Assert.True(pop != null);
             game.RunFrames(10);
             UnityEngine.Object.Destroy(pop.gameObject);
-            game.RunFrames(1);
-            NoExceptions();
-        }
-
-        [Fact]
-        public void CityAward_GivesTheHeroExpItCarries()
-        {
-            Hero hero = Player.Instance.HeroMgr.GetHero(1);
-            int exp = hero.Exp;
-            // Hero exp (mask 0x20): one sid/exp pair, 50 exp for hero 1.
-            game.Answer(NetChannels.Building, RqtBuildAward.TYPE, d => { d.WriteUInt8(0); d.WriteInt32(ServerDateSync.Instance.ServerUTC); d.WriteUInt8(1); d.WriteInt32(0x0020); d.WriteUInt8(2); d.WriteUInt16(1); d.WriteInt32(50); });
-            new RqtBuildAward().Exec();
-            game.RunUntil(() => UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>() != null);
-
-            Assert.Equal(exp + 50, hero.Exp);
-            UnityEngine.Object.Destroy(UIManager.Instance.CustomRoot.GetComponentInChildren<BuildingAwardPop>().gameObject);
             game.LoginArmy();
             game.RunFrames(1);
             NoExceptions();
